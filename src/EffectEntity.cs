@@ -62,6 +62,7 @@ public class EffectEntity
         this.PrevCommand = null;
 
         this.OriginalData = a_original;
+        Name = a_original.Name;
         Parent = a_parent;
         OffsetPosition = a_offset;
 
@@ -72,6 +73,9 @@ public class EffectEntity
         {
             PlayCommandList[i] = a_original.CommandList[i].Clone();
         }
+
+        IsActive = true;
+        mState.Reset(STATE.DO, true);
     }
 
     private float mCancelTimer;
@@ -128,6 +132,7 @@ public class EffectEntity
                 break;
         }
 
+        mState.Update();
     }
 
 

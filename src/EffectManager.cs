@@ -43,6 +43,7 @@ public class EffectManager : MonoBehaviour
         mCamera = camera;
 
         mFont = GameMain.LoadFont();
+        mAtlas = ResourceManager.LoadImage("EFFECT").Image;
 
 
         // The keys must match the names EffectEntity passes to RunProgram. Dictionary.Add throws
@@ -75,6 +76,7 @@ public class EffectManager : MonoBehaviour
             {
                 mEffectList.Remove(mRemoveEffectList[i]);
             }
+            mRemoveEffectList.Clear();
         }
     }
 

@@ -1,0 +1,27 @@
+using System;
+
+/// <summary>
+/// The start: dotnet run --project example -- TARGET [NAME], then typed commands on standard input.
+/// </summary>
+public static class Program
+{
+	public static int Main(string[] args)
+	{
+		if (args.Length == 0)
+		{
+			Console.WriteLine("usage: TARGET [NAME]   targets: Effect NAME, Attention");
+			return 1;
+		}
+		Scene.Start();
+		if (Scene.Open(args[0], args.Length > 1 ? args[1] : null) == null)
+		{
+			return 1;
+		}
+		Console.WriteLine("opened " + args[0] + "; commands: tap NAME | tap PARENT/NAME | back | wait SECONDS | screen | quit");
+		string line;
+		while ((line = Console.ReadLine()) != null && Scene.Command(line))
+		{
+		}
+		return 0;
+	}
+}

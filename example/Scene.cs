@@ -1,0 +1,147 @@
+using System;
+using System.Linq;
+using UnityEngine;
+
+/// <summary>
+/// Does the engine's part: builds what the scene would hold, opens a target, and carries out the typed commands.
+/// </summary>
+public static class Scene
+{
+	/// <summary>A new scene with the game's root object and the camera, run until the game has started.</summary>
+	public static GameMain Start()
+	{
+		EngineLoop.Reset();
+		GameMain game = new GameObject("GameMain").AddComponent<GameMain>();
+		new GameObject("Camera").AddComponent<Camera>();
+		EngineLoop.Run(0.5f);
+		return game;
+	}
+
+	/// <summary>Opens the target the way the game's callers do; callbacks print what they receive.</summary>
+	public static Component Open(string target, string arg)
+	{
+		GameObject root = GameObject.Find("GameMain");
+		Component opened = null;
+		switch (target)
+		{
+		case "Effect":
+			EffectManager effects = Util.CreateGameObject("EffectManager", root).AddComponent<EffectManager>();
+			EngineLoop.Step();
+			effects.LoadEffectData("effect.bin");
+			effects.AddEffect(arg);
+			opened = effects;
+			break;
+		case "Attention":
+			Attention attention = Util.CreateGameObject("AttentionRoot", root).AddComponent<Attention>();
+			attention.Init(1.0f, 10, new Vector3(0, 100, 0), ResourceManager.LoadImage("HUD").Image, "icon_attention");
+			opened = attention;
+			break;
+		default:
+			Console.WriteLine("unknown target: " + target);
+			return null;
+		}
+		EngineLoop.Run(0.5f);
+		return opened;
+	}
+
+	/// <summary>Carries out one typed command; false on quit.</summary>
+	public static bool Command(string line)
+	{
+		string[] words = line.Trim().Split(' ', 2, StringSplitOptions.RemoveEmptyEntries);
+		if (words.Length == 0)
+		{
+			return true;
+		}
+		switch (words[0])
+		{
+		case "tap":
+			GameObject go = FindByPath(words.Length > 1 ? words[1] : "");
+			if (go == null)
+			{
+				Console.WriteLine("nothing to tap: " + (words.Length > 1 ? words[1] : ""));
+				return true;
+			}
+			UICamera.Click(go);
+			EngineLoop.Run(0.5f);
+			break;
+		case "back":
+			EngineLoop.PressBack();
+			EngineLoop.Run(0.5f);
+			break;
+		case "wait":
+			EngineLoop.Run(float.Parse(words[1], System.Globalization.CultureInfo.InvariantCulture));
+			break;
+		case "screen":
+			Console.Write(Print());
+			break;
+		case "quit":
+			return false;
+		default:
+			Console.WriteLine("commands: tap NAME | tap PARENT/NAME | back | wait SECONDS | screen | quit");
+			break;
+		}
+		return true;
+	}
+
+	/// <summary>The newest active object of that name, or that child of PARENT.</summary>
+	public static GameObject FindByPath(string path)
+	{
+		string[] parts = path.Split('/');
+		string name = parts[parts.Length - 1];
+		string parent = parts.Length > 1 ? parts[parts.Length - 2] : null;
+		return AllObjects().LastOrDefault(go => go.name == name && go.activeInHierarchy
+			&& (parent == null || (go.transform.parent != null && go.transform.parent.gameObject.name == parent)));
+	}
+
+	/// <summary>The live objects as a tree, each with its widgets.</summary>
+	public static string Print()
+	{
+		System.Text.StringBuilder sb = new System.Text.StringBuilder();
+		foreach (GameObject go in AllObjects().Where(o => o.transform.parent == null))
+		{
+			Print(go, 0, sb);
+		}
+		return sb.ToString();
+	}
+
+	private static void Print(GameObject go, int indent, System.Text.StringBuilder sb)
+	{
+		sb.Append(new string(' ', indent * 2)).Append(go.name);
+		if (!go.activeSelf)
+		{
+			sb.Append(" (hidden)");
+		}
+		UIWidget widget = go.GetComponent<UIWidget>();
+		if (widget is UISprite sprite)
+		{
+			sb.Append(" sprite=").Append(sprite.spriteName);
+		}
+		else if (widget is UILabel label)
+		{
+			sb.Append(" label=\"").Append((label.text ?? "").Replace("\n", "\\n")).Append('"');
+		}
+		else if (widget is UITexture texture && texture.mainTexture != null)
+		{
+			sb.Append(" texture=").Append(texture.mainTexture.width).Append('x').Append(texture.mainTexture.height);
+		}
+		if (widget != null || go.GetComponent<UIButton>() != null)
+		{
+			sb.Append(" pos=").Append(go.transform.localPosition);
+		}
+		UIButton button = go.GetComponent<UIButton>();
+		if (button != null && !button.isEnabled)
+		{
+			sb.Append(" disabled");
+		}
+		sb.Append('\n');
+		for (int i = 0; i < go.transform.childCount; i++)
+		{
+			Print(go.transform.GetChild(i).gameObject, indent + 1, sb);
+		}
+	}
+
+	private static GameObject[] AllObjects()
+	{
+		return UnityEngine.Object.FindObjectsOfType<Transform>().Select(t => t.gameObject).ToArray();
+	}
+}

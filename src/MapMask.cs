@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// マップのマスク
+/// </summary>
+public class MapMask : MonoBehaviour
+{
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// 画像（アトラス）リソース
+/// </summary>
+public class ResImage : ResourceInstance
+{
+	public JALTAROImage Image;
+}

@@ -1,0 +1,47 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.IO;
+
+/// <summary>
+/// リソースの読み込み。ファイルは実行ファイルの横の Resources フォルダから読む。
+/// </summary>
+public static class ResourceManager
+{
+	private static Dictionary<string, ResImage> mImageDict = new Dictionary<string, ResImage>();
+
+	public static string GetPath(string a_filename)
+	{
+		return Path.Combine(AppContext.BaseDirectory, "Resources", a_filename);
+	}
+
+	/// <summary>
+	/// アトラスの読み込み（キャッシュ済みならそれを返す）
+	/// </summary>
+	public static ResImage LoadImage(string a_key)
+	{
+		ResImage res;
+		if (!mImageDict.TryGetValue(a_key, out res))
+		{
+			res = new ResImage();
+			res.Image = new JALTAROImage(a_key);
+			res.LoadState = ResourceInstance.LOADSTATE.DONE;
+			mImageDict.Add(a_key, res);
+		}
+		return res;
+	}
+
+	/// <summary>
+	/// バイナリファイルを読み込み、読み込み処理に渡す
+	/// </summary>
+	public static void LoadBinaryFile(string a_filename, Func<JALTAROBinaryReader, IEnumerator> a_onLoad)
+	{
+		using (FileStream fs = File.OpenRead(GetPath(a_filename)))
+		{
+			IEnumerator e = a_onLoad(new JALTAROBinaryReader(fs));
+			while (e.MoveNext())
+			{
+			}
+		}
+	}
+}

@@ -1,0 +1,80 @@
+using UnityEngine;
+
+/// <summary>
+/// UI 生成などの共通処理
+/// </summary>
+public static class Util
+{
+	public enum BUTTON_TYPE
+	{
+		NORMAL,
+	}
+
+	public static GameObject CreateGameObject(string name, GameObject parent)
+	{
+		GameObject go = new GameObject(name);
+		if (parent != null)
+		{
+			go.transform.parent = parent.transform;
+		}
+		return go;
+	}
+
+	public static UIAnchor CreateAnchor(string name, GameObject parent, UIAnchor.Side side, Camera camera)
+	{
+		UIAnchor anchor = CreateGameObject(name, parent).AddComponent<UIAnchor>();
+		anchor.side = side;
+		anchor.uiCamera = camera;
+		return anchor;
+	}
+
+	public static UISprite CreateSprite(string name, GameObject parent, JALTAROImage atlas)
+	{
+		UISprite sprite = CreateGameObject(name, parent).AddComponent<UISprite>();
+		sprite.atlas = atlas == null ? null : atlas.Atlas;
+		return sprite;
+	}
+
+	public static void SetSpriteInfo(UISprite sprite, string spriteName, int depth, Vector3 pos, Vector3 scale, bool flip, UIWidget.Pivot pivot = UIWidget.Pivot.Center)
+	{
+		sprite.spriteName = spriteName;
+		sprite.depth = depth;
+		sprite.transform.localPosition = pos;
+		sprite.transform.localScale = scale;
+		sprite.flip = flip ? UIBasicSprite.Flip.Horizontally : UIBasicSprite.Flip.Nothing;
+		sprite.pivot = pivot;
+	}
+
+	/// <summary>
+	/// ぷるんと動く画像ボタン（スプライト、ボタン、JellyImageButton を持つ）
+	/// </summary>
+	public static UIButton CreateJellyImageButton(string name, GameObject parent, JALTAROImage atlas, BUTTON_TYPE type = BUTTON_TYPE.NORMAL)
+	{
+		UISprite sprite = CreateSprite(name, parent, atlas);
+		sprite.gameObject.AddComponent<JellyImageButton>();
+		return sprite.gameObject.AddComponent<UIButton>();
+	}
+
+	public static void SetImageButtonInfo(UIButton button, string normal, string pressed, string hover, int depth, Vector3 pos, Vector3 scale)
+	{
+		button.normalSprite = normal;
+		button.pressedSprite = pressed;
+		button.hoverSprite = hover;
+		UISprite sprite = button.GetComponent<UISprite>();
+		sprite.spriteName = normal;
+		sprite.depth = depth;
+		button.transform.localPosition = pos;
+		button.transform.localScale = scale;
+	}
+
+	/// <summary>
+	/// クリックで target の functionName を呼ぶ
+	/// </summary>
+	public static void AddImageButtonMessage(UIButton button, MonoBehaviour target, string functionName, UIButtonMessage.Trigger trigger)
+	{
+		UIButtonMessage message = button.gameObject.AddComponent<UIButtonMessage>();
+		message.target = target.gameObject;
+		message.functionName = functionName;
+		message.trigger = trigger;
+	}
+}
