@@ -21,6 +21,7 @@ public static class Scene
 	public static Component Open(string target, string arg)
 	{
 		GameObject root = GameObject.Find("GameMain");
+		GameObject camera = GameObject.Find("Camera");
 		Component opened = null;
 		switch (target)
 		{
@@ -36,11 +37,18 @@ public static class Scene
 			attention.Init(1.0f, 10, new Vector3(0, 100, 0), ResourceManager.LoadImage("HUD").Image, "icon_attention");
 			opened = attention;
 			break;
+		case "ShopDialog":
+			ShopDialog shop = Util.CreateGameObject("ShopDialog", camera).AddComponent<ShopDialog>();
+			shop.Init(false, arg == null ? 0 : int.Parse(arg));
+			shop.SetClosedCallback(() => Console.WriteLine("closed"));
+			shop.SetAuthErrorClosedCallback(() => Console.WriteLine("closed: auth error"));
+			opened = shop;
+			break;
 		default:
 			Console.WriteLine("unknown target: " + target);
 			return null;
 		}
-		EngineLoop.Run(0.5f);
+		EngineLoop.Run(1.0f);
 		return opened;
 	}
 
@@ -83,14 +91,16 @@ public static class Scene
 		return true;
 	}
 
-	/// <summary>The newest active object of that name, or that child of PARENT.</summary>
+	/// <summary>The newest active object of that name, or that child of PARENT (a longer path names more ancestors).</summary>
 	public static GameObject FindByPath(string path)
 	{
 		string[] parts = path.Split('/');
-		string name = parts[parts.Length - 1];
-		string parent = parts.Length > 1 ? parts[parts.Length - 2] : null;
-		return AllObjects().LastOrDefault(go => go.name == name && go.activeInHierarchy
-			&& (parent == null || (go.transform.parent != null && go.transform.parent.gameObject.name == parent)));
+		return AllObjects().LastOrDefault(go => go.activeInHierarchy && Matches(go.transform, parts, parts.Length - 1));
+	}
+
+	private static bool Matches(Transform t, string[] parts, int i)
+	{
+		return i < 0 || (t != null && t.gameObject.name == parts[i] && Matches(t.parent, parts, i - 1));
 	}
 
 	/// <summary>The live objects as a tree, each with its widgets.</summary>
@@ -124,7 +134,12 @@ public static class Scene
 		{
 			sb.Append(" texture=").Append(texture.mainTexture.width).Append('x').Append(texture.mainTexture.height);
 		}
-		if (widget != null || go.GetComponent<UIButton>() != null)
+		else if (widget is UISsSprite anime && anime.Animation != null)
+		{
+			sb.Append(" anime=").Append(anime.Animation.name).Append(anime.IsPlaying ? " playing" : "");
+		}
+		Vector3 pos = go.transform.localPosition;
+		if (widget != null || pos.x != 0 || pos.y != 0)
 		{
 			sb.Append(" pos=").Append(go.transform.localPosition);
 		}

@@ -2,12 +2,18 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.IO;
+using System.Text.Json;
 
 /// <summary>
 /// リソースの読み込み。ファイルは実行ファイルの横の Resources フォルダから読む。
 /// </summary>
 public static class ResourceManager
 {
+	/// <summary>
+	/// マスターデータ・セーブ・通信の JSON の形式（public なフィールドをそのまま読み書きする）
+	/// </summary>
+	public static JsonSerializerOptions JsonOptions = new JsonSerializerOptions { IncludeFields = true, WriteIndented = true };
+
 	private static Dictionary<string, ResImage> mImageDict = new Dictionary<string, ResImage>();
 
 	public static string GetPath(string a_filename)
@@ -43,5 +49,24 @@ public static class ResourceManager
 			{
 			}
 		}
+	}
+
+	/// <summary>
+	/// JSON のマスターデータを読む
+	/// </summary>
+	public static T LoadJson<T>(string a_filename)
+	{
+		return JsonSerializer.Deserialize<T>(File.ReadAllText(GetPath(a_filename)), JsonOptions);
+	}
+
+	/// <summary>
+	/// SpriteStudio のアニメーションを読む
+	/// </summary>
+	public static ResSsAnimation LoadSsAnimation(string a_key)
+	{
+		ResSsAnimation res = new ResSsAnimation();
+		res.SsAnime = new SsAnimation(a_key);
+		res.LoadState = ResourceInstance.LOADSTATE.DONE;
+		return res;
 	}
 }

@@ -34,8 +34,8 @@ public class ShopDialog : DialogBase
 	protected StatusManager<STATE> mState = new StatusManager<STATE>(STATE.NETWORK_00);
 	public STATE OverwriteState = STATE.WAIT;
 	/// <summary>
-	/// This is never assigned here, so OnNetworkErrorDialogClosed always takes its default path
-	/// back to MAIN.
+	/// The state that showed the network error; a sign-in error closes the store when its dialog
+	/// closes, any other goes back to MAIN.
 	/// </summary>
 	STATE mPrevStateError = STATE.MAIN;
 
@@ -63,6 +63,7 @@ public class ShopDialog : DialogBase
 	private ConfirmDialog mErrorDialog;
 
 	BuyBoosterDialog mBuyBoosterDialog;
+	private SMVerticalListItem mDetailItem;
 	private GameObject mDetailItemGO;
 	private bool mIsCentered;
 
@@ -573,6 +574,7 @@ public class ShopDialog : DialogBase
 		{
 			detailItem = items[0];
 		}
+		mDetailItem = detailItem;
 
 		mListRoot = Util.CreateGameObject("ListRootTop", mListTop.gameObject );
 
@@ -687,6 +689,10 @@ public class ShopDialog : DialogBase
 		UIButton dialogButton = Util.CreateJellyImageButton("ShopIcon_" + i.data.Index, itemGO.gameObject, atlas);
 		Util.SetImageButtonInfo(dialogButton, iconName, iconName, iconName, mBaseDepth + 8, new Vector3(0, 0, 0), Vector3.one );
 		Util.AddImageButtonMessage(dialogButton, this, "OnShopIconPushed", UIButtonMessage.Trigger.OnClick);	
+		if (i == mDetailItem)
+		{
+			mDetailItemGO = dialogButton.gameObject;
+		}
 
 		SMVerticalComponent com = dialogButton.gameObject.AddComponent<SMVerticalComponent>();
 		com.ListItem = i;
@@ -874,6 +880,7 @@ public class ShopDialog : DialogBase
 
 	private void ShowNetworkErrorDialog()
 	{
+		mPrevStateError = mState.GetStatus();
 		mState.Reset(STATE.WAIT, true);
 		
 		mErrorDialog = Util.CreateGameObject("StoreError", ParentGameObject).AddComponent<ConfirmDialog>();

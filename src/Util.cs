@@ -77,4 +77,33 @@ public static class Util
 		message.functionName = functionName;
 		message.trigger = trigger;
 	}
+
+	public static UILabel CreateLabel(string name, GameObject parent, UIFont font)
+	{
+		UILabel label = CreateGameObject(name, parent).AddComponent<UILabel>();
+		label.bitmapFont = font;
+		return label;
+	}
+
+	/// <summary>
+	/// 文字、深さ、位置、文字の大きさ、行間・字間、基準点を設定する
+	/// </summary>
+	public static void SetLabelInfo(UILabel label, string text, int depth, Vector3 pos, int fontSize, int spacingX, int spacingY, UIWidget.Pivot pivot)
+	{
+		label.text = text;
+		label.depth = depth;
+		label.transform.localPosition = pos;
+		label.fontSize = fontSize;
+		label.spacingX = spacingX;
+		label.spacingY = spacingY;
+		label.pivot = pivot;
+	}
+
+	/// <summary>
+	/// ローカライズした文に引数を入れる
+	/// </summary>
+	public static string MakeLText(string key, params object[] args)
+	{
+		return string.Format(Localization.Get(key), args);
+	}
 }

@@ -72,10 +72,20 @@ public class UILabel : UIWidget
 		ResizeHeight,
 	}
 
+	public enum Effect
+	{
+		None,
+		Shadow,
+		Outline,
+	}
+
 	public string text { get; set; }
 	public int fontSize { get; set; }
 	public Overflow overflowMethod { get; set; }
 	public UIFont bitmapFont { get; set; }
+	public Effect effectStyle { get; set; }
+	public int spacingX { get; set; }
+	public int spacingY { get; set; }
 }
 
 /// <summary>An atlas of blank placeholder sprites: every sprite has the same size.</summary>
@@ -136,4 +146,23 @@ public static class NGUITools
 	{
 		go.SetActive(state);
 	}
+}
+
+/// <summary>Scrolls its content: the list's cells are its children and move with its offset.</summary>
+public class UIScrollView : MonoBehaviour
+{
+	public enum Movement
+	{
+		Horizontal,
+		Vertical,
+		Unrestricted,
+		Custom,
+	}
+
+	public Movement movement;
+}
+
+public class UIDragScrollView : MonoBehaviour
+{
+	public UIScrollView scrollView;
 }

@@ -14,7 +14,7 @@ public class CoreTests
 		// One cycle: a 30-unit hop, a 10-unit hop, then 1.5 s at rest.
 		float high = 0;
 		int rest = 0, longestRest = 0;
-		for (int i = 0; i < 75; i++)
+		for (int i = 0; i < 130; i++)
 		{
 			EngineLoop.Step();
 			float y = sprite.transform.localPosition.y;
@@ -28,7 +28,7 @@ public class CoreTests
 		attention.SetAttentionEnable(false);
 		Assert.False(attention.GetAttentionActiveSelf());
 		float hiddenHigh = 0;
-		for (int i = 0; i < 75; i++)
+		for (int i = 0; i < 130; i++)
 		{
 			EngineLoop.Step();
 			hiddenHigh = System.Math.Max(hiddenHigh, sprite.transform.localPosition.y);

@@ -1,0 +1,9 @@
+/// <summary>
+/// ブースターのマスターデータ
+/// </summary>
+public class BoosterData
+{
+	public int index;
+	public string name;
+	public string iconBuy;
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// プライバシー設定
+/// </summary>
+public class GDPRSetting
+{
+	public string mOptOutURL;
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// SpriteStudio のアニメーションリソース
+/// </summary>
+public class ResSsAnimation : ResourceInstance
+{
+	public SsAnimation SsAnime;
+}

@@ -1,0 +1,91 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// スクロールするリスト。セルは Make の後の最初のフレームで OnCreateItem を通して作る。
+/// </summary>
+public class SMVerticalList : MonoBehaviour
+{
+	public delegate void OnCteateItemDelegate(GameObject itemGO, int index, SMVerticalListItem item, SMVerticalListItem lastItem);
+
+	public OnCteateItemDelegate OnCreateItem;
+	/// <summary>
+	/// セルを作り終えたら真
+	/// </summary>
+	public bool initilized;
+	public UIScrollView mListScrollView;
+
+	private SMVerticalListInfo mInfo;
+	private List<SMVerticalListItem> mItems;
+	private GameObject mContents;
+	private UISprite mScrollBar;
+
+	public static SMVerticalList Make(GameObject parent, MonoBehaviour owner, SMVerticalListInfo info, List<SMVerticalListItem> items, float x, float y, int depth, bool a_fitHeight, UIScrollView.Movement movement, bool a_scrollBar, bool a_clip)
+	{
+		GameObject go = Util.CreateGameObject("SMVerticalList", parent);
+		go.transform.localPosition = new Vector3(x, y, 0);
+		SMVerticalList list = go.AddComponent<SMVerticalList>();
+		list.mInfo = info;
+		list.mItems = items;
+		list.mListScrollView = go.AddComponent<UIScrollView>();
+		list.mListScrollView.movement = movement;
+		list.mContents = Util.CreateGameObject("Contents", go);
+		if (a_scrollBar || info.ScrollBar != 0)
+		{
+			list.mScrollBar = Util.CreateSprite("ScrollBar", go, ResourceManager.LoadImage("HUD").Image);
+			Util.SetSpriteInfo(list.mScrollBar, "scroll_bar", depth + 1, new Vector3(info.PortraitWidth / 2, 0, 0), Vector3.one, false);
+		}
+		return list;
+	}
+
+	private void Start()
+	{
+		bool horizontal = mListScrollView.movement == UIScrollView.Movement.Horizontal;
+		int columns = System.Math.Max(mInfo.PortraitColumns, 1);
+		SMVerticalListItem lastItem = null;
+		for (int i = 0; i < mItems.Count; i++)
+		{
+			GameObject cell = Util.CreateGameObject("Item" + i, mContents);
+			float along = i / columns * mInfo.CellSize + mInfo.CellSize / 2.0f;
+			float across = (i % columns - (columns - 1) / 2.0f) * mInfo.PortraitWidth / columns;
+			cell.transform.localPosition = horizontal
+				? new Vector3(along - mInfo.PortraitWidth / 2, across, 0)
+				: new Vector3(across, mInfo.PortraitHeight / 2 - along, 0);
+			if (OnCreateItem != null)
+			{
+				OnCreateItem(cell, i, mItems[i], lastItem);
+			}
+			lastItem = mItems[i];
+		}
+		initilized = true;
+	}
+
+	/// <summary>
+	/// セル（またはその中のオブジェクト）が表示域の中央に来るように、そのセルのリストをスクロールする
+	/// </summary>
+	public void CenterOn(GameObject go)
+	{
+		Transform cell = go.transform;
+		while (cell.parent != null && cell.parent.gameObject.name != "Contents")
+		{
+			cell = cell.parent;
+		}
+		if (cell.parent == null)
+		{
+			return;
+		}
+		SMVerticalList list = cell.parent.parent.gameObject.GetComponent<SMVerticalList>();
+		Vector3 pos = cell.localPosition;
+		list.mContents.transform.localPosition = list.mListScrollView.movement == UIScrollView.Movement.Horizontal
+			? new Vector3(-pos.x, 0, 0)
+			: new Vector3(0, -pos.y, 0);
+	}
+
+	public void SetScrollBarPosition(Vector3 pos)
+	{
+		if (mScrollBar != null)
+		{
+			mScrollBar.transform.localPosition = pos;
+		}
+	}
+}

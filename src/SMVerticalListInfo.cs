@@ -1,0 +1,28 @@
+/// <summary>
+/// リストの形（縦向き・横向きそれぞれの列数と表示域、スクロールバーの有無、セルの間隔、下の余白）
+/// </summary>
+public class SMVerticalListInfo
+{
+	public int PortraitColumns;
+	public float PortraitWidth;
+	public float PortraitHeight;
+	public int LandscapeColumns;
+	public float LandscapeWidth;
+	public float LandscapeHeight;
+	public int ScrollBar;
+	public int CellSize;
+	public int BottomMargin;
+
+	public SMVerticalListInfo(int a_portraitColumns, float a_portraitWidth, float a_portraitHeight, int a_landscapeColumns, float a_landscapeWidth, float a_landscapeHeight, int a_scrollBar, int a_cellSize, int a_bottomMargin)
+	{
+		PortraitColumns = a_portraitColumns;
+		PortraitWidth = a_portraitWidth;
+		PortraitHeight = a_portraitHeight;
+		LandscapeColumns = a_landscapeColumns;
+		LandscapeWidth = a_landscapeWidth;
+		LandscapeHeight = a_landscapeHeight;
+		ScrollBar = a_scrollBar;
+		CellSize = a_cellSize;
+		BottomMargin = a_bottomMargin;
+	}
+}

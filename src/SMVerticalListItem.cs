@@ -1,0 +1,6 @@
+/// <summary>
+/// リストの項目の基底
+/// </summary>
+public class SMVerticalListItem
+{
+}

@@ -1,0 +1,165 @@
+// Stand-in for the game server: in process, no sockets; its state lives in memory, seeded from a JSON
+// file (GAME_SERVER_SEED, default Resources/GameServer.json), and each request is answered from it.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Text.Json.Nodes;
+
+public static class GameServer
+{
+	/// <summary>Code of a successful answer.</summary>
+	public const int OK = 0;
+	public const int NOT_AUTHORIZED = 401;
+	/// <summary>Code for a request the server does not know.</summary>
+	public const int UNKNOWN_REQUEST = 404;
+	public const int NOT_ENOUGH_DOLLAR = 4001;
+	public const int PURCHASE_LIMIT = 4002;
+
+	private static JsonObject sState;
+	private static Dictionary<string, int> sErrors = new Dictionary<string, int>();
+
+	public static string SeedPath
+	{
+		get { return Environment.GetEnvironmentVariable("GAME_SERVER_SEED") ?? Path.Combine(AppContext.BaseDirectory, "Resources", "GameServer.json"); }
+	}
+
+	/// <summary>The server's state, loaded from the seed on first use.</summary>
+	public static JsonObject State
+	{
+		get
+		{
+			if (sState == null)
+			{
+				sState = JsonNode.Parse(File.ReadAllText(SeedPath)).AsObject();
+			}
+			return sState;
+		}
+	}
+
+	/// <summary>Forgets every change and every error set: the next request reads the seed again.</summary>
+	public static void Reset()
+	{
+		sState = null;
+		sErrors.Clear();
+	}
+
+	/// <summary>A test's own call: the named request answers this code from now on (OK clears it).</summary>
+	public static void SetError(string request, int code)
+	{
+		if (code == OK)
+		{
+			sErrors.Remove(request);
+		}
+		else
+		{
+			sErrors[request] = code;
+		}
+	}
+
+	/// <summary>A test's own call: sign-in reports the account as moved to another device.</summary>
+	public static void SetTransferred(bool transferred)
+	{
+		((JsonObject)State["user"])["transferred"] = transferred;
+	}
+
+	/// <summary>Answers one request from the state; the code is OK or an error code.</summary>
+	public static JsonNode Answer(string request, JsonObject args, out int code)
+	{
+		if (sErrors.TryGetValue(request, out code))
+		{
+			return null;
+		}
+		JsonObject user = (JsonObject)State["user"];
+		code = OK;
+		if (request != "UserAuth" && args["uuid"]?.GetValue<int>() != user["uuid"].GetValue<int>())
+		{
+			code = NOT_AUTHORIZED;
+			return null;
+		}
+		switch (request)
+		{
+		case "UserAuth":
+			return new JsonObject { ["uuid"] = user["uuid"].GetValue<int>(), ["transferred"] = user["transferred"].GetValue<bool>() };
+		case "GetGemCount":
+			return Gems(user);
+		case "GetSegmentProfile":
+			return State["segmentProfile"].DeepClone();
+		case "GetGameProfile":
+			return State["gameProfile"].DeepClone();
+		case "GetEventProfile":
+			return State["eventProfile"].DeepClone();
+		case "BuyItem":
+			return BuyItem(user, args["shopItemID"].GetValue<int>(), out code);
+		case "ChargeGem":
+			return ChargeGem(user, args["productID"].GetValue<string>(), (string)args["receipt"], out code);
+		}
+		code = UNKNOWN_REQUEST;
+		return null;
+	}
+
+	/// <summary>Takes the item's price (free gems first), counts the purchase against its limit, answers the balances and the count.</summary>
+	private static JsonNode BuyItem(JsonObject user, int shopItemID, out int code)
+	{
+		JsonNode item = Master("ShopItemData.json", "Index", shopItemID);
+		JsonObject limited = null;
+		foreach (JsonNode row in State["segmentProfile"]["ShopItemList"].AsArray())
+		{
+			if (row["ShopItemID"].GetValue<int>() == shopItemID)
+			{
+				limited = row.AsObject();
+			}
+		}
+		int price = item["GemAmount"].GetValue<int>();
+		int mc = user["mc"].GetValue<int>();
+		int sc = user["sc"].GetValue<int>();
+		code = mc + sc < price ? NOT_ENOUGH_DOLLAR
+			: limited != null && limited["ShopItemLimit"].GetValue<int>() > 0 && limited["ShopCount"].GetValue<int>() >= limited["ShopItemLimit"].GetValue<int>() ? PURCHASE_LIMIT
+			: OK;
+		if (code != OK)
+		{
+			return null;
+		}
+		int fromFree = Math.Min(sc, price);
+		user["sc"] = sc - fromFree;
+		user["mc"] = mc - (price - fromFree);
+		int count = 1;
+		if (limited != null)
+		{
+			count = limited["ShopCount"].GetValue<int>() + 1;
+			limited["ShopCount"] = count;
+		}
+		JsonObject answer = Gems(user);
+		answer["count"] = count;
+		return answer;
+	}
+
+	/// <summary>Credits the paid gems of a pack whose receipt the store gave.</summary>
+	private static JsonNode ChargeGem(JsonObject user, string productID, string receipt, out int code)
+	{
+		JsonNode pack = Master("PurchaseData.json", "ProductID", productID);
+		code = pack == null || receipt != "receipt:" + productID ? UNKNOWN_REQUEST : OK;
+		if (code == OK)
+		{
+			user["mc"] = user["mc"].GetValue<int>() + pack["GemAmount"].GetValue<int>();
+		}
+		return code == OK ? Gems(user) : null;
+	}
+
+	/// <summary>The row of the game's master data (shared with the server) whose key field has that value.</summary>
+	private static JsonNode Master(string file, string key, object value)
+	{
+		foreach (JsonNode row in JsonNode.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Resources", file))).AsArray())
+		{
+			if (row[key].ToString() == value.ToString())
+			{
+				return row;
+			}
+		}
+		return null;
+	}
+
+	private static JsonObject Gems(JsonObject user)
+	{
+		return new JsonObject { ["mc"] = user["mc"].GetValue<int>(), ["sc"] = user["sc"].GetValue<int>() };
+	}
+}

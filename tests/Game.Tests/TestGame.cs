@@ -1,0 +1,52 @@
+using System;
+using System.IO;
+using UnityEngine;
+
+/// <summary>
+/// Starts the game as the example does, with a fresh save folder and server, and keeps what it prints.
+/// </summary>
+public static class TestGame
+{
+	public static StringWriter Output;
+
+	public static GameMain Start()
+	{
+		Environment.SetEnvironmentVariable("GAME_SAVE_DIR", Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid()));
+		GameServer.Reset();
+		AppStore.AnswerPaid = false;
+		return Restart();
+	}
+
+	/// <summary>A new scene on the same save folder and server.</summary>
+	public static GameMain Restart()
+	{
+		Output = new StringWriter();
+		Console.SetOut(Output);
+		return Scene.Start();
+	}
+
+	public static T Open<T>(string target, string arg = null) where T : Component
+	{
+		return (T)Scene.Open(target, arg);
+	}
+
+	public static void Tap(string path)
+	{
+		GameObject go = Scene.FindByPath(path);
+		if (go == null)
+		{
+			throw new InvalidOperationException("nothing to tap: " + path + "\n" + Scene.Print());
+		}
+		Scene.Command("tap " + path);
+	}
+
+	public static bool Shows(string path)
+	{
+		return Scene.FindByPath(path) != null;
+	}
+
+	public static string Label(string path)
+	{
+		return Scene.FindByPath(path).GetComponent<UILabel>().text;
+	}
+}
