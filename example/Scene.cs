@@ -44,6 +44,24 @@ public static class Scene
 			shop.SetAuthErrorClosedCallback(() => Console.WriteLine("closed: auth error"));
 			opened = shop;
 			break;
+		case "SelectOptionDialog":
+			SelectOptionDialog option = Util.CreateGameObject("SelectOptionDialog", camera).AddComponent<SelectOptionDialog>();
+			option.Init(Localization.Get("Option_Title"), string.Empty, SelectOptionDialog.OPTION_DIALOG_STYLE.OPTION_ICON);
+			option.SetClosedCallback(item => Console.WriteLine("closed: " + item));
+			opened = option;
+			break;
+		case "EventEntranceDialog":
+			EventEntranceDialog entrance = Util.CreateGameObject("EventEntranceDialog", camera).AddComponent<EventEntranceDialog>();
+			entrance.SetClosedCallback(() => Console.WriteLine("closed"));
+			entrance.SetEventCallback(id => Console.WriteLine("event: " + id));
+			opened = entrance;
+			break;
+		case "SeriesNoticeDialog":
+			SeriesNoticeDialog notice = Util.CreateGameObject("SeriesNoticeDialog", camera).AddComponent<SeriesNoticeDialog>();
+			notice.Init(arg == null ? Def.SERIES.SM_FIRST : Enum.Parse<Def.SERIES>(arg));
+			notice.SetCallback((item, series) => Console.WriteLine("closed: " + item + " " + series));
+			opened = notice;
+			break;
 		default:
 			Console.WriteLine("unknown target: " + target);
 			return null;

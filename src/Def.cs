@@ -21,6 +21,15 @@ public class Def
 	}
 
 	/// <summary>
+	/// ダイアログの種類（開き方の設定）
+	/// </summary>
+	public enum DIALOG_PRODUCT
+	{
+		NORMAL,
+		EVENT_DIALOG,
+	}
+
+	/// <summary>
 	/// マップのシリーズ（SM_EV はイベント）
 	/// </summary>
 	public enum SERIES

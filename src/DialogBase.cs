@@ -34,6 +34,11 @@ public class DialogBase : MonoBehaviour
 	protected float mJellyDialogCloseSpeed = 0.2f;
 	protected float mJellyDelayTime = 0.0f;
 	protected JellyMotion mJelly;
+	protected Def.DIALOG_PRODUCT mJellyflg;
+	/// <summary>
+	/// 開く時に羽のパーティクルを出すか
+	/// </summary>
+	protected bool mParticleFeather = true;
 
 	private bool mBusy;
 	private bool mOpenSeEnable = true;

@@ -40,6 +40,9 @@ public class GameMain : SingletonMonoBehaviour<GameMain>
 	public GameProfile mGameProfile = new GameProfile();
 	public Dictionary<int, ShopItemData> mShopItemData = new Dictionary<int, ShopItemData>();
 	public List<BoosterData> mBoosterData = new List<BoosterData>();
+	public Options mOptions = new Options();
+	public EventProfile mEventProfile = new EventProfile();
+	public EventData mEventData = new EventData();
 
 	/// <summary>
 	/// このフレームにバックキーが押されたか
@@ -62,9 +65,19 @@ public class GameMain : SingletonMonoBehaviour<GameMain>
 		get { return Path.Combine(Application.persistentDataPath, "player.json"); }
 	}
 
+	private string OptionsPath
+	{
+		get { return Path.Combine(Application.persistentDataPath, "options.json"); }
+	}
+
 	public void Awake()
 	{
 		gameObject.AddComponent<Network>();
+		gameObject.AddComponent<LinkBannerManager>();
+		if (File.Exists(OptionsPath))
+		{
+			mOptions = JsonSerializer.Deserialize<Options>(File.ReadAllText(OptionsPath), ResourceManager.JsonOptions);
+		}
 		if (File.Exists(SavePath))
 		{
 			mPlayer = JsonSerializer.Deserialize<Player>(File.ReadAllText(SavePath), ResourceManager.JsonOptions);
@@ -74,6 +87,7 @@ public class GameMain : SingletonMonoBehaviour<GameMain>
 			mShopItemData[item.Index] = item;
 		}
 		mBoosterData = ResourceManager.LoadJson<List<BoosterData>>("BoosterData.json");
+		mEventData = ResourceManager.LoadJson<EventData>("EventData.json");
 	}
 
 	/// <summary>
@@ -90,6 +104,12 @@ public class GameMain : SingletonMonoBehaviour<GameMain>
 			if (code == 0)
 			{
 				mGameProfile = answer.Deserialize<GameProfile>(ResourceManager.JsonOptions);
+			}
+		});
+		Network.Post("GetEventProfile", null, (code, answer) => {
+			if (code == 0)
+			{
+				mEventProfile = answer.Deserialize<EventProfile>(ResourceManager.JsonOptions);
 			}
 		});
 		Network_GetSegmentProfile();
@@ -114,11 +134,52 @@ public class GameMain : SingletonMonoBehaviour<GameMain>
 	}
 
 	/// <summary>
-	/// SE・ボイスの再生（音は出ないので記録だけ）
+	/// SE・ボイスの再生（音は出ないので記録だけ）。SE が OFF の時は鳴らさない
 	/// </summary>
 	public void PlaySe(string a_key, int a_channel)
 	{
-		JALTAROLog.D("PlaySe " + a_key);
+		if (mOptions.SEEnable)
+		{
+			JALTAROLog.D("PlaySe " + a_key);
+		}
+	}
+
+	public void ToggleBGM()
+	{
+		mOptions.BGMEnable = !mOptions.BGMEnable;
+	}
+
+	public void ToggleSE()
+	{
+		mOptions.SEEnable = !mOptions.SEEnable;
+	}
+
+	public void ToggleComboCutIn()
+	{
+		mOptions.ComboCutIn = !mOptions.ComboCutIn;
+	}
+
+	public void ToggleNOTIFICATION()
+	{
+		mOptions.UseNotification = !mOptions.UseNotification;
+	}
+
+	/// <summary>
+	/// イベントが終了時刻を過ぎたか（日程に無いイベントも終わったものとする）
+	/// </summary>
+	public bool IsSeasonEventExpired(int a_eventID)
+	{
+		SeasonEventSettings setting = mEventProfile.SeasonEventList.Find(s => s.EventID == a_eventID);
+		return setting == null || setting.EndTime < DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+	}
+
+	/// <summary>
+	/// オプション設定を書く
+	/// </summary>
+	public void SaveOptions()
+	{
+		Directory.CreateDirectory(Application.persistentDataPath);
+		File.WriteAllText(OptionsPath, JsonSerializer.Serialize(mOptions, ResourceManager.JsonOptions));
 	}
 
 	/// <summary>

@@ -38,6 +38,29 @@ public static class ResourceManager
 	}
 
 	/// <summary>
+	/// アトラスの非同期読み込み。読み終わる（LoadState が DONE になる）のは後のフレーム
+	/// </summary>
+	public static ResImage LoadImageAsync(string a_key)
+	{
+		ResImage res;
+		if (!mImageDict.TryGetValue(a_key, out res))
+		{
+			res = new ResImage();
+			res.Image = new JALTAROImage(a_key);
+			res.LoadState = ResourceInstance.LOADSTATE.LOADING;
+			SingletonMonoBehaviour<GameMain>.Instance.StartCoroutine(FinishLoad(a_key, res));
+		}
+		return res;
+	}
+
+	private static IEnumerator FinishLoad(string a_key, ResImage a_res)
+	{
+		yield return 0;
+		a_res.LoadState = ResourceInstance.LOADSTATE.DONE;
+		mImageDict[a_key] = a_res;
+	}
+
+	/// <summary>
 	/// バイナリファイルを読み込み、読み込み処理に渡す
 	/// </summary>
 	public static void LoadBinaryFile(string a_filename, Func<JALTAROBinaryReader, IEnumerator> a_onLoad)

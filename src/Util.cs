@@ -10,6 +10,19 @@ public static class Util
 		NORMAL,
 	}
 
+	public static ScreenOrientation ScreenOrientation
+	{
+		get { return Screen.orientation; }
+	}
+
+	/// <summary>
+	/// UI の座標での画面の大きさ
+	/// </summary>
+	public static Vector2 LogScreenSize()
+	{
+		return new Vector2(Screen.width, Screen.height);
+	}
+
 	public static GameObject CreateGameObject(string name, GameObject parent)
 	{
 		GameObject go = new GameObject(name);
@@ -57,14 +70,21 @@ public static class Util
 
 	public static void SetImageButtonInfo(UIButton button, string normal, string pressed, string hover, int depth, Vector3 pos, Vector3 scale)
 	{
+		SetImageButtonGraphic(button, normal, pressed, hover);
+		button.GetComponent<UISprite>().depth = depth;
+		button.transform.localPosition = pos;
+		button.transform.localScale = scale;
+	}
+
+	/// <summary>
+	/// ボタンの絵を替える
+	/// </summary>
+	public static void SetImageButtonGraphic(UIButton button, string normal, string pressed, string hover)
+	{
 		button.normalSprite = normal;
 		button.pressedSprite = pressed;
 		button.hoverSprite = hover;
-		UISprite sprite = button.GetComponent<UISprite>();
-		sprite.spriteName = normal;
-		sprite.depth = depth;
-		button.transform.localPosition = pos;
-		button.transform.localScale = scale;
+		button.GetComponent<UISprite>().spriteName = normal;
 	}
 
 	/// <summary>

@@ -1,0 +1,6 @@
+/// <summary>
+/// リンクバナーの取得要求
+/// </summary>
+public class LinkBannerRequest
+{
+}

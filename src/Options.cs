@@ -1,0 +1,10 @@
+/// <summary>
+/// ユーザーのオプション設定（options.json に保存する）
+/// </summary>
+public class Options
+{
+	public bool BGMEnable = true;
+	public bool SEEnable = true;
+	public bool ComboCutIn = true;
+	public bool UseNotification = true;
+}

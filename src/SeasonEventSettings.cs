@@ -1,0 +1,9 @@
+/// <summary>
+/// サーバー側のイベント一つ（開始・終了は Unix 時刻の秒）
+/// </summary>
+public class SeasonEventSettings
+{
+	public int EventID;
+	public long StartTime;
+	public long EndTime;
+}

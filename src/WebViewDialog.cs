@@ -1,0 +1,6 @@
+/// <summary>
+/// Web ページを出すダイアログ
+/// </summary>
+public class WebViewDialog : DialogBase
+{
+}
