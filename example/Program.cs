@@ -9,7 +9,7 @@ public static class Program
 	{
 		if (args.Length == 0)
 		{
-			Console.WriteLine("usage: TARGET [NAME]   targets: Effect NAME, Attention, ShopDialog [BOOSTER_ID], SelectOptionDialog, EventEntranceDialog, SeriesNoticeDialog [SERIES]");
+			Console.WriteLine("usage: TARGET [NAME]   targets: Effect NAME, Attention, ShopDialog [BOOSTER_ID], SelectOptionDialog, EventEntranceDialog, SeriesNoticeDialog [SERIES], GiftDialog");
 			return 1;
 		}
 		Scene.Start();

@@ -62,6 +62,11 @@ public static class Scene
 			notice.SetCallback((item, series) => Console.WriteLine("closed: " + item + " " + series));
 			opened = notice;
 			break;
+		case "GiftDialog":
+			GiftDialog gift = Util.CreateGameObject("GiftDialog", camera).AddComponent<GiftDialog>();
+			gift.SetClosedCallback((stageOpen, friendHelp, friendHelpSuccess) => Console.WriteLine("closed: stageOpen=" + stageOpen + " friendHelp=" + friendHelp + " friendHelpSuccess=" + friendHelpSuccess));
+			opened = gift;
+			break;
 		default:
 			Console.WriteLine("unknown target: " + target);
 			return null;

@@ -22,6 +22,24 @@ public class GameMain : SingletonMonoBehaviour<GameMain>
 		CONNECT_TITLE,
 	}
 
+	/// <summary>
+	/// ギフトダイアログのタブ
+	/// </summary>
+	public enum GiftUIMode
+	{
+		NONE,
+		RECEIVE,
+		SEND,
+		RESCUE,
+	}
+
+	/// <summary>
+	/// サーバーから取り直すまでの間隔（分）
+	/// </summary>
+	public static int GET_GIFT_FREQ = 10;
+	public static int GET_FRIEND_FREQ = 60;
+	public static int GET_APPLY_FREQ = 10;
+
 	private static UIFont mFont;
 
 	// 通信結果
@@ -43,6 +61,21 @@ public class GameMain : SingletonMonoBehaviour<GameMain>
 	public Options mOptions = new Options();
 	public EventProfile mEventProfile = new EventProfile();
 	public EventData mEventData = new EventData();
+	public List<CompanionData> mCompanionData = new List<CompanionData>();
+	public List<AccessoryData> mAccessoryData = new List<AccessoryData>();
+	public FBUserManager mFbUserMngGift = new FBUserManager();
+	/// <summary>
+	/// ギフトダイアログで最初に開くタブ（開いたら NONE に戻す）
+	/// </summary>
+	public GiftUIMode FirstGiftTab;
+	/// <summary>
+	/// フレンド申請を受けてフレンドが増えた
+	/// </summary>
+	public bool AddedNewFriend;
+	/// <summary>
+	/// 遊ぶために受けたフレンドヘルプの依頼
+	/// </summary>
+	public GiftItem mFriendHelpGift;
 
 	/// <summary>
 	/// このフレームにバックキーが押されたか
@@ -88,6 +121,8 @@ public class GameMain : SingletonMonoBehaviour<GameMain>
 		}
 		mBoosterData = ResourceManager.LoadJson<List<BoosterData>>("BoosterData.json");
 		mEventData = ResourceManager.LoadJson<EventData>("EventData.json");
+		mCompanionData = ResourceManager.LoadJson<List<CompanionData>>("CompanionData.json");
+		mAccessoryData = ResourceManager.LoadJson<List<AccessoryData>>("AccessoryData.json");
 	}
 
 	/// <summary>
@@ -119,6 +154,233 @@ public class GameMain : SingletonMonoBehaviour<GameMain>
 	public void Update()
 	{
 		mBackKeyTrg = Input.GetKeyDown(KeyCode.Escape);
+		if (mUserAuthCheckDone && mUserAuthSucceed)
+		{
+			Network_GetMail();
+		}
+	}
+
+	/// <summary>
+	/// 前回から間隔が過ぎていれば、ギフト・フレンド・フレンド申請をサーバーから取ってくる
+	/// </summary>
+	private void Network_GetMail()
+	{
+		DateTime now = DateTime.Now;
+		PlayerData data = mPlayer.Data;
+		if ((now - data.LastGetGiftTime).TotalMinutes >= GET_GIFT_FREQ)
+		{
+			data.LastGetGiftTime = now;
+			Network.Post("GetGift", null, AddRemoteGifts);
+		}
+		if ((now - data.LastGetApplyTime).TotalMinutes >= GET_APPLY_FREQ)
+		{
+			data.LastGetApplyTime = now;
+			Network.Post("GetApply", null, AddRemoteGifts);
+		}
+		if ((now - data.LastGetFriendTime).TotalMinutes >= GET_FRIEND_FREQ)
+		{
+			data.LastGetFriendTime = now;
+			Network.Post("GetFriend", null, (code, answer) => {
+				if (code == 0)
+				{
+					mPlayer.Friends.Clear();
+					foreach (MyFriendData friend in answer.Deserialize<List<MyFriendData>>(ResourceManager.JsonOptions))
+					{
+						mPlayer.Friends[friend.UUID] = new MyFriend { Data = friend };
+					}
+					Save();
+				}
+			});
+		}
+	}
+
+	/// <summary>
+	/// サーバーから届いたギフトをメールボックスに入れる（サーバーのギフトIDで重ならないようにする）。
+	/// 送り主の無いものは運営から
+	/// </summary>
+	private void AddRemoteGifts(int a_code, JsonNode a_answer)
+	{
+		if (a_code != 0)
+		{
+			return;
+		}
+		foreach (GiftItemData data in a_answer.Deserialize<List<GiftItemData>>(ResourceManager.JsonOptions))
+		{
+			if (data.RemoteTimeEpoch != 0)
+			{
+				data.CreateTime = data.GetRemoteTimeToLocal();
+			}
+			GiftItem gift = new GiftItem(data.FromID == 0 ? GiftMailType.SUPPORT : GiftMailType.REMOTE);
+			gift.Data = data;
+			mPlayer.Gifts["R" + data.RemoteID] = gift;
+		}
+		Save();
+	}
+
+	/// <summary>
+	/// そのタブに見ていないものがあれば a_mode、無ければ NONE（送るタブはハートを送れるフレンドがいる時）
+	/// </summary>
+	public GiftUIMode CheckShowGiftDialog(GiftUIMode a_mode)
+	{
+		if (a_mode == GiftUIMode.SEND)
+		{
+			return GetHeartSendableFriends().Count > 0 ? a_mode : GiftUIMode.NONE;
+		}
+		foreach (GiftItem gift in mPlayer.Gifts.Values)
+		{
+			if (gift.Modified && (a_mode == GiftUIMode.RESCUE ? CheckCorrectRescueGiftItem(gift) : CheckCorrectReceiveGiftItem(gift)))
+			{
+				return a_mode;
+			}
+		}
+		return GiftUIMode.NONE;
+	}
+
+	/// <summary>
+	/// タブのギフトを見たことにする（セーブは呼び出し元）
+	/// </summary>
+	public void ClearModifiedGifts(GiftUIMode a_mode)
+	{
+		foreach (GiftItem gift in mPlayer.Gifts.Values)
+		{
+			if (a_mode == GiftUIMode.RESCUE ? CheckCorrectRescueGiftItem(gift) : CheckCorrectReceiveGiftItem(gift))
+			{
+				gift.Modified = false;
+			}
+		}
+	}
+
+	/// <summary>
+	/// 受け取りタブに出せるギフト（依頼・返事ではなく、期限内）
+	/// </summary>
+	public bool CheckCorrectReceiveGiftItem(GiftItem a_gift)
+	{
+		switch (a_gift.GiftItemCategory)
+		{
+		case Def.ITEM_CATEGORY.FRIEND_REQ:
+		case Def.ITEM_CATEGORY.ROADBLOCK_REQ:
+		case Def.ITEM_CATEGORY.ROADBLOCK_RES:
+		case Def.ITEM_CATEGORY.STAGEHELP_REQ:
+			return false;
+		}
+		return Enum.IsDefined(a_gift.GiftItemCategory) && DateTimeUtil.GetDate(a_gift.Data.CreateTime).AddDays(Constants.GIFT_EXPIRED) > DateTime.Now;
+	}
+
+	/// <summary>
+	/// 救出タブに出せるギフト（依頼。フレンド申請は期限内のもの）
+	/// </summary>
+	public bool CheckCorrectRescueGiftItem(GiftItem a_gift)
+	{
+		switch (a_gift.GiftItemCategory)
+		{
+		case Def.ITEM_CATEGORY.FRIEND_REQ:
+			return DateTimeUtil.BetweenDays0(a_gift.Data.CreateTime, DateTime.Now) < Constants.GIFT_EXPIRED_FRIEND_REQ_FREQ;
+		case Def.ITEM_CATEGORY.ROADBLOCK_REQ:
+		case Def.ITEM_CATEGORY.STAGEHELP_REQ:
+			return true;
+		}
+		return false;
+	}
+
+	/// <summary>
+	/// 今ハートを送れるフレンド（前に送ってから HEART_SEND_FREQ 時間が過ぎた）
+	/// </summary>
+	public List<MyFriend> GetHeartSendableFriends()
+	{
+		List<MyFriend> friends = new List<MyFriend>();
+		foreach (MyFriend friend in mPlayer.Friends.Values)
+		{
+			if ((DateTime.Now - mPlayer.GetSendData(friend.Data.UUID).LastHeartSendTime).TotalHours >= Constants.HEART_SEND_FREQ)
+			{
+				friends.Add(friend);
+			}
+		}
+		return friends;
+	}
+
+	public AccessoryData GetAccessoryData(int a_index)
+	{
+		return mAccessoryData[a_index];
+	}
+
+	public List<AccessoryData> GetAccessoryByType(AccessoryData.ACCESSORY_TYPE a_type)
+	{
+		return mAccessoryData.FindAll(a => a.AccessoryType == a_type);
+	}
+
+	/// <summary>
+	/// 壁紙のピース
+	/// </summary>
+	public List<AccessoryData> GetWallPaperPieces(int a_wallPaperIndex)
+	{
+		return mAccessoryData.FindAll(a => a.AccessoryType == AccessoryData.ACCESSORY_TYPE.WALL_PAPER_PIECE && a.GetWallPaperIndex() == a_wallPaperIndex);
+	}
+
+	/// <summary>
+	/// ロードブロックに着いた時にもらえるアクセサリ
+	/// </summary>
+	public List<AccessoryData> GetRoadBlockAccessory(int a_reachLevel)
+	{
+		return mAccessoryData.FindAll(a => a.RoadBlockLevel == a_reachLevel);
+	}
+
+	/// <summary>
+	/// シリーズのマップのデータ
+	/// </summary>
+	public static SMMapPageData GetSeriesMapPageData(Def.SERIES a_series)
+	{
+		SMMapPageData page = new SMMapPageData();
+		foreach (SMRoadBlockSetting roadBlock in ResourceManager.LoadJson<Dictionary<Def.SERIES, List<SMRoadBlockSetting>>>("MapPageData.json")[a_series])
+		{
+			page.RoadBlockDataList[roadBlock.RoadBlockID] = roadBlock;
+		}
+		return page;
+	}
+
+	/// <summary>
+	/// ブースターを手に入れた記録（理由つき）
+	/// </summary>
+	public void GetBoost(int a_num, int a_price, int a_getwhy, int a_kind)
+	{
+		JALTAROLog.D(string.Format("GetBoost kind={0} num={1} why={2}", (Def.BOOSTER_KIND)a_kind, a_num, a_getwhy));
+	}
+
+	private void AddAchievement(string a_name)
+	{
+		int count;
+		mPlayer.Achievements.TryGetValue(a_name, out count);
+		mPlayer.Achievements[a_name] = count + 1;
+	}
+
+	/// <summary>
+	/// フレンドヘルプの依頼をゲームに渡す（そのステージを遊ぶ）
+	/// </summary>
+	public void SetFriendHelp(GiftItem a_gift)
+	{
+		mFriendHelpGift = a_gift;
+	}
+
+	public void AchievementFriendHeart(int a_uuid)
+	{
+		AddAchievement("FriendHeart");
+	}
+
+	public void AchievementFriendRoadblock(int a_uuid)
+	{
+		AddAchievement("FriendRoadblock");
+	}
+
+	public void AchievementPartnerUnlock()
+	{
+		AddAchievement("PartnerUnlock");
+	}
+
+	public static void SafeDestroy(GameObject a_go)
+	{
+		if (a_go != null)
+		{
+			Destroy(a_go);
+		}
 	}
 
 	/// <summary>
@@ -136,7 +398,7 @@ public class GameMain : SingletonMonoBehaviour<GameMain>
 	/// <summary>
 	/// SE・ボイスの再生（音は出ないので記録だけ）。SE が OFF の時は鳴らさない
 	/// </summary>
-	public void PlaySe(string a_key, int a_channel)
+	public void PlaySe(string a_key, int a_channel = -1)
 	{
 		if (mOptions.SEEnable)
 		{
@@ -171,6 +433,21 @@ public class GameMain : SingletonMonoBehaviour<GameMain>
 	{
 		SeasonEventSettings setting = mEventProfile.SeasonEventList.Find(s => s.EventID == a_eventID);
 		return setting == null || setting.EndTime < DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+	}
+
+	/// <summary>
+	/// SNS のIDと名前をオプションに入れる。変わったら true
+	/// </summary>
+	public static bool UpdateOptions(BIJSNS a_sns, string a_id, string a_name)
+	{
+		Options options = Instance.mOptions;
+		if (a_sns.Kind != SNS.Facebook || (options.FbID == a_id && options.FbName == a_name))
+		{
+			return false;
+		}
+		options.FbID = a_id;
+		options.FbName = a_name;
+		return true;
 	}
 
 	/// <summary>

@@ -3403,7 +3403,7 @@ public class GiftDialog : DialogBase
                 case AccessoryData.ACCESSORY_TYPE.PARTNER:
                     // パートナー
                     CompanionData companionCharacter = null;
-                    int charaid = a_id;
+                    int charaid = int.Parse(accData.GotID);
                     // A partner that is already owned gets no text or icon.
                     if (mGame.mPlayer.IsCompanionUnlock(charaid) == false)
                     {

@@ -6,6 +6,56 @@ using System.Text.Json.Serialization;
 /// </summary>
 public class Player
 {
+	public enum NOTIFICATION_STATUS
+	{
+		NONE,
+		NOTIFY,
+	}
+
+	public enum STAGE_STATUS
+	{
+		LOCK,
+		UNLOCK,
+		CLEAR,
+	}
+
+	public int UUID;
+	public string NickName = "Player";
+	public long ServerTime;
+	public PlayerData Data = new PlayerData();
+	/// <summary>
+	/// メールボックス
+	/// </summary>
+	public Dictionary<string, GiftItem> Gifts = new Dictionary<string, GiftItem>();
+	public Dictionary<int, MyFriend> Friends = new Dictionary<int, MyFriend>();
+	/// <summary>
+	/// フレンドごとの送信の記録
+	/// </summary>
+	public Dictionary<int, PlayerSendData> SendInfo = new Dictionary<int, PlayerSendData>();
+	/// <summary>
+	/// NEW を出し終えたフレンド
+	/// </summary>
+	public List<int> NotifiedFriends = new List<int>();
+	public List<int> Companions = new List<int>();
+	public List<int> Skins = new List<int>();
+	public List<PlayerClearData> ClearData = new List<PlayerClearData>();
+	/// <summary>
+	/// 実績の数
+	/// </summary>
+	public Dictionary<string, int> Achievements = new Dictionary<string, int>();
+	public int CurrentLevel = 1;
+	/// <summary>
+	/// クリアした一番先のステージ番号
+	/// </summary>
+	public int ClearedStageNo;
+	public int TotalStars;
+	public int LifeCount = Constants.MAX_LIFE;
+	public int GrowUp;
+	public int GrowUpPiece;
+	public int HeartUpPiece;
+	public int RoadBlockKey;
+	public int RoadBlockTicket;
+	public long TotalTrophy;
 	/// <summary>
 	/// 有償ジェム
 	/// </summary>
@@ -18,6 +68,16 @@ public class Player
 	/// 買ったブースターの数
 	/// </summary>
 	public Dictionary<Def.BOOSTER_KIND, int> BoosterNum = new Dictionary<Def.BOOSTER_KIND, int>();
+	/// <summary>
+	/// もらったブースターの数
+	/// </summary>
+	public Dictionary<Def.BOOSTER_KIND, int> FreeBoosterNum = new Dictionary<Def.BOOSTER_KIND, int>();
+
+	[JsonIgnore]
+	public int MaxLifeCount
+	{
+		get { return Constants.MAX_LIFE; }
+	}
 
 	/// <summary>
 	/// 所持ジェムの合計
@@ -48,15 +108,156 @@ public class Player
 		return a_limit <= 0 || a_count < a_limit;
 	}
 
+	/// <summary>
+	/// 買ったものともらったものを合わせたブースターの数
+	/// </summary>
 	public int GetBoosterNum(Def.BOOSTER_KIND a_kind)
 	{
+		return Count(BoosterNum, a_kind) + Count(FreeBoosterNum, a_kind);
+	}
+
+	private static int Count(Dictionary<Def.BOOSTER_KIND, int> a_nums, Def.BOOSTER_KIND a_kind)
+	{
 		int num;
-		BoosterNum.TryGetValue(a_kind, out num);
+		a_nums.TryGetValue(a_kind, out num);
 		return num;
 	}
 
 	public void AddBoosterNum(Def.BOOSTER_KIND a_kind, int a_num)
 	{
-		BoosterNum[a_kind] = System.Math.Min(GetBoosterNum(a_kind) + a_num, Constants.HAVE_LIMIT_SD);
+		BoosterNum[a_kind] = System.Math.Min(Count(BoosterNum, a_kind) + a_num, Constants.HAVE_LIMIT_SD);
+	}
+
+	public void AddFreeBoosterNum(Def.BOOSTER_KIND a_kind, int a_num)
+	{
+		FreeBoosterNum[a_kind] = System.Math.Min(Count(FreeBoosterNum, a_kind) + a_num, Constants.HAVE_LIMIT_SD);
+	}
+
+	/// <summary>
+	/// もらったものから先に減らす
+	/// </summary>
+	public void SubBoosterNum(Def.BOOSTER_KIND a_kind, int a_num)
+	{
+		int free = System.Math.Min(Count(FreeBoosterNum, a_kind), a_num);
+		FreeBoosterNum[a_kind] = Count(FreeBoosterNum, a_kind) - free;
+		BoosterNum[a_kind] = System.Math.Max(Count(BoosterNum, a_kind) - (a_num - free), 0);
+	}
+
+	public void AddLifeCount(int a_num)
+	{
+		LifeCount += a_num;
+	}
+
+	public void AddGrowup(int a_num) { GrowUp += a_num; }
+	public void SubGrowup(int a_num) { GrowUp -= a_num; }
+	public void AddGrowupPiece(int a_num) { GrowUpPiece += a_num; }
+	public void SubGrowupPiece(int a_num) { GrowUpPiece -= a_num; }
+	public void AddHeartPiece(int a_num) { HeartUpPiece += a_num; }
+	public void SubHeartPiece(int a_num) { HeartUpPiece -= a_num; }
+	public void AddRoadBlockKey(int a_num) { RoadBlockKey += a_num; }
+	public void SubRoadBlockKey(int a_num) { RoadBlockKey -= a_num; }
+	public void AddRoadBlockTicket(int a_num) { RoadBlockTicket += a_num; }
+	public void SubRoadBlockTicket(int a_num) { RoadBlockTicket -= a_num; }
+	public void AddTrophy(int a_num) { TotalTrophy += a_num; }
+	public void SubTrophy(int a_num) { TotalTrophy -= a_num; }
+
+	public void RemoveGift(GiftItem a_gift)
+	{
+		foreach (KeyValuePair<string, GiftItem> entry in Gifts)
+		{
+			if (entry.Value == a_gift)
+			{
+				Gifts.Remove(entry.Key);
+				return;
+			}
+		}
+	}
+
+	/// <summary>
+	/// ハートを送った時刻を記録する（次に送れるのは HEART_SEND_FREQ 時間後）
+	/// </summary>
+	public void UpdateSendHeart(int a_uuid)
+	{
+		GetSendData(a_uuid).LastHeartSendTime = System.DateTime.Now;
+	}
+
+	public PlayerSendData GetSendData(int a_uuid)
+	{
+		PlayerSendData data;
+		if (!SendInfo.TryGetValue(a_uuid, out data))
+		{
+			data = new PlayerSendData { UUID = a_uuid, LastHeartSendTime = DateTimeUtil.UnitLocalTimeEpoch, LastFriendHelpRequestTime = DateTimeUtil.UnitLocalTimeEpoch };
+			SendInfo.Add(a_uuid, data);
+		}
+		return data;
+	}
+
+	public NOTIFICATION_STATUS GetNewFriendNotifyStatus(int a_uuid)
+	{
+		return NotifiedFriends.Contains(a_uuid) ? NOTIFICATION_STATUS.NONE : NOTIFICATION_STATUS.NOTIFY;
+	}
+
+	public void NewFriendNotified(int a_uuid)
+	{
+		NotifiedFriends.Add(a_uuid);
+	}
+
+	public bool IsCompanionUnlock(int a_companionID)
+	{
+		return Companions.Contains(a_companionID);
+	}
+
+	/// <summary>
+	/// ギフトでもらったアクセサリ。パートナーならそのパートナーも手に入る
+	/// </summary>
+	public void AddAccessoryFromGift(AccessoryData a_data)
+	{
+		AddAccessory(a_data);
+		if (a_data.AccessoryType == AccessoryData.ACCESSORY_TYPE.PARTNER && !IsCompanionUnlock(a_data.GetCompanionID()))
+		{
+			Companions.Add(a_data.GetCompanionID());
+		}
+	}
+
+	public void AddAccessory(AccessoryData a_data)
+	{
+		if (!Data.Accessories.Contains(a_data.Index))
+		{
+			Data.Accessories.Add(a_data.Index);
+		}
+	}
+
+	public void UnlockSkin(int a_skinID)
+	{
+		if (!Skins.Contains(a_skinID))
+		{
+			Skins.Add(a_skinID);
+		}
+	}
+
+	/// <summary>
+	/// クリアの記録。同じステージの記録は星の多い方を残す
+	/// </summary>
+	public void AddStageClearData(PlayerClearData a_data)
+	{
+		PlayerClearData old = ClearData.Find(c => c.Series == a_data.Series && c.StageNo == a_data.StageNo && c.GetType() == a_data.GetType());
+		if (old == null)
+		{
+			ClearData.Add(a_data);
+			TotalStars += a_data.GotStars;
+		}
+		else if (old.GotStars < a_data.GotStars)
+		{
+			TotalStars += a_data.GotStars - old.GotStars;
+			old.GotStars = a_data.GotStars;
+		}
+	}
+
+	/// <summary>
+	/// フレンドに手伝ってもらってクリアしたステージまで進める
+	/// </summary>
+	public void SetClearStageInfo(int a_stageNo)
+	{
+		ClearedStageNo = System.Math.Max(ClearedStageNo, a_stageNo);
 	}
 }

@@ -14,11 +14,15 @@ public class SMVerticalList : MonoBehaviour
 	/// </summary>
 	public bool initilized;
 	public UIScrollView mListScrollView;
+	/// <summary>
+	/// セルを並べるグリッド（セルの大きさ）
+	/// </summary>
+	public UIGrid mList;
+	public List<SMVerticalListItem> items;
 
 	private SMVerticalListInfo mInfo;
-	private List<SMVerticalListItem> mItems;
-	private GameObject mContents;
 	private UISprite mScrollBar;
+	private Dictionary<GameObject, SMVerticalListItem> mCells = new Dictionary<GameObject, SMVerticalListItem>();
 
 	public static SMVerticalList Make(GameObject parent, MonoBehaviour owner, SMVerticalListInfo info, List<SMVerticalListItem> items, float x, float y, int depth, bool a_fitHeight, UIScrollView.Movement movement, bool a_scrollBar, bool a_clip)
 	{
@@ -26,10 +30,13 @@ public class SMVerticalList : MonoBehaviour
 		go.transform.localPosition = new Vector3(x, y, 0);
 		SMVerticalList list = go.AddComponent<SMVerticalList>();
 		list.mInfo = info;
-		list.mItems = items;
+		list.items = items;
 		list.mListScrollView = go.AddComponent<UIScrollView>();
 		list.mListScrollView.movement = movement;
-		list.mContents = Util.CreateGameObject("Contents", go);
+		list.mList = Util.CreateGameObject("Contents", go).AddComponent<UIGrid>();
+		bool horizontal = movement == UIScrollView.Movement.Horizontal;
+		list.mList.cellWidth = horizontal ? info.CellSize : info.PortraitWidth / System.Math.Max(info.PortraitColumns, 1);
+		list.mList.cellHeight = horizontal ? info.PortraitHeight : info.CellSize;
 		if (a_scrollBar || info.ScrollBar != 0)
 		{
 			list.mScrollBar = Util.CreateSprite("ScrollBar", go, ResourceManager.LoadImage("HUD").Image);
@@ -40,24 +47,65 @@ public class SMVerticalList : MonoBehaviour
 
 	private void Start()
 	{
+		Reconstruct();
+		initilized = true;
+	}
+
+	/// <summary>
+	/// セルを全部作り直す
+	/// </summary>
+	public void Reconstruct()
+	{
+		foreach (GameObject cell in mCells.Keys)
+		{
+			Destroy(cell);
+		}
+		mCells.Clear();
 		bool horizontal = mListScrollView.movement == UIScrollView.Movement.Horizontal;
 		int columns = System.Math.Max(mInfo.PortraitColumns, 1);
 		SMVerticalListItem lastItem = null;
-		for (int i = 0; i < mItems.Count; i++)
+		for (int i = 0; i < items.Count; i++)
 		{
-			GameObject cell = Util.CreateGameObject("Item" + i, mContents);
+			GameObject cell = Util.CreateGameObject("Item" + i, mList.gameObject);
 			float along = i / columns * mInfo.CellSize + mInfo.CellSize / 2.0f;
 			float across = (i % columns - (columns - 1) / 2.0f) * mInfo.PortraitWidth / columns;
 			cell.transform.localPosition = horizontal
 				? new Vector3(along - mInfo.PortraitWidth / 2, across, 0)
 				: new Vector3(across, mInfo.PortraitHeight / 2 - along, 0);
+			mCells.Add(cell, items[i]);
 			if (OnCreateItem != null)
 			{
-				OnCreateItem(cell, i, mItems[i], lastItem);
+				OnCreateItem(cell, i, items[i], lastItem);
 			}
-			lastItem = mItems[i];
+			lastItem = items[i];
 		}
-		initilized = true;
+	}
+
+	/// <summary>
+	/// 項目を除いて、残りを詰めて並べ直す
+	/// </summary>
+	public void RemoveListItem(SMVerticalListItem a_item)
+	{
+		if (items.Remove(a_item) && initilized)
+		{
+			Reconstruct();
+		}
+	}
+
+	/// <summary>
+	/// セル（またはその中のボタン）の項目
+	/// </summary>
+	public SMVerticalListItem FindListItem(GameObject go)
+	{
+		for (Transform t = go.transform; t != null; t = t.parent)
+		{
+			SMVerticalListItem item;
+			if (mCells.TryGetValue(t.gameObject, out item))
+			{
+				return item;
+			}
+		}
+		return null;
 	}
 
 	/// <summary>
@@ -76,7 +124,7 @@ public class SMVerticalList : MonoBehaviour
 		}
 		SMVerticalList list = cell.parent.parent.gameObject.GetComponent<SMVerticalList>();
 		Vector3 pos = cell.localPosition;
-		list.mContents.transform.localPosition = list.mListScrollView.movement == UIScrollView.Movement.Horizontal
+		list.mList.transform.localPosition = list.mListScrollView.movement == UIScrollView.Movement.Horizontal
 			? new Vector3(-pos.x, 0, 0)
 			: new Vector3(0, -pos.y, 0);
 	}

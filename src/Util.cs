@@ -48,7 +48,7 @@ public static class Util
 		return sprite;
 	}
 
-	public static void SetSpriteInfo(UISprite sprite, string spriteName, int depth, Vector3 pos, Vector3 scale, bool flip, UIWidget.Pivot pivot = UIWidget.Pivot.Center)
+	public static void SetSpriteInfo(UISprite sprite, string spriteName, int depth, Vector3 pos, Vector3 scale, bool flip = false, UIWidget.Pivot pivot = UIWidget.Pivot.Center)
 	{
 		sprite.spriteName = spriteName;
 		sprite.depth = depth;
@@ -125,5 +125,23 @@ public static class Util
 	public static string MakeLText(string key, params object[] args)
 	{
 		return string.Format(Localization.Get(key), args);
+	}
+
+	/// <summary>
+	/// ぷるんと動かない画像ボタン（タブなど）
+	/// </summary>
+	public static UIButton CreateImageButton(string name, GameObject parent, JALTAROImage atlas)
+	{
+		return CreateSprite(name, parent, atlas).gameObject.AddComponent<UIButton>();
+	}
+
+	public static void SetImageButtonGpathic(UIButton button, string normal, string pressed, string hover)
+	{
+		SetImageButtonGraphic(button, normal, pressed, hover);
+	}
+
+	public static void SetImageButtonColor(UIButton button, Color color)
+	{
+		button.GetComponent<UISprite>().color = color;
 	}
 }

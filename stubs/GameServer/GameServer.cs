@@ -14,6 +14,10 @@ public static class GameServer
 	public const int UNKNOWN_REQUEST = 404;
 	public const int NOT_ENOUGH_DOLLAR = 4001;
 	public const int PURCHASE_LIMIT = 4002;
+	public const int FRIEND_LIST_FULL = 15000;
+	/// <summary>A gift of free gems: a consumable (category 1) of kind 4.</summary>
+	private const int SUB_CURRENCY_CATEGORY = 1;
+	private const int SUB_CURRENCY_KIND = 4;
 
 	private static JsonObject sState;
 	private static Dictionary<string, int> sErrors = new Dictionary<string, int>();
@@ -31,6 +35,16 @@ public static class GameServer
 			if (sState == null)
 			{
 				sState = JsonNode.Parse(File.ReadAllText(SeedPath)).AsObject();
+				// Mail with no time in the seed is stamped now, as the server stamps the mail it makes.
+				foreach (string box in new[] { "gifts", "applies" })
+				{
+					foreach (JsonNode gift in (JsonArray)sState[box] ?? new JsonArray())
+					{
+						gift["RemoteTimeEpoch"] = gift["RemoteTimeEpoch"] ?? DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+					}
+				}
+				sState["delivered"] = new JsonArray();
+				sState["mailboxes"] = new JsonObject();
 			}
 			return sState;
 		}
@@ -92,6 +106,25 @@ public static class GameServer
 			return BuyItem(user, args["shopItemID"].GetValue<int>(), out code);
 		case "ChargeGem":
 			return ChargeGem(user, args["productID"].GetValue<string>(), (string)args["receipt"], out code);
+		case "GetGift":
+		case "GetApply":
+			return Deliver(request == "GetGift" ? "gifts" : "applies");
+		case "GetFriend":
+			return State["friends"].DeepClone();
+		case "SubcurrencyCharge":
+			return SubcurrencyCharge(user, args["ids"].AsArray(), out code);
+		case "GiveGift":
+		case "GiveGiftAll":
+			foreach (JsonNode target in args["targets"].AsArray())
+			{
+				JsonObject boxes = State["mailboxes"].AsObject();
+				string key = target.ToString();
+				boxes[key] = boxes[key] ?? new JsonArray();
+				boxes[key].AsArray().Add(args["gift"].DeepClone());
+			}
+			return new JsonObject();
+		case "RegisterFriend":
+			return RegisterFriend(args["friend"].GetValue<int>(), out code);
 		}
 		code = UNKNOWN_REQUEST;
 		return null;
@@ -143,6 +176,69 @@ public static class GameServer
 			user["mc"] = user["mc"].GetValue<int>() + pack["GemAmount"].GetValue<int>();
 		}
 		return code == OK ? Gems(user) : null;
+	}
+
+	/// <summary>Hands over the mail of that box once: it moves to the delivered mail, where charges find it.</summary>
+	private static JsonNode Deliver(string box)
+	{
+		JsonArray mail = (JsonArray)State[box] ?? new JsonArray();
+		State[box] = new JsonArray();
+		foreach (JsonNode gift in mail)
+		{
+			State["delivered"].AsArray().Add(gift.DeepClone());
+		}
+		return mail;
+	}
+
+	/// <summary>Credits the free gems of delivered sub-currency gifts, once each; answers both balances.</summary>
+	private static JsonNode SubcurrencyCharge(JsonObject user, JsonArray ids, out int code)
+	{
+		code = UNKNOWN_REQUEST;
+		JsonArray delivered = State["delivered"].AsArray();
+		foreach (JsonNode id in ids)
+		{
+			JsonNode gift = null;
+			foreach (JsonNode row in delivered)
+			{
+				if (row["RemoteID"].GetValue<int>() == id.GetValue<int>() && row["ItemCategory"].GetValue<int>() == SUB_CURRENCY_CATEGORY && row["ItemKind"].GetValue<int>() == SUB_CURRENCY_KIND)
+				{
+					gift = row;
+				}
+			}
+			if (gift != null)
+			{
+				user["sc"] = user["sc"].GetValue<int>() + gift["Quantity"].GetValue<int>();
+				delivered.Remove(gift);
+				code = OK;
+			}
+		}
+		if (code != OK)
+		{
+			return null;
+		}
+		JsonObject answer = Gems(user);
+		answer["server_time"] = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+		return answer;
+	}
+
+	/// <summary>Adds the user who asked to the friends, unless the list is at its cap (friendMax).</summary>
+	private static JsonNode RegisterFriend(int uuid, out int code)
+	{
+		JsonArray friends = State["friends"].AsArray();
+		code = friends.Count >= (State["friendMax"]?.GetValue<int>() ?? 50) ? FRIEND_LIST_FULL : OK;
+		if (code == OK)
+		{
+			JsonNode profile = null;
+			foreach (JsonNode row in State["users"].AsArray())
+			{
+				if (row["UUID"].GetValue<int>() == uuid)
+				{
+					profile = row;
+				}
+			}
+			friends.Add(profile == null ? new JsonObject { ["UUID"] = uuid } : profile.DeepClone());
+		}
+		return code == OK ? new JsonObject() : null;
 	}
 
 	/// <summary>The row of the game's master data (shared with the server) whose key field has that value.</summary>

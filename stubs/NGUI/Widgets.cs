@@ -59,7 +59,7 @@ public class UISprite : UIBasicSprite
 
 public class UITexture : UIBasicSprite
 {
-	public Texture2D mainTexture { get; set; }
+	public Texture mainTexture { get; set; }
 }
 
 public class UILabel : UIWidget
@@ -165,4 +165,11 @@ public class UIScrollView : MonoBehaviour
 public class UIDragScrollView : MonoBehaviour
 {
 	public UIScrollView scrollView;
+}
+
+/// <summary>Lays out its children in cells of this size.</summary>
+public class UIGrid : MonoBehaviour
+{
+	public float cellWidth;
+	public float cellHeight;
 }

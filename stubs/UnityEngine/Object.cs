@@ -278,10 +278,18 @@ namespace UnityEngine
 					{
 						continue;
 					}
-					object result = m.Invoke(this, m.GetParameters().Length == 0 ? null : new object[] { value });
-					if (result is IEnumerator routine)
+					try
 					{
-						StartCoroutine(routine);
+						object result = m.Invoke(this, m.GetParameters().Length == 0 ? null : new object[] { value });
+						if (result is IEnumerator routine)
+						{
+							StartCoroutine(routine);
+						}
+					}
+					catch (TargetInvocationException e)
+					{
+						// As in Unity, an exception in a message is logged and the frame goes on.
+						Debug.LogError(e.InnerException);
 					}
 					return;
 				}

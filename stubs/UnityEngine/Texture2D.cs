@@ -1,16 +1,19 @@
-// Stand-in for Unity's Texture2D: it knows its size, read from a PNG's header; no pixels are drawn.
+// Stand-in for Unity's textures: a texture knows its size, read from a PNG's header; no pixels are drawn.
 namespace UnityEngine
 {
-	public class Texture2D : Object
+	public class Texture : Object
+	{
+		public int width { get; protected set; }
+		public int height { get; protected set; }
+	}
+
+	public class Texture2D : Texture
 	{
 		public Texture2D(int width, int height)
 		{
 			this.width = width;
 			this.height = height;
 		}
-
-		public int width { get; private set; }
-		public int height { get; private set; }
 
 		/// <summary>Takes the size of a PNG (from its IHDR chunk); false when the bytes are not a PNG.</summary>
 		public bool LoadImage(byte[] data)

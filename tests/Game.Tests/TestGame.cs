@@ -9,11 +9,16 @@ public static class TestGame
 {
 	public static StringWriter Output;
 
-	public static GameMain Start()
+	/// <param name="seed">changes the server's state before the game signs in</param>
+	public static GameMain Start(Action<System.Text.Json.Nodes.JsonObject> seed = null)
 	{
 		Environment.SetEnvironmentVariable("GAME_SAVE_DIR", Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid()));
 		GameServer.Reset();
 		AppStore.AnswerPaid = false;
+		if (seed != null)
+		{
+			seed(GameServer.State);
+		}
 		return Restart();
 	}
 

@@ -1,0 +1,9 @@
+/// <summary>
+/// パートナーのマスターデータ
+/// </summary>
+public class CompanionData
+{
+	public int index;
+	public string name;
+	public string iconName;
+}

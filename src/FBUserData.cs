@@ -1,0 +1,17 @@
+/// <summary>
+/// SNS ユーザーの写真
+/// </summary>
+public class FBUserData
+{
+	public enum STATE
+	{
+		DEFAULT,
+		LOADING,
+		SUCCESS,
+		FAILURE,
+	}
+
+	public STATE State = STATE.DEFAULT;
+	public UnityEngine.Texture2D Icon;
+	public float LoadStartTime;
+}

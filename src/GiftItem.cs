@@ -1,0 +1,42 @@
+using System;
+using System.Text.Json.Serialization;
+
+/// <summary>
+/// メールボックスの一通
+/// </summary>
+public class GiftItem
+{
+	public GiftItemData Data = new GiftItemData();
+	public GiftMailType MailType;
+	/// <summary>
+	/// まだ見ていない（タブの「！」の元）
+	/// </summary>
+	public bool Modified = true;
+
+	[JsonConstructor]
+	public GiftItem()
+	{
+	}
+
+	public GiftItem(GiftMailType a_type)
+	{
+		MailType = a_type;
+	}
+
+	[JsonIgnore]
+	public Def.ITEM_CATEGORY GiftItemCategory
+	{
+		get { return (Def.ITEM_CATEGORY)Data.ItemCategory; }
+	}
+
+	[JsonIgnore]
+	public DateTime RemoteTime
+	{
+		get { return Data.GetRemoteTimeToLocal(); }
+	}
+
+	public GiftMailType GetGiftSource()
+	{
+		return MailType;
+	}
+}

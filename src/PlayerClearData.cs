@@ -1,0 +1,10 @@
+/// <summary>
+/// ステージクリアの記録
+/// </summary>
+public class PlayerClearData
+{
+	public int StageNo;
+	public Def.SERIES Series;
+	public int HightScore;
+	public int GotStars;
+}

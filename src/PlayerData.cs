@@ -1,0 +1,49 @@
+using System;
+using System.Collections.Generic;
+
+/// <summary>
+/// プレイヤーの保存データ（マップの進み具合、取得時刻、アクセサリ）
+/// </summary>
+public class PlayerData
+{
+	public DateTime LastGetGiftTime = DateTimeUtil.UnitLocalTimeEpoch;
+	public DateTime LastGetFriendTime = DateTimeUtil.UnitLocalTimeEpoch;
+	public DateTime LastGetApplyTime = DateTimeUtil.UnitLocalTimeEpoch;
+	public DateTime LastGetSocialTime = DateTimeUtil.UnitLocalTimeEpoch;
+	/// <summary>
+	/// 持っているアクセサリの番号
+	/// </summary>
+	public List<int> Accessories = new List<int>();
+	/// <summary>
+	/// 新しく手に入れたと知らせ済みのアクセサリの数
+	/// </summary>
+	public int UnlockAccessoriesNoticeCount;
+	public Dictionary<Def.SERIES, PlayerMapData> MapData = new Dictionary<Def.SERIES, PlayerMapData>();
+	public Dictionary<int, PlayerEventData> EventData = new Dictionary<int, PlayerEventData>();
+
+	public void GetMapData(Def.SERIES a_series, out PlayerMapData a_data)
+	{
+		if (!MapData.TryGetValue(a_series, out a_data))
+		{
+			a_data = new PlayerMapData();
+		}
+	}
+
+	public void GetMapData(Def.SERIES a_series, int a_eventID, out PlayerEventData a_data)
+	{
+		if (!EventData.TryGetValue(a_eventID, out a_data))
+		{
+			a_data = new PlayerEventData();
+		}
+	}
+
+	public void SetMapData(Def.SERIES a_series, PlayerMapData a_data)
+	{
+		MapData[a_series] = a_data;
+	}
+
+	public void SetMapData(int a_eventID, PlayerEventData a_data)
+	{
+		EventData[a_eventID] = a_data;
+	}
+}

@@ -1,0 +1,18 @@
+/// <summary>
+/// 一つのイベントの進み具合（コースごと）
+/// </summary>
+public class PlayerEventData
+{
+	public const int COURSE_MAX = 4;
+
+	public int CourseID;
+	public PlayerMapData[] CourseData = new PlayerMapData[COURSE_MAX];
+
+	public PlayerEventData()
+	{
+		for (int i = 0; i < COURSE_MAX; i++)
+		{
+			CourseData[i] = new PlayerMapData();
+		}
+	}
+}

@@ -1,0 +1,24 @@
+using System.Collections.Generic;
+
+/// <summary>
+/// シリーズのマップのデータ
+/// </summary>
+public class SMMapPageData
+{
+	public Dictionary<int, SMRoadBlockSetting> RoadBlockDataList = new Dictionary<int, SMRoadBlockSetting>();
+
+	/// <summary>
+	/// そのステージに立つロードブロック（無ければ null）
+	/// </summary>
+	public SMRoadBlockSetting GetRoadBlock(int a_stage, int a_sub, int a_course)
+	{
+		foreach (SMRoadBlockSetting roadBlock in RoadBlockDataList.Values)
+		{
+			if (roadBlock.mStageNo == a_stage && a_sub == 0)
+			{
+				return roadBlock;
+			}
+		}
+		return null;
+	}
+}
