@@ -31,4 +31,8 @@ public class Constants
 	/// ライフの上限
 	/// </summary>
 	public const int MAX_LIFE = 5;
+	/// <summary>
+	/// パートナーのレベルの上限
+	/// </summary>
+	public const int MAX_CHARA_LEVEL = 10;
 }

@@ -146,5 +146,10 @@ public class Def
 		SplitStageNo(a_stageNo % 100000, out a_stage, out a_sub);
 	}
 
+	/// <summary>
+	/// パートナーが次のレベルに上がるのに要る経験値（レベル 1 から上限の一つ前まで）
+	/// </summary>
+	public static int[] CompanionXPTable = { 100, 200, 300, 400, 500, 600, 700, 800, 900 };
+
 	public static Color DEFAULT_MESSAGE_COLOR = new Color(0.35f, 0.2f, 0.1f, 1.0f);
 }

@@ -37,6 +37,11 @@ public class Player
 	/// </summary>
 	public List<int> NotifiedFriends = new List<int>();
 	public List<int> Companions = new List<int>();
+	/// <summary>
+	/// パートナーのレベルと、そのレベルでの経験値
+	/// </summary>
+	public Dictionary<int, int> CompanionLevel = new Dictionary<int, int>();
+	public Dictionary<int, int> CompanionXP = new Dictionary<int, int>();
 	public List<int> Skins = new List<int>();
 	public List<PlayerClearData> ClearData = new List<PlayerClearData>();
 	/// <summary>
@@ -208,6 +213,42 @@ public class Player
 	}
 
 	/// <summary>
+	/// パートナーを仲間にする（レベル 1 から）
+	/// </summary>
+	public void UnlockCompanion(int a_companionID)
+	{
+		if (!IsCompanionUnlock(a_companionID))
+		{
+			Companions.Add(a_companionID);
+			CompanionLevel[a_companionID] = 1;
+		}
+	}
+
+	public int GetCompanionLevel(int a_companionID)
+	{
+		int level;
+		return CompanionLevel.TryGetValue(a_companionID, out level) ? level : 1;
+	}
+
+	/// <summary>
+	/// レベルを決める（1 から MAX_CHARA_LEVEL まで）
+	/// </summary>
+	public void SetCompanionLevel(int a_companionID, int a_level)
+	{
+		CompanionLevel[a_companionID] = System.Math.Clamp(a_level, 1, Constants.MAX_CHARA_LEVEL);
+	}
+
+	public void AddCompanionLevel(int a_companionID, int a_levels)
+	{
+		SetCompanionLevel(a_companionID, GetCompanionLevel(a_companionID) + a_levels);
+	}
+
+	public void ClearCompanionXP(int a_companionID)
+	{
+		CompanionXP[a_companionID] = 0;
+	}
+
+	/// <summary>
 	/// ギフトでもらったアクセサリ。パートナーならそのパートナーも手に入る
 	/// </summary>
 	public void AddAccessoryFromGift(AccessoryData a_data)
@@ -215,7 +256,7 @@ public class Player
 		AddAccessory(a_data);
 		if (a_data.AccessoryType == AccessoryData.ACCESSORY_TYPE.PARTNER && !IsCompanionUnlock(a_data.GetCompanionID()))
 		{
-			Companions.Add(a_data.GetCompanionID());
+			UnlockCompanion(a_data.GetCompanionID());
 		}
 	}
 
