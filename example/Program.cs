@@ -9,7 +9,7 @@ public static class Program
 	{
 		if (args.Length == 0)
 		{
-			Console.WriteLine("usage: TARGET [NAME]   targets: Effect NAME, Attention, ShopDialog [BOOSTER_ID], SelectOptionDialog, EventEntranceDialog, SeriesNoticeDialog [SERIES], GiftDialog");
+			Console.WriteLine("usage: TARGET [NAME]   targets: Effect NAME, Attention, ShopDialog [BOOSTER_ID], SelectOptionDialog, EventEntranceDialog, SeriesNoticeDialog [SERIES], GiftDialog, DebugDialog");
 			return 1;
 		}
 		Scene.Start();
@@ -19,9 +19,14 @@ public static class Program
 		}
 		Console.WriteLine("opened " + args[0] + "; commands: tap NAME | tap PARENT/NAME | back | wait SECONDS | screen | quit");
 		string line;
-		while ((line = Console.ReadLine()) != null && Scene.Command(line))
+		while (!UnityEngine.Application.QuitRequested && (line = Console.ReadLine()) != null && Scene.Command(line))
 		{
 		}
+		if (UnityEngine.Application.QuitRequested)
+		{
+			Console.WriteLine("the game quit");
+		}
+		UnityEngine.EngineLoop.Quit();
 		return 0;
 	}
 }

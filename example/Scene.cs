@@ -13,6 +13,7 @@ public static class Scene
 		EngineLoop.Reset();
 		GameMain game = new GameObject("GameMain").AddComponent<GameMain>();
 		new GameObject("Camera").AddComponent<Camera>();
+		new GameObject("GameStateManager").AddComponent<GameStateManager>();
 		EngineLoop.Run(0.5f);
 		return game;
 	}
@@ -66,6 +67,11 @@ public static class Scene
 			GiftDialog gift = Util.CreateGameObject("GiftDialog", camera).AddComponent<GiftDialog>();
 			gift.SetClosedCallback((stageOpen, friendHelp, friendHelpSuccess) => Console.WriteLine("closed: stageOpen=" + stageOpen + " friendHelp=" + friendHelp + " friendHelpSuccess=" + friendHelpSuccess));
 			opened = gift;
+			break;
+		case "DebugDialog":
+			DebugDialog debug = Util.CreateGameObject("DebugDialog", camera).AddComponent<DebugDialog>();
+			debug.SetClosedCallback(item => Console.WriteLine("closed: " + item));
+			opened = debug;
 			break;
 		default:
 			Console.WriteLine("unknown target: " + target);
@@ -134,6 +140,10 @@ public static class Scene
 		{
 			Print(go, 0, sb);
 		}
+		foreach (string box in GUI.Drawn)
+		{
+			sb.Append("[IMGUI] ").Append(box.TrimEnd().Replace("\n", "\n        ")).Append('\n');
+		}
 		return sb.ToString();
 	}
 
@@ -160,6 +170,10 @@ public static class Scene
 		else if (widget is UISsSprite anime && anime.Animation != null)
 		{
 			sb.Append(" anime=").Append(anime.Animation.name).Append(anime.IsPlaying ? " playing" : "");
+		}
+		if (widget != null && (widget.color.r != 1 || widget.color.g != 1 || widget.color.b != 1))
+		{
+			sb.Append(string.Format(" color=({0:0.##},{1:0.##},{2:0.##})", widget.color.r, widget.color.g, widget.color.b));
 		}
 		Vector3 pos = go.transform.localPosition;
 		if (widget != null || pos.x != 0 || pos.y != 0)

@@ -28,6 +28,10 @@ public class AccessoryData
 	/// このロードブロックに着いた時にもらえる（0 はなし）
 	/// </summary>
 	public int RoadBlockLevel;
+	/// <summary>
+	/// このイベントのアクセサリ（0 はイベントのものではない）
+	/// </summary>
+	public int EventID;
 
 	public int GetGotIDByNum()
 	{

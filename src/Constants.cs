@@ -35,4 +35,8 @@ public class Constants
 	/// パートナーのレベルの上限
 	/// </summary>
 	public const int MAX_CHARA_LEVEL = 10;
+	/// <summary>
+	/// ゲーム情報を取り直す間隔（分）の初期値
+	/// </summary>
+	public const int GET_GAME_INFO_FREQ = 60;
 }

@@ -42,4 +42,9 @@ public static class DateTimeUtil
 	{
 		return (long)(a_to.Date - a_from.Date).TotalDays;
 	}
+
+	public static double DateTimeToUnixTimeStamp(DateTime a_time)
+	{
+		return (a_time.ToUniversalTime() - DateTime.UnixEpoch).TotalSeconds;
+	}
 }

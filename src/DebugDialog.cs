@@ -1397,9 +1397,7 @@ public class DebugDialog : DialogBase
 			component = GameObject.Find("SelectPartnerUnlock").GetComponent<DebugDialogParam>();
 			bool flag6 = mGame.mPlayer.IsCompanionUnlock(mData.index);
 			component.SetValue((!flag6) ? 0f : 1f);
-			// flag2 is reused as the reset flag here. Switching to an unlocked partner therefore
-			// clears that partner's XP in the same frame.
-			flag2 = flag6;
+			mPrevUnlock = flag6;
 		}
 		if (mData != null && flag && !mGame.mPlayer.IsCompanionUnlock(mData.index))
 		{

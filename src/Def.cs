@@ -97,8 +97,7 @@ public class Def
 	/// </summary>
 	public enum CONSUME_ID
 	{
-		HEART = 0,
-		HEART_EX,
+		HEART = 1,
 		MAIN_CURRENCY,
 		MAIN_CURRENCY_EX,
 		SUB_CURRENCY,
@@ -111,6 +110,7 @@ public class Def
 		GOODJOB,
 		TROPHY,
 		TOTAL_TROPHY,
+		HEART_EX,
 	}
 
 	/// <summary>
@@ -150,6 +150,21 @@ public class Def
 	/// パートナーが次のレベルに上がるのに要る経験値（レベル 1 から上限の一つ前まで）
 	/// </summary>
 	public static int[] CompanionXPTable = { 100, 200, 300, 400, 500, 600, 700, 800, 900 };
+
+	/// <summary>
+	/// パズルの調整値（デバッグメニューで変えられる）
+	/// </summary>
+	public static int[] TILE_GENERATE_RATIO = { 100, 100, 100, 100, 100, 100 };
+	public static float GRAVITY = 2000.0f;
+	public static float FALL_INIT_SPEED_RATIO = 0.3f;
+	public static float SWAP_SPEED = 640.0f;
+	public static float SWAPRET_SPEED = 640.0f;
+	public static float GATHER_CHECK_WAIT_TIMER = 0.1f;
+	public static float FALL_SPEED_MAX = -3000.0f;
+	public static float BOMB_B_STAY_TIME = 1.0f;
+	public static float WAVE_BOMB_SECOND_CROSS_TIME = 0.5f;
+	public static float EXPLOSION_SCALE_RANDOM = 0.2f;
+	public static float EXPLOSION_DELAY_RANDOM = 0.1f;
 
 	public static Color DEFAULT_MESSAGE_COLOR = new Color(0.35f, 0.2f, 0.1f, 1.0f);
 }

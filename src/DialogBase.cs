@@ -16,6 +16,15 @@ public class DialogBase : MonoBehaviour
 		XLARGE,
 	}
 
+	/// <summary>
+	/// ダイアログの入力の状態（WAIT の間は子のダイアログなどを待つ）
+	/// </summary>
+	public enum BASE_STATE
+	{
+		MAIN,
+		WAIT,
+	}
+
 	public enum DIALOG_STYLE
 	{
 		NORMAL,
@@ -34,6 +43,7 @@ public class DialogBase : MonoBehaviour
 	protected float mJellyDialogCloseSpeed = 0.2f;
 	protected float mJellyDelayTime = 0.0f;
 	protected JellyMotion mJelly;
+	protected StatusManager<BASE_STATE> mBaseState = new StatusManager<BASE_STATE>(BASE_STATE.MAIN);
 	protected Def.DIALOG_PRODUCT mJellyflg;
 	/// <summary>
 	/// 開く時に羽のパーティクルを出すか
@@ -65,6 +75,7 @@ public class DialogBase : MonoBehaviour
 
 	public virtual void Update()
 	{
+		mBaseState.Update();
 		if (mGemLabel != null)
 		{
 			mGemLabel.text = mGame.mPlayer.Dollar.ToString();
@@ -180,6 +191,14 @@ public class DialogBase : MonoBehaviour
 		int width = a_size == DIALOG_SIZE.SMALL ? 400 : a_size == DIALOG_SIZE.MEDIUM ? 500 : 560;
 		int height = a_size == DIALOG_SIZE.SMALL ? 300 : a_size == DIALOG_SIZE.MEDIUM ? 420 : a_size == DIALOG_SIZE.LARGE ? 640 : 900;
 		frame.SetDimensions(width, height + a_height);
+	}
+
+	/// <summary>
+	/// タイトル付きの枠
+	/// </summary>
+	protected void InitDialogFrame(DIALOG_SIZE a_size, DIALOG_STYLE a_style, string a_title)
+	{
+		InitDialogFrame(a_size, a_style, a_title, true, 0, 0);
 	}
 
 	/// <summary>

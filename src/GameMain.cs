@@ -39,6 +39,18 @@ public class GameMain : SingletonMonoBehaviour<GameMain>
 	public static int GET_GIFT_FREQ = 10;
 	public static int GET_FRIEND_FREQ = 60;
 	public static int GET_APPLY_FREQ = 10;
+	public static int GET_GAME_INFO_FREQ = Constants.GET_GAME_INFO_FREQ;
+	public static int GET_SUPPORT_FREQ = 60;
+	public static int GET_SUPPORTPURCHASE_FREQ = 60;
+	public static int GET_SOCIAL_FREQ = 60;
+	public static int GET_FRIEND_ICON_FREQ = 1440;
+	public static int GET_ONE_ICON_FREQ = 1440;
+	public static int GET_RANDOMUSER_FREQ = 60;
+
+	// 誕生日の取得の結果
+	public static bool mGetBirthdayCheckDone;
+	public static bool mGetBirthdaySucceed;
+	public static string mGetBirthdayValue;
 
 	private static UIFont mFont;
 
@@ -76,6 +88,38 @@ public class GameMain : SingletonMonoBehaviour<GameMain>
 	/// 遊ぶために受けたフレンドヘルプの依頼
 	/// </summary>
 	public GiftItem mFriendHelpGift;
+	public List<VisualCollectionData> mVisualCollectionData = new List<VisualCollectionData>();
+	public List<StoryDemoData> mStoryDemoData = new List<StoryDemoData>();
+	/// <summary>
+	/// UI のルート
+	/// </summary>
+	public Transform mRoot;
+	/// <summary>
+	/// イベントのマップにいるか
+	/// </summary>
+	public bool mEventMode;
+	/// <summary>
+	/// 遊んでいるステージ（パズル中でなければ null）
+	/// </summary>
+	public SMStageData mCurrentStage;
+
+	// デバッグメニューで決める、マップとパズルの動き（パズルはこの部分のコードには無く、これを読む）
+	public bool AllStray;
+	public bool mNextSeasonNotice;
+	public bool mSelectSeries;
+	public int mDebugForceStarNum;
+	public int mDebugForceScore = -1;
+	public bool mDebugSkillCharge;
+	public bool mDebugForceWin;
+	public bool mDebugForceLose;
+	public bool mDebugColorModifyMode;
+	public bool mDebugAutoPlayMode;
+	public bool mDebugRepeatPlayMode;
+	// エフェクトのテスト（dbgParent の下に、dbgEffectKey を dbgInterval 秒ごとに dbgMakeCount 個）
+	public string dbgEffectKey;
+	public float dbgInterval;
+	public int dbgMakeCount;
+	public GameObject dbgParent;
 
 	/// <summary>
 	/// このフレームにバックキーが押されたか
@@ -123,6 +167,8 @@ public class GameMain : SingletonMonoBehaviour<GameMain>
 		mEventData = ResourceManager.LoadJson<EventData>("EventData.json");
 		mCompanionData = ResourceManager.LoadJson<List<CompanionData>>("CompanionData.json");
 		mAccessoryData = ResourceManager.LoadJson<List<AccessoryData>>("AccessoryData.json");
+		mVisualCollectionData = ResourceManager.LoadJson<List<VisualCollectionData>>("VisualCollectionData.json");
+		mStoryDemoData = ResourceManager.LoadJson<List<StoryDemoData>>("StoryDemoData.json");
 	}
 
 	/// <summary>
@@ -130,6 +176,7 @@ public class GameMain : SingletonMonoBehaviour<GameMain>
 	/// </summary>
 	public IEnumerator Start()
 	{
+		mRoot = GameObject.Find("Camera").transform;
 		Network_UserAuth();
 		while (!mUserAuthCheckDone)
 		{
@@ -149,6 +196,14 @@ public class GameMain : SingletonMonoBehaviour<GameMain>
 		});
 		Network_GetSegmentProfile();
 		Network_GetGemCount();
+	}
+
+	/// <summary>
+	/// アプリが終わる時にセーブする
+	/// </summary>
+	public void OnApplicationQuit()
+	{
+		Save();
 	}
 
 	public void Update()
@@ -329,12 +384,7 @@ public class GameMain : SingletonMonoBehaviour<GameMain>
 	/// </summary>
 	public static SMMapPageData GetSeriesMapPageData(Def.SERIES a_series)
 	{
-		SMMapPageData page = new SMMapPageData();
-		foreach (SMRoadBlockSetting roadBlock in ResourceManager.LoadJson<Dictionary<Def.SERIES, List<SMRoadBlockSetting>>>("MapPageData.json")[a_series])
-		{
-			page.RoadBlockDataList[roadBlock.RoadBlockID] = roadBlock;
-		}
-		return page;
+		return ResourceManager.LoadJson<Dictionary<Def.SERIES, SMMapPageData>>("MapPageData.json")[a_series];
 	}
 
 	/// <summary>
@@ -460,9 +510,9 @@ public class GameMain : SingletonMonoBehaviour<GameMain>
 	}
 
 	/// <summary>
-	/// セーブデータを書く
+	/// セーブデータを書く（端末に書くだけなので、どちらの指定でも同じ）
 	/// </summary>
-	public void Save()
+	public void Save(bool a_force = false, bool a_immediately = false)
 	{
 		Directory.CreateDirectory(Application.persistentDataPath);
 		File.WriteAllText(SavePath, JsonSerializer.Serialize(mPlayer, ResourceManager.JsonOptions));
@@ -549,5 +599,145 @@ public class GameMain : SingletonMonoBehaviour<GameMain>
 				a_abandon();
 			}
 		});
+	}
+
+	/// <summary>
+	/// サーバーへのセーブ中か（セーブは端末に書くだけなので、待つものは無い）
+	/// </summary>
+	public static bool IsServerSaving
+	{
+		get { return false; }
+	}
+
+	/// <summary>
+	/// アプリを終える
+	/// </summary>
+	public static void ApplicationQuit()
+	{
+		Application.Quit();
+	}
+
+	/// <summary>
+	/// セーブを消す。a_complete ならオプションも消す
+	/// </summary>
+	public void ResetPlayerData(bool a_complete)
+	{
+		mPlayer = new Player();
+		if (a_complete)
+		{
+			mOptions = new Options();
+			SaveOptions();
+		}
+		Save();
+	}
+
+	public static SMMapPageData GetCurrentMapPageData()
+	{
+		return GetSeriesMapPageData(Instance.mPlayer.Data.CurrentSeries);
+	}
+
+	public static SMMapPageData GetCurrentEventPageData()
+	{
+		return GetSeriesMapPageData(Def.SERIES.SM_EV);
+	}
+
+	/// <summary>
+	/// 今のシリーズの a_from の次から a_to までのステージをクリアにする（a_includeSub ならサブステージも）
+	/// </summary>
+	public static void DebugCheatStageClear(int a_from, int a_to, bool a_includeSub)
+	{
+		Player player = Instance.mPlayer;
+		Def.SERIES series = player.Data.CurrentSeries;
+		PlayerMapData map;
+		player.Data.GetMapData(series, out map);
+		int from;
+		int to;
+		int sub;
+		Def.SplitStageNo(a_from, out from, out sub);
+		Def.SplitStageNo(a_to, out to, out sub);
+		for (int stage = from + 1; stage <= to; stage++)
+		{
+			for (int s = 0; s <= (a_includeSub ? 1 : 0); s++)
+			{
+				int stageNo = Def.GetStageNo(stage, s);
+				map.StageStatus[stageNo] = Player.STAGE_STATUS.CLEAR;
+				player.AddStageClearData(new PlayerClearData { StageNo = stageNo, Series = series, GotStars = 3 });
+			}
+		}
+		map.PlayableMaxLevel = Def.GetStageNo(to + 1, 0);
+		player.PlayableMaxLevel = map.PlayableMaxLevel;
+		player.Data.SetMapData(series, map);
+		Instance.Save();
+	}
+
+	/// <summary>
+	/// イベントのアクセサリ
+	/// </summary>
+	public List<AccessoryData> GetAccessoryBySeries(Def.SERIES a_series, int a_eventID)
+	{
+		return mAccessoryData.FindAll(a => Def.IsEventSeries(a_series) && a.EventID == a_eventID);
+	}
+
+	/// <summary>
+	/// ゲーム設定のメンテナンスの指定を通信に伝える（メンテナンス中は要求を送らない）
+	/// </summary>
+	public void Debug_MaintenanceMode()
+	{
+		JALTAROLog.I("MaintenanceMode: " + mGameProfile.IsMaintenanceMode);
+	}
+
+	/// <summary>
+	/// 誕生日の取得
+	/// </summary>
+	public void Network_GetBirthday()
+	{
+		mGetBirthdayCheckDone = false;
+		if (!Network.Post("GetBirthday", null, (code, answer) => {
+			mGetBirthdaySucceed = code == 0;
+			mGetBirthdayValue = code == 0 ? (string)answer["birthday"] : null;
+			mGetBirthdayCheckDone = true;
+		}))
+		{
+			mGetBirthdaySucceed = false;
+			mGetBirthdayCheckDone = true;
+		}
+	}
+
+	/// <summary>
+	/// 誕生日（yyyyMMdd）をサーバーに入れる
+	/// </summary>
+	public void Network_SetBirthday(string a_birthday)
+	{
+		Network.Post("SetBirthday", new JsonObject { ["birthday"] = a_birthday }, (code, answer) => JALTAROLog.I("SetBirthday: " + code));
+	}
+
+	/// <summary>
+	/// エフェクトのテスト：dbgEffectKey を dbgInterval 秒ごとに dbgMakeCount 個、dbgParent の下に出す
+	/// </summary>
+	public void CreateInfinityEffects()
+	{
+		StartCoroutine(MakeEffects(dbgEffectKey));
+	}
+
+	/// <summary>
+	/// 点数のエフェクトのテスト
+	/// </summary>
+	public void CreateInfinityScoreEffects()
+	{
+		StartCoroutine(MakeEffects("EFFECT_SCORE"));
+	}
+
+	private IEnumerator MakeEffects(string a_key)
+	{
+		GameObject parent = dbgParent;
+		float interval = dbgInterval;
+		int count = dbgMakeCount;
+		for (int i = 0; i < count; i++)
+		{
+			UISsSprite effect = Util.CreateGameObject("DebugEffect" + i, parent).AddComponent<UISsSprite>();
+			effect.Animation = ResourceManager.LoadSsAnimation(a_key).SsAnime;
+			effect.Play();
+			yield return new WaitForSeconds(interval);
+		}
 	}
 }

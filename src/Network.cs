@@ -14,6 +14,37 @@ public class Network : MonoBehaviour
 	/// </summary>
 	public int UUID;
 
+	/// <summary>
+	/// 端末の広告ID・発行ID・UnityID・認証ID（端末から）
+	/// </summary>
+	public static string AdvertisingID
+	{
+		get { return JALTAROUnity.getDeviceID("ADVERTISING_ID"); }
+	}
+
+	public static string LANDALINPublishID
+	{
+		get { return JALTAROUnity.getDeviceID("PUBLISH_ID"); }
+	}
+
+	public static string UnityID
+	{
+		get { return JALTAROUnity.getDeviceID("UNITY_ID"); }
+	}
+
+	public static string LANDALINAuthID
+	{
+		get { return JALTAROUnity.getDeviceID("AUTH_ID"); }
+	}
+
+	/// <summary>
+	/// アプリの名前（遊び方のページの URL に使う）
+	/// </summary>
+	public string AppName
+	{
+		get { return "puzzle"; }
+	}
+
 	private HashSet<string> mRequesting = new HashSet<string>();
 
 	/// <summary>

@@ -43,6 +43,18 @@ public class Player
 	public Dictionary<int, int> CompanionLevel = new Dictionary<int, int>();
 	public Dictionary<int, int> CompanionXP = new Dictionary<int, int>();
 	public List<int> Skins = new List<int>();
+	/// <summary>
+	/// 見終えたストーリー
+	/// </summary>
+	public List<int> CompletedStories = new List<int>();
+	/// <summary>
+	/// フレンド申請中の人
+	/// </summary>
+	public Dictionary<int, MyFriend> ApplyFriends = new Dictionary<int, MyFriend>();
+	/// <summary>
+	/// 遊べる一番先のステージ番号
+	/// </summary>
+	public int PlayableMaxLevel = Def.GetStageNo(1, 0);
 	public List<PlayerClearData> ClearData = new List<PlayerClearData>();
 	/// <summary>
 	/// 実績の数
@@ -300,5 +312,62 @@ public class Player
 	public void SetClearStageInfo(int a_stageNo)
 	{
 		ClearedStageNo = System.Math.Max(ClearedStageNo, a_stageNo);
+	}
+
+	public void SetUUID(int a_uuid)
+	{
+		UUID = a_uuid;
+	}
+
+	/// <summary>
+	/// 消費アイテムの数（ライフなど）
+	/// </summary>
+	public int GetItemCount(Def.ITEM_CATEGORY a_category, int a_itemID)
+	{
+		return a_category == Def.ITEM_CATEGORY.CONSUME && a_itemID == (int)Def.CONSUME_ID.HEART ? LifeCount : 0;
+	}
+
+	public void SetItemCount(Def.ITEM_CATEGORY a_category, int a_itemID, int a_count)
+	{
+		if (a_category == Def.ITEM_CATEGORY.CONSUME && a_itemID == (int)Def.CONSUME_ID.HEART)
+		{
+			LifeCount = a_count;
+		}
+	}
+
+	public bool IsAccessoryUnlock(int a_index)
+	{
+		return Data.Accessories.Contains(a_index);
+	}
+
+	public void UnlockAccessory(int a_index)
+	{
+		if (!IsAccessoryUnlock(a_index))
+		{
+			Data.Accessories.Add(a_index);
+		}
+	}
+
+	public void ResetAccessory(int a_index)
+	{
+		Data.Accessories.Remove(a_index);
+	}
+
+	public bool IsStoryCompleted(int a_storyID)
+	{
+		return CompletedStories.Contains(a_storyID);
+	}
+
+	public void StoryComplete(int a_storyID)
+	{
+		if (!IsStoryCompleted(a_storyID))
+		{
+			CompletedStories.Add(a_storyID);
+		}
+	}
+
+	public void StoryLock(int a_storyID)
+	{
+		CompletedStories.Remove(a_storyID);
 	}
 }

@@ -10,6 +10,18 @@ public class PlayerData
 	public DateTime LastGetFriendTime = DateTimeUtil.UnitLocalTimeEpoch;
 	public DateTime LastGetApplyTime = DateTimeUtil.UnitLocalTimeEpoch;
 	public DateTime LastGetSocialTime = DateTimeUtil.UnitLocalTimeEpoch;
+	public DateTime LastGetSupportTime = DateTimeUtil.UnitLocalTimeEpoch;
+	public DateTime LastGetSupportPurchaseTime = DateTimeUtil.UnitLocalTimeEpoch;
+	public DateTime LastGiftExpiredCheckTime = DateTimeUtil.UnitLocalTimeEpoch;
+	/// <summary>
+	/// 最後にフレンドヘルプを頼んだ時刻
+	/// </summary>
+	public DateTime LastSentFriendHelpTime = DateTimeUtil.UnitLocalTimeEpoch;
+	/// <summary>
+	/// 今いるシリーズとイベント
+	/// </summary>
+	public Def.SERIES CurrentSeries = Def.SERIES.SM_FIRST;
+	public int CurrentEventID;
 	/// <summary>
 	/// 持っているアクセサリの番号
 	/// </summary>
@@ -45,5 +57,13 @@ public class PlayerData
 	public void SetMapData(int a_eventID, PlayerEventData a_data)
 	{
 		EventData[a_eventID] = a_data;
+	}
+
+	/// <summary>
+	/// イベントの進み具合を消す。消したら true
+	/// </summary>
+	public bool RemoveMapData(int a_eventID, PlayerEventData a_data)
+	{
+		return EventData.Remove(a_eventID);
 	}
 }

@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+
 /// <summary>
 /// リソースの種類
 /// </summary>
@@ -14,4 +16,20 @@ public class Res
 		BGM,
 		VOICE,
 	}
+
+	/// <summary>
+	/// SpriteStudio のエフェクトの登録
+	/// </summary>
+	public class SsAnimDictInfo
+	{
+		public ANIMATION_KIND Kind;
+		public string Key;
+	}
+
+	public static Dictionary<string, SsAnimDictInfo> ResSsAnimationDict = new Dictionary<string, SsAnimDictInfo>
+	{
+		{ "EFFECT_SHINE_SMALL", new SsAnimDictInfo { Kind = ANIMATION_KIND.SSANIME, Key = "EFFECT_SHINE_SMALL" } },
+		{ "EFFECT_STAR", new SsAnimDictInfo { Kind = ANIMATION_KIND.SSANIME, Key = "EFFECT_STAR" } },
+		{ "EFFECT_SCORE", new SsAnimDictInfo { Kind = ANIMATION_KIND.SSANIME, Key = "EFFECT_SCORE" } },
+	};
 }

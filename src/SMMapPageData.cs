@@ -6,6 +6,15 @@ using System.Collections.Generic;
 public class SMMapPageData
 {
 	public Dictionary<int, SMRoadBlockSetting> RoadBlockDataList = new Dictionary<int, SMRoadBlockSetting>();
+	/// <summary>
+	/// コースごとのマップ
+	/// </summary>
+	public List<SMMapSetting> Maps = new List<SMMapSetting>();
+
+	public SMMapSetting GetMap(int a_course)
+	{
+		return Maps[a_course];
+	}
 
 	/// <summary>
 	/// そのステージに立つロードブロック（無ければ null）

@@ -6,4 +6,9 @@ public class SeasonEventSettings
 	public int EventID;
 	public long StartTime;
 	public long EndTime;
+	/// <summary>
+	/// 遊び方のページ
+	/// </summary>
+	public int HelpID;
+	public string HelpURL;
 }

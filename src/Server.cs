@@ -27,6 +27,13 @@ public static class Server
 	public static event ResultHandler RegisterFriendEvent;
 
 	/// <summary>
+	/// 壁紙の結果（0 で成功）、エラーコード、壁紙の URL
+	/// </summary>
+	public delegate void GetWallPaperHandler(int result, int code, string url);
+
+	public static event GetWallPaperHandler GetWallPaperEvent;
+
+	/// <summary>
 	/// API のエラーを記録する
 	/// </summary>
 	public static void ShowErrorCode(string a_api, int a_code, UnityEngine.GameObject a_parent)
@@ -66,5 +73,26 @@ public static class Server
 		{
 			a_event(a_code == 0 ? 0 : 1, a_code);
 		}
+	}
+
+	/// <summary>
+	/// フレンドを外す（-1 なら全員）
+	/// </summary>
+	public static bool RemoveFriend(int a_uuid)
+	{
+		return Network.Post("RemoveFriend", new JsonObject { ["friend"] = a_uuid }, (code, answer) => JALTAROLog.I("RemoveFriend: " + code));
+	}
+
+	/// <summary>
+	/// 壁紙（3 桁の番号）の URL を取ってくる
+	/// </summary>
+	public static bool GetWallPaper(string a_imageName)
+	{
+		return Network.Post("GetWallPaper", new JsonObject { ["image"] = a_imageName }, (code, answer) => {
+			if (GetWallPaperEvent != null)
+			{
+				GetWallPaperEvent(code == 0 ? 0 : 1, code, code == 0 ? (string)answer["url"] : null);
+			}
+		});
 	}
 }

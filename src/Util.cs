@@ -144,4 +144,9 @@ public static class Util
 	{
 		button.GetComponent<UISprite>().color = color;
 	}
+
+	public static void SetLabelText(UILabel label, string text)
+	{
+		label.text = text;
+	}
 }

@@ -31,13 +31,34 @@ public class JALTAROBinaryReader
 	}
 }
 
-public class JALTAROBinaryWriter
+public class JALTAROBinaryWriter : System.IDisposable
 {
 	private Stream mStream;
 
 	public JALTAROBinaryWriter(Stream stream)
 	{
 		mStream = stream;
+	}
+
+	/// <summary>The file written to, when it is a file.</summary>
+	public string Path
+	{
+		get { return (mStream as FileStream)?.Name; }
+	}
+
+	public void WriteRaw(byte[] buffer, int offset, int count)
+	{
+		mStream.Write(buffer, offset, count);
+	}
+
+	public void Flush()
+	{
+		mStream.Flush();
+	}
+
+	public void Dispose()
+	{
+		mStream.Dispose();
 	}
 
 	public void WriteShort(short value)
@@ -52,5 +73,22 @@ public class JALTAROBinaryWriter
 		byte[] bytes = Encoding.UTF8.GetBytes(value);
 		WriteShort((short)bytes.Length);
 		mStream.Write(bytes, 0, bytes.Length);
+	}
+}
+
+/// <summary>A writer to a file; it makes the folder when asked to.</summary>
+public class JALTAROFileBinaryWriter : JALTAROBinaryWriter
+{
+	public JALTAROFileBinaryWriter(string path, Encoding encoding, bool append, bool createDirectory) : base(Open(path, append, createDirectory))
+	{
+	}
+
+	private static Stream Open(string path, bool append, bool createDirectory)
+	{
+		if (createDirectory)
+		{
+			Directory.CreateDirectory(System.IO.Path.GetDirectoryName(path));
+		}
+		return new FileStream(path, append ? FileMode.Append : FileMode.Create);
 	}
 }

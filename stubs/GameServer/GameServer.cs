@@ -3,6 +3,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Text.Json.Nodes;
 
 public static class GameServer
@@ -125,6 +126,38 @@ public static class GameServer
 			return new JsonObject();
 		case "RegisterFriend":
 			return RegisterFriend(args["friend"].GetValue<int>(), out code);
+		case "RemoveFriend":
+			int friend = args["friend"].GetValue<int>();
+			JsonArray friends = State["friends"].AsArray();
+			foreach (JsonNode row in friends.ToArray())
+			{
+				if (friend == -1 || row["UUID"].GetValue<int>() == friend)
+				{
+					friends.Remove(row);
+				}
+			}
+			return new JsonObject();
+		case "GetBirthday":
+			return new JsonObject { ["birthday"] = (string)user["birthday"] ?? string.Empty };
+		case "SetBirthday":
+			user["birthday"] = (string)args["birthday"];
+			return new JsonObject();
+		case "DebugSubcurrencyCharge":
+			user["sc"] = user["sc"].GetValue<int>() + args["quantity"].GetValue<int>();
+			return Gems(user);
+		case "CurrencySpend":
+			int amount = args["amount"].GetValue<int>();
+			code = amount > user["mc"].GetValue<int>() ? NOT_ENOUGH_DOLLAR : OK;
+			user["mc"] = user["mc"].GetValue<int>() - (code == OK ? amount : 0);
+			return code == OK ? Gems(user) : null;
+		case "ChargeCheck":
+			return new JsonObject { ["charged"] = user["charged"]?.GetValue<int>() ?? 0, ["limit"] = user["chargeLimit"]?.GetValue<int>() ?? 0 };
+		case "SubcurrencyChargeTargets":
+			return new JsonObject { ["charged"] = args["targets"].GetValue<int>() };
+		case "GetWallPaper":
+			JsonNode url = State["wallpapers"]?[(string)args["image"]];
+			code = url == null ? UNKNOWN_REQUEST : OK;
+			return url == null ? null : new JsonObject { ["url"] = url.DeepClone() };
 		}
 		code = UNKNOWN_REQUEST;
 		return null;

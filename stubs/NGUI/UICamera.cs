@@ -4,7 +4,21 @@ using UnityEngine;
 public class UIButton : MonoBehaviour
 {
 	public bool isEnabled { get; set; } = true;
+	public Color defaultColor { get; set; } = Color.white;
+	public Color disabledColor { get; set; } = Color.gray;
+	public Color hover = Color.white;
+	public Color pressed = Color.white;
 	public string normalSprite;
+
+	/// <summary>Tints the button's widget with the colour of its state.</summary>
+	public void UpdateColor(bool instant)
+	{
+		UIWidget widget = GetComponent<UIWidget>();
+		if (widget != null)
+		{
+			widget.color = isEnabled ? defaultColor : disabledColor;
+		}
+	}
 	public string pressedSprite;
 	public string hoverSprite;
 }

@@ -142,6 +142,11 @@ public class UIAnchor : MonoBehaviour
 
 public static class NGUITools
 {
+	public static bool GetActive(GameObject go)
+	{
+		return go != null && go.activeSelf;
+	}
+
 	public static void SetActive(GameObject go, bool state)
 	{
 		go.SetActive(state);

@@ -77,4 +77,11 @@ public class BIJSNS
 		string[] setting = (Environment.GetEnvironmentVariable("SNS_USER") ?? "").Split(':', 2);
 		return setting.Length == 2 ? new User { ID = setting[0], Name = setting[1] } : null;
 	}
+
+	/// <summary>Signs out and forgets the user's data kept for this SNS.</summary>
+	public void ClearData(Handler callback, object userdata)
+	{
+		mLogined = false;
+		callback(new Response { result = 0 }, userdata);
+	}
 }

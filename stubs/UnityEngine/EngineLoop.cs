@@ -78,13 +78,34 @@ namespace UnityEngine
 				}
 				mb.mCoroutines.RemoveAll(co => co.mDone);
 			}
+			GUI.Drawn.Clear();
+			foreach (MonoBehaviour mb in sBehaviours.ToArray())
+			{
+				if (IsLive(mb) && mb.mStarted)
+				{
+					mb.Call("OnGUI");
+				}
+			}
 			FlushDestroyed();
 			Input.sBackKeyDown = false;
 		}
 
-		/// <summary>Destroys every object and clears the game time, for a new scene.</summary>
+		/// <summary>The app ends: every live behaviour gets OnApplicationQuit.</summary>
+		public static void Quit()
+		{
+			foreach (MonoBehaviour mb in sBehaviours.ToArray())
+			{
+				if (!mb.mDestroyed)
+				{
+					mb.Call("OnApplicationQuit");
+				}
+			}
+		}
+
+		/// <summary>The app ends and a new scene starts: every object is destroyed and the game time cleared.</summary>
 		public static void Reset()
 		{
+			Quit();
 			foreach (GameObject go in GameObject.sAll.ToArray())
 			{
 				if (go.transform.parent == null)
@@ -95,6 +116,7 @@ namespace UnityEngine
 			FlushDestroyed();
 			Time.time = 0.0f;
 			Time.timeScale = 1.0f;
+			Application.QuitRequested = false;
 			sBackKey = false;
 		}
 

@@ -192,6 +192,11 @@ namespace UnityEngine
 
 	public class Camera : Behaviour
 	{
+		/// <summary>The scene's camera.</summary>
+		public static Camera main
+		{
+			get { return FindObjectOfType<Camera>(); }
+		}
 	}
 
 	public class Transform : Component

@@ -166,21 +166,69 @@ namespace UnityEngine
 		public static ScreenOrientation orientation { get; set; } = ScreenOrientation.Portrait;
 	}
 
+	public struct Rect
+	{
+		public float x;
+		public float y;
+		public float width;
+		public float height;
+
+		public Rect(float x, float y, float width, float height)
+		{
+			this.x = x;
+			this.y = y;
+			this.width = width;
+			this.height = height;
+		}
+	}
+
+	public enum LogType
+	{
+		Error,
+		Assert,
+		Warning,
+		Log,
+		Exception,
+	}
+
 	public static class Debug
 	{
 		public static void Log(object message)
 		{
 			Console.WriteLine(message);
+			Application.Report(message, LogType.Log);
 		}
 
 		public static void LogError(object message)
 		{
 			Console.Error.WriteLine(message);
+			Application.Report(message, LogType.Error);
 		}
 	}
 
 	public static class Application
 	{
+		public delegate void LogCallback(string condition, string stackTrace, LogType type);
+
+		/// <summary>Every message that Debug logs.</summary>
+		public static event LogCallback logMessageReceived;
+
+		/// <summary>Set by Quit: the program ends as a device app would (the example stops at once).</summary>
+		public static bool QuitRequested { get; set; }
+
+		public static void Quit()
+		{
+			QuitRequested = true;
+		}
+
+		internal static void Report(object message, LogType type)
+		{
+			if (logMessageReceived != null)
+			{
+				logMessageReceived(Convert.ToString(message), string.Empty, type);
+			}
+		}
+
 		/// <summary>The save folder: the GAME_SAVE_DIR setting, else a folder beside the program.</summary>
 		public static string persistentDataPath
 		{

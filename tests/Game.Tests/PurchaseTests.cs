@@ -15,7 +15,7 @@ public class PurchaseTests
 	public void BuyingABoosterTakesGemsAndKeepsTheBoosters()
 	{
 		GameMain game = OpenStore();
-		TestGame.Tap("ShopIcon_1");
+		TestGame.Tap("ShopIcon_0");
 		Assert.Equal("Wave Bomb x3\nfor 10 gems", TestGame.Label("BoosterDialog/Desc"));
 		TestGame.Tap("ButtonBuy");
 		Assert.False(TestGame.Shows("BoosterDialog"));
@@ -34,20 +34,20 @@ public class PurchaseTests
 		OpenStore();
 		for (int i = 0; i < 2; i++)
 		{
-			Assert.True(TestGame.Shows("ShopIcon_7"));
-			TestGame.Tap("ShopIcon_7");
+			Assert.True(TestGame.Shows("ShopIcon_6"));
+			TestGame.Tap("ShopIcon_6");
 			TestGame.Tap("ButtonBuy");
 		}
-		Assert.False(TestGame.Shows("ShopIcon_7"));
-		Assert.Equal(2, (int)GameServer.State["segmentProfile"]["ShopItemList"].AsArray().First(r => (int)r["ShopItemID"] == 7)["ShopCount"]);
-		Assert.True(TestGame.Shows("ShopIcon_1"));
+		Assert.False(TestGame.Shows("ShopIcon_6"));
+		Assert.Equal(2, (int)GameServer.State["segmentProfile"]["ShopItemList"].AsArray().First(r => (int)r["ShopItemID"] == 6)["ShopCount"]);
+		Assert.True(TestGame.Shows("ShopIcon_0"));
 	}
 
 	[Fact]
 	public void TooFewGemsIsToldAndChangesNothing()
 	{
 		GameMain game = OpenStore();
-		TestGame.Tap("ShopIcon_14");
+		TestGame.Tap("ShopIcon_13");
 		TestGame.Tap("ButtonBuy");
 		Assert.Equal(Localization.Get("Store_NotEnough_Desc"), TestGame.Label("BuyErrorDialog/Desc"));
 		TestGame.Tap("ButtonOK");
@@ -60,11 +60,11 @@ public class PurchaseTests
 	public void CancelClosesAndChangesNothing()
 	{
 		GameMain game = OpenStore();
-		TestGame.Tap("ShopIcon_9");
+		TestGame.Tap("ShopIcon_8");
 		TestGame.Tap("BoosterDialog/CancelButton");
 		Assert.False(TestGame.Shows("BoosterDialog"));
 		Assert.Equal(50, game.mPlayer.Dollar);
-		TestGame.Tap("ShopIcon_9");
+		TestGame.Tap("ShopIcon_8");
 		Assert.True(TestGame.Shows("BoosterDialog"));
 	}
 
@@ -73,7 +73,7 @@ public class PurchaseTests
 	{
 		GameMain game = OpenStore();
 		GameServer.SetError("BuyItem", 500);
-		TestGame.Tap("ShopIcon_1");
+		TestGame.Tap("ShopIcon_0");
 		TestGame.Tap("ButtonBuy");
 		Assert.Equal(Localization.Get("Store_BuyError_Desc"), TestGame.Label("BuyErrorDialog/Desc"));
 		TestGame.Tap("ButtonOK");
@@ -100,7 +100,7 @@ public class PurchaseTests
 		TestGame.Tap("PurchasDialog/CancelButton");
 		Assert.False(TestGame.Shows("PurchasDialog"));
 		Assert.Equal(ShopDialog.STATE.MAIN, Object.FindObjectOfType<ShopDialog>().StateStatus);
-		TestGame.Tap("ShopIcon_1");
+		TestGame.Tap("ShopIcon_0");
 		Assert.True(TestGame.Shows("BoosterDialog"));
 	}
 

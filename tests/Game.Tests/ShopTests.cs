@@ -22,11 +22,11 @@ public class ShopTests
 		TestGame.Start();
 		TestGame.Open<ShopDialog>("ShopDialog");
 
-		// 3: Display 0; 4: sold on the web; 5: out of its window; 6: at its limit.
-		Assert.Equal(new[] { 1, 2, 7, 8, 9, 10, 11, 12, 13, 14 }, Icons());
-		Assert.Equal(new[] { "ShopIcon_1", "ShopIcon_2", "ShopIcon_7", "ShopIcon_8" },
+		// 2: Display 0; 3: sold on the web; 4: out of its window; 5: at its limit.
+		Assert.Equal(new[] { 0, 1, 6, 7, 8, 9, 10, 11, 12, 13 }, Icons());
+		Assert.Equal(new[] { "ShopIcon_0", "ShopIcon_1", "ShopIcon_6", "ShopIcon_7" },
 			Enumerable.Range(0, 4).Select(i => Scene.FindByPath("ListRootTop/SMVerticalList/Contents/Item" + i).transform.GetChild(1).gameObject.name));
-		Assert.Equal("store_set_name", Scene.FindByPath("ShopIcon_7/SaleNameIcon").GetComponent<UISprite>().spriteName);
+		Assert.Equal("store_set_name", Scene.FindByPath("ShopIcon_6/SaleNameIcon").GetComponent<UISprite>().spriteName);
 		Assert.Equal(2, UnityEngine.Object.FindObjectsOfType<UISsSprite>().Count(s => s.IsPlaying));
 		Assert.Equal("50", TestGame.Label("GemWindow/GemCount"));
 	}
@@ -42,15 +42,15 @@ public class ShopTests
 		JsonNode Row(int id) => LineUp().First(r => (int)r["ShopItemID"] == id);
 		if (visible == 9)
 		{
-			LineUp().Remove(Row(14));
+			LineUp().Remove(Row(13));
 		}
 		if (visible >= 11)
 		{
-			Row(6)["ShopCount"] = 0;
+			Row(5)["ShopCount"] = 0;
 		}
 		if (visible == 12)
 		{
-			Row(5)["EndTime"] = Row(5)["StartTime"].DeepClone();
+			Row(4)["EndTime"] = Row(4)["StartTime"].DeepClone();
 		}
 		TestGame.Restart();
 		TestGame.Open<ShopDialog>("ShopDialog");
@@ -116,7 +116,7 @@ public class ShopCloseAndErrorTests
 		GameServer.SetError("UserAuth", GameServer.OK);
 		TestGame.Tap("ButtonYes");
 		EngineLoop.Run(0.5f);
-		Assert.True(TestGame.Shows("ShopIcon_1"));
+		Assert.True(TestGame.Shows("ShopIcon_0"));
 
 		OpenAfterStart(() => GameServer.SetError("UserAuth", (int)Server.ErrorCode.MAINTENANCE_MODE));
 		TestGame.Tap("ButtonNo");
@@ -168,7 +168,7 @@ public class ShopCloseAndErrorTests
 	{
 		TestGame.Start();
 		TestGame.Open<ShopDialog>("ShopDialog", "4");
-		// Booster 4's visible item (10) is the second cell of the middle row.
+		// Booster 4's visible item (9) is the second cell of the middle row.
 		Assert.Equal(52.5f, Scene.FindByPath("ListRootMid/SMVerticalList/Contents").transform.localPosition.x);
 		Assert.Equal(0.0f, Scene.FindByPath("ListRootTop/SMVerticalList/Contents").transform.localPosition.x);
 	}

@@ -1,0 +1,70 @@
+using UnityEngine;
+
+/// <summary>
+/// 年齢確認。生年月日を入れてもらい、「yyyyMMdd」の文字列で返す（閉じただけなら空）
+/// </summary>
+public class AgeConfirmationDialog : DialogBase
+{
+	// コールバック
+	public delegate void OnDialogClosed(string birthday);
+
+	private OnDialogClosed mCallback;
+	private string mBirthday = string.Empty;
+	private DebugDialogParam mYear;
+	private DebugDialogParam mMonth;
+	private DebugDialogParam mDay;
+
+	public override void BuildDialog()
+	{
+		InitDialogFrame(DIALOG_SIZE.MEDIUM, DIALOG_STYLE.TITLED, Localization.Get("AgeConfirmation_Title"));
+		mYear = CreateRow("Year", 2000, 1900, System.DateTime.Now.Year, 100);
+		mMonth = CreateRow("Month", 1, 1, 12, 30);
+		mDay = CreateRow("Day", 1, 1, 31, -40);
+		UIButton button = Util.CreateJellyImageButton("ButtonOK", gameObject, ResourceManager.LoadImage("HUD").Image);
+		Util.SetImageButtonInfo(button, "LC_button_ok", "LC_button_ok", "LC_button_ok", mBaseDepth + 3, new Vector3(0, -130, 0), Vector3.one);
+		Util.AddImageButtonMessage(button, this, "OnOKPushed", UIButtonMessage.Trigger.OnClick);
+		CreateCancelButton("OnClosePushed");
+	}
+
+	private DebugDialogParam CreateRow(string name, float value, float min, float max, float y)
+	{
+		DebugDialogParam row = Util.CreateGameObject(name, gameObject).AddComponent<DebugDialogParam>();
+		row.Init(Localization.Get("AgeConfirmation_" + name), value, 1, min, max, 10);
+		row.transform.localPosition = new Vector3(0, y, 0);
+		return row;
+	}
+
+	public void OnOKPushed(GameObject go)
+	{
+		if (GetBusy())
+			return;
+		mBirthday = string.Format("{0:0000}{1:00}{2:00}", mYear.mParamValue, mMonth.mParamValue, mDay.mParamValue);
+		Close();
+	}
+
+	public void OnClosePushed(GameObject go)
+	{
+		if (GetBusy())
+			return;
+		Close();
+	}
+
+	public override void OnBackKeyPress()
+	{
+		OnClosePushed(null);
+	}
+
+	public override void OnCloseFinished()
+	{
+		if (mCallback != null)
+		{
+			mCallback(mBirthday);
+		}
+		Destroy(gameObject);
+	}
+
+	public void SetClosedCallback(OnDialogClosed callback)
+	{
+		mCallback = callback;
+	}
+}

@@ -1,0 +1,8 @@
+/// <summary>
+/// ストーリーデモのマスターデータ
+/// </summary>
+public class StoryDemoData
+{
+	public int index;
+	public string title;
+}
