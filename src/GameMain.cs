@@ -63,6 +63,7 @@ public class GameMain : SingletonMonoBehaviour<GameMain>
 	public EventData mEventData = new EventData();
 	public List<CompanionData> mCompanionData = new List<CompanionData>();
 	public List<AccessoryData> mAccessoryData = new List<AccessoryData>();
+	public GrowupData mGrowupData = new GrowupData();
 	public FBUserManager mFbUserMngGift = new FBUserManager();
 	/// <summary>
 	/// ギフトダイアログで最初に開くタブ（開いたら NONE に戻す）
@@ -123,6 +124,7 @@ public class GameMain : SingletonMonoBehaviour<GameMain>
 		mEventData = ResourceManager.LoadJson<EventData>("EventData.json");
 		mCompanionData = ResourceManager.LoadJson<List<CompanionData>>("CompanionData.json");
 		mAccessoryData = ResourceManager.LoadJson<List<AccessoryData>>("AccessoryData.json");
+		mGrowupData = ResourceManager.LoadJson<GrowupData>("GrowupData.json");
 	}
 
 	/// <summary>

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// スタンプカード（もらったピースと持っているピース）
+/// スタンプカード（もらったピースと持っているピース）。育成ピースが一回分あれば育成へ進める
 /// </summary>
 public class GetStampDialog : DialogBase
 {
@@ -15,15 +15,16 @@ public class GetStampDialog : DialogBase
 	// コールバック
 	public delegate void OnDialogClosed(SELECT_ITEM i);
 
-	private AccessoryData mData;
 	private int mNum;
 	private bool mGrowupPiece;
 	private SELECT_ITEM mSelectItem = SELECT_ITEM.CLOSE;
 	private OnDialogClosed mCallback;
 
+	/// <summary>
+	/// もう一度開く時は a_data が null、a_num が 0
+	/// </summary>
 	public void Init(AccessoryData a_data, int a_num, bool a_isNew, bool a_isReplay, bool a_growupPiece, int a_depth)
 	{
-		mData = a_data;
 		mNum = a_num;
 		mGrowupPiece = a_growupPiece;
 	}
@@ -31,13 +32,43 @@ public class GetStampDialog : DialogBase
 	public override void BuildDialog()
 	{
 		InitDialogFrame(DIALOG_SIZE.MEDIUM, DIALOG_STYLE.TITLED, Localization.Get("Stamp_Title"), true, 0, 0);
+		string name = Localization.Get(mGrowupPiece ? "ConsumeItemDesc_GrowupPiece" : "ConsumeItemDesc_HeartPiece");
+		int have = mGrowupPiece ? mGame.mPlayer.GrowUpPiece : mGame.mPlayer.HeartUpPiece;
+		if (mNum > 0)
+		{
+			CreateDesc("Got", Util.MakeLText("Stamp_Got", name, mNum), 80);
+		}
+		CreateDesc("Have", Util.MakeLText("Stamp_Have", name, have), 20);
+		if (mGrowupPiece && have >= mGame.mGrowupData.PieceNum)
+		{
+			UIButton button = Util.CreateJellyImageButton("ButtonGrowup", gameObject, ResourceManager.LoadImage("HUD").Image);
+			Util.SetImageButtonInfo(button, "LC_button_growup", "LC_button_growup", "LC_button_growup", mBaseDepth + 3, new Vector3(0, -90, 0), Vector3.one);
+			Util.AddImageButtonMessage(button, this, "OnGrowupPushed", UIButtonMessage.Trigger.OnClick);
+		}
 		CreateCancelButton("OnClosePushed");
+	}
+
+	private void CreateDesc(string a_name, string a_text, float a_y)
+	{
+		UILabel label = Util.CreateLabel(a_name, gameObject, GameMain.LoadFont());
+		Util.SetLabelInfo(label, a_text, mBaseDepth + 2, new Vector3(0, a_y, 0), 24, 0, 0, UIWidget.Pivot.Center);
+		SetDialogLabelEffect2(label);
+	}
+
+	public void OnGrowupPushed(GameObject go)
+	{
+		if (GetBusy())
+			return;
+		mGame.PlaySe("SE_POSITIVE", -1);
+		mSelectItem = SELECT_ITEM.GROWUP;
+		Close();
 	}
 
 	public void OnClosePushed(GameObject go)
 	{
 		if (GetBusy())
 			return;
+		mGame.PlaySe("SE_NEGATIVE", -1);
 		Close();
 	}
 
@@ -52,6 +83,7 @@ public class GetStampDialog : DialogBase
 		{
 			mCallback(mSelectItem);
 		}
+		Destroy(gameObject);
 	}
 
 	public void SetClosedCallback(OnDialogClosed callback)

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// 選んだパートナーを育てるかの確認
+/// 選んだパートナーを育てるかの確認（はい、やめる、一覧へ戻る）
 /// </summary>
 public class GrowupPartnerConfirmDialog : DialogBase
 {
@@ -32,26 +32,65 @@ public class GrowupPartnerConfirmDialog : DialogBase
 		AccessoryType = a_type;
 	}
 
-	public void Init(bool a_keep)
+	/// <summary>
+	/// 選んだパートナーを消す（Data と AccessoryType は残す）
+	/// </summary>
+	public void Init(bool a_isReplayStamp)
 	{
+		SelectedPartnerNo = -1;
+		IsReplayStamp = a_isReplayStamp;
 	}
 
 	public override void BuildDialog()
 	{
+		JALTAROImage atlas = ResourceManager.LoadImage("HUD").Image;
 		InitDialogFrame(DIALOG_SIZE.MEDIUM, DIALOG_STYLE.TITLED, Localization.Get("Growup_Confirm_Title"), true, 0, 0);
-		CreateCancelButton("OnClosePushed");
+		int level = mGame.mPlayer.GetCompanionLevel(SelectedPartnerNo);
+		UILabel label = Util.CreateLabel("Desc", gameObject, GameMain.LoadFont());
+		Util.SetLabelInfo(label, Util.MakeLText("Growup_Confirm_Desc", Localization.Get(mGame.mCompanionData[SelectedPartnerNo].name), level, level + 1, mGame.mGrowupData.PieceNum), mBaseDepth + 2, new Vector3(0, 30, 0), 24, 0, 0, UIWidget.Pivot.Center);
+		SetDialogLabelEffect2(label);
+		CreateButton(atlas, "ButtonYes", "LC_button_yes", -100, "OnYesPushed");
+		CreateButton(atlas, "ButtonBack", "LC_button_back", 100, "OnBackPushed");
+		CreateCancelButton("OnCancelPushed");
 	}
 
-	public void OnClosePushed(GameObject go)
+	private void CreateButton(JALTAROImage a_atlas, string a_name, string a_image, float a_x, string a_callback)
+	{
+		UIButton button = Util.CreateJellyImageButton(a_name, gameObject, a_atlas);
+		Util.SetImageButtonInfo(button, a_image, a_image, a_image, mBaseDepth + 3, new Vector3(a_x, -90, 0), Vector3.one);
+		Util.AddImageButtonMessage(button, this, a_callback, UIButtonMessage.Trigger.OnClick);
+	}
+
+	public void OnYesPushed(GameObject go)
+	{
+		Select(SELECT_ITEM.YES);
+	}
+
+	public void OnBackPushed(GameObject go)
+	{
+		Select(SELECT_ITEM.BACK);
+	}
+
+	public void OnCancelPushed(GameObject go)
+	{
+		Select(SELECT_ITEM.CANCEL);
+	}
+
+	private void Select(SELECT_ITEM a_item)
 	{
 		if (GetBusy())
 			return;
+		mGame.PlaySe(a_item == SELECT_ITEM.YES ? "SE_POSITIVE" : "SE_NEGATIVE", -1);
+		mSelectItem = a_item;
 		Close();
 	}
 
+	/// <summary>
+	/// バックキーは一覧へ戻る
+	/// </summary>
 	public override void OnBackKeyPress()
 	{
-		OnClosePushed(null);
+		OnBackPushed(null);
 	}
 
 	public override void OnCloseFinished()
@@ -60,6 +99,7 @@ public class GrowupPartnerConfirmDialog : DialogBase
 		{
 			mCallback(mSelectItem);
 		}
+		Destroy(gameObject);
 	}
 
 	public void SetClosedCallback(OnDialogClosed callback)

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// 育てるパートナーを選ぶ
+/// 育てるパートナーを選ぶ（持っているパートナーとレベルの一覧。最大レベルのパートナーは選べない）
 /// </summary>
 public class GrowupPartnerSelectDialog : DialogBase
 {
@@ -18,7 +18,7 @@ public class GrowupPartnerSelectDialog : DialogBase
 	private SELECT_ITEM mSelectItem = SELECT_ITEM.CANCEL;
 	private OnDialogClosed mCallback;
 
-	public int SelectedPartnerNo { get; private set; }
+	public int SelectedPartnerNo { get; private set; } = -1;
 	public bool IsCloseButton { get; private set; }
 	public AccessoryData Data { get; private set; }
 	public AccessoryData.ACCESSORY_TYPE AccessoryType { get; private set; }
@@ -30,20 +30,51 @@ public class GrowupPartnerSelectDialog : DialogBase
 		AccessoryType = a_type;
 	}
 
-	public void Init(bool a_keep)
+	/// <summary>
+	/// 選んだ結果を消す（Data と AccessoryType は残す）
+	/// </summary>
+	public void Init(bool a_isCloseButton)
 	{
+		SelectedPartnerNo = -1;
+		IsCloseButton = a_isCloseButton;
 	}
 
 	public override void BuildDialog()
 	{
+		JALTAROImage atlas = ResourceManager.LoadImage("HUD").Image;
 		InitDialogFrame(DIALOG_SIZE.LARGE, DIALOG_STYLE.TITLED, Localization.Get("Growup_Select_Title"), true, 0, 0);
+		for (int i = 0; i < mGame.mPlayer.Companions.Count; i++)
+		{
+			int no = mGame.mPlayer.Companions[i];
+			int level = mGame.mPlayer.GetCompanionLevel(no);
+			UIButton button = Util.CreateJellyImageButton("Partner_" + no, gameObject, atlas);
+			Util.SetImageButtonInfo(button, "instruction_panel5", "instruction_panel5", "instruction_panel5", mBaseDepth + 3, new Vector3(0, 180 - i * 100, 0), Vector3.one);
+			Util.AddImageButtonMessage(button, this, "OnPartnerPushed", UIButtonMessage.Trigger.OnClick);
+			button.isEnabled = level < Constants.MAX_CHARA_LEVEL;
+			UILabel label = Util.CreateLabel("Name", button.gameObject, GameMain.LoadFont());
+			Util.SetLabelInfo(label, Util.MakeLText("Growup_Partner", Localization.Get(mGame.mCompanionData[no].name), level), mBaseDepth + 4, Vector3.zero, 26, 0, 0, UIWidget.Pivot.Center);
+		}
 		CreateCancelButton("OnClosePushed");
+	}
+
+	/// <summary>
+	/// ボタンの名前 "Partner_番号" から選んだパートナーを取る
+	/// </summary>
+	public void OnPartnerPushed(GameObject go)
+	{
+		if (GetBusy())
+			return;
+		mGame.PlaySe("SE_POSITIVE", -1);
+		SelectedPartnerNo = int.Parse(go.name.Split('_')[1]);
+		mSelectItem = SELECT_ITEM.PARTNERSELECT;
+		Close();
 	}
 
 	public void OnClosePushed(GameObject go)
 	{
 		if (GetBusy())
 			return;
+		mGame.PlaySe("SE_NEGATIVE", -1);
 		Close();
 	}
 
@@ -58,6 +89,7 @@ public class GrowupPartnerSelectDialog : DialogBase
 		{
 			mCallback(mSelectItem);
 		}
+		Destroy(gameObject);
 	}
 
 	public void SetClosedCallback(OnDialogClosed callback)

@@ -7,7 +7,7 @@ using Xunit;
 public class GiftReceiveTests
 {
 	/// <summary>Taps the button of the gift row that shows this text.</summary>
-	static void TapRow(string text, string button = "ButtonOK")
+	internal static void TapRow(string text, string button = "ButtonOK")
 	{
 		UILabel label = UnityEngine.Object.FindObjectsOfType<UILabel>().Last(l => l.text == text && l.gameObject.activeInHierarchy);
 		UICamera.Click(label.transform.parent.Find(button).gameObject);
@@ -75,7 +75,7 @@ public class GiftReceiveTests
 		player.Data.GetMapData(Def.SERIES.SM_FIRST, out PlayerMapData first);
 		Assert.Equal(25, first.StageStatus.Count);
 		Assert.Equal((20, 30), (first.RoadBlockReachLevel, first.NextRoadBlockLevel));
-		Assert.Equal(5, player.Gifts.Values.Count(g => game.CheckCorrectReceiveGiftItem(g)));
+		Assert.Equal(6, player.Gifts.Values.Count(g => game.CheckCorrectReceiveGiftItem(g)));
 	}
 
 	[Fact]
