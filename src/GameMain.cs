@@ -75,6 +75,7 @@ public class GameMain : SingletonMonoBehaviour<GameMain>
 	public EventData mEventData = new EventData();
 	public List<CompanionData> mCompanionData = new List<CompanionData>();
 	public List<AccessoryData> mAccessoryData = new List<AccessoryData>();
+	public GrowupData mGrowupData = new GrowupData();
 	public FBUserManager mFbUserMngGift = new FBUserManager();
 	/// <summary>
 	/// ギフトダイアログで最初に開くタブ（開いたら NONE に戻す）
@@ -169,6 +170,7 @@ public class GameMain : SingletonMonoBehaviour<GameMain>
 		mAccessoryData = ResourceManager.LoadJson<List<AccessoryData>>("AccessoryData.json");
 		mVisualCollectionData = ResourceManager.LoadJson<List<VisualCollectionData>>("VisualCollectionData.json");
 		mStoryDemoData = ResourceManager.LoadJson<List<StoryDemoData>>("StoryDemoData.json");
+		mGrowupData = ResourceManager.LoadJson<GrowupData>("GrowupData.json");
 	}
 
 	/// <summary>
