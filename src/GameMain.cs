@@ -161,7 +161,7 @@ public class GameMain : SingletonMonoBehaviour<GameMain>
 	}
 
 	/// <summary>
-	/// 前回から間隔が過ぎていれば、ギフト・フレンド・フレンド申請をサーバーから取ってくる
+	/// 前回から間隔が過ぎていれば、ギフト・フレンド・フレンド申請をサーバーから取ってくる（フレンドが増えたらフレンドはすぐ）
 	/// </summary>
 	private void Network_GetMail()
 	{
@@ -177,8 +177,9 @@ public class GameMain : SingletonMonoBehaviour<GameMain>
 			data.LastGetApplyTime = now;
 			Network.Post("GetApply", null, AddRemoteGifts);
 		}
-		if ((now - data.LastGetFriendTime).TotalMinutes >= GET_FRIEND_FREQ)
+		if (AddedNewFriend || (now - data.LastGetFriendTime).TotalMinutes >= GET_FRIEND_FREQ)
 		{
+			AddedNewFriend = false;
 			data.LastGetFriendTime = now;
 			Network.Post("GetFriend", null, (code, answer) => {
 				if (code == 0)
@@ -479,7 +480,7 @@ public class GameMain : SingletonMonoBehaviour<GameMain>
 			mUserAuthSucceed = code == 0;
 			if (mUserAuthSucceed)
 			{
-				SingletonMonoBehaviour<Network>.Instance.UUID = (int)answer["uuid"];
+				mPlayer.UUID = SingletonMonoBehaviour<Network>.Instance.UUID = (int)answer["uuid"];
 				mUserAuthTransfered = (bool)answer["transferred"];
 			}
 			mUserAuthCheckDone = true;

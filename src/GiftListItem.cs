@@ -23,6 +23,18 @@ public class GiftListItem : SMVerticalListItem, IComparable
 	}
 
 	/// <summary>
+	/// フレンドヘルプの依頼の残り時間を数える（message は行を作った時の文）
+	/// </summary>
+	public override void UpdateItem()
+	{
+		TimeSpan left = expired.GetValueOrDefault() - DateTime.Now;
+		if (message != null && expired != null && left.Ticks > 0)
+		{
+			message.text = Util.MakeLText("FriendHelpBeRequest01") + "\n" + Util.MakeLText("FriendHelpBeRequest_Time", left.Minutes, left.Seconds);
+		}
+	}
+
+	/// <summary>
 	/// ギフトは新しい順、フレンドは名前順
 	/// </summary>
 	public int CompareTo(object a_other)

@@ -51,6 +51,14 @@ public class SMVerticalList : MonoBehaviour
 		initilized = true;
 	}
 
+	private void Update()
+	{
+		foreach (SMVerticalListItem item in items)
+		{
+			item.UpdateItem();
+		}
+	}
+
 	/// <summary>
 	/// セルを全部作り直す
 	/// </summary>

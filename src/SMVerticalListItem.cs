@@ -3,4 +3,10 @@
 /// </summary>
 public class SMVerticalListItem
 {
+	/// <summary>
+	/// リストが毎フレーム呼ぶ（表示の更新）
+	/// </summary>
+	public virtual void UpdateItem()
+	{
+	}
 }
