@@ -77,7 +77,7 @@ public class GiftSendRescueTests
 		TestGame.Tap("SendAll");
 		Assert.All(new[] { 200001, 200002, 200003 }, uuid => Assert.Single(Mailbox(uuid)));
 		Assert.False(ShowsRow("Bob"));
-		Assert.Single(TestGame.Output.ToString().Split("\n"), line => line.Contains("Cram SendGiftITEM friends=3 kind=1 item=0 all=1"));
+		Assert.Single(TestGame.Output.ToString().Split("\n"), line => line.Contains("Cram SendGiftITEM friends=3 kind=14 item=0 all=1"));
 		Assert.Empty(game.GetHeartSendableFriends());
 
 		TestGame.Tap("TabA");

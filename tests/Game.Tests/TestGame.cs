@@ -12,6 +12,8 @@ public static class TestGame
 	/// <param name="seed">changes the server's state before the game signs in</param>
 	public static GameMain Start(Action<System.Text.Json.Nodes.JsonObject> seed = null)
 	{
+		// The running game quits (and saves) into its own folder before the new one is set.
+		UnityEngine.EngineLoop.Reset();
 		Environment.SetEnvironmentVariable("GAME_SAVE_DIR", Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid()));
 		GameServer.Reset();
 		AppStore.AnswerPaid = false;
