@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// 年齢確認。生年月日を入れてもらい、「yyyyMMdd」の文字列で返す（閉じただけなら空）
+/// 年齢確認。生年月日を入れてもらい、「yyyyMMdd」の文字列で返す（入れるまで閉じない）
 /// </summary>
 public class AgeConfirmationDialog : DialogBase
 {
@@ -9,7 +9,7 @@ public class AgeConfirmationDialog : DialogBase
 	public delegate void OnDialogClosed(string birthday);
 
 	private OnDialogClosed mCallback;
-	private string mBirthday = string.Empty;
+	private string mBirthday;
 	private DebugDialogParam mYear;
 	private DebugDialogParam mMonth;
 	private DebugDialogParam mDay;
@@ -23,7 +23,6 @@ public class AgeConfirmationDialog : DialogBase
 		UIButton button = Util.CreateJellyImageButton("ButtonOK", gameObject, ResourceManager.LoadImage("HUD").Image);
 		Util.SetImageButtonInfo(button, "LC_button_ok", "LC_button_ok", "LC_button_ok", mBaseDepth + 3, new Vector3(0, -130, 0), Vector3.one);
 		Util.AddImageButtonMessage(button, this, "OnOKPushed", UIButtonMessage.Trigger.OnClick);
-		CreateCancelButton("OnClosePushed");
 	}
 
 	private DebugDialogParam CreateRow(string name, float value, float min, float max, float y)
@@ -40,18 +39,6 @@ public class AgeConfirmationDialog : DialogBase
 			return;
 		mBirthday = string.Format("{0:0000}{1:00}{2:00}", mYear.mParamValue, mMonth.mParamValue, mDay.mParamValue);
 		Close();
-	}
-
-	public void OnClosePushed(GameObject go)
-	{
-		if (GetBusy())
-			return;
-		Close();
-	}
-
-	public override void OnBackKeyPress()
-	{
-		OnClosePushed(null);
 	}
 
 	public override void OnCloseFinished()

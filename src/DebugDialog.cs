@@ -2144,7 +2144,7 @@ public class DebugDialog : DialogBase
 		float num = 230f;
 		float num2 = 60f;
 		DebugDialogParam debugDialogParam = Util.CreateGameObject("LOG", mCurrentPageObject).AddComponent<DebugDialogParam>();
-		debugDialogParam.Init("LOG", (!ServerIAP_LogEnabled) ? 0 : 1);
+		debugDialogParam.Init("LOG", 0f);
 		debugDialogParam.transform.localPosition = new Vector3(0f, num, 0f);
 		num -= num2;
 		debugDialogParam = Util.CreateGameObject("COMMANDS", mCurrentPageObject).AddComponent<DebugDialogParam>();

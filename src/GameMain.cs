@@ -137,6 +137,7 @@ public class GameMain : SingletonMonoBehaviour<GameMain>
 	}
 
 	public SegmentProfile SegmentProfile { get; private set; } = new SegmentProfile();
+	private DateTime mLastGetGameInfoTime = DateTime.MinValue;
 
 	private string SavePath
 	{
@@ -565,16 +566,21 @@ public class GameMain : SingletonMonoBehaviour<GameMain>
 	}
 
 	/// <summary>
-	/// ショップの品ぞろえの取得
+	/// ショップの品ぞろえの取得。前に取ってから GET_GAME_INFO_FREQ 分たつまでは送らず、持っているものを使う（false）
 	/// </summary>
 	public bool Network_GetSegmentProfile()
 	{
+		if ((DateTime.Now - mLastGetGameInfoTime).TotalMinutes < GET_GAME_INFO_FREQ)
+		{
+			return false;
+		}
 		mSegmentProfileCheckDone = false;
 		return Network.Post("GetSegmentProfile", null, (code, answer) => {
 			mSegmentProfileErrorCode = (Server.ErrorCode)code;
 			mSegmentProfileSucceed = code == 0;
 			if (mSegmentProfileSucceed)
 			{
+				mLastGetGameInfoTime = DateTime.Now;
 				SegmentProfile = answer.Deserialize<SegmentProfile>(ResourceManager.JsonOptions);
 			}
 			mSegmentProfileCheckDone = true;

@@ -1,26 +1,27 @@
-// Stand-in for the maker's shared framework log: it prints. BIJLog is the same log under its older name.
+// Stand-in for the maker's shared framework log: it writes to the Unity log (Debug), which prints. BIJLog is the same log under its older name.
 global using BIJLog = JALTAROLog;
 using System;
+using UnityEngine;
 
 public static class JALTAROLog
 {
 	public static void D(string message)
 	{
-		Console.WriteLine("[D] " + message);
+		Debug.Log("[D] " + message);
 	}
 
 	public static void E(string message)
 	{
-		Console.WriteLine("[E] " + message);
+		Debug.LogError("[E] " + message);
 	}
 
 	public static void I(string message)
 	{
-		Console.WriteLine("[I] " + message);
+		Debug.Log("[I] " + message);
 	}
 
 	public static void W(string message, Exception e = null)
 	{
-		Console.WriteLine("[W] " + message + (e == null ? "" : " " + e.Message));
+		Debug.LogWarning("[W] " + message + (e == null ? "" : " " + e.Message));
 	}
 }

@@ -204,6 +204,12 @@ namespace UnityEngine
 			Console.Error.WriteLine(message);
 			Application.Report(message, LogType.Error);
 		}
+
+		public static void LogWarning(object message)
+		{
+			Console.WriteLine(message);
+			Application.Report(message, LogType.Warning);
+		}
 	}
 
 	public static class Application

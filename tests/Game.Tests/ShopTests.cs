@@ -93,7 +93,8 @@ public class ShopCloseAndErrorTests
 	[Fact]
 	public void EmptyLineUpOrNoUserShowsUnavailableAndOkCloses()
 	{
-		OpenAfterStart(() => GameServer.State["segmentProfile"]["ShopItemList"].AsArray().Clear());
+		TestGame.Start(s => s["segmentProfile"]["ShopItemList"].AsArray().Clear());
+		TestGame.Open<ShopDialog>("ShopDialog");
 		Assert.Equal(Localization.Get("Store_Desc_Error00"), TestGame.Label("StoreError/Desc"));
 		TestGame.Tap("StoreError/ButtonOK");
 		Assert.False(TestGame.Shows("ShopDialog"));
@@ -156,7 +157,9 @@ public class ShopCloseAndErrorTests
 	[InlineData((Server.ErrorCode)500, "Network_Title_Desc")]
 	public void LineUpErrorsShowMaintenanceOrConnectDialog(Server.ErrorCode code, string desc)
 	{
-		OpenAfterStart(() => GameServer.SetError("GetSegmentProfile", (int)code));
+		// The line-up is fetched again once GET_GAME_INFO_FREQ minutes have passed: here at once.
+		OpenAfterStart(() => { GameServer.SetError("GetSegmentProfile", (int)code); GameMain.GET_GAME_INFO_FREQ = 0; });
+		GameMain.GET_GAME_INFO_FREQ = Constants.GET_GAME_INFO_FREQ;
 		Assert.Equal(Localization.Get(desc), TestGame.Label("ConnectErrorDialog/Desc"));
 		TestGame.Tap("ButtonNo");
 		EngineLoop.Run(0.5f);
