@@ -7,13 +7,14 @@ using UnityEngine;
 /// </summary>
 public static class Scene
 {
-	/// <summary>A new scene with the game's root object and the camera, run until the game has started.</summary>
+	/// <summary>A new scene with the game's root object, the camera and the objects found by name, run until the game has started.</summary>
 	public static GameMain Start()
 	{
 		EngineLoop.Reset();
 		GameMain game = new GameObject("GameMain").AddComponent<GameMain>();
 		new GameObject("Camera").AddComponent<Camera>();
 		new GameObject("GameStateManager").AddComponent<GameStateManager>();
+		new GameObject("DebugButton");
 		EngineLoop.Run(0.5f);
 		return game;
 	}

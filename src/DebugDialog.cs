@@ -161,6 +161,8 @@ public class DebugDialog : DialogBase
 
 	private GameState mGameState;
 
+	private static GameObject mDebugButton;
+
 	private OnDialogClosed mCallback;
 
 	/// <summary>
@@ -208,9 +210,9 @@ public class DebugDialog : DialogBase
 		debugDialogParam = GameObject.Find("CheatTempOFF").GetComponent<DebugDialogParam>();
 		if (debugDialogParam.CheckPushed())
 		{
-			// Shows or hides the "DebugButton" object. Nothing happens if no active object has
-			// that name.
-			GameObject gameObject = GameObject.Find("DebugButton");
+			// Shows or hides the "DebugButton" object. It is kept once found (Find sees only
+			// active objects), so a hidden one can be shown again. Nothing happens without one.
+			GameObject gameObject = mDebugButton = (mDebugButton != null) ? mDebugButton : GameObject.Find("DebugButton");
 			if (gameObject != null)
 			{
 				bool active = NGUITools.GetActive(gameObject);
@@ -977,17 +979,19 @@ public class DebugDialog : DialogBase
 				component.DoProcess();
 				num = (int)component.mParamValue;
 				// With -1, the events are cleared and the polling interval goes back to its
-				// constant. The label is cut back to the text before '=' to remove the end time
-				// shown.
+				// constant. The SeasonEventTime label is cut back to the text before '=' to
+				// remove the end time shown.
 				if (num == -1)
 				{
 					mGame.mEventProfile.SeasonEventList.Clear();
-					string[] array = component.mDesc.text.Split('=');
-					component.SetDesc(array[0]);
+					DebugDialogParam timeParam = GameObject.Find("SeasonEventTime").GetComponent<DebugDialogParam>();
+					string[] array = timeParam.mDesc.text.Split('=');
+					timeParam.SetDesc(array[0]);
 					GameMain.GET_GAME_INFO_FREQ = Constants.GET_GAME_INFO_FREQ;
 				}
 				else
 				{
+					num = new List<int>(mGame.mEventData.InSessionEventList.Keys)[num];
 					// When no event exists, a placeholder is created that runs from now until one
 					// day later, so the ID has something to attach to.
 					if (mGame.mEventProfile.SeasonEventList.Count == 0)

@@ -84,6 +84,14 @@ public class DebugDialogParam : MonoBehaviour
 		Util.AddImageButtonMessage(button, this, callback, UIButtonMessage.Trigger.OnClick);
 	}
 
+	/// <summary>
+	/// ページが mParamValue を直に書くこともあるので、毎フレーム表示し直す
+	/// </summary>
+	void Update()
+	{
+		ShowValue();
+	}
+
 	public void OnButtonPushed(GameObject go)
 	{
 		mPushed = true;

@@ -682,11 +682,12 @@ public class GameMain : SingletonMonoBehaviour<GameMain>
 	}
 
 	/// <summary>
-	/// ゲーム設定のメンテナンスの指定を通信に伝える（メンテナンス中は要求を送らない）
+	/// ゲーム設定のメンテナンスの指定を通信に伝える（メンテナンス中の要求はメンテナンスの答えになる）
 	/// </summary>
 	public void Debug_MaintenanceMode()
 	{
 		JALTAROLog.I("MaintenanceMode: " + mGameProfile.IsMaintenanceMode);
+		SingletonMonoBehaviour<Network>.Instance.Maintenance = mGameProfile.IsMaintenanceMode;
 	}
 
 	/// <summary>

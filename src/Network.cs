@@ -45,6 +45,11 @@ public class Network : MonoBehaviour
 		get { return "puzzle"; }
 	}
 
+	/// <summary>
+	/// メンテナンス中（要求はサーバーに届かず、メンテナンスの答えになる）
+	/// </summary>
+	public bool Maintenance;
+
 	private HashSet<string> mRequesting = new HashSet<string>();
 
 	/// <summary>
@@ -67,8 +72,8 @@ public class Network : MonoBehaviour
 	{
 		a_args["uuid"] = UUID;
 		yield return 0;
-		int code;
-		JsonNode answer = GameServer.Answer(a_request, a_args, out code);
+		int code = (int)Server.ErrorCode.MAINTENANCE_MODE;
+		JsonNode answer = Maintenance ? null : GameServer.Answer(a_request, a_args, out code);
 		mRequesting.Remove(a_request);
 		a_onAnswer(code, answer);
 	}

@@ -37,7 +37,11 @@ public class PlayerData
 	{
 		if (!MapData.TryGetValue(a_series, out a_data))
 		{
+			// 初めてのマップは、次のロードブロックが一つ目（無ければ 999）
 			a_data = new PlayerMapData();
+			List<SMRoadBlockSetting> roadBlocks = new List<SMRoadBlockSetting>(GameMain.GetSeriesMapPageData(a_series).RoadBlockDataList.Values);
+			roadBlocks.Sort((x, y) => x.RoadBlockID - y.RoadBlockID);
+			a_data.NextRoadBlockLevel = roadBlocks.Count > 0 ? roadBlocks[0].RoadBlockLevel : Def.GetStageNo(999, 0);
 		}
 	}
 

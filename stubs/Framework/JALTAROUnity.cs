@@ -1,8 +1,9 @@
 // Stand-in for the maker's native platform layer: what .NET can tell (bit mode, free disk space, paths)
-// comes from .NET; the device parts (photo album, clipboard, rotation, MAC address, battery, signal,
-// device IDs) answer from memory or from settings; crash ends the program with an error, as a crash would.
+// and the MAC address come from .NET; the device parts (photo album, clipboard, rotation, battery, signal,
+// device IDs) answer from a folder, from memory or from settings; crash ends the program with an error, as a crash would.
 using System;
 using System.IO;
+using System.Net.NetworkInformation;
 using UnityEngine;
 
 public static class JALTAROUnity
@@ -56,9 +57,18 @@ public static class JALTAROUnity
 		return sClipboard;
 	}
 
+	/// <summary>This machine's first network card (as a phone without one answers: 02:00:00:00:00:00).</summary>
 	public static string getMacAddress()
 	{
-		return getDeviceID("MAC_ADDRESS");
+		foreach (NetworkInterface card in NetworkInterface.GetAllNetworkInterfaces())
+		{
+			byte[] mac = card.GetPhysicalAddress().GetAddressBytes();
+			if (card.NetworkInterfaceType != NetworkInterfaceType.Loopback && mac.Length == 6)
+			{
+				return BitConverter.ToString(mac).Replace('-', ':');
+			}
+		}
+		return "02:00:00:00:00:00";
 	}
 
 	/// <summary>The device's IDs, from the settings DEVICE_name (a fixed dummy value when unset).</summary>
@@ -78,12 +88,22 @@ public static class JALTAROUnity
 		return int.Parse(Environment.GetEnvironmentVariable("DEVICE_SIGNAL") ?? "4");
 	}
 
-	/// <summary>The album keeps a copy of the file in the PHOTO_ALBUM folder; the callback is told of an error only.</summary>
+	/// <summary>
+	/// The album keeps a copy of the file in the PHOTO_ALBUM folder (default: album/ in the save folder).
+	/// A failed save is told by name to the callback (with the error), a saved one is not.
+	/// </summary>
 	public static bool writeToPhotoAlbumAsync(string path, GameObject callbackObject, string callbackMethod)
 	{
-		string album = Environment.GetEnvironmentVariable("PHOTO_ALBUM") ?? Path.Combine(Application.persistentDataPath, "album");
-		Directory.CreateDirectory(album);
-		File.Copy(path, Path.Combine(album, Path.GetFileName(path)), true);
+		try
+		{
+			string album = Environment.GetEnvironmentVariable("PHOTO_ALBUM") ?? Path.Combine(Application.persistentDataPath, "album");
+			Directory.CreateDirectory(album);
+			File.Copy(path, Path.Combine(album, Path.GetFileName(path)), true);
+		}
+		catch (Exception e)
+		{
+			callbackObject.SendMessage(callbackMethod, e.Message);
+		}
 		return true;
 	}
 }

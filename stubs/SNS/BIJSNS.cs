@@ -25,6 +25,11 @@ public class BIJSNS
 	{
 		public int result;
 		public object detail;
+
+		public override string ToString()
+		{
+			return "result=" + result;
+		}
 	}
 
 	public delegate void Handler(Response res, object userdata);
