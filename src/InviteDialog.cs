@@ -1,45 +1,10 @@
-using UnityEngine;
-
 /// <summary>
 /// SNS の友だちを招待（SNS の代わりは何も送らない）
 /// </summary>
-public class InviteDialog : DialogBase
+public class InviteDialog : PostDialog
 {
-	// コールバック
-	public delegate void OnDialogClosed();
-
-	private OnDialogClosed mCallback;
-
-	public override void BuildDialog()
+	protected override string Kind
 	{
-		InitDialogFrame(DIALOG_SIZE.MEDIUM, DIALOG_STYLE.TITLED, Localization.Get("SNS_Invite_Title"));
-		UILabel label = Util.CreateLabel("Desc", gameObject, GameMain.LoadFont());
-		Util.SetLabelInfo(label, Localization.Get("SNS_Invite_Desc"), mBaseDepth + 2, Vector3.zero, 24, 0, 0, UIWidget.Pivot.Center);
-		CreateCancelButton("OnClosePushed");
-	}
-
-	public void OnClosePushed(GameObject go)
-	{
-		if (GetBusy())
-			return;
-		Close();
-	}
-
-	public override void OnBackKeyPress()
-	{
-		OnClosePushed(null);
-	}
-
-	public override void OnCloseFinished()
-	{
-		if (mCallback != null)
-		{
-			mCallback();
-		}
-	}
-
-	public void SetClosedCallback(OnDialogClosed callback)
-	{
-		mCallback = callback;
+		get { return "Invite"; }
 	}
 }

@@ -10,11 +10,19 @@ public class PostDialog : DialogBase
 
 	private OnDialogClosed mCallback;
 
+	/// <summary>
+	/// 文のキー（SNS_Kind_Title, SNS_Kind_Desc）
+	/// </summary>
+	protected virtual string Kind
+	{
+		get { return "Post"; }
+	}
+
 	public override void BuildDialog()
 	{
-		InitDialogFrame(DIALOG_SIZE.MEDIUM, DIALOG_STYLE.TITLED, Localization.Get("SNS_Post_Title"));
+		InitDialogFrame(DIALOG_SIZE.MEDIUM, DIALOG_STYLE.TITLED, Localization.Get("SNS_" + Kind + "_Title"));
 		UILabel label = Util.CreateLabel("Desc", gameObject, GameMain.LoadFont());
-		Util.SetLabelInfo(label, Localization.Get("SNS_Post_Desc"), mBaseDepth + 2, Vector3.zero, 24, 0, 0, UIWidget.Pivot.Center);
+		Util.SetLabelInfo(label, Localization.Get("SNS_" + Kind + "_Desc"), mBaseDepth + 2, Vector3.zero, 24, 0, 0, UIWidget.Pivot.Center);
 		CreateCancelButton("OnClosePushed");
 	}
 
