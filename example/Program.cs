@@ -5,11 +5,13 @@ using System;
 /// </summary>
 public static class Program
 {
+	public const string Usage = "usage: TARGET [NAME]   targets: Effect NAME, Attention, ShopDialog [BOOSTER_ID], SelectOptionDialog, EventEntranceDialog, SeriesNoticeDialog [SERIES], GiftDialog, DebugDialog";
+
 	public static int Main(string[] args)
 	{
 		if (args.Length == 0)
 		{
-			Console.WriteLine("usage: TARGET [NAME]   targets: Effect NAME, Attention, ShopDialog [BOOSTER_ID], SelectOptionDialog, EventEntranceDialog, SeriesNoticeDialog [SERIES], GiftDialog, DebugDialog");
+			Console.WriteLine(Usage);
 			return 1;
 		}
 		Scene.Start();
@@ -17,7 +19,7 @@ public static class Program
 		{
 			return 1;
 		}
-		Console.WriteLine("opened " + args[0] + "; commands: tap NAME | tap PARENT/NAME | back | wait SECONDS | screen | quit");
+		Console.WriteLine("opened " + args[0] + "; commands: tap NAME | tap PARENT/NAME | open TARGET [NAME] | back | wait SECONDS | screen | quit");
 		string line;
 		while (!UnityEngine.Application.QuitRequested && (line = Console.ReadLine()) != null && Scene.Command(line))
 		{

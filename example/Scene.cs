@@ -28,6 +28,11 @@ public static class Scene
 		switch (target)
 		{
 		case "Effect":
+			if (arg == null)
+			{
+				Console.WriteLine(Program.Usage);
+				return null;
+			}
 			EffectManager effects = Util.CreateGameObject("EffectManager", root).AddComponent<EffectManager>();
 			EngineLoop.Step();
 			effects.LoadEffectData("effect.bin");
@@ -102,6 +107,15 @@ public static class Scene
 			UICamera.Click(go);
 			EngineLoop.Run(0.5f);
 			break;
+		case "open":
+			string[] target = (words.Length > 1 ? words[1] : "").Split(' ', 2, StringSplitOptions.RemoveEmptyEntries);
+			if (target.Length == 0)
+			{
+				Console.WriteLine(Program.Usage);
+				return true;
+			}
+			Open(target[0], target.Length > 1 ? target[1] : null);
+			break;
 		case "back":
 			EngineLoop.PressBack();
 			EngineLoop.Run(0.5f);
@@ -115,7 +129,7 @@ public static class Scene
 		case "quit":
 			return false;
 		default:
-			Console.WriteLine("commands: tap NAME | tap PARENT/NAME | back | wait SECONDS | screen | quit");
+			Console.WriteLine("commands: tap NAME | tap PARENT/NAME | open TARGET [NAME] | back | wait SECONDS | screen | quit");
 			break;
 		}
 		return true;

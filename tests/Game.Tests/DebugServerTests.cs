@@ -148,7 +148,7 @@ public class DebugServerTests
 		TestGame.Tap("StageSkipAdd/Button");
 		Assert.Equal(25, game.SegmentProfile.StageSkipShopItemIndex);
 		TestGame.Tap("DebugDialog/CancelButton");
-		TestGame.Open<ShopDialog>("ShopDialog");
+		Scene.Command("open ShopDialog");
 		Assert.True(TestGame.Shows("ShopIcon_4"));
 
 		TestGame.Tap("ShopDialog/CancelButton");

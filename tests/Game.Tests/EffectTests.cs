@@ -65,6 +65,7 @@ public class EffectTests
 
 		effects.AddEffect("NOPE");
 		Assert.Equal(0, RunningEffects(effects));
+		Assert.Null(Scene.Open("Effect", null));
 	}
 
 	[Fact]
