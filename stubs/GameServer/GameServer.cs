@@ -1,5 +1,6 @@
-// Stand-in for the game server: in process, no sockets; its state lives in memory, seeded from a JSON
-// file (GAME_SERVER_SEED, default Resources/GameServer.json), and each request is answered from it.
+// Stand-in for the game server: in process, no sockets; each request is answered from its state, which
+// is kept in server.json in the save folder (GAME_SAVE_DIR) and, while that file is missing, starts from
+// a seed (GAME_SERVER_SEED, default Resources/GameServer.json).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -28,12 +29,25 @@ public static class GameServer
 		get { return Environment.GetEnvironmentVariable("GAME_SERVER_SEED") ?? Path.Combine(AppContext.BaseDirectory, "Resources", "GameServer.json"); }
 	}
 
-	/// <summary>The server's state, loaded from the seed on first use.</summary>
+	/// <summary>Where the state is kept from one start to the next.</summary>
+	public static string StatePath
+	{
+		get { return Path.Combine(UnityEngine.Application.persistentDataPath, "server.json"); }
+	}
+
+	/// <summary>Requests that change nothing, so the state is not written after them.</summary>
+	private static readonly HashSet<string> ReadOnlyRequests = new HashSet<string> { "UserAuth", "GetGemCount", "GetSegmentProfile", "GetGameProfile", "GetEventProfile", "GetFriend", "GetBirthday", "ChargeCheck", "SubcurrencyChargeTargets", "GetWallPaper" };
+
+	/// <summary>The server's state, loaded on first use from the state file, or from the seed when there is none.</summary>
 	public static JsonObject State
 	{
 		get
 		{
-			if (sState == null)
+			if (sState == null && File.Exists(StatePath))
+			{
+				sState = JsonNode.Parse(File.ReadAllText(StatePath)).AsObject();
+			}
+			else if (sState == null)
 			{
 				sState = JsonNode.Parse(File.ReadAllText(SeedPath)).AsObject();
 				// Mail with no time in the seed is stamped now, as the server stamps the mail it makes.
@@ -51,7 +65,7 @@ public static class GameServer
 		}
 	}
 
-	/// <summary>Forgets every change and every error set: the next request reads the seed again.</summary>
+	/// <summary>Forgets the state in memory and every error set: the next request reads the state file, or the seed.</summary>
 	public static void Reset()
 	{
 		sState = null;
@@ -77,8 +91,19 @@ public static class GameServer
 		((JsonObject)State["user"])["transferred"] = transferred;
 	}
 
-	/// <summary>Answers one request from the state; the code is OK or an error code.</summary>
+	/// <summary>Answers one request from the state and keeps the state when the request changed it; the code is OK or an error code.</summary>
 	public static JsonNode Answer(string request, JsonObject args, out int code)
+	{
+		JsonNode answer = AnswerFromState(request, args, out code);
+		if (code == OK && !ReadOnlyRequests.Contains(request))
+		{
+			Directory.CreateDirectory(Path.GetDirectoryName(StatePath));
+			File.WriteAllText(StatePath, State.ToJsonString());
+		}
+		return answer;
+	}
+
+	private static JsonNode AnswerFromState(string request, JsonObject args, out int code)
 	{
 		if (sErrors.TryGetValue(request, out code))
 		{

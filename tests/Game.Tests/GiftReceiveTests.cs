@@ -130,6 +130,25 @@ public class GiftReceiveTests
 	}
 
 	[Fact]
+	public void MailFetchedInOneStartIsReceivedInTheNextAndNotHandedOutAgain()
+	{
+		OpenReceiveTab(mail => mail.RemoveAt(6));
+		GameServer.Reset();
+		GameMain game = TestGame.Restart();
+		TestGame.Open<GiftDialog>("GiftDialog");
+		TestGame.Tap("TabA");
+		TapRow("");
+		Assert.Equal((30, 30, false), (game.mPlayer.MainDollar, game.mPlayer.SubDollar, game.mPlayer.Gifts.ContainsKey("R10")));
+
+		GameServer.Reset();
+		game = TestGame.Restart();
+		game.mPlayer.Data.LastGetGiftTime = DateTimeUtil.UnitLocalTimeEpoch;
+		TestGame.Open<GiftDialog>("GiftDialog");
+		Assert.False(game.mPlayer.Gifts.ContainsKey("R10"));
+		Assert.Equal(30, game.mPlayer.SubDollar);
+	}
+
+	[Fact]
 	public void CloseReportsWhetherAStageOrPartnerWasReceived()
 	{
 		OpenReceiveTab();
