@@ -1417,8 +1417,7 @@ public class DebugDialog : DialogBase
 		{
 			mGame.mPlayer.ClearCompanionXP(mData.index);
 			int companionLevel2 = mGame.mPlayer.GetCompanionLevel(mData.index);
-			// "component" refers to the SelectPartnerUnlock widget or an earlier one at this
-			// point, not the level slider.
+			component = GameObject.Find("SelectPartnerLvl").GetComponent<DebugDialogParam>();
 			component.SetValue(companionLevel2);
 		}
 		if (flag3)

@@ -37,8 +37,7 @@ public class DebugDialogParam : MonoBehaviour
 	public void Init(string desc, bool toggle)
 	{
 		mIsToggle = true;
-		mToggle = toggle;
-		InitRow(desc, 0);
+		InitRow(desc, toggle ? 1 : 0);
 		CreateButton("Toggle", "OnButtonPushed", 150);
 	}
 
@@ -154,6 +153,7 @@ public class DebugDialogParam : MonoBehaviour
 	public void SetValue(float value)
 	{
 		mParamValue = value;
+		mToggle = mIsToggle ? value != 0 : mToggle;
 		ShowValue();
 	}
 

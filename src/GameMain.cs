@@ -401,9 +401,7 @@ public class GameMain : SingletonMonoBehaviour<GameMain>
 
 	private void AddAchievement(string a_name)
 	{
-		int count;
-		mPlayer.Achievements.TryGetValue(a_name, out count);
-		mPlayer.Achievements[a_name] = count + 1;
+		SocialManager.Instance[SNS.GooglePlayGameServices].IncrementAchievement(a_name);
 	}
 
 	/// <summary>

@@ -56,10 +56,6 @@ public class Player
 	/// </summary>
 	public int PlayableMaxLevel = Def.GetStageNo(1, 0);
 	public List<PlayerClearData> ClearData = new List<PlayerClearData>();
-	/// <summary>
-	/// 実績の数
-	/// </summary>
-	public Dictionary<string, int> Achievements = new Dictionary<string, int>();
 	public int CurrentLevel = 1;
 	/// <summary>
 	/// クリアした一番先のステージ番号

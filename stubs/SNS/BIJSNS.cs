@@ -42,6 +42,9 @@ public class BIJSNS
 
 	private bool mLogined;
 
+	/// <summary>The achievements handed to this service (the achievements service's own data), by name, with their counts.</summary>
+	public System.Collections.Generic.Dictionary<string, int> Achievements { get; } = new System.Collections.Generic.Dictionary<string, int>();
+
 	public BIJSNS(SNS kind)
 	{
 		Kind = kind;
@@ -83,9 +86,20 @@ public class BIJSNS
 		return setting.Length == 2 ? new User { ID = setting[0], Name = setting[1] } : null;
 	}
 
-	/// <summary>Signs out and forgets the user's data kept for this SNS.</summary>
+	/// <summary>Counts one more step of the named achievement.</summary>
+	public void IncrementAchievement(string name)
+	{
+		int count;
+		Achievements.TryGetValue(name, out count);
+		Achievements[name] = count + 1;
+		Debug.Log(Kind + ": achievement " + name + " recorded (" + (count + 1) + ")");
+	}
+
+	/// <summary>Signs out and forgets the user's data kept for this SNS, the achievements too.</summary>
 	public void ClearData(Handler callback, object userdata)
 	{
+		Debug.Log(Kind + ": " + Achievements.Count + " achievements cleared");
+		Achievements.Clear();
 		mLogined = false;
 		callback(new Response { result = 0 }, userdata);
 	}

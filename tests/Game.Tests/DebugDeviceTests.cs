@@ -129,9 +129,12 @@ public class DebugDeviceTests
 	[Fact]
 	public void AchievementsAreClearedTheDebugButtonHidesAndShowsAndTheTerminalReports()
 	{
-		OpenMenu("PageButton_4");
+		GameMain game = OpenMenu("PageButton_4");
+		game.AchievementPartnerUnlock();
+		Assert.True(SocialManager.Instance[SNS.GooglePlayGameServices].Achievements.ContainsKey("PartnerUnlock"));
 		TestGame.Tap("ClearAchievements/Button");
 		Assert.Contains("Achivements All Reset : result=0", TestGame.Output.ToString());
+		Assert.Empty(SocialManager.Instance[SNS.GooglePlayGameServices].Achievements);
 		TestGame.Tap("CheatTempOFF/Button");
 		Assert.False(TestGame.Shows("DebugButton"));
 		TestGame.Tap("CheatTempOFF/Button");

@@ -146,6 +146,11 @@ public class DebugTests
 		game.mPlayer.CompanionXP[1] = 50;
 		TestGame.Tap("SelectPartnerReset/Toggle");
 		Assert.Equal((0, 2), (game.mPlayer.CompanionXP[1], game.mPlayer.GetCompanionLevel(1)));
+		Assert.Equal(("2", "OFF"), (TestGame.Label("SelectPartnerLvl/Value"), TestGame.Label("AllPartnerUnlock2/Value")));
+		TestGame.Tap("SelectPartner/Plus");
+		Assert.Equal("OFF", TestGame.Label("SelectPartnerUnlock/Value"));
+		TestGame.Tap("SelectPartner/Minus");
+		Assert.Equal("ON", TestGame.Label("SelectPartnerUnlock/Value"));
 
 		TestGame.Tap("AllPartnerUnlock2/Toggle");
 		Assert.All(game.mCompanionData, c => Assert.Equal(Constants.MAX_CHARA_LEVEL, game.mPlayer.GetCompanionLevel(c.index)));

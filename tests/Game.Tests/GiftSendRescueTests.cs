@@ -43,7 +43,7 @@ public class GiftSendRescueTests
 		Assert.True(ShowsRow("Bob"));
 		JsonNode heart = Assert.Single(Mailbox(200001));
 		Assert.Equal(((int)Def.ITEM_CATEGORY.PRESENT_HEART, 1, 100001), ((int)heart["ItemCategory"], (int)heart["Quantity"], (int)heart["FromID"]));
-		Assert.Equal(1, game.mPlayer.Achievements["FriendHeart"]);
+		Assert.Contains("achievement FriendHeart recorded", TestGame.Output.ToString());
 
 		game = TestGame.Restart();
 		TestGame.Open<GiftDialog>("GiftDialog");
@@ -142,7 +142,7 @@ public class GiftSendRescueTests
 		Assert.Equal(((int)Def.ITEM_CATEGORY.ROADBLOCK_RES, 10, 100001), ((int)reply["ItemCategory"], (int)reply["ItemID"], (int)reply["FromID"]));
 		Assert.False(ShowsRow("Needs a key"));
 		Assert.False(game.mPlayer.Gifts.ContainsKey("R22"));
-		Assert.Equal(1, game.mPlayer.Achievements["FriendRoadblock"]);
+		Assert.Contains("achievement FriendRoadblock recorded", TestGame.Output.ToString());
 	}
 
 	[Fact]
