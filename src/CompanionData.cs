@@ -1,5 +1,5 @@
 /// <summary>
-/// パートナーのマスターデータ
+/// Master data for a partner.
 /// </summary>
 public class CompanionData
 {

@@ -3,8 +3,8 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// ダイアログの基底。開く時に BuildResource、BuildDialog の順に作り、ぷるんと開く。
-/// 開閉中は GetBusy が真になり、入力を受け付けない。
+/// Base class for dialogs. Opening runs BuildResource, then BuildDialog, then a jelly scale-in.
+/// GetBusy is true while the dialog opens or closes, and the dialog takes no input then.
 /// </summary>
 public class DialogBase : MonoBehaviour
 {
@@ -17,7 +17,7 @@ public class DialogBase : MonoBehaviour
 	}
 
 	/// <summary>
-	/// ダイアログの入力の状態（WAIT の間は子のダイアログなどを待つ）
+	/// The dialog's input state. In WAIT it is waiting on something, such as a child dialog.
 	/// </summary>
 	public enum BASE_STATE
 	{
@@ -33,7 +33,7 @@ public class DialogBase : MonoBehaviour
 	}
 
 	/// <summary>
-	/// 開いているダイアログ（新しいものが最後）。バックキーは一番上のダイアログにだけ届く
+	/// The open dialogs, newest last. The back key reaches only the topmost dialog.
 	/// </summary>
 	private static List<DialogBase> mOpenDialogs = new List<DialogBase>();
 
@@ -46,7 +46,7 @@ public class DialogBase : MonoBehaviour
 	protected StatusManager<BASE_STATE> mBaseState = new StatusManager<BASE_STATE>(BASE_STATE.MAIN);
 	protected Def.DIALOG_PRODUCT mJellyflg;
 	/// <summary>
-	/// 開く時に羽のパーティクルを出すか
+	/// Whether feather particles are shown when the dialog opens.
 	/// </summary>
 	protected bool mParticleFeather = true;
 
@@ -55,7 +55,7 @@ public class DialogBase : MonoBehaviour
 	private UILabel mGemLabel;
 
 	/// <summary>
-	/// このダイアログがぶら下がっているオブジェクト
+	/// The object this dialog hangs under: its parent, or the dialog itself when it has none.
 	/// </summary>
 	protected GameObject ParentGameObject
 	{
@@ -126,7 +126,7 @@ public class DialogBase : MonoBehaviour
 	}
 
 	/// <summary>
-	/// BuildDialog の前に読み込むリソース
+	/// Loads the resources the dialog needs. Runs before BuildDialog when the dialog opens.
 	/// </summary>
 	public virtual IEnumerator BuildResource()
 	{
@@ -142,7 +142,7 @@ public class DialogBase : MonoBehaviour
 	}
 
 	/// <summary>
-	/// 閉じ終わった時。派生先でコールバックを呼び、自分を破棄する
+	/// Called when closing has ended. Overrides call their callback; the dialog destroys itself.
 	/// </summary>
 	public virtual void OnCloseFinished()
 	{
@@ -158,7 +158,7 @@ public class DialogBase : MonoBehaviour
 	}
 
 	/// <summary>
-	/// 閉じる要求
+	/// Asks the dialog to close. The close motion starts, and OnCloseFinished follows it.
 	/// </summary>
 	public virtual void Close()
 	{
@@ -181,7 +181,7 @@ public class DialogBase : MonoBehaviour
 	}
 
 	/// <summary>
-	/// ダイアログの枠
+	/// Creates the dialog frame, sized by a_size with a_height added to its height.
 	/// </summary>
 	protected void InitDialogFrame(DIALOG_SIZE a_size, string a_frameImage, string a_frameName, int a_capacity, int a_height)
 	{
@@ -194,7 +194,7 @@ public class DialogBase : MonoBehaviour
 	}
 
 	/// <summary>
-	/// タイトル付きの枠
+	/// Creates the dialog frame with a title.
 	/// </summary>
 	protected void InitDialogFrame(DIALOG_SIZE a_size, DIALOG_STYLE a_style, string a_title)
 	{
@@ -202,7 +202,7 @@ public class DialogBase : MonoBehaviour
 	}
 
 	/// <summary>
-	/// タイトル付きの枠
+	/// Creates the dialog frame with a title.
 	/// </summary>
 	protected void InitDialogFrame(DIALOG_SIZE a_size, DIALOG_STYLE a_style, string a_title, bool a_titleBar, int a_capacity, int a_height)
 	{
@@ -220,7 +220,7 @@ public class DialogBase : MonoBehaviour
 	}
 
 	/// <summary>
-	/// 枠の閉じるボタン。押すと a_callback の名前のメソッドを呼ぶ
+	/// Creates the frame's close button. Pressing it calls the method named a_callback.
 	/// </summary>
 	protected void CreateCancelButton(string a_callback)
 	{
@@ -230,7 +230,7 @@ public class DialogBase : MonoBehaviour
 	}
 
 	/// <summary>
-	/// 所持ジェムの窓。表示中は毎フレーム残高を映す
+	/// Creates the gem window, which shows the player's gem balance and refreshes it every frame.
 	/// </summary>
 	protected void CreateGemWindow(bool a_underFrame)
 	{
@@ -241,7 +241,7 @@ public class DialogBase : MonoBehaviour
 	}
 
 	/// <summary>
-	/// 説明文の文字の見た目（縁取り）
+	/// Gives a description label its look: the default message color with an outline.
 	/// </summary>
 	public static void SetDialogLabelEffect2(UILabel a_label)
 	{

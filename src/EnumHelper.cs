@@ -1,12 +1,12 @@
 using System;
 
 /// <summary>
-/// 列挙型の変換
+/// Conversions to enum types.
 /// </summary>
 public static class EnumHelper
 {
 	/// <summary>
-	/// 値を列挙型にする。定義されていない値は a_default
+	/// Converts a value to the enum type T. A value not defined in T gives a_default.
 	/// </summary>
 	public static T FromObject<T>(object a_value, T a_default) where T : struct, Enum
 	{

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 
 /// <summary>
-/// サーバーのイベント日程
+/// The event schedule from the server.
 /// </summary>
 public class EventProfile
 {

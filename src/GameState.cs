@@ -1,5 +1,5 @@
 /// <summary>
-/// ゲームの状態（画面）の基底
+/// Base class for the game's states (screens).
 /// </summary>
 public class GameState
 {

@@ -2,14 +2,14 @@ using System;
 using System.Text.Json.Serialization;
 
 /// <summary>
-/// メールボックスの一通
+/// One message in the mailbox.
 /// </summary>
 public class GiftItem
 {
 	public GiftItemData Data = new GiftItemData();
 	public GiftMailType MailType;
 	/// <summary>
-	/// まだ見ていない（タブの「！」の元）
+	/// True until the message has been seen. It is what puts the "!" on the tab.
 	/// </summary>
 	public bool Modified = true;
 

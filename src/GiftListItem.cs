@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 
 /// <summary>
-/// ギフト一覧の一行（ギフト、または送る相手のフレンド）
+/// One row of the gift list: either a gift, or a friend to send gifts to.
 /// </summary>
 public class GiftListItem : SMVerticalListItem, IComparable
 {
@@ -23,7 +23,8 @@ public class GiftListItem : SMVerticalListItem, IComparable
 	}
 
 	/// <summary>
-	/// フレンドヘルプの依頼の残り時間を数える（message は行を作った時の文）
+	/// Shows the time left on a friend help request in message while time remains. Otherwise
+	/// message keeps the text it was given when the row was made.
 	/// </summary>
 	public override void UpdateItem()
 	{
@@ -35,7 +36,7 @@ public class GiftListItem : SMVerticalListItem, IComparable
 	}
 
 	/// <summary>
-	/// ギフトは新しい順、フレンドは名前順
+	/// Sorts gifts newest first and friends by name.
 	/// </summary>
 	public int CompareTo(object a_other)
 	{

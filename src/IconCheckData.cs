@@ -1,5 +1,5 @@
 /// <summary>
-/// SNS アイコンを読み込み中の行
+/// A row whose SNS icon is still loading.
 /// </summary>
 public class IconCheckData
 {

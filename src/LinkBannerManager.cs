@@ -5,13 +5,13 @@ using System.IO;
 using UnityEngine;
 
 /// <summary>
-/// リンクバナーの取得。BaseURL + FileName をこの端末のフォルダ（相対なら Resources）から読み、
-/// PNG を Texture2D にして後のフレームでコールバックに渡す。無いファイルは一覧に入らない
+/// Loads link banners. BaseURL + FileName is read from the device (relative paths under Resources)
+/// and each PNG goes to the callback as a Texture2D a frame later. Missing files are left out.
 /// </summary>
 public class LinkBannerManager : SingletonMonoBehaviour<LinkBannerManager>
 {
 	/// <summary>
-	/// 要求を始めたら true。a_reload はキャッシュを持たないので使わない
+	/// Starts loading the banners and returns true. a_reload is unused, as nothing is cached.
 	/// </summary>
 	public bool GetLinkBannerRequest(LinkBannerRequest a_req, LinkBannerSetting a_setting, Action<List<LinkBannerInfo>> a_callback, bool a_reload)
 	{

@@ -1,5 +1,5 @@
 /// <summary>
-/// リンクバナーの取得要求
+/// A request to fetch link banners.
 /// </summary>
 public class LinkBannerRequest
 {

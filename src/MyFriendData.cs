@@ -1,12 +1,12 @@
 /// <summary>
-/// フレンドのプロフィール
+/// A friend's profile.
 /// </summary>
 public class MyFriendData
 {
 	public int UUID;
 	public string Name;
 	/// <summary>
-	/// パートナーの番号（SNS の写真を使う時は 10000 + 番号）
+	/// The partner's index, or 10000 + the index when the friend's SNS picture is used.
 	/// </summary>
 	public int IconID;
 	public int IconLevel;

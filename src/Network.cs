@@ -5,17 +5,17 @@ using System.Text.Json.Nodes;
 using UnityEngine;
 
 /// <summary>
-/// ゲームサーバーとの通信。要求を送り、応答は後のフレームで受け取る。
+/// Talks to the game server. A request is sent now and its answer is received on a later frame.
 /// </summary>
 public class Network : MonoBehaviour
 {
 	/// <summary>
-	/// サーバー上のユーザーID（未登録は 0）
+	/// The user's ID on the server, or 0 when the user is not registered yet.
 	/// </summary>
 	public int UUID;
 
 	/// <summary>
-	/// 端末の広告ID・発行ID・UnityID・認証ID（端末から）
+	/// The device's advertising, publish, engine and auth IDs, each read from the device.
 	/// </summary>
 	public static string AdvertisingID
 	{
@@ -38,7 +38,7 @@ public class Network : MonoBehaviour
 	}
 
 	/// <summary>
-	/// アプリの名前（遊び方のページの URL に使う）
+	/// The app's name, used in the URL of the how-to-play page.
 	/// </summary>
 	public string AppName
 	{
@@ -46,15 +46,15 @@ public class Network : MonoBehaviour
 	}
 
 	/// <summary>
-	/// メンテナンス中（要求はサーバーに届かず、メンテナンスの答えになる）
+	/// True during maintenance. Requests then do not reach the server and get MAINTENANCE_MODE.
 	/// </summary>
 	public bool Maintenance;
 
 	private HashSet<string> mRequesting = new HashSet<string>();
 
 	/// <summary>
-	/// 要求を送る。同じ要求が通信中なら送らずに false を返す。
-	/// 応答はエラーコード（0 で成功）と応答の内容で a_onAnswer に届く
+	/// Sends a request. Returns false without sending if the same request is still in progress.
+	/// The error code (0 on success) and the answer's content are then passed to a_onAnswer.
 	/// </summary>
 	public static bool Post(string a_request, JsonObject a_args, Action<int, JsonNode> a_onAnswer)
 	{

@@ -1,5 +1,5 @@
 /// <summary>
-/// イベントのステージクリアの記録
+/// The record of a stage cleared in an event.
 /// </summary>
 public class PlayerEventClearData : PlayerClearData
 {

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// パズル（この部分のコードには含まれない）の残り手数
+/// The moves left in the puzzle. The puzzle itself is not part of this code.
 /// </summary>
 public class PuzzleManager : MonoBehaviour
 {

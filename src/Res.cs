@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 
 /// <summary>
-/// リソースの種類
+/// Resource kinds and the registered effect animations.
 /// </summary>
 public class Res
 {
@@ -18,7 +18,7 @@ public class Res
 	}
 
 	/// <summary>
-	/// SpriteStudio のエフェクトの登録
+	/// An entry registering a sprite animation effect: its kind and its key.
 	/// </summary>
 	public class SsAnimDictInfo
 	{

@@ -1,5 +1,5 @@
 /// <summary>
-/// サブ通貨の受け取りの応答
+/// The server's answer when sub-currency is received.
 /// </summary>
 public class SCChargeResponse
 {

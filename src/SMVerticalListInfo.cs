@@ -1,5 +1,6 @@
 /// <summary>
-/// リストの形（縦向き・横向きそれぞれの列数と表示域、スクロールバーの有無、セルの間隔、下の余白）
+/// A list's layout: columns and view size in portrait and in landscape, whether it has a scroll
+/// bar, the cell spacing and the bottom margin.
 /// </summary>
 public class SMVerticalListInfo
 {

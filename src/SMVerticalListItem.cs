@@ -1,10 +1,10 @@
 /// <summary>
-/// リストの項目の基底
+/// Base class for the items of a list.
 /// </summary>
 public class SMVerticalListItem
 {
 	/// <summary>
-	/// リストが毎フレーム呼ぶ（表示の更新）
+	/// Called by the list every frame so the item can update what it shows.
 	/// </summary>
 	public virtual void UpdateItem()
 	{

@@ -3,7 +3,8 @@ using System.Text.Json;
 using System.Text.Json.Nodes;
 
 /// <summary>
-/// ゲームサーバーの API。要求を送れなければ false を返し、結果は後でイベントに届く
+/// The game server API. A call returns false if its request could not be sent; otherwise the
+/// result arrives later through an event.
 /// </summary>
 public static class Server
 {
@@ -18,7 +19,7 @@ public static class Server
 	}
 
 	/// <summary>
-	/// 結果（0 で成功）とエラーコード
+	/// Receives the result (0 on success, otherwise 1) and the error code.
 	/// </summary>
 	public delegate void ResultHandler(int result, int code);
 
@@ -27,14 +28,14 @@ public static class Server
 	public static event ResultHandler RegisterFriendEvent;
 
 	/// <summary>
-	/// 壁紙の結果（0 で成功）、エラーコード、壁紙の URL
+	/// Receives the result (0 on success), the error code and the wallpaper URL (null on failure).
 	/// </summary>
 	public delegate void GetWallPaperHandler(int result, int code, string url);
 
 	public static event GetWallPaperHandler GetWallPaperEvent;
 
 	/// <summary>
-	/// API のエラーを記録する
+	/// Logs the error code returned by an API call.
 	/// </summary>
 	public static void ShowErrorCode(string a_api, int a_code, UnityEngine.GameObject a_parent)
 	{
@@ -42,29 +43,35 @@ public static class Server
 	}
 
 	/// <summary>
-	/// 一人にギフトを送る
+	/// Sends a gift to one player. The result arrives through GiveGiftEvent.
 	/// </summary>
 	public static bool GiveGift(GiftItemData a_data, int a_targetUUID)
 	{
 		JsonObject args = new JsonObject { ["gift"] = JsonSerializer.SerializeToNode(a_data, ResourceManager.JsonOptions), ["targets"] = new JsonArray(a_targetUUID) };
-		return Network.Post("GiveGift", args, (code, answer) => Raise(GiveGiftEvent, code));
+		return Network.Post("GiveGift", args, delegate(int code, JsonNode answer) {
+			Raise(GiveGiftEvent, code);
+		});
 	}
 
 	/// <summary>
-	/// 同じギフトを何人にも一度に送る
+	/// Sends one gift to several players at once. The result arrives through GiveGiftAllEvent.
 	/// </summary>
 	public static bool GiveGiftAll(GiftItemData a_data, List<int> a_targetUUIDs)
 	{
 		JsonObject args = new JsonObject { ["gift"] = JsonSerializer.SerializeToNode(a_data, ResourceManager.JsonOptions), ["targets"] = JsonSerializer.SerializeToNode(a_targetUUIDs) };
-		return Network.Post("GiveGiftAll", args, (code, answer) => Raise(GiveGiftAllEvent, code));
+		return Network.Post("GiveGiftAll", args, delegate(int code, JsonNode answer) {
+			Raise(GiveGiftAllEvent, code);
+		});
 	}
 
 	/// <summary>
-	/// フレンド申請を受ける（申請した人をフレンドにする）
+	/// Accepts a friend request, making the player who sent it a friend.
 	/// </summary>
 	public static bool RegisterFriend(int a_uuid)
 	{
-		return Network.Post("RegisterFriend", new JsonObject { ["friend"] = a_uuid }, (code, answer) => Raise(RegisterFriendEvent, code));
+		return Network.Post("RegisterFriend", new JsonObject { ["friend"] = a_uuid }, delegate(int code, JsonNode answer) {
+			Raise(RegisterFriendEvent, code);
+		});
 	}
 
 	private static void Raise(ResultHandler a_event, int a_code)
@@ -76,19 +83,21 @@ public static class Server
 	}
 
 	/// <summary>
-	/// フレンドを外す（-1 なら全員）
+	/// Removes a friend, or every friend when a_uuid is -1. The result is only logged.
 	/// </summary>
 	public static bool RemoveFriend(int a_uuid)
 	{
-		return Network.Post("RemoveFriend", new JsonObject { ["friend"] = a_uuid }, (code, answer) => JALTAROLog.I("RemoveFriend: " + code));
+		return Network.Post("RemoveFriend", new JsonObject { ["friend"] = a_uuid }, delegate(int code, JsonNode answer) {
+			JALTAROLog.I("RemoveFriend: " + code);
+		});
 	}
 
 	/// <summary>
-	/// 壁紙（3 桁の番号）の URL を取ってくる
+	/// Fetches the URL of a wallpaper (a three-digit number). It arrives through GetWallPaperEvent.
 	/// </summary>
 	public static bool GetWallPaper(string a_imageName)
 	{
-		return Network.Post("GetWallPaper", new JsonObject { ["image"] = a_imageName }, (code, answer) => {
+		return Network.Post("GetWallPaper", new JsonObject { ["image"] = a_imageName }, delegate(int code, JsonNode answer) {
 			if (GetWallPaperEvent != null)
 			{
 				GetWallPaperEvent(code == 0 ? 0 : 1, code, code == 0 ? (string)answer["url"] : null);

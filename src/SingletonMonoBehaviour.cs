@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// シングルトンのMonoBehaviour。シーン上の同じ型のコンポーネントを返す。
+/// A singleton MonoBehaviour. Instance returns the component of type T found in the scene.
 /// </summary>
 public class SingletonMonoBehaviour<T> : MonoBehaviour where T : MonoBehaviour
 {

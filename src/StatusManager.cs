@@ -1,5 +1,6 @@
 /// <summary>
-/// 状態管理。Change した状態は次の Update で反映され、その後最初のフレームだけ IsChanged が真になる。
+/// Holds a state. A state set with Change takes effect on the next Update, and IsChanged is
+/// then true for that one frame only.
 /// </summary>
 public class StatusManager<T>
 {
@@ -19,7 +20,7 @@ public class StatusManager<T>
 	}
 
 	/// <summary>
-	/// 状態変更の予約。Update で反映する
+	/// Reserves a change to a_status, which takes effect on the next Update.
 	/// </summary>
 	public void Change(T a_status)
 	{
@@ -28,7 +29,7 @@ public class StatusManager<T>
 	}
 
 	/// <summary>
-	/// 即時に状態を設定する
+	/// Sets the state at once and drops any pending change. IsChanged becomes a_changed.
 	/// </summary>
 	public void Reset(T a_status, bool a_changed = false)
 	{

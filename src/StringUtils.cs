@@ -1,10 +1,10 @@
 /// <summary>
-/// 文字列の共通処理
+/// Shared string helpers.
 /// </summary>
 public static class StringUtils
 {
 	/// <summary>
-	/// 数が 1 でなければ複数形にする（空の語はそのまま）
+	/// Adds an "s" to a_word unless a_quantity is 1. Empty words and words ending in s stay as is.
 	/// </summary>
 	public static void CheckPlural(int a_quantity, ref string a_word)
 	{

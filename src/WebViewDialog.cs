@@ -1,5 +1,5 @@
 /// <summary>
-/// Web ページを出すダイアログ
+/// A dialog that shows a web page.
 /// </summary>
 public class WebViewDialog : DialogBase
 {
