@@ -1,5 +1,5 @@
 /// <summary>
-/// ブースターのマスターデータ
+/// The booster master data.
 /// </summary>
 public class BoosterData
 {

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// デバッグ用の有償通貨（MC）の購入テスト。アプリストアで買い、結果を表示する
+/// Debug test for buying the paid currency (MC). It buys in the app store and shows the result.
 /// </summary>
 public class Debug_ServerIAP_PurchaseDialog : DialogBase
 {
@@ -27,14 +27,14 @@ public class Debug_ServerIAP_PurchaseDialog : DialogBase
 	}
 
 	/// <summary>
-	/// 一番安いパックを買う。支払われなければ何も足さない
+	/// Buys the first pack, the cheapest one. If it is not paid, nothing is added.
 	/// </summary>
 	public void OnBuyPushed(GameObject go)
 	{
 		if (GetBusy())
 			return;
 		PurchaseData pack = ResourceManager.LoadJson<System.Collections.Generic.List<PurchaseData>>("PurchaseData.json")[0];
-		AppStore.Purchase(pack.ProductID, (paid, receipt) => {
+		AppStore.Purchase(pack.ProductID, delegate(bool paid, string receipt) {
 			mResult.text = paid ? "PAID: " + pack.ProductID : "NOT PAID: " + pack.ProductID;
 			JALTAROLog.I("Debug purchase " + mResult.text);
 		});

@@ -2,12 +2,12 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// 定義
+/// Game-wide definitions: item and booster kinds, map series, stage numbers and puzzle tuning.
 /// </summary>
 public class Def
 {
 	/// <summary>
-	/// ブースターの種類（BoosterData の index）
+	/// The booster kinds; each value is the booster's index in BoosterData.
 	/// </summary>
 	public enum BOOSTER_KIND
 	{
@@ -21,7 +21,7 @@ public class Def
 	}
 
 	/// <summary>
-	/// ダイアログの種類（開き方の設定）
+	/// The dialog kinds, which choose how a dialog is opened.
 	/// </summary>
 	public enum DIALOG_PRODUCT
 	{
@@ -30,7 +30,7 @@ public class Def
 	}
 
 	/// <summary>
-	/// マップのシリーズ（SM_EV はイベント）
+	/// The map series. SM_EV is the event series.
 	/// </summary>
 	public enum SERIES
 	{
@@ -41,7 +41,7 @@ public class Def
 	}
 
 	/// <summary>
-	/// シリーズのファイル名の接頭辞（無いシリーズは引くと例外）
+	/// The file name prefix of each series. Looking up a series that is not listed throws.
 	/// </summary>
 	public static Dictionary<SERIES, string> SeriesPrefix = new Dictionary<SERIES, string>
 	{
@@ -52,7 +52,7 @@ public class Def
 	};
 
 	/// <summary>
-	/// シリーズ名のローカライズキー
+	/// The localization key of each series name.
 	/// </summary>
 	public static Dictionary<SERIES, string> SeriesLanguage = new Dictionary<SERIES, string>
 	{
@@ -68,7 +68,7 @@ public class Def
 	}
 
 	/// <summary>
-	/// ギフト・アイテムの種類
+	/// The kinds of gifts and items.
 	/// </summary>
 	public enum ITEM_CATEGORY
 	{
@@ -93,7 +93,8 @@ public class Def
 	}
 
 	/// <summary>
-	/// 消費アイテムの種類（アクセサリのマスターデータの同じ番号の行が、その単位を持つ）
+	/// The consumable item kinds. The row with the same number in the accessory master data holds
+	/// the item's unit.
 	/// </summary>
 	public enum CONSUME_ID
 	{
@@ -114,7 +115,7 @@ public class Def
 	}
 
 	/// <summary>
-	/// 消費アイテムの受け取り方（MESSAGE0 は加算、MESSAGE1 は値を置き換える）
+	/// How a consumable is received: MESSAGE0 adds to the amount, MESSAGE1 replaces the value.
 	/// </summary>
 	public enum CONSUME_KIND
 	{
@@ -123,7 +124,7 @@ public class Def
 	}
 
 	/// <summary>
-	/// ステージ番号（サブステージ × 10000 + ステージ）を分ける
+	/// Splits a stage number (sub stage * 10000 + stage) into the stage and the sub stage.
 	/// </summary>
 	public static void SplitStageNo(int a_stageNo, out int a_stage, out int a_sub)
 	{
@@ -137,7 +138,8 @@ public class Def
 	}
 
 	/// <summary>
-	/// イベントのステージ番号（イベントID × 10000000 + コース × 100000 + ステージ番号）を分ける
+	/// Splits an event stage number (event ID * 10000000 + course * 100000 + stage number) into
+	/// the event ID, the course, the stage and the sub stage.
 	/// </summary>
 	public static void SplitServerStageNo(int a_stageNo, out int a_eventID, out short a_course, out int a_stage, out int a_sub)
 	{
@@ -147,12 +149,12 @@ public class Def
 	}
 
 	/// <summary>
-	/// パートナーが次のレベルに上がるのに要る経験値（レベル 1 から上限の一つ前まで）
+	/// The XP a partner needs for the next level, from level 1 up to the level before the cap.
 	/// </summary>
 	public static int[] CompanionXPTable = { 100, 200, 300, 400, 500, 600, 700, 800, 900 };
 
 	/// <summary>
-	/// パズルの調整値（デバッグメニューで変えられる）
+	/// Puzzle tuning values; the debug menu can change them.
 	/// </summary>
 	public static int[] TILE_GENERATE_RATIO = { 100, 100, 100, 100, 100, 100 };
 	public static float GRAVITY = 2000.0f;

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 
 /// <summary>
-/// 開催中イベントの端末側の設定（マスターデータ EventData.json、イベントID が鍵）
+/// The client-side settings of events in session (master data EventData.json, keyed by event ID).
 /// </summary>
 public class EventData
 {

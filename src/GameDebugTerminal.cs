@@ -1,5 +1,6 @@
 /// <summary>
-/// デバッグ端末とのセッション。Start でつなぎ、Update で進め、終わったら結果を持つ
+/// A session with the debug terminal. Start connects, Update advances it, and once it finishes it
+/// holds the result.
 /// </summary>
 public class GameDebugTerminal
 {

@@ -1,7 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// スタンプカード（もらったピースと持っているピース）。育成ピースが一回分あれば育成へ進める
+/// The stamp card: the pieces just received and the pieces held. With enough growup pieces for one
+/// growup, it can go on to the growup.
 /// </summary>
 public class GetStampDialog : DialogBase
 {
@@ -21,7 +22,7 @@ public class GetStampDialog : DialogBase
 	private OnDialogClosed mCallback;
 
 	/// <summary>
-	/// もう一度開く時は a_data が null、a_num が 0
+	/// When the card is opened again, a_data is null and a_num is 0.
 	/// </summary>
 	public void Init(AccessoryData a_data, int a_num, bool a_isNew, bool a_isReplay, bool a_growupPiece, int a_depth)
 	{

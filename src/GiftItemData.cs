@@ -1,7 +1,7 @@
 using System;
 
 /// <summary>
-/// ギフトの中身（サーバーとやり取りする形）
+/// The contents of a gift, in the form exchanged with the server.
 /// </summary>
 public class GiftItemData
 {
@@ -17,11 +17,11 @@ public class GiftItemData
 	public string Fbid;
 	public bool UsePlayerInfo;
 	/// <summary>
-	/// サーバーで作られた時刻（Unix 秒、無ければ 0）
+	/// When the server created the gift, in Unix seconds; 0 if there is none.
 	/// </summary>
 	public long RemoteTimeEpoch;
 	/// <summary>
-	/// サーバー上のギフトID
+	/// The gift's ID on the server.
 	/// </summary>
 	public int RemoteID;
 

@@ -1,7 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// パートナーを育てた結果。開く時に育成ピースを払ってレベルを一つ上げ、セーブする
+/// The result of raising a partner. Init with a partner pays the growup pieces, raises the
+/// partner's level by one and saves.
 /// </summary>
 public class GrowupResultDialog : DialogBase
 {

@@ -1,7 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// ダイアログの開閉の「ぷるん」動作。待ち時間の後、拡大率を 0 から 1 へ（閉じる時は 1 から 0 へ）動かす。
+/// The wobbly scale motion of a dialog opening or closing. After the delay it moves the scale from
+/// 0 to 1 (from 1 to 0 when closing).
 /// </summary>
 public class JellyMotion
 {
@@ -18,7 +19,7 @@ public class JellyMotion
 	}
 
 	/// <summary>
-	/// 動き出すまでの待ち時間を変える（0 ですぐ動く）
+	/// Changes the wait before the motion starts; 0 starts it at once.
 	/// </summary>
 	public void SetDelay(float a_delay)
 	{
@@ -31,7 +32,7 @@ public class JellyMotion
 	}
 
 	/// <summary>
-	/// 時間を進めて、今の拡大率を返す
+	/// Advances the time and returns the current scale.
 	/// </summary>
 	public float Update(float a_delta)
 	{

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// 取ってきたバナーの画像
+/// A banner image that was fetched.
 /// </summary>
 public class LinkBannerInfo
 {

@@ -2,13 +2,13 @@ using System.Text.Json.Serialization;
 using UnityEngine;
 
 /// <summary>
-/// フレンド
+/// A friend.
 /// </summary>
 public class MyFriend
 {
 	public MyFriendData Data = new MyFriendData();
 	/// <summary>
-	/// 読み込んだ SNS の写真
+	/// The friend's SNS photo, once it has been loaded.
 	/// </summary>
 	[JsonIgnore]
 	public Texture2D Icon;

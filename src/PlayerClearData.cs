@@ -1,5 +1,5 @@
 /// <summary>
-/// ステージクリアの記録
+/// The record of a stage clear.
 /// </summary>
 public class PlayerClearData
 {

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 
 /// <summary>
-/// プレイヤーの保存データ（マップの進み具合、取得時刻、アクセサリ）
+/// The player's saved data: map progress, last fetch times and accessories.
 /// </summary>
 public class PlayerData
 {
@@ -14,20 +14,20 @@ public class PlayerData
 	public DateTime LastGetSupportPurchaseTime = DateTimeUtil.UnitLocalTimeEpoch;
 	public DateTime LastGiftExpiredCheckTime = DateTimeUtil.UnitLocalTimeEpoch;
 	/// <summary>
-	/// 最後にフレンドヘルプを頼んだ時刻
+	/// When the player last asked friends for help.
 	/// </summary>
 	public DateTime LastSentFriendHelpTime = DateTimeUtil.UnitLocalTimeEpoch;
 	/// <summary>
-	/// 今いるシリーズとイベント
+	/// The series and the event the player is in now.
 	/// </summary>
 	public Def.SERIES CurrentSeries = Def.SERIES.SM_FIRST;
 	public int CurrentEventID;
 	/// <summary>
-	/// 持っているアクセサリの番号
+	/// The numbers of the accessories the player owns.
 	/// </summary>
 	public List<int> Accessories = new List<int>();
 	/// <summary>
-	/// 新しく手に入れたと知らせ済みのアクセサリの数
+	/// How many newly gained accessories the player has already been told about.
 	/// </summary>
 	public int UnlockAccessoriesNoticeCount;
 	public Dictionary<Def.SERIES, PlayerMapData> MapData = new Dictionary<Def.SERIES, PlayerMapData>();
@@ -64,7 +64,7 @@ public class PlayerData
 	}
 
 	/// <summary>
-	/// イベントの進み具合を消す。消したら true
+	/// Removes the progress of an event. Returns true if there was progress to remove.
 	/// </summary>
 	public bool RemoveMapData(int a_eventID, PlayerEventData a_data)
 	{

@@ -1,5 +1,5 @@
 /// <summary>
-/// ジェムのパック（アプリストアの商品）のマスターデータ
+/// Master data for a gem pack (an app store product).
 /// </summary>
 public class PurchaseData
 {

@@ -2,7 +2,8 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// ジェムの購入。パックを選ぶとアプリストアで支払い、支払われたらサーバーがジェムを足す
+/// Gem purchase. Choosing a pack pays for it in the app store, and once it is paid the server adds
+/// the gems.
 /// </summary>
 public class PurchaseDialog : DialogBase
 {
@@ -44,7 +45,7 @@ public class PurchaseDialog : DialogBase
 	}
 
 	/// <summary>
-	/// パックをアプリストアで買う。支払われなければそう伝え、何も足さない
+	/// Buys the pack in the app store. If it is not paid, the dialog says so and adds nothing.
 	/// </summary>
 	public void OnPackPushed(GameObject go)
 	{
@@ -52,13 +53,13 @@ public class PurchaseDialog : DialogBase
 			return;
 		PurchaseData pack = mPacks[int.Parse(go.name.Substring("Pack_".Length))];
 		mState.Reset(STATE.WAIT);
-		AppStore.Purchase(pack.ProductID, (paid, receipt) => {
+		AppStore.Purchase(pack.ProductID, delegate(bool paid, string receipt) {
 			if (!paid)
 			{
 				ShowResult("Purchase_Failed_Desc");
 				return;
 			}
-			Network.Post("ChargeGem", new System.Text.Json.Nodes.JsonObject { ["productID"] = pack.ProductID, ["receipt"] = receipt }, (code, answer) => {
+			Network.Post("ChargeGem", new System.Text.Json.Nodes.JsonObject { ["productID"] = pack.ProductID, ["receipt"] = receipt }, delegate(int code, System.Text.Json.Nodes.JsonNode answer) {
 				if (code != 0)
 				{
 					ShowResult("Purchase_Failed_Desc");
@@ -76,7 +77,9 @@ public class PurchaseDialog : DialogBase
 		ConfirmDialog dialog = Util.CreateGameObject("PurchaseResultDialog", gameObject).AddComponent<ConfirmDialog>();
 		dialog.SetBaseDepth(mBaseDepth + 20);
 		dialog.Init(Localization.Get("Purchase_Title"), Localization.Get(a_desc), ConfirmDialog.CONFIRM_DIALOG_STYLE.OK_ONLY, true);
-		dialog.SetClosedCallback(item => mState.Change(STATE.MAIN));
+		dialog.SetClosedCallback(delegate(ConfirmDialog.SELECT_ITEM item) {
+			mState.Change(STATE.MAIN);
+		});
 	}
 
 	public void OnCancelPushed(GameObject go)

@@ -1,5 +1,5 @@
 /// <summary>
-/// 読み込んだリソースの基底
+/// The base class of a loaded resource.
 /// </summary>
 public class ResourceInstance
 {

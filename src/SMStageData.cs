@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 
 /// <summary>
-/// ステージのデータ（星の点数）。読み込んだものはキャッシュする
+/// A stage's data (the star scores). Stages that have been loaded are cached.
 /// </summary>
 public class SMStageData
 {
@@ -12,7 +12,7 @@ public class SMStageData
 	public int GoldScore;
 
 	/// <summary>
-	/// ステージのデータ（マスターデータ StageData.json、無いステージは null）
+	/// Returns the stage's data from the StageData.json master data, or null for a missing stage.
 	/// </summary>
 	public static SMStageData Load(int a_stageNo)
 	{

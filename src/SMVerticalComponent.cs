@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// セルのボタンに付けて、押された時にどの項目かを分かるようにする
+/// Attached to a cell's button so that a press can tell which item it belongs to.
 /// </summary>
 public class SMVerticalComponent : MonoBehaviour
 {

@@ -1,18 +1,18 @@
 using System.Collections.Generic;
 
 /// <summary>
-/// ユーザーごとのショップの品ぞろえ
+/// The shop line-up for this user.
 /// </summary>
 public class SegmentProfile
 {
 	public List<ShopLimitedTime> ShopItemList = new List<ShopLimitedTime>();
 	public WebSale WebSale = new WebSale();
 	/// <summary>
-	/// セット商品の期間限定の販売枠
+	/// The limited-time sale slots for bundle items.
 	/// </summary>
 	public List<ShopLimitedTime> ShopSetItemList = new List<ShopLimitedTime>();
 	/// <summary>
-	/// ステージスキップとして売るショップアイテム
+	/// The index of the shop item that is sold as a stage skip.
 	/// </summary>
 	public int StageSkipShopItemIndex;
 }

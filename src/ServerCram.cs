@@ -1,10 +1,10 @@
 /// <summary>
-/// 行動の記録（KPI）
+/// Records of player actions (KPI).
 /// </summary>
 public static class ServerCram
 {
 	/// <summary>
-	/// ハートを送った記録（a_isAll は一括送信なら 1）
+	/// Records that hearts were sent; a_isAll is 1 when they went to everyone at once.
 	/// </summary>
 	public static void SendGiftITEM(int a_friendCount, int a_sendKind, int a_itemID, int a_isAll)
 	{

@@ -1,5 +1,5 @@
 /// <summary>
-/// 販売枠（ショップアイテムID、販売期間の Unix 時刻、購入上限、購入回数）
+/// A sale slot: shop item ID, sale period in Unix time, purchase limit and purchase count.
 /// </summary>
 public class ShopLimitedTime
 {

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// UI 生成などの共通処理
+/// Shared helpers, mostly for creating and setting up UI objects.
 /// </summary>
 public static class Util
 {
@@ -16,7 +16,7 @@ public static class Util
 	}
 
 	/// <summary>
-	/// UI の座標での画面の大きさ
+	/// Returns the size of the screen in UI coordinates.
 	/// </summary>
 	public static Vector2 LogScreenSize()
 	{
@@ -59,7 +59,8 @@ public static class Util
 	}
 
 	/// <summary>
-	/// ぷるんと動く画像ボタン（スプライト、ボタン、JellyImageButton を持つ）
+	/// Creates an image button that wobbles: a sprite with a JellyImageButton and a UIButton,
+	/// which is returned.
 	/// </summary>
 	public static UIButton CreateJellyImageButton(string name, GameObject parent, JALTAROImage atlas, BUTTON_TYPE type = BUTTON_TYPE.NORMAL)
 	{
@@ -77,7 +78,7 @@ public static class Util
 	}
 
 	/// <summary>
-	/// ボタンの絵を替える
+	/// Changes the button's sprites for the normal, pressed and hover states.
 	/// </summary>
 	public static void SetImageButtonGraphic(UIButton button, string normal, string pressed, string hover)
 	{
@@ -88,7 +89,7 @@ public static class Util
 	}
 
 	/// <summary>
-	/// クリックで target の functionName を呼ぶ
+	/// Makes the button call functionName on target's game object when the given trigger happens.
 	/// </summary>
 	public static void AddImageButtonMessage(UIButton button, MonoBehaviour target, string functionName, UIButtonMessage.Trigger trigger)
 	{
@@ -106,7 +107,7 @@ public static class Util
 	}
 
 	/// <summary>
-	/// 文字、深さ、位置、文字の大きさ、行間・字間、基準点を設定する
+	/// Sets the label's text, depth, position, font size, letter and line spacing, and pivot.
 	/// </summary>
 	public static void SetLabelInfo(UILabel label, string text, int depth, Vector3 pos, int fontSize, int spacingX, int spacingY, UIWidget.Pivot pivot)
 	{
@@ -120,7 +121,7 @@ public static class Util
 	}
 
 	/// <summary>
-	/// ローカライズした文に引数を入れる
+	/// Returns the localized text for key with args filled in.
 	/// </summary>
 	public static string MakeLText(string key, params object[] args)
 	{
@@ -128,7 +129,7 @@ public static class Util
 	}
 
 	/// <summary>
-	/// ぷるんと動かない画像ボタン（タブなど）
+	/// Creates an image button that does not wobble, for tabs and the like.
 	/// </summary>
 	public static UIButton CreateImageButton(string name, GameObject parent, JALTAROImage atlas)
 	{

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 
 /// <summary>
-/// Web で販売中のショップアイテムID
+/// The shop item IDs that are on sale on the web.
 /// </summary>
 public class WebSale
 {
