@@ -1,7 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// 年齢確認。生年月日を入れてもらい、「yyyyMMdd」の文字列で返す（入れるまで閉じない）
+/// Age check. Asks for the date of birth and returns it as a "yyyyMMdd" string.
+/// It has no close button and ignores the back key, so it only closes through OK.
 /// </summary>
 public class AgeConfirmationDialog : DialogBase
 {

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// 確認ダイアログ。タイトルと文と、スタイルに応じたボタンを出す
+/// A confirm dialog. It shows a title, a text and the buttons that its style calls for.
 /// </summary>
 public class ConfirmDialog : DialogBase
 {
@@ -89,7 +89,7 @@ public class ConfirmDialog : DialogBase
 	}
 
 	/// <summary>
-	/// バックキーは、OK だけのダイアログでは OK、それ以外では「いいえ」
+	/// The back key answers OK in an OK-only dialog and No in every other style.
 	/// </summary>
 	public override void OnBackKeyPress()
 	{

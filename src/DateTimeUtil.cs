@@ -1,12 +1,12 @@
 using System;
 
 /// <summary>
-/// 日時の変換
+/// Conversions between dates and Unix times.
 /// </summary>
 public static class DateTimeUtil
 {
 	/// <summary>
-	/// Unix 時刻（秒）を日時にする。a_local が真ならローカル時刻
+	/// Turns a Unix time in seconds into a date and time, in local time when a_local is true.
 	/// </summary>
 	public static DateTime UnixTimeStampToDateTime(double a_timestamp, bool a_local)
 	{
@@ -15,7 +15,7 @@ public static class DateTimeUtil
 	}
 
 	/// <summary>
-	/// ローカル時刻で表した Unix 時刻の起点（取得時刻をこれにすると、すぐに取り直す）
+	/// The Unix epoch in local time. A fetch time set to this makes the data be fetched again at once.
 	/// </summary>
 	public static DateTime UnitLocalTimeEpoch
 	{
@@ -28,7 +28,7 @@ public static class DateTimeUtil
 	}
 
 	/// <summary>
-	/// 日付だけにする
+	/// Returns the date part only, without the time of day.
 	/// </summary>
 	public static DateTime GetDate(DateTime a_time)
 	{
@@ -36,7 +36,7 @@ public static class DateTimeUtil
 	}
 
 	/// <summary>
-	/// 2 つの日時の間の日数（日付の差）
+	/// Returns the number of days between the two dates, ignoring the time of day.
 	/// </summary>
 	public static long BetweenDays0(DateTime a_from, DateTime a_to)
 	{

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// 規約などの文書の表示
+/// Shows the terms of use or another such document.
 /// </summary>
 public class EULADialog : DialogBase
 {

@@ -1,5 +1,5 @@
 /// <summary>
-/// プライバシー設定
+/// The privacy settings.
 /// </summary>
 public class GDPRSetting
 {

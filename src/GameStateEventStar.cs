@@ -1,5 +1,5 @@
 /// <summary>
-/// イベントの星マップの状態
+/// The game state of an event's star map.
 /// </summary>
 public class GameStateEventStar : GameState
 {
@@ -20,7 +20,7 @@ public class GameStateEventStar : GameState
 	}
 
 	/// <summary>
-	/// プレイヤーの星（a_forced ならデバッグで決めた星の数を含める）
+	/// Returns the player's stars. When a_forced is true, a larger star count set for debugging wins.
 	/// </summary>
 	public int GetPlayerStars(bool a_forced)
 	{
@@ -29,7 +29,7 @@ public class GameStateEventStar : GameState
 	}
 
 	/// <summary>
-	/// 次のロードブロックに要る星（無ければ 0）
+	/// Returns the stars needed for the next road block, or 0 when there is none left.
 	/// </summary>
 	public int GetNextRoadBlockStars(out string a_onlyKey)
 	{

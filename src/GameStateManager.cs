@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// ゲームの状態（画面）の切り替え
+/// Switches between the game's states (screens).
 /// </summary>
 public class GameStateManager : MonoBehaviour
 {
@@ -17,7 +17,7 @@ public class GameStateManager : MonoBehaviour
 	private bool mHasNext;
 
 	/// <summary>
-	/// 次のフレームでその状態に切り替える
+	/// Switches to that state on the next frame.
 	/// </summary>
 	public void SetNextGameState(GAME_STATE a_state, bool a_fade)
 	{

@@ -1,5 +1,5 @@
 /// <summary>
-/// ギフトの送り元
+/// Where a gift came from.
 /// </summary>
 public enum GiftMailType
 {

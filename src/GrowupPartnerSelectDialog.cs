@@ -1,7 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// 育てるパートナーを選ぶ（持っているパートナーとレベルの一覧。最大レベルのパートナーは選べない）
+/// Lets the player pick a partner to grow from a list of owned partners and their levels.
+/// Partners already at the maximum level cannot be picked.
 /// </summary>
 public class GrowupPartnerSelectDialog : DialogBase
 {
@@ -31,7 +32,7 @@ public class GrowupPartnerSelectDialog : DialogBase
 	}
 
 	/// <summary>
-	/// 選んだ結果を消す（Data と AccessoryType は残す）
+	/// Clears the previous choice and sets the close button flag. Data and AccessoryType are kept.
 	/// </summary>
 	public void Init(bool a_isCloseButton)
 	{
@@ -58,7 +59,7 @@ public class GrowupPartnerSelectDialog : DialogBase
 	}
 
 	/// <summary>
-	/// ボタンの名前 "Partner_番号" から選んだパートナーを取る
+	/// Takes the chosen partner's number from the button name, "Partner_<number>", and closes.
 	/// </summary>
 	public void OnPartnerPushed(GameObject go)
 	{

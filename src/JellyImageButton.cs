@@ -1,12 +1,12 @@
 using UnityEngine;
 
 /// <summary>
-/// 押すとぷるんと動く画像ボタン
+/// An image button that wobbles like jelly when pressed.
 /// </summary>
 public class JellyImageButton : MonoBehaviour
 {
 	/// <summary>
-	/// 押せなくする時はボタンを止め、絵を灰色にする
+	/// Enables or disables the button. A disabled button does not react and its image turns grey.
 	/// </summary>
 	public void SetButtonEnable(bool a_enable)
 	{

@@ -1,5 +1,5 @@
 /// <summary>
-/// バナー一つのファイル名
+/// The file name of one banner.
 /// </summary>
 public class LinkBannerDetail
 {

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// マップのマスク
+/// The mask over the map.
 /// </summary>
 public class MapMask : MonoBehaviour
 {

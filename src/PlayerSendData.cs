@@ -1,7 +1,7 @@
 using System;
 
 /// <summary>
-/// フレンドごとの送信の記録
+/// The record of what was last sent to one friend, and when.
 /// </summary>
 public class PlayerSendData
 {

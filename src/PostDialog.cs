@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// SNS への投稿（SNS の代わりは何も送らない）
+/// Posts to a social network. The stand-in for the network sends nothing.
 /// </summary>
 public class PostDialog : DialogBase
 {
@@ -11,7 +11,7 @@ public class PostDialog : DialogBase
 	private OnDialogClosed mCallback;
 
 	/// <summary>
-	/// 文のキー（SNS_Kind_Title, SNS_Kind_Desc）
+	/// The Kind part of the text keys SNS_Kind_Title and SNS_Kind_Desc.
 	/// </summary>
 	protected virtual string Kind
 	{

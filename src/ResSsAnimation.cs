@@ -1,5 +1,5 @@
 /// <summary>
-/// SpriteStudio のアニメーションリソース
+/// A resource that holds a sprite animation.
 /// </summary>
 public class ResSsAnimation : ResourceInstance
 {

@@ -1,13 +1,13 @@
 using System.Collections.Generic;
 
 /// <summary>
-/// シリーズのマップのデータ
+/// The map data of one series.
 /// </summary>
 public class SMMapPageData
 {
 	public Dictionary<int, SMRoadBlockSetting> RoadBlockDataList = new Dictionary<int, SMRoadBlockSetting>();
 	/// <summary>
-	/// コースごとのマップ
+	/// The maps, one per course.
 	/// </summary>
 	public List<SMMapSetting> Maps = new List<SMMapSetting>();
 
@@ -17,7 +17,7 @@ public class SMMapPageData
 	}
 
 	/// <summary>
-	/// そのステージに立つロードブロック（無ければ null）
+	/// Returns the road block that stands at that stage, or null when there is none.
 	/// </summary>
 	public SMRoadBlockSetting GetRoadBlock(int a_stage, int a_sub, int a_course)
 	{

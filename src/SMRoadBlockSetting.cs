@@ -1,12 +1,12 @@
 /// <summary>
-/// マップのロードブロック
+/// A road block on the map.
 /// </summary>
 public class SMRoadBlockSetting
 {
 	public int mStageNo;
 	public int RoadBlockID;
 	/// <summary>
-	/// ロードブロックのステージ番号（Def.GetStageNo の形）
+	/// The road block's stage number, in the form Def.GetStageNo returns.
 	/// </summary>
 	public int RoadBlockLevel;
 }

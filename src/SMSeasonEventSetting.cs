@@ -1,5 +1,5 @@
 /// <summary>
-/// 端末側のイベント一つ：バナーのアトラスとスプライト名
+/// One event on the device side: the atlas and sprite name of its banner.
 /// </summary>
 public class SMSeasonEventSetting
 {

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// スクロールするリスト。セルは Make の後の最初のフレームで OnCreateItem を通して作る。
+/// A scrolling list. Its cells are created through OnCreateItem on the first frame after Make.
 /// </summary>
 public class SMVerticalList : MonoBehaviour
 {
@@ -10,12 +10,12 @@ public class SMVerticalList : MonoBehaviour
 
 	public OnCteateItemDelegate OnCreateItem;
 	/// <summary>
-	/// セルを作り終えたら真
+	/// True once the cells have been created.
 	/// </summary>
 	public bool initilized;
 	public UIScrollView mListScrollView;
 	/// <summary>
-	/// セルを並べるグリッド（セルの大きさ）
+	/// The grid that lays out the cells; it holds the cell size.
 	/// </summary>
 	public UIGrid mList;
 	public List<SMVerticalListItem> items;
@@ -60,7 +60,7 @@ public class SMVerticalList : MonoBehaviour
 	}
 
 	/// <summary>
-	/// セルを全部作り直す
+	/// Destroys all cells and creates them again, calling OnCreateItem for each item.
 	/// </summary>
 	public void Reconstruct()
 	{
@@ -90,7 +90,7 @@ public class SMVerticalList : MonoBehaviour
 	}
 
 	/// <summary>
-	/// 項目を除いて、残りを詰めて並べ直す
+	/// Removes the item and lays out the remaining cells again without a gap.
 	/// </summary>
 	public void RemoveListItem(SMVerticalListItem a_item)
 	{
@@ -101,7 +101,7 @@ public class SMVerticalList : MonoBehaviour
 	}
 
 	/// <summary>
-	/// セル（またはその中のボタン）の項目
+	/// Returns the item of the cell that go is or lies in (such as a button in it), or null.
 	/// </summary>
 	public SMVerticalListItem FindListItem(GameObject go)
 	{
@@ -117,7 +117,8 @@ public class SMVerticalList : MonoBehaviour
 	}
 
 	/// <summary>
-	/// セル（またはその中のオブジェクト）が表示域の中央に来るように、そのセルのリストをスクロールする
+	/// Scrolls the list that owns the cell holding go, so that the cell comes to the middle of
+	/// the view.
 	/// </summary>
 	public void CenterOn(GameObject go)
 	{

@@ -1,5 +1,5 @@
 /// <summary>
-/// サーバー側のイベント一つ（開始・終了は Unix 時刻の秒）
+/// One event as the server describes it. Start and end are Unix times in seconds.
 /// </summary>
 public class SeasonEventSettings
 {
@@ -7,7 +7,7 @@ public class SeasonEventSettings
 	public long StartTime;
 	public long EndTime;
 	/// <summary>
-	/// 遊び方のページ
+	/// The page that explains how to play the event.
 	/// </summary>
 	public int HelpID;
 	public string HelpURL;

@@ -4,12 +4,12 @@ using System.Text.Json;
 using System.Text.Json.Nodes;
 
 /// <summary>
-/// 課金・通貨のサーバー API
+/// Server calls for purchases and the game's currencies.
 /// </summary>
 public static class ServerIAP
 {
 	/// <summary>
-	/// ジェム購入に入った場所
+	/// Where the player entered the gem purchase from.
 	/// </summary>
 	public enum BuyGemPlace
 	{
@@ -19,7 +19,7 @@ public static class ServerIAP
 	}
 
 	/// <summary>
-	/// 結果（0 で成功）と応答の内容
+	/// Receives the result (0 on success) and the content of the answer.
 	/// </summary>
 	public delegate void ResponseHandler(int result, object resObj);
 
@@ -33,11 +33,12 @@ public static class ServerIAP
 	public static event ResponseHandler BirthdayGetEvent;
 
 	/// <summary>
-	/// 要求を送り、応答を結果（0 で成功）と応答の JSON でイベントに渡す
+	/// Sends the request and hands the result (0 on success, otherwise 1) and the answer's JSON to
+	/// the event that a_event returns once the answer arrives.
 	/// </summary>
 	private static bool Post(string a_request, JsonObject a_args, Func<ResponseHandler> a_event)
 	{
-		return Network.Post(a_request, a_args, (code, answer) => {
+		return Network.Post(a_request, a_args, delegate(int code, JsonNode answer) {
 			ResponseHandler handler = a_event();
 			if (handler != null)
 			{
@@ -47,61 +48,62 @@ public static class ServerIAP
 	}
 
 	/// <summary>
-	/// デバッグ用：ギフトの中身の分、無償通貨をサーバーに付与してもらう
+	/// For debugging: asks the server to grant as much free currency as the gift holds.
 	/// </summary>
 	public static bool DebugSubCurrencyCharge(GiftItemData a_item)
 	{
-		return Post("DebugSubcurrencyCharge", new JsonObject { ["quantity"] = a_item.Quantity }, () => DebugSubcurrencyChargeEvent);
+		return Post("DebugSubcurrencyCharge", new JsonObject { ["quantity"] = a_item.Quantity }, delegate() { return DebugSubcurrencyChargeEvent; });
 	}
 
 	/// <summary>
-	/// 有償通貨を使う
+	/// Spends a_amount of the paid currency.
 	/// </summary>
 	public static bool CurrencySpend(int a_amount)
 	{
-		return Post("CurrencySpend", new JsonObject { ["amount"] = a_amount }, () => CurrencySpendEvent);
+		return Post("CurrencySpend", new JsonObject { ["amount"] = a_amount }, delegate() { return CurrencySpendEvent; });
 	}
 
 	/// <summary>
-	/// 課金の上限の確認
+	/// Checks the purchase limit. The answer goes to ChargeCheckEvent.
 	/// </summary>
 	public static bool ChargeCheck(int a_amount = 0)
 	{
-		return Post("ChargeCheck", new JsonObject { ["amount"] = a_amount }, () => ChargeCheckEvent);
+		return Post("ChargeCheck", new JsonObject { ["amount"] = a_amount }, delegate() { return ChargeCheckEvent; });
 	}
 
 	/// <summary>
-	/// 無償通貨の残高
+	/// Asks for the free currency balance. The answer goes to SubcurrencyCheckEvent.
 	/// </summary>
 	public static bool SubcurrencyCheck()
 	{
-		return Post("GetGemCount", null, () => SubcurrencyCheckEvent);
+		return Post("GetGemCount", null, delegate() { return SubcurrencyCheckEvent; });
 	}
 
 	/// <summary>
-	/// 無償通貨を相手に付与する
+	/// Grants free currency to the given targets.
 	/// </summary>
 	public static bool SubcurrencyCharge(List<SCTarget> a_targets)
 	{
-		return Post("SubcurrencyChargeTargets", new JsonObject { ["targets"] = a_targets.Count }, () => SubcurrencyChargeEvent);
+		return Post("SubcurrencyChargeTargets", new JsonObject { ["targets"] = a_targets.Count }, delegate() { return SubcurrencyChargeEvent; });
 	}
 
 	public static bool BirthdaySet(DateTime a_birthday)
 	{
-		return Post("SetBirthday", new JsonObject { ["birthday"] = a_birthday.ToString("yyyyMMdd") }, () => BirthdaySetEvent);
+		return Post("SetBirthday", new JsonObject { ["birthday"] = a_birthday.ToString("yyyyMMdd") }, delegate() { return BirthdaySetEvent; });
 	}
 
 	public static bool BirthdayGet()
 	{
-		return Post("GetBirthday", null, () => BirthdayGetEvent);
+		return Post("GetBirthday", null, delegate() { return BirthdayGetEvent; });
 	}
 
 	/// <summary>
-	/// サーバーにあるサブ通貨のギフトを受け取る。応答は SCChargeResponse（両方の残高）
+	/// Receives the free currency gifts held on the server. SubcurrencyChargeEvent gets an
+	/// SCChargeResponse with both balances.
 	/// </summary>
 	public static bool SubcurrencyCharge(int[] a_remoteIDs)
 	{
-		return Network.Post("SubcurrencyCharge", new JsonObject { ["ids"] = new JsonArray(System.Array.ConvertAll(a_remoteIDs, id => (JsonNode)id)) }, (code, answer) => {
+		return Network.Post("SubcurrencyCharge", new JsonObject { ["ids"] = new JsonArray(System.Array.ConvertAll(a_remoteIDs, id => (JsonNode)id)) }, delegate(int code, JsonNode answer) {
 			if (SubcurrencyChargeEvent != null)
 			{
 				SCChargeResponse response = answer == null ? new SCChargeResponse() : answer.Deserialize<SCChargeResponse>(ResourceManager.JsonOptions);

@@ -1,5 +1,5 @@
 /// <summary>
-/// ショップのリストの項目
+/// An item in the shop list.
 /// </summary>
 public class ShopItemListItem : SMVerticalListItem
 {

@@ -1,5 +1,5 @@
 /// <summary>
-/// 壁紙（ビジュアルコレクション）のマスターデータ。piceIds はピースのアクセサリ番号
+/// Master data of a wallpaper (visual collection). piceIds are its pieces' accessory numbers.
 /// </summary>
 public class VisualCollectionData
 {
