@@ -1,6 +1,6 @@
 /// <summary>
-/// アクセサリのマスターデータ。GotID は中身の番号・数（パートナーはパートナー番号、
-/// 壁紙とそのピースは壁紙番号、ピースと消費アイテムは一つあたりの数、ブースターは「種類,数」）
+/// Accessory master data. GotID is the partner number for a partner, the wallpaper number for a
+/// wallpaper or its piece, the per-item amount for pieces and consumables, "kind,num" for boosters.
 /// </summary>
 public class AccessoryData
 {
@@ -25,11 +25,11 @@ public class AccessoryData
 	public ACCESSORY_TYPE AccessoryType;
 	public string GotID;
 	/// <summary>
-	/// このロードブロックに着いた時にもらえる（0 はなし）
+	/// The roadblock level at which this accessory is given, or 0 if no roadblock gives it.
 	/// </summary>
 	public int RoadBlockLevel;
 	/// <summary>
-	/// このイベントのアクセサリ（0 はイベントのものではない）
+	/// The event this accessory belongs to, or 0 if it is not an event accessory.
 	/// </summary>
 	public int EventID;
 

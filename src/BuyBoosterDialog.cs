@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// ブースター購入の確認。ジェムで買う要求をサーバーに送り、結果を伝えて閉じる
+/// Confirms a booster purchase. Sends the buy-with-gems request, reports the result and closes.
 /// </summary>
 public class BuyBoosterDialog : DialogBase
 {
@@ -81,7 +81,7 @@ public class BuyBoosterDialog : DialogBase
 	}
 
 	/// <summary>
-	/// 購入の応答。成功なら残高と購入回数を入れ、ブースターを足してセーブする
+	/// Handles the purchase reply. On success, stores balance and buy count, adds boosters and saves.
 	/// </summary>
 	private void OnBuyAnswer(int a_code, System.Text.Json.Nodes.JsonNode a_answer)
 	{
@@ -100,7 +100,9 @@ public class BuyBoosterDialog : DialogBase
 			string desc = a_code == (int)Server.ErrorCode.NOT_ENOUGH_DOLLAR ? "Store_NotEnough_Desc" : "Store_BuyError_Desc";
 			ConfirmDialog dialog = Util.CreateGameObject("BuyErrorDialog", ParentGameObject).AddComponent<ConfirmDialog>();
 			dialog.Init(Localization.Get("Store_Buy_Title"), Localization.Get(desc), ConfirmDialog.CONFIRM_DIALOG_STYLE.OK_ONLY, true);
-			dialog.SetClosedCallback(item => mState.Change(STATE.MAIN));
+			dialog.SetClosedCallback(delegate(ConfirmDialog.SELECT_ITEM item) {
+				mState.Change(STATE.MAIN);
+			});
 			mState.Change(STATE.WAIT);
 			return;
 		}

@@ -1,42 +1,42 @@
 /// <summary>
-/// 定数
+/// Game-wide constants: holding limits, expiry periods and refresh intervals.
 /// </summary>
 public class Constants
 {
 	/// <summary>
-	/// ブースターを持てる上限
+	/// The most of each booster kind the player can hold.
 	/// </summary>
 	public const int HAVE_LIMIT_SD = 99;
 	/// <summary>
-	/// 受け取ったギフトの期限（日）
+	/// How long a received gift stays valid, in days.
 	/// </summary>
 	public const int GIFT_EXPIRED = 30;
 	/// <summary>
-	/// フレンド申請の期限（日）
+	/// How long a friend request stays valid, in days.
 	/// </summary>
 	public const int GIFT_EXPIRED_FRIEND_REQ_FREQ = 7;
 	/// <summary>
-	/// フレンドヘルプ依頼の期限（分）
+	/// How long a friend help request stays valid, in minutes.
 	/// </summary>
 	public const int FRIENDHELP_EXPIRED = 30;
 	/// <summary>
-	/// フレンドの上限
+	/// The most friends a player can have.
 	/// </summary>
 	public const int GAME_FRIEND_MAX = 50;
 	/// <summary>
-	/// 同じフレンドに次のハートを送れるまで（時間）
+	/// Hours that must pass before another heart can be sent to the same friend.
 	/// </summary>
 	public const int HEART_SEND_FREQ = 24;
 	/// <summary>
-	/// ライフの上限
+	/// The most lives a player can have.
 	/// </summary>
 	public const int MAX_LIFE = 5;
 	/// <summary>
-	/// パートナーのレベルの上限
+	/// The highest level a partner can reach.
 	/// </summary>
 	public const int MAX_CHARA_LEVEL = 10;
 	/// <summary>
-	/// ゲーム情報を取り直す間隔（分）の初期値
+	/// The default interval, in minutes, between fetches of the game info.
 	/// </summary>
 	public const int GET_GAME_INFO_FREQ = 60;
 }

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// 画面に重ねて出す診断表示（使用メモリ、電池、電波）
+/// A diagnostic overlay drawn over the screen, showing memory use, battery and signal.
 /// </summary>
 public class DebugMonitor : MonoBehaviour
 {

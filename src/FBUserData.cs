@@ -1,5 +1,5 @@
 /// <summary>
-/// SNS ユーザーの写真
+/// An SNS user's picture and its load state.
 /// </summary>
 public class FBUserData
 {

@@ -2,12 +2,12 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// SNS ユーザーの写真の読み込み。最初に聞かれた時に読み込みを始め、SNS から写真が来なければ失敗にする
+/// Loads SNS users' pictures, starting on the first request. A missing picture counts as a failure.
 /// </summary>
 public class FBUserManager
 {
 	/// <summary>
-	/// 写真を待つ時間（秒）
+	/// How long to wait for a picture, in seconds, before checking the result.
 	/// </summary>
 	public const float LOAD_TIME = 0.5f;
 

@@ -1,16 +1,16 @@
 /// <summary>
-/// サーバーのゲーム設定
+/// Game settings sent by the server.
 /// </summary>
 public class GameProfile
 {
 	public string LinkBannerBaseURL;
 	public GDPRSetting mGDPRSetting = new GDPRSetting();
 	/// <summary>
-	/// 公開されている一番先のステージ番号
+	/// The stage number of the furthest stage released to players.
 	/// </summary>
 	public int MaxLevel;
 	/// <summary>
-	/// メンテナンス中なら 1
+	/// 1 while the game is under maintenance, 0 otherwise.
 	/// </summary>
 	public int MaintenanceMode;
 

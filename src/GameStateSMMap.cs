@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// マップ画面の状態
+/// The game state for the map screen.
 /// </summary>
 public class GameStateSMMap : MonoBehaviour
 {

@@ -1,10 +1,10 @@
 /// <summary>
-/// パートナー育成のマスターデータ
+/// Master data for growing partners.
 /// </summary>
 public class GrowupData
 {
 	/// <summary>
-	/// 一回育てるのに払う育成ピースの数
+	/// The number of growth pieces paid for one level-up.
 	/// </summary>
 	public int PieceNum;
 }

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// 選んだパートナーを育てるかの確認（はい、やめる、一覧へ戻る）
+/// Asks whether to grow the chosen partner, with yes, cancel and back-to-list choices.
 /// </summary>
 public class GrowupPartnerConfirmDialog : DialogBase
 {
@@ -33,7 +33,7 @@ public class GrowupPartnerConfirmDialog : DialogBase
 	}
 
 	/// <summary>
-	/// 選んだパートナーを消す（Data と AccessoryType は残す）
+	/// Clears the chosen partner and sets the replay stamp flag. Data and AccessoryType are kept.
 	/// </summary>
 	public void Init(bool a_isReplayStamp)
 	{
@@ -86,7 +86,7 @@ public class GrowupPartnerConfirmDialog : DialogBase
 	}
 
 	/// <summary>
-	/// バックキーは一覧へ戻る
+	/// The back key acts like the back button and returns to the list.
 	/// </summary>
 	public override void OnBackKeyPress()
 	{

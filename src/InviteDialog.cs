@@ -1,5 +1,5 @@
 /// <summary>
-/// SNS の友だちを招待（SNS の代わりは何も送らない）
+/// Invites SNS friends. The stand-in SNS sends nothing.
 /// </summary>
 public class InviteDialog : PostDialog
 {

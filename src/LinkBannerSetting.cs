@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 
 /// <summary>
-/// 取ってくるバナー：置き場所（BaseURL）とファイルの一覧
+/// The banners to fetch: their location (BaseURL) and the list of files.
 /// </summary>
 public class LinkBannerSetting
 {

@@ -1,5 +1,5 @@
 /// <summary>
-/// ユーザーのオプション設定（options.json に保存する）
+/// The user's option settings, saved to options.json.
 /// </summary>
 public class Options
 {
@@ -8,7 +8,7 @@ public class Options
 	public bool ComboCutIn = true;
 	public bool UseNotification = true;
 	/// <summary>
-	/// Facebook のIDと名前（ログインしていなければ空）
+	/// The ID and name of the logged-in SNS account; empty until a login stores them.
 	/// </summary>
 	public string FbID = string.Empty;
 	public string FbName = string.Empty;

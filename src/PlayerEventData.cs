@@ -1,5 +1,5 @@
 /// <summary>
-/// 一つのイベントの進み具合（コースごと）
+/// The player's progress in one event, kept per course.
 /// </summary>
 public class PlayerEventData
 {

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 
 /// <summary>
-/// 一つのマップ（コース）の進み具合
+/// The player's progress on one map (course).
 /// </summary>
 public class PlayerMapData
 {
@@ -11,12 +11,12 @@ public class PlayerMapData
 	public int NextRoadBlockLevel;
 	public DateTime RoadBlockReachTime;
 	/// <summary>
-	/// 遊べる一番先のステージ番号
+	/// The stage number of the furthest stage the player can play.
 	/// </summary>
 	public int PlayableMaxLevel = Def.GetStageNo(1, 0);
 
 	/// <summary>
-	/// 開いている一番先のステージ
+	/// The furthest opened stage, as a main stage number with sub-stage 0. Not saved.
 	/// </summary>
 	[System.Text.Json.Serialization.JsonIgnore]
 	public int MaxLevel

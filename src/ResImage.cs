@@ -1,5 +1,5 @@
 /// <summary>
-/// 画像（アトラス）リソース
+/// An image (atlas) resource.
 /// </summary>
 public class ResImage : ResourceInstance
 {

@@ -5,12 +5,12 @@ using System.IO;
 using System.Text.Json;
 
 /// <summary>
-/// リソースの読み込み。ファイルは実行ファイルの横の Resources フォルダから読む。
+/// Loads resources. Files are read from the Resources folder next to the executable.
 /// </summary>
 public static class ResourceManager
 {
 	/// <summary>
-	/// マスターデータ・セーブ・通信の JSON の形式（public なフィールドをそのまま読み書きする）
+	/// The JSON format for master data, saves and network traffic. Public fields are used as is.
 	/// </summary>
 	public static JsonSerializerOptions JsonOptions = new JsonSerializerOptions { IncludeFields = true, WriteIndented = true };
 
@@ -22,7 +22,7 @@ public static class ResourceManager
 	}
 
 	/// <summary>
-	/// アトラスの読み込み（キャッシュ済みならそれを返す）
+	/// Loads an atlas, or returns the cached one if it was already loaded.
 	/// </summary>
 	public static ResImage LoadImage(string a_key)
 	{
@@ -38,7 +38,7 @@ public static class ResourceManager
 	}
 
 	/// <summary>
-	/// アトラスの非同期読み込み。読み終わる（LoadState が DONE になる）のは後のフレーム
+	/// Loads an atlas asynchronously. A new load's LoadState becomes DONE only on a later frame.
 	/// </summary>
 	public static ResImage LoadImageAsync(string a_key)
 	{
@@ -61,7 +61,7 @@ public static class ResourceManager
 	}
 
 	/// <summary>
-	/// バイナリファイルを読み込み、読み込み処理に渡す
+	/// Opens a binary file and runs the given loader on it to the end before returning.
 	/// </summary>
 	public static void LoadBinaryFile(string a_filename, Func<JALTAROBinaryReader, IEnumerator> a_onLoad)
 	{
@@ -75,7 +75,7 @@ public static class ResourceManager
 	}
 
 	/// <summary>
-	/// JSON のマスターデータを読む
+	/// Reads a master data file in JSON and returns it as a T.
 	/// </summary>
 	public static T LoadJson<T>(string a_filename)
 	{
@@ -83,7 +83,7 @@ public static class ResourceManager
 	}
 
 	/// <summary>
-	/// SpriteStudio のアニメーションを読む
+	/// Loads a sprite animation. The result is ready at once (LoadState is DONE).
 	/// </summary>
 	public static ResSsAnimation LoadSsAnimation(string a_key)
 	{

@@ -1,5 +1,5 @@
 /// <summary>
-/// サブ通貨を付与する相手
+/// A recipient of a sub-currency grant.
 /// </summary>
 public class SCTarget
 {

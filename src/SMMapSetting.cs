@@ -1,10 +1,10 @@
 /// <summary>
-/// マップ（コース）の設定
+/// Settings for one map (course).
 /// </summary>
 public class SMMapSetting
 {
 	/// <summary>
-	/// 公開されている一番先のステージ
+	/// The furthest stage released to players on this map.
 	/// </summary>
 	public int AvailableMaxLevel;
 }

@@ -2,7 +2,7 @@ using System.IO;
 using UnityEngine;
 
 /// <summary>
-/// 撮ったスクリーンショットを見せる
+/// Shows a screenshot that was taken.
 /// </summary>
 public class ScreenShotDialog : DialogBase
 {
@@ -12,7 +12,7 @@ public class ScreenShotDialog : DialogBase
 	private OnDialogClosed mCallback;
 
 	/// <summary>
-	/// 見せる PNG ファイル
+	/// The path of the PNG file to show. Set it before the dialog is built.
 	/// </summary>
 	public string Path { get; set; }
 

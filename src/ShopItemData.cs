@@ -1,5 +1,5 @@
 /// <summary>
-/// ショップアイテムのマスターデータ
+/// Master data for a shop item.
 /// </summary>
 public class ShopItemData
 {

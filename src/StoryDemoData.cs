@@ -1,5 +1,5 @@
 /// <summary>
-/// ストーリーデモのマスターデータ
+/// Master data for a story demo.
 /// </summary>
 public class StoryDemoData
 {
