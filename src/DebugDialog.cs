@@ -991,7 +991,6 @@ public class DebugDialog : DialogBase
 				}
 				else
 				{
-					num = new List<int>(mGame.mEventData.InSessionEventList.Keys)[num];
 					// When no event exists, a placeholder is created that runs from now until one
 					// day later, so the ID has something to attach to.
 					if (mGame.mEventProfile.SeasonEventList.Count == 0)

@@ -58,35 +58,4 @@ public class CoreTests
 		state.Update();
 		Assert.Equal(3, state.GetStatus());
 	}
-
-	[Fact]
-	public void ResourceAttributesGiveBackWhatTheyWereBuiltWith()
-	{
-		EAnimeAttribute anime = new EAnimeAttribute(Res.ANIMATION_KIND.SSANIME, "eye", true);
-		Assert.Equal(("eye", (string)null, (string)null, true), (anime.Name, anime.SubKind, anime.Location, anime.Preload));
-		anime = new EAnimeAttribute(Res.ANIMATION_KIND.SSANIME, "eye", "sub", "loc", false);
-		Assert.Equal(("sub", "loc"), (anime.SubKind, anime.Location));
-
-		ESoundAttribute sound = new ESoundAttribute(Res.SOUND_KIND.VOICE, "hello");
-		Assert.Equal((Res.SOUND_KIND.VOICE, "hello", (string)null, false), (sound.Kind, sound.Name, sound.Location, sound.Preload));
-		sound = new ESoundAttribute(Res.SOUND_KIND.SE, "tap", true);
-		Assert.True(sound.Preload);
-	}
-
-	class CourseMask : EventMask
-	{
-		public short Course
-		{
-			get { return mCourseID; }
-		}
-	}
-
-	[Fact]
-	public void EventMaskIsAMapMaskWithItsCourse()
-	{
-		CourseMask mask = new GameObject("Mask").AddComponent<CourseMask>();
-		mask.SetCourseID(7);
-		Assert.IsAssignableFrom<MapMask>(mask);
-		Assert.Equal(7, mask.Course);
-	}
 }

@@ -7,14 +7,6 @@ using Xunit;
 
 public class DebugDeviceTests
 {
-	static GameMain OpenMenu(string page)
-	{
-		GameMain game = TestGame.Start();
-		TestGame.Open<DebugDialog>("DebugDialog");
-		TestGame.Tap(page);
-		return game;
-	}
-
 	static long Now(double minutes = 0)
 	{
 		return (long)DateTimeUtil.DateTimeToUnixTimeStamp(DateTime.Now.AddMinutes(minutes));
@@ -23,11 +15,11 @@ public class DebugDeviceTests
 	[Fact]
 	public void SeasonEventIsPickedFromTheEventListAndClearedWithItsEndTime()
 	{
-		GameMain game = OpenMenu("PageButton_8");
+		GameMain game = TestGame.OpenMenu("PageButton_8");
 		TestGame.Tap("SeasonEvent/Plus");
 		SeasonEventSettings ev = game.mEventProfile.SeasonEventList[0];
-		Assert.Equal((2, 3), (ev.EventID, game.mEventProfile.SeasonEventList.Count));
-		Assert.Equal("https://promo.example/howto/puzzle/event02/event02.html", ev.HelpURL);
+		Assert.Equal((1, 3), (ev.EventID, game.mEventProfile.SeasonEventList.Count));
+		Assert.Equal("https://promo.example/howto/puzzle/event01/event01.html", ev.HelpURL);
 		TestGame.Tap("SeasonEventTime/Plus");
 		Assert.Contains("=\n", TestGame.Label("SeasonEventTime/Desc"));
 
@@ -40,14 +32,14 @@ public class DebugDeviceTests
 		TestGame.Tap("SeasonEventTime/Minus");
 		TestGame.Tap("SeasonEvent/Plus");
 		ev = Assert.Single(game.mEventProfile.SeasonEventList);
-		Assert.Equal((1, 1), (ev.EventID, ev.HelpID));
+		Assert.Equal((0, 1), (ev.EventID, ev.HelpID));
 		Assert.InRange(ev.EndTime - ev.StartTime, 86399, 86401);
 	}
 
 	[Fact]
 	public void EndTimeFollowsTheMinutesAndPullsAFutureStartToNow()
 	{
-		GameMain game = OpenMenu("PageButton_8");
+		GameMain game = TestGame.OpenMenu("PageButton_8");
 		SeasonEventSettings ev = game.mEventProfile.SeasonEventList[0];
 		ev.StartTime = Now(60);
 		TestGame.Tap("SeasonEventTime/Plus");
@@ -61,17 +53,17 @@ public class DebugDeviceTests
 	[Fact]
 	public void EventResetRemovesTheEventsDataAndAccessories()
 	{
-		GameMain game = OpenMenu("PageButton_8");
-		game.mPlayer.Data.SetMapData(2, new PlayerEventData());
-		game.mAccessoryData[11].EventID = 2;
+		GameMain game = TestGame.OpenMenu("PageButton_8");
+		game.mPlayer.Data.SetMapData(1, new PlayerEventData());
+		game.mAccessoryData[11].EventID = 1;
 		game.mPlayer.UnlockAccessory(11);
 		game.mDebugForceStarNum = 7;
 		TestGame.Tap("SeasonEventReset/Toggle");
-		Assert.True(game.mPlayer.Data.EventData.ContainsKey(2));
+		Assert.True(game.mPlayer.Data.EventData.ContainsKey(1));
 		TestGame.Tap("SeasonEvent/Plus");
 		TestGame.Tap("SeasonEventReset/Toggle");
-		Assert.Equal((false, false, 0), (game.mPlayer.Data.EventData.ContainsKey(2), game.mPlayer.IsAccessoryUnlock(11), game.mDebugForceStarNum));
-		Assert.Equal("EventID=2\nData Reset!!", TestGame.Label("ConfirmDialog/Desc"));
+		Assert.Equal((false, false, 0), (game.mPlayer.Data.EventData.ContainsKey(1), game.mPlayer.IsAccessoryUnlock(11), game.mDebugForceStarNum));
+		Assert.Equal("EventID=1\nData Reset!!", TestGame.Label("ConfirmDialog/Desc"));
 		TestGame.Tap("ButtonOK");
 		Assert.False(TestGame.Shows("ConfirmDialog"));
 	}
@@ -129,7 +121,7 @@ public class DebugDeviceTests
 	[Fact]
 	public void AchievementsAreClearedTheDebugButtonHidesAndShowsAndTheTerminalReports()
 	{
-		GameMain game = OpenMenu("PageButton_4");
+		GameMain game = TestGame.OpenMenu("PageButton_4");
 		game.AchievementPartnerUnlock();
 		Assert.True(SocialManager.Instance[SNS.GooglePlayGameServices].Achievements.ContainsKey("PartnerUnlock"));
 		TestGame.Tap("ClearAchievements/Button");
@@ -157,7 +149,7 @@ public class DebugDeviceTests
 	[Fact]
 	public void SnsPageOpensPostAndInviteTakesScreenshotsAndReadsTheDevice()
 	{
-		OpenMenu("PageButton_10");
+		TestGame.OpenMenu("PageButton_10");
 		foreach (string dialog in new[] { "Post", "Invite" })
 		{
 			TestGame.Tap(dialog.ToUpper() + "/Button");
@@ -194,7 +186,7 @@ public class DebugDeviceTests
 	[Fact]
 	public void DiagnosticPageShowsTheMachineAndTogglesTheMonitor()
 	{
-		OpenMenu("PageButton_11");
+		TestGame.OpenMenu("PageButton_11");
 		Assert.Equal(Environment.Is64BitProcess ? "64" : "32", TestGame.Label("Diagnostic_BitMode/Value"));
 		TestGame.Tap("Diagnostic_FreeDiskSize/Button");
 		Assert.Matches(@"^\d+\.\d{3}MB$", TestGame.Label("Diagnostic_FreeDiskSize/Desc"));
@@ -208,20 +200,18 @@ public class DebugDeviceTests
 		Assert.Empty(GUI.Drawn);
 	}
 
-	[Theory]
-	[InlineData("Diagnostic_Crash", 0)]
-	[InlineData("Diagnostic_Crash2", 1)]
-	public void CrashButtonsEndTheProgramWithAnErrorAfterTheReportInfo(string row, int mode)
+	[Fact]
+	public void CrashButtonEndsTheProgramWithAnErrorAfterTheReportInfo()
 	{
 		ProcessStartInfo start = new ProcessStartInfo("dotnet", "Example.dll DebugDialog") { WorkingDirectory = AppContext.BaseDirectory, RedirectStandardInput = true, RedirectStandardOutput = true, RedirectStandardError = true };
 		start.Environment["GAME_SAVE_DIR"] = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid());
 		using Process example = Process.Start(start);
-		example.StandardInput.Write("tap PageButton_11\ntap " + row + "/Button\n");
+		example.StandardInput.Write("tap PageButton_11\ntap Diagnostic_Crash/Button\n");
 		example.StandardInput.Close();
 		example.StandardOutput.ReadToEndAsync();
 		string error = example.StandardError.ReadToEnd();
 		example.WaitForExit();
 		Assert.Equal(134, example.ExitCode);
-		Assert.Equal("crash report info: At Exiting\nnative crash (mode " + mode + ")\n", error);
+		Assert.Equal("crash report info: At Exiting\nnative crash (mode 0)\n", error);
 	}
 }

@@ -6,14 +6,6 @@ using Xunit;
 
 public class DebugServerTests
 {
-	static GameMain OpenMenu(string page)
-	{
-		GameMain game = TestGame.Start();
-		TestGame.Open<DebugDialog>("DebugDialog");
-		TestGame.Tap(page);
-		return game;
-	}
-
 	static void Taps(string path, int count)
 	{
 		for (int i = 0; i < count; i++)
@@ -25,7 +17,7 @@ public class DebugServerTests
 	/// <summary>On the SHOP page: an offer of shop item N (the Nth item) for ten minutes per step, limit 1.</summary>
 	static GameMain AddOffer(int item, int steps)
 	{
-		GameMain game = OpenMenu("PageButton_12");
+		GameMain game = TestGame.OpenMenu("PageButton_12");
 		Taps("ShopAdd_ItemNumber/Plus", item + 1);
 		Taps("ShopTime/Plus", steps);
 		TestGame.Tap("ShopLimit/Plus");
@@ -36,7 +28,7 @@ public class DebugServerTests
 	[Fact]
 	public void GiftPageShowsTheIdsEndsCooldownsFetchesAgainAndSetsTheBirthday()
 	{
-		GameMain game = OpenMenu("PageButton_2");
+		GameMain game = TestGame.OpenMenu("PageButton_2");
 		Assert.Equal("Birthday : NOT ENTRY", TestGame.Label("SetBirthday/Desc"));
 		TestGame.Tap("ShowUDID/Toggle");
 		Assert.Equal("UDID=00-publish_id\nUnityID=00-unity_id\nUniqueID=00-auth_id", TestGame.Label("ShowUDIDDialog/Desc"));
@@ -66,7 +58,7 @@ public class DebugServerTests
 	[Fact]
 	public void AddGemGrantsFreeGemsOnTheServerOrSaysFailed()
 	{
-		OpenMenu("PageButton_2");
+		TestGame.OpenMenu("PageButton_2");
 		TestGame.Tap("AddGem10/Toggle");
 		Assert.Equal(("SUCCESS", Localization.Get("Debug_AddGem_Success")), (TestGame.Label("ConfirmAddGem/Title"), TestGame.Label("ConfirmAddGem/Desc")));
 		TestGame.Tap("ConfirmAddGem/ButtonOK");
@@ -83,7 +75,7 @@ public class DebugServerTests
 	[Fact]
 	public void ServerPageSetsEachIntervalAndClearsCacheSnsAndRequests()
 	{
-		GameMain game = OpenMenu("PageButton_3");
+		GameMain game = TestGame.OpenMenu("PageButton_3");
 		System.Reflection.FieldInfo[] intervals = typeof(GameMain).GetFields().Where(f => f.Name.StartsWith("GET_")).ToArray();
 		Assert.Equal(10, intervals.Length);
 		foreach (System.Reflection.FieldInfo interval in intervals)
@@ -108,7 +100,7 @@ public class DebugServerTests
 	[Fact]
 	public void ServerIapCommandsAndWallpapersAreLoggedInTheOverlayWhileLogIsOn()
 	{
-		OpenMenu("PageButton_9");
+		TestGame.OpenMenu("PageButton_9");
 		TestGame.Tap("RUN/Button");
 		Assert.Empty(GUI.Drawn);
 		TestGame.Tap("LOG/Button");

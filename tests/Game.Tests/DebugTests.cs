@@ -4,17 +4,6 @@ using Xunit;
 
 public class DebugTests
 {
-	static GameMain OpenMenu(string page = null)
-	{
-		GameMain game = TestGame.Start();
-		TestGame.Open<DebugDialog>("DebugDialog");
-		if (page != null)
-		{
-			TestGame.Tap(page);
-		}
-		return game;
-	}
-
 	static Color Tint(string path)
 	{
 		return Scene.FindByPath(path).GetComponent<UISprite>().color;
@@ -23,7 +12,7 @@ public class DebugTests
 	[Fact]
 	public void OpensOnTheCheatPageAndEachButtonSwitchesPages()
 	{
-		OpenMenu();
+		TestGame.OpenMenu();
 		Assert.True(TestGame.Shows("Page0/ClearLevel"));
 		Assert.Equal(Color.gray, Tint("PageButton_0"));
 		TestGame.Tap("PageButton_12");
@@ -38,7 +27,7 @@ public class DebugTests
 	[Fact]
 	public void ClearLevelClearsUpToTheLevelWithOrWithoutSubLevels()
 	{
-		GameMain game = OpenMenu();
+		GameMain game = TestGame.OpenMenu();
 		for (int i = 0; i < 3; i++)
 		{
 			TestGame.Tap("ClearLevel/Plus");
@@ -61,7 +50,7 @@ public class DebugTests
 	[Fact]
 	public void LivesSliderAndTheResetsAndStateSwitches()
 	{
-		GameMain game = OpenMenu();
+		GameMain game = TestGame.OpenMenu();
 		TestGame.Tap("DebugLife/Minus");
 		TestGame.Tap("DebugLife/Minus");
 		Assert.Equal(3, game.mPlayer.LifeCount);
@@ -79,7 +68,7 @@ public class DebugTests
 		Assert.Equal((0, uuid), (game.mPlayer.GrowUp, game.mPlayer.UUID));
 		Assert.Empty(GameServer.State["friends"].AsArray());
 
-		game = OpenMenu();
+		game = TestGame.OpenMenu();
 		game.mPlayer.GrowUp = 7;
 		TestGame.Tap("ClearData/Button");
 		TestGame.Tap("ButtonNo");
@@ -92,7 +81,7 @@ public class DebugTests
 	[Fact]
 	public void TunablesFlagsAndTimeScaleAreSetAtOnce()
 	{
-		GameMain game = OpenMenu("PageButton_1");
+		GameMain game = TestGame.OpenMenu("PageButton_1");
 		float gravity = Def.GRAVITY;
 		TestGame.Tap("Gravity/Plus");
 		Assert.Equal(gravity + 1, Def.GRAVITY);
@@ -111,7 +100,7 @@ public class DebugTests
 	[Fact]
 	public void PuzzlePageShowsTheStageAndForcesForOneFrame()
 	{
-		GameMain game = OpenMenu("PageButton_6");
+		GameMain game = TestGame.OpenMenu("PageButton_6");
 		Assert.Equal("0", TestGame.Label("GoldScore/Value"));
 		Assert.False(TestGame.Shows("DebugForceMoves"));
 		Assert.False(TestGame.Shows("GoldScore/Plus"));
@@ -137,7 +126,7 @@ public class DebugTests
 	[Fact]
 	public void PartnerPageUnlocksLevelsAndSpawnsTheEffects()
 	{
-		GameMain game = OpenMenu("PageButton_7");
+		GameMain game = TestGame.OpenMenu("PageButton_7");
 		TestGame.Tap("SelectPartner/Plus");
 		TestGame.Tap("SelectPartnerUnlock/Toggle");
 		TestGame.Tap("SelectPartnerLvl/Plus");
@@ -166,7 +155,7 @@ public class DebugTests
 	[Fact]
 	public void StoriesAreCompletedAndLockedAndStaySoAfterARestart()
 	{
-		GameMain game = OpenMenu("PageButton_13");
+		GameMain game = TestGame.OpenMenu("PageButton_13");
 		TestGame.Tap("StoryDemoID/Plus");
 		TestGame.Tap("StoryDemoUnlock/Toggle");
 		Assert.Equal(new[] { 1 }, game.mPlayer.CompletedStories);

@@ -9,16 +9,16 @@ public class EventEntranceTests
 	{
 		TestGame.Start();
 		TestGame.Open<EventEntranceDialog>("EventEntranceDialog");
-		Assert.True(TestGame.Shows("EventButton_1") && TestGame.Shows("EventButton_2"));
-		// Event 3 is past its end.
-		Assert.False(TestGame.Shows("EventButton_3"));
+		Assert.True(TestGame.Shows("EventButton_0") && TestGame.Shows("EventButton_1"));
+		// Event 2 is past its end.
+		Assert.False(TestGame.Shows("EventButton_2"));
 		DateTime start = DateTimeOffset.FromUnixTimeSeconds(1751328000).LocalDateTime;
 		DateTime end = DateTimeOffset.FromUnixTimeSeconds(4102444800).LocalDateTime;
 		Assert.Equal($"{start.Month}/{start.Day} {start.Hour}:{start.Minute:00} - {end.Month}/{end.Day} {end.Hour}:{end.Minute:00}", TestGame.Label("EventPanel/EventTitle"));
 		Assert.Contains("PlaySe VOICE_010", TestGame.Output.ToString());
 
-		TestGame.Tap("EventButton_2");
-		Assert.Contains("event: 2", TestGame.Output.ToString());
+		TestGame.Tap("EventButton_1");
+		Assert.Contains("event: 1", TestGame.Output.ToString());
 		TestGame.Tap("ExitButton");
 		Assert.Contains("closed", TestGame.Output.ToString());
 		Assert.False(TestGame.Shows("EventEntranceDialog"));

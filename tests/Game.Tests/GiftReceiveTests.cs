@@ -6,19 +6,6 @@ using Xunit;
 
 public class GiftReceiveTests
 {
-	/// <summary>Taps the button of the gift row that shows this text.</summary>
-	internal static void TapRow(string text, string button = "ButtonOK")
-	{
-		UILabel label = UnityEngine.Object.FindObjectsOfType<UILabel>().Last(l => l.text == text && l.gameObject.activeInHierarchy);
-		UICamera.Click(label.transform.parent.Find(button).gameObject);
-		EngineLoop.Run(0.5f);
-	}
-
-	static bool ShowsRow(string text)
-	{
-		return UnityEngine.Object.FindObjectsOfType<UILabel>().Any(l => l.text == text && l.gameObject.activeInHierarchy);
-	}
-
 	static GameMain OpenReceiveTab(Action<JsonArray> changeMail = null)
 	{
 		GameMain game = TestGame.Start(state => changeMail?.Invoke(state["gifts"].AsArray()));
@@ -45,7 +32,7 @@ public class GiftReceiveTests
 
 		TestGame.Tap("TabA");
 		Assert.Equal(GameMain.GiftUIMode.RECEIVE, gift.Mode);
-		Assert.True(ShowsRow("Level Ups x 2"));
+		Assert.True(TestGame.ShowsRow("Level Ups x 2"));
 		TestGame.Tap("GiftDialog/CancelButton");
 
 		GameMain game = TestGame.Restart();
@@ -59,15 +46,18 @@ public class GiftReceiveTests
 	{
 		GameMain game = OpenReceiveTab();
 		game.mPlayer.LifeCount = 3;
+		// Level ups are added to what the player has; road block keys replace it.
+		game.mPlayer.GrowUp = 1;
+		game.mPlayer.RoadBlockKey = 9;
 		foreach (string row in new[] { "Heart x 1", "Level Ups x 2", "Road Block Keys  5", "Wave Bomb x 2", "Wallpaper x 1", "Partner: Mimi", "Level Seaside 5", "Level Forest 25" })
 		{
-			TapRow(row);
-			Assert.False(ShowsRow(row));
+			TestGame.TapRow(row);
+			Assert.False(TestGame.ShowsRow(row));
 		}
 		Assert.Equal(GiftDialog.STATE.MAIN, UnityEngine.Object.FindObjectOfType<GiftDialog>().StateStatus);
 
 		Player player = TestGame.Restart().mPlayer;
-		Assert.Equal((4, 2, 5, 2), (player.LifeCount, player.GrowUp, player.RoadBlockKey, player.GetBoosterNum(Def.BOOSTER_KIND.WAVE_BOMB)));
+		Assert.Equal((4, 3, 5, 2), (player.LifeCount, player.GrowUp, player.RoadBlockKey, player.GetBoosterNum(Def.BOOSTER_KIND.WAVE_BOMB)));
 		Assert.Equal(new[] { 16, 18, 19, 20, 21, 22, 23 }, player.Data.Accessories.OrderBy(i => i));
 		Assert.True(player.IsCompanionUnlock(2));
 		player.Data.GetMapData(Def.SERIES.SM_SECOND, out PlayerMapData second);
@@ -83,31 +73,20 @@ public class GiftReceiveTests
 	{
 		GameMain game = OpenReceiveTab(mail => mail[0]["Quantity"] = 3);
 		game.mPlayer.LifeCount = 4;
-		TapRow("Hearts x 3");
+		TestGame.TapRow("Hearts x 3");
 		Assert.Equal(5, game.mPlayer.LifeCount);
 		Assert.True(TestGame.Shows("OverHeartDialog"));
 		TestGame.Tap("OverHeartDialog/ButtonOK");
-		Assert.True(ShowsRow("Hearts x 2"));
+		Assert.True(TestGame.ShowsRow("Hearts x 2"));
 		Assert.Equal(2, TestGame.Restart().mPlayer.Gifts["R1"].Data.Quantity);
-	}
-
-	[Fact]
-	public void AddingAddsAndSettingReplaces()
-	{
-		GameMain game = OpenReceiveTab();
-		game.mPlayer.GrowUp = 1;
-		game.mPlayer.RoadBlockKey = 9;
-		TapRow("Level Ups x 2");
-		TapRow("Road Block Keys  5");
-		Assert.Equal((3, 5), (game.mPlayer.GrowUp, game.mPlayer.RoadBlockKey));
 	}
 
 	[Fact]
 	public void ExpiredGiftsAreNotListed()
 	{
 		OpenReceiveTab(mail => mail[1]["RemoteTimeEpoch"] = DateTimeOffset.UtcNow.AddDays(-Constants.GIFT_EXPIRED - 1).ToUnixTimeSeconds());
-		Assert.False(ShowsRow("Level Ups x 2"));
-		Assert.True(ShowsRow("Wave Bomb x 2"));
+		Assert.False(TestGame.ShowsRow("Level Ups x 2"));
+		Assert.True(TestGame.ShowsRow("Wave Bomb x 2"));
 	}
 
 	[Fact]
@@ -116,7 +95,7 @@ public class GiftReceiveTests
 		// The skin gift also has an empty row text; only the gem gift is left with one.
 		GameMain game = OpenReceiveTab(mail => mail.RemoveAt(6));
 		GameServer.SetError("SubcurrencyCharge", 500);
-		TapRow("");
+		TestGame.TapRow("");
 		Assert.Equal(Localization.Get("Gift_Generic_Error_Desc"), TestGame.Label("ConfirmDialog/Desc"));
 		TestGame.Tap("ConfirmDialog/ButtonClose");
 		Assert.True(game.mPlayer.Gifts.ContainsKey("R10"));
@@ -124,7 +103,7 @@ public class GiftReceiveTests
 		GameServer.SetError("SubcurrencyCharge", GameServer.OK);
 		TestGame.Tap("TabC");
 		TestGame.Tap("TabA");
-		TapRow("");
+		TestGame.TapRow("");
 		Assert.False(game.mPlayer.Gifts.ContainsKey("R10"));
 		Assert.Equal((30, 30), (game.mPlayer.MainDollar, game.mPlayer.SubDollar));
 	}
@@ -137,7 +116,7 @@ public class GiftReceiveTests
 		GameMain game = TestGame.Restart();
 		TestGame.Open<GiftDialog>("GiftDialog");
 		TestGame.Tap("TabA");
-		TapRow("");
+		TestGame.TapRow("");
 		Assert.Equal((30, 30, false), (game.mPlayer.MainDollar, game.mPlayer.SubDollar, game.mPlayer.Gifts.ContainsKey("R10")));
 
 		GameServer.Reset();
@@ -157,7 +136,7 @@ public class GiftReceiveTests
 
 		TestGame.Open<GiftDialog>("GiftDialog");
 		TestGame.Tap("TabA");
-		TapRow("Partner: Mimi");
+		TestGame.TapRow("Partner: Mimi");
 		TestGame.Tap("GiftDialog/CancelButton");
 		Assert.Contains("closed: stageOpen=True", TestGame.Output.ToString());
 	}

@@ -6,19 +6,6 @@ using Xunit;
 
 public class GiftSendRescueTests
 {
-	/// <summary>Taps the button of the row that shows this text.</summary>
-	static void TapRow(string text, string button = "ButtonOK")
-	{
-		UILabel label = UnityEngine.Object.FindObjectsOfType<UILabel>().Last(l => l.text.StartsWith(text) && l.gameObject.activeInHierarchy);
-		UICamera.Click(label.transform.parent.Find(button).gameObject);
-		EngineLoop.Run(0.5f);
-	}
-
-	static bool ShowsRow(string text)
-	{
-		return UnityEngine.Object.FindObjectsOfType<UILabel>().Any(l => l.text.StartsWith(text) && l.gameObject.activeInHierarchy);
-	}
-
 	/// <summary>The gifts the server stand-in holds for that user.</summary>
 	static JsonArray Mailbox(int uuid)
 	{
@@ -38,9 +25,9 @@ public class GiftSendRescueTests
 	{
 		GameMain game = OpenGiftBox(tab: "TabB");
 		Assert.True(TestGame.Shows("Item0/FriendBoard/NewIcon"));
-		TapRow("Alice", "ButtonSend");
-		Assert.False(ShowsRow("Alice"));
-		Assert.True(ShowsRow("Bob"));
+		TestGame.TapRow("Alice", "ButtonSend");
+		Assert.False(TestGame.ShowsRow("Alice"));
+		Assert.True(TestGame.ShowsRow("Bob"));
 		JsonNode heart = Assert.Single(Mailbox(200001));
 		Assert.Equal(((int)Def.ITEM_CATEGORY.PRESENT_HEART, 1, 100001), ((int)heart["ItemCategory"], (int)heart["Quantity"], (int)heart["FromID"]));
 		Assert.Contains("achievement FriendHeart recorded", TestGame.Output.ToString());
@@ -48,7 +35,7 @@ public class GiftSendRescueTests
 		game = TestGame.Restart();
 		TestGame.Open<GiftDialog>("GiftDialog");
 		TestGame.Tap("TabB");
-		Assert.False(ShowsRow("Alice") || TestGame.Shows("NewIcon"));
+		Assert.False(TestGame.ShowsRow("Alice") || TestGame.Shows("NewIcon"));
 		PlayerSendData sent = game.mPlayer.GetSendData(200001);
 		sent.LastHeartSendTime = DateTime.Now.AddHours(-Constants.HEART_SEND_FREQ).AddMinutes(1);
 		Assert.Equal(2, game.GetHeartSendableFriends().Count);
@@ -61,7 +48,7 @@ public class GiftSendRescueTests
 	{
 		GameMain game = OpenGiftBox(tab: "TabB");
 		GameServer.SetError("GiveGift", 500);
-		TapRow("Alice", "ButtonSend");
+		TestGame.TapRow("Alice", "ButtonSend");
 		Assert.Equal(Localization.Get("Gift_Heart_Error_Desc"), TestGame.Label("ConfirmDialog/Desc"));
 		TestGame.Tap("ConfirmDialog/ButtonClose");
 		Assert.Empty(Mailbox(200001));
@@ -76,7 +63,7 @@ public class GiftSendRescueTests
 		GameServer.SetError("GiveGift", 500); // only the one GiveGiftAll can deliver
 		TestGame.Tap("SendAll");
 		Assert.All(new[] { 200001, 200002, 200003 }, uuid => Assert.Single(Mailbox(uuid)));
-		Assert.False(ShowsRow("Bob"));
+		Assert.False(TestGame.ShowsRow("Bob"));
 		Assert.Single(TestGame.Output.ToString().Split("\n"), line => line.Contains("Cram SendGiftITEM friends=3 kind=14 item=0 all=1"));
 		Assert.Empty(game.GetHeartSendableFriends());
 
@@ -92,8 +79,8 @@ public class GiftSendRescueTests
 	public void AnAcceptedFriendIsListedAfterARestart()
 	{
 		OpenGiftBox();
-		TapRow("Wants to be your friend!");
-		Assert.False(ShowsRow("Wants to be your friend!"));
+		TestGame.TapRow("Wants to be your friend!");
+		Assert.False(TestGame.ShowsRow("Wants to be your friend!"));
 		Player player = TestGame.Restart().mPlayer;
 		Assert.Equal("Dave", player.Friends[300001].Data.Name);
 		Assert.False(player.Gifts.ContainsKey("R21"));
@@ -111,10 +98,10 @@ public class GiftSendRescueTests
 			}
 			state["friendMax"] = serverMax;
 		});
-		TapRow("Wants to be your friend!");
+		TestGame.TapRow("Wants to be your friend!");
 		Assert.Equal(Localization.Get(notice), TestGame.Label("LimitFriendDialog/Desc"));
 		TestGame.Tap("LimitFriendDialog/CancelButton");
-		Assert.True(ShowsRow("Wants to be your friend!"));
+		Assert.True(TestGame.ShowsRow("Wants to be your friend!"));
 		Assert.True(game.mPlayer.Gifts.ContainsKey("R21"));
 		Assert.Equal(friends, GameServer.State["friends"].AsArray().Count);
 		Assert.Equal(friends, game.mPlayer.Friends.Count);
@@ -125,9 +112,9 @@ public class GiftSendRescueTests
 	public void RefusingDeletesTheRequest()
 	{
 		OpenGiftBox();
-		TapRow("Wants to be your friend!", "ButtonORefuse");
-		TapRow("Needs your help!", "ButtonORefuse");
-		Assert.False(ShowsRow("Wants to be your friend!") || ShowsRow("Needs your help!"));
+		TestGame.TapRow("Wants to be your friend!", "ButtonORefuse");
+		TestGame.TapRow("Needs your help!", "ButtonORefuse");
+		Assert.False(TestGame.ShowsRow("Wants to be your friend!") || TestGame.ShowsRow("Needs your help!"));
 		Player player = TestGame.Restart().mPlayer;
 		Assert.False(player.Gifts.ContainsKey("R21") || player.Gifts.ContainsKey("R23"));
 		Assert.Equal(3, GameServer.State["friends"].AsArray().Count);
@@ -137,10 +124,10 @@ public class GiftSendRescueTests
 	public void ApprovingARoadBlockRequestSendsTheReplyAndDeletesIt()
 	{
 		GameMain game = OpenGiftBox();
-		TapRow("Needs a key");
+		TestGame.TapRow("Needs a key to pass a road block!");
 		JsonNode reply = Assert.Single(Mailbox(200002));
 		Assert.Equal(((int)Def.ITEM_CATEGORY.ROADBLOCK_RES, 10, 100001), ((int)reply["ItemCategory"], (int)reply["ItemID"], (int)reply["FromID"]));
-		Assert.False(ShowsRow("Needs a key"));
+		Assert.False(TestGame.ShowsRow("Needs a key to pass a road block!"));
 		Assert.False(game.mPlayer.Gifts.ContainsKey("R22"));
 		Assert.Contains("achievement FriendRoadblock recorded", TestGame.Output.ToString());
 	}
@@ -155,7 +142,7 @@ public class GiftSendRescueTests
 		row.expired = row.expired.Value.AddMinutes(-10);
 		EngineLoop.Step();
 		Assert.StartsWith("Needs your help!\nTime left: 19 min ", TestGame.Label("Item0/GiftBoard/Message"));
-		TapRow("Needs your help!");
+		TestGame.TapRow("Needs your help!");
 		Assert.Contains("closed: stageOpen=False friendHelp=True friendHelpSuccess=False", TestGame.Output.ToString());
 		Assert.Equal(23, game.mFriendHelpGift.Data.RemoteID);
 	}
@@ -165,10 +152,10 @@ public class GiftSendRescueTests
 	{
 		GameMain game = OpenGiftBox(state => state["applies"][2]["RemoteTimeEpoch"] = DateTimeOffset.UtcNow.AddMinutes(-Constants.FRIENDHELP_EXPIRED - 1).ToUnixTimeSeconds());
 		Assert.False(TestGame.Shows("Item0/GiftBoard/ButtonORefuse"));
-		TapRow(Localization.Get("FriendHelp_Result01_Desc"));
+		TestGame.TapRow(Localization.Get("FriendHelp_Result01_Desc"));
 		Assert.Equal(Localization.Get("FriendHelp_TimeLimit_Desc"), TestGame.Label("FriendHelpExpired/Desc"));
 		TestGame.Tap("FriendHelpExpired/ButtonOK");
-		Assert.False(ShowsRow(Localization.Get("FriendHelp_Result01_Desc")));
+		Assert.False(TestGame.ShowsRow(Localization.Get("FriendHelp_Result01_Desc")));
 		Assert.False(game.mPlayer.Gifts.ContainsKey("R23"));
 		Assert.Null(game.mFriendHelpGift);
 	}
@@ -177,7 +164,7 @@ public class GiftSendRescueTests
 	public void AStageHelpResultRecordsTheStageAsCleared()
 	{
 		OpenGiftBox(tab: "TabA");
-		TapRow("Your friend came to help!");
+		TestGame.TapRow("Your friend came to help!");
 		Assert.Contains("closed: stageOpen=False friendHelp=False friendHelpSuccess=True", TestGame.Output.ToString());
 		Player player = TestGame.Restart().mPlayer;
 		PlayerClearData clear = Assert.Single(player.ClearData);

@@ -12,7 +12,7 @@ public class GrowupTests
 		game.mGrowupData.PieceNum = cost;
 		TestGame.Open<GiftDialog>("GiftDialog");
 		TestGame.Tap("TabA");
-		GiftReceiveTests.TapRow("Level Up Piece x 1");
+		TestGame.TapRow("Level Up Piece x 1");
 		return game;
 	}
 
@@ -31,7 +31,7 @@ public class GrowupTests
 		Assert.Equal("You got Level Up Piece x 3!", TestGame.Label("GetStampDialog/Got"));
 		Assert.Equal("Level Up Pieces held: 3", TestGame.Label("GetStampDialog/Have"));
 		TestGame.Tap("GetStampDialog/CancelButton");
-		GiftReceiveTests.TapRow("Heart Piece x 1");
+		TestGame.TapRow("Heart Piece x 1");
 		Assert.Equal("Heart Pieces held: 2", TestGame.Label("GetStampDialog/Have"));
 		Assert.False(TestGame.Shows("ButtonGrowup"));
 		TestGame.Tap("GetStampDialog/CancelButton");
@@ -45,8 +45,8 @@ public class GrowupTests
 		TestGame.Start();
 		TestGame.Open<GiftDialog>("GiftDialog");
 		TestGame.Tap("TabA");
-		GiftReceiveTests.TapRow("Partner: Mimi");
-		GiftReceiveTests.TapRow("Level Up Piece x 1");
+		TestGame.TapRow("Partner: Mimi");
+		TestGame.TapRow("Level Up Piece x 1");
 		TestGame.Tap("ButtonGrowup");
 		Assert.Equal("Mimi Lv 1", TestGame.Label("Partner_2/Name"));
 		TestGame.Tap("Partner_2");

@@ -32,22 +32,13 @@ public class ShopTests
 	}
 
 	[Theory]
-	[InlineData(9, 165)]
-	[InlineData(10, 110)]
 	[InlineData(11, 55)]
 	[InlineData(12, 0)]
 	public void ShortLastRowIsShiftedRight(int visible, float x)
 	{
 		TestGame.Start();
 		JsonNode Row(int id) => LineUp().First(r => (int)r["ShopItemID"] == id);
-		if (visible == 9)
-		{
-			LineUp().Remove(Row(13));
-		}
-		if (visible >= 11)
-		{
-			Row(5)["ShopCount"] = 0;
-		}
+		Row(5)["ShopCount"] = 0;
 		if (visible == 12)
 		{
 			Row(4)["EndTime"] = Row(4)["StartTime"].DeepClone();

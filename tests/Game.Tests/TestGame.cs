@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using UnityEngine;
 
 /// <summary>
@@ -35,6 +36,31 @@ public static class TestGame
 	public static T Open<T>(string target, string arg = null) where T : Component
 	{
 		return (T)Scene.Open(target, arg);
+	}
+
+	/// <summary>The debug menu of a new game, on that page when one is named.</summary>
+	public static GameMain OpenMenu(string page = null)
+	{
+		GameMain game = Start();
+		Open<DebugDialog>("DebugDialog");
+		if (page != null)
+		{
+			Tap(page);
+		}
+		return game;
+	}
+
+	/// <summary>Taps the button of the list row whose label shows this text (its first line).</summary>
+	public static void TapRow(string text, string button = "ButtonOK")
+	{
+		UILabel label = UnityEngine.Object.FindObjectsOfType<UILabel>().Last(l => l.text.Split('\n')[0] == text && l.gameObject.activeInHierarchy);
+		UICamera.Click(label.transform.parent.Find(button).gameObject);
+		EngineLoop.Run(0.5f);
+	}
+
+	public static bool ShowsRow(string text)
+	{
+		return UnityEngine.Object.FindObjectsOfType<UILabel>().Any(l => l.text.Split('\n')[0] == text && l.gameObject.activeInHierarchy);
 	}
 
 	public static void Tap(string path)
