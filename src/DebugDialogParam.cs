@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// デバッグメニューの一行。ラベルと、ボタン・トグル・スライダーのどれか一つを持つ。
-/// 押したり値を変えたりすると、DoProcess までは IsChanged が真のまま。
+/// One row of the debug menu. It has a label and one of a button, a toggle or a slider.
+/// After a push or a value change, IsChanged stays true until DoProcess is called.
 /// </summary>
 public class DebugDialogParam : MonoBehaviour
 {
@@ -22,7 +22,7 @@ public class DebugDialogParam : MonoBehaviour
 	public bool IsChanged { get; private set; }
 
 	/// <summary>
-	/// ボタン（値を表示する）
+	/// Makes the row a button. Its value is shown next to it unless it is 0.
 	/// </summary>
 	public void Init(string desc, float value)
 	{
@@ -32,7 +32,7 @@ public class DebugDialogParam : MonoBehaviour
 	}
 
 	/// <summary>
-	/// トグル
+	/// Makes the row a toggle.
 	/// </summary>
 	public void Init(string desc, bool toggle)
 	{
@@ -42,7 +42,8 @@ public class DebugDialogParam : MonoBehaviour
 	}
 
 	/// <summary>
-	/// スライダー。マイナス・プラスで step ずつ min から max の間を動く（step 0 は読むだけ）
+	/// Makes the row a slider. Minus and plus move it by step between min and max.
+	/// A step of 0 only shows the value.
 	/// </summary>
 	public void Init(string desc, float value, float step, float min, float max)
 	{
@@ -56,7 +57,7 @@ public class DebugDialogParam : MonoBehaviour
 	}
 
 	/// <summary>
-	/// 大きく動くボタンも持つスライダー
+	/// Makes the row a slider that also has buttons moving it by fastStep.
 	/// </summary>
 	public void Init(string desc, float value, float step, float min, float max, float fastStep)
 	{
@@ -84,7 +85,7 @@ public class DebugDialogParam : MonoBehaviour
 	}
 
 	/// <summary>
-	/// ページが mParamValue を直に書くこともあるので、毎フレーム表示し直す
+	/// A page may write mParamValue directly, so the value is shown again every frame.
 	/// </summary>
 	void Update()
 	{
@@ -102,10 +103,25 @@ public class DebugDialogParam : MonoBehaviour
 		}
 	}
 
-	public void OnMinusPushed(GameObject go) { Move(-mStep); }
-	public void OnPlusPushed(GameObject go) { Move(mStep); }
-	public void OnFastMinusPushed(GameObject go) { Move(-mFastStep); }
-	public void OnFastPlusPushed(GameObject go) { Move(mFastStep); }
+	public void OnMinusPushed(GameObject go)
+	{
+		Move(-mStep);
+	}
+
+	public void OnPlusPushed(GameObject go)
+	{
+		Move(mStep);
+	}
+
+	public void OnFastMinusPushed(GameObject go)
+	{
+		Move(-mFastStep);
+	}
+
+	public void OnFastPlusPushed(GameObject go)
+	{
+		Move(mFastStep);
+	}
 
 	private void Move(float delta)
 	{
@@ -118,7 +134,7 @@ public class DebugDialogParam : MonoBehaviour
 	}
 
 	/// <summary>
-	/// 押されていれば一度だけ true
+	/// Returns true once after a push, then false until the next push.
 	/// </summary>
 	public bool CheckPushed()
 	{
@@ -128,7 +144,7 @@ public class DebugDialogParam : MonoBehaviour
 	}
 
 	/// <summary>
-	/// 押した状態（トグルの ON）を戻す
+	/// Undoes the push, turning a toggle OFF.
 	/// </summary>
 	public void Unpushed()
 	{

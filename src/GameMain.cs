@@ -7,13 +7,13 @@ using System.Text.Json.Nodes;
 using UnityEngine;
 
 /// <summary>
-/// ゲームのルート。シーンに一つだけ置かれ、ゲーム全体の状態を持つ。
-/// 起動時にセーブとマスターデータを読み、サーバーにサインインして各プロフィールを取ってくる。
+/// The root of the game. There is only one in the scene, and it holds the state of the whole game.
+/// On start it reads the save and master data, signs in to the server and fetches each profile.
 /// </summary>
 public class GameMain : SingletonMonoBehaviour<GameMain>
 {
 	/// <summary>
-	/// 通信エラーダイアログの種類
+	/// The kinds of network error dialog.
 	/// </summary>
 	public enum ConnectErrorType
 	{
@@ -23,7 +23,7 @@ public class GameMain : SingletonMonoBehaviour<GameMain>
 	}
 
 	/// <summary>
-	/// ギフトダイアログのタブ
+	/// The tabs of the gift dialog.
 	/// </summary>
 	public enum GiftUIMode
 	{
@@ -34,7 +34,7 @@ public class GameMain : SingletonMonoBehaviour<GameMain>
 	}
 
 	/// <summary>
-	/// サーバーから取り直すまでの間隔（分）
+	/// How many minutes to wait before fetching each kind of data from the server again.
 	/// </summary>
 	public static int GET_GIFT_FREQ = 10;
 	public static int GET_FRIEND_FREQ = 60;
@@ -78,29 +78,29 @@ public class GameMain : SingletonMonoBehaviour<GameMain>
 	public GrowupData mGrowupData = new GrowupData();
 	public FBUserManager mFbUserMngGift = new FBUserManager();
 	/// <summary>
-	/// ギフトダイアログで最初に開くタブ（開いたら NONE に戻す）
+	/// The tab the gift dialog opens first. It is set back to NONE once the dialog has opened.
 	/// </summary>
 	public GiftUIMode FirstGiftTab;
 	/// <summary>
-	/// フレンド申請を受けてフレンドが増えた
+	/// True when accepting a friend request added a friend, so the friend list is fetched at once.
 	/// </summary>
 	public bool AddedNewFriend;
 	/// <summary>
-	/// 遊ぶために受けたフレンドヘルプの依頼
+	/// The friend help request the player accepted, whose stage is to be played.
 	/// </summary>
 	public GiftItem mFriendHelpGift;
 	public List<VisualCollectionData> mVisualCollectionData = new List<VisualCollectionData>();
 	public List<StoryDemoData> mStoryDemoData = new List<StoryDemoData>();
 	/// <summary>
-	/// UI のルート
+	/// The root of the UI.
 	/// </summary>
 	public Transform mRoot;
 	/// <summary>
-	/// イベントのマップにいるか
+	/// True while the player is on the event map.
 	/// </summary>
 	public bool mEventMode;
 	/// <summary>
-	/// 遊んでいるステージ（パズル中でなければ null）
+	/// The stage being played, or null when no puzzle is in progress.
 	/// </summary>
 	public SMStageData mCurrentStage;
 
@@ -123,11 +123,11 @@ public class GameMain : SingletonMonoBehaviour<GameMain>
 	public GameObject dbgParent;
 
 	/// <summary>
-	/// このフレームにバックキーが押されたか
+	/// True if the back key was pressed in this frame.
 	/// </summary>
 	public bool mBackKeyTrg;
 	/// <summary>
-	/// 購入のリトライがユーザーによるものか
+	/// True if the purchase retry was started by the user.
 	/// </summary>
 	public bool ConnectRetryFlg;
 
@@ -175,7 +175,7 @@ public class GameMain : SingletonMonoBehaviour<GameMain>
 	}
 
 	/// <summary>
-	/// サインインして、ゲームの設定・品ぞろえ・所持ジェムを取ってくる
+	/// Signs in, then fetches the game and event settings, the shop lineup and the gems held.
 	/// </summary>
 	public IEnumerator Start()
 	{
@@ -185,13 +185,13 @@ public class GameMain : SingletonMonoBehaviour<GameMain>
 		{
 			yield return 0;
 		}
-		Network.Post("GetGameProfile", null, (code, answer) => {
+		Network.Post("GetGameProfile", null, delegate(int code, JsonNode answer) {
 			if (code == 0)
 			{
 				mGameProfile = answer.Deserialize<GameProfile>(ResourceManager.JsonOptions);
 			}
 		});
-		Network.Post("GetEventProfile", null, (code, answer) => {
+		Network.Post("GetEventProfile", null, delegate(int code, JsonNode answer) {
 			if (code == 0)
 			{
 				mEventProfile = answer.Deserialize<EventProfile>(ResourceManager.JsonOptions);
@@ -202,7 +202,7 @@ public class GameMain : SingletonMonoBehaviour<GameMain>
 	}
 
 	/// <summary>
-	/// アプリが終わる時にセーブする
+	/// Saves when the app quits.
 	/// </summary>
 	public void OnApplicationQuit()
 	{
@@ -219,7 +219,8 @@ public class GameMain : SingletonMonoBehaviour<GameMain>
 	}
 
 	/// <summary>
-	/// 前回から間隔が過ぎていれば、ギフト・フレンド・フレンド申請をサーバーから取ってくる（フレンドが増えたらフレンドはすぐ）
+	/// Fetches gifts, friends and friend requests from the server once each interval has passed
+	/// since the last fetch. Friends are fetched at once when a friend has been added.
 	/// </summary>
 	private void Network_GetMail()
 	{
@@ -239,7 +240,7 @@ public class GameMain : SingletonMonoBehaviour<GameMain>
 		{
 			AddedNewFriend = false;
 			data.LastGetFriendTime = now;
-			Network.Post("GetFriend", null, (code, answer) => {
+			Network.Post("GetFriend", null, delegate(int code, JsonNode answer) {
 				if (code == 0)
 				{
 					mPlayer.Friends.Clear();
@@ -254,8 +255,8 @@ public class GameMain : SingletonMonoBehaviour<GameMain>
 	}
 
 	/// <summary>
-	/// サーバーから届いたギフトをメールボックスに入れる（サーバーのギフトIDで重ならないようにする）。
-	/// 送り主の無いものは運営から
+	/// Puts the gifts from the server into the mailbox, keyed by the server's gift ID so none is
+	/// added twice. A gift without a sender comes from the game's operators.
 	/// </summary>
 	private void AddRemoteGifts(int a_code, JsonNode a_answer)
 	{
@@ -277,7 +278,8 @@ public class GameMain : SingletonMonoBehaviour<GameMain>
 	}
 
 	/// <summary>
-	/// そのタブに見ていないものがあれば a_mode、無ければ NONE（送るタブはハートを送れるフレンドがいる時）
+	/// Returns a_mode if that tab has something not yet seen, otherwise NONE. The send tab counts
+	/// when there is a friend a heart can be sent to.
 	/// </summary>
 	public GiftUIMode CheckShowGiftDialog(GiftUIMode a_mode)
 	{
@@ -296,7 +298,7 @@ public class GameMain : SingletonMonoBehaviour<GameMain>
 	}
 
 	/// <summary>
-	/// タブのギフトを見たことにする（セーブは呼び出し元）
+	/// Marks the gifts of the tab as seen. Saving is left to the caller.
 	/// </summary>
 	public void ClearModifiedGifts(GiftUIMode a_mode)
 	{
@@ -310,7 +312,7 @@ public class GameMain : SingletonMonoBehaviour<GameMain>
 	}
 
 	/// <summary>
-	/// 受け取りタブに出せるギフト（依頼・返事ではなく、期限内）
+	/// True for a gift the receive tab can show: not a request or a reply, and not expired.
 	/// </summary>
 	public bool CheckCorrectReceiveGiftItem(GiftItem a_gift)
 	{
@@ -326,7 +328,7 @@ public class GameMain : SingletonMonoBehaviour<GameMain>
 	}
 
 	/// <summary>
-	/// 救出タブに出せるギフト（依頼。フレンド申請は期限内のもの）
+	/// True for a gift the rescue tab can show: a request. Friend requests only until they expire.
 	/// </summary>
 	public bool CheckCorrectRescueGiftItem(GiftItem a_gift)
 	{
@@ -342,7 +344,7 @@ public class GameMain : SingletonMonoBehaviour<GameMain>
 	}
 
 	/// <summary>
-	/// 今ハートを送れるフレンド（前に送ってから HEART_SEND_FREQ 時間が過ぎた）
+	/// Returns the friends whose last heart was sent at least HEART_SEND_FREQ hours ago.
 	/// </summary>
 	public List<MyFriend> GetHeartSendableFriends()
 	{
@@ -368,7 +370,7 @@ public class GameMain : SingletonMonoBehaviour<GameMain>
 	}
 
 	/// <summary>
-	/// 壁紙のピース
+	/// Returns the pieces of the wallpaper a_wallPaperIndex.
 	/// </summary>
 	public List<AccessoryData> GetWallPaperPieces(int a_wallPaperIndex)
 	{
@@ -376,7 +378,7 @@ public class GameMain : SingletonMonoBehaviour<GameMain>
 	}
 
 	/// <summary>
-	/// ロードブロックに着いた時にもらえるアクセサリ
+	/// Returns the accessories given when the player reaches the road block at a_reachLevel.
 	/// </summary>
 	public List<AccessoryData> GetRoadBlockAccessory(int a_reachLevel)
 	{
@@ -384,7 +386,7 @@ public class GameMain : SingletonMonoBehaviour<GameMain>
 	}
 
 	/// <summary>
-	/// シリーズのマップのデータ
+	/// Returns the map data of a series.
 	/// </summary>
 	public static SMMapPageData GetSeriesMapPageData(Def.SERIES a_series)
 	{
@@ -392,7 +394,7 @@ public class GameMain : SingletonMonoBehaviour<GameMain>
 	}
 
 	/// <summary>
-	/// ブースターを手に入れた記録（理由つき）
+	/// Logs that boosters were obtained, together with the reason.
 	/// </summary>
 	public void GetBoost(int a_num, int a_price, int a_getwhy, int a_kind)
 	{
@@ -405,7 +407,7 @@ public class GameMain : SingletonMonoBehaviour<GameMain>
 	}
 
 	/// <summary>
-	/// フレンドヘルプの依頼をゲームに渡す（そのステージを遊ぶ）
+	/// Hands a friend help request to the game, so that its stage is played.
 	/// </summary>
 	public void SetFriendHelp(GiftItem a_gift)
 	{
@@ -436,7 +438,7 @@ public class GameMain : SingletonMonoBehaviour<GameMain>
 	}
 
 	/// <summary>
-	/// 共通フォント
+	/// Returns the shared font, creating it on first use.
 	/// </summary>
 	public static UIFont LoadFont()
 	{
@@ -448,7 +450,7 @@ public class GameMain : SingletonMonoBehaviour<GameMain>
 	}
 
 	/// <summary>
-	/// SE・ボイスの再生（音は出ないので記録だけ）。SE が OFF の時は鳴らさない
+	/// Logs a sound effect or voice, as no sound is played here. Nothing is logged when SE is off.
 	/// </summary>
 	public void PlaySe(string a_key, int a_channel = -1)
 	{
@@ -479,7 +481,7 @@ public class GameMain : SingletonMonoBehaviour<GameMain>
 	}
 
 	/// <summary>
-	/// イベントが終了時刻を過ぎたか（日程に無いイベントも終わったものとする）
+	/// True if the event is past its end time. An event not in the schedule also counts as over.
 	/// </summary>
 	public bool IsSeasonEventExpired(int a_eventID)
 	{
@@ -488,7 +490,7 @@ public class GameMain : SingletonMonoBehaviour<GameMain>
 	}
 
 	/// <summary>
-	/// SNS のIDと名前をオプションに入れる。変わったら true
+	/// Stores the SNS ID and name in the options. Returns true if they changed.
 	/// </summary>
 	public static bool UpdateOptions(BIJSNS a_sns, string a_id, string a_name)
 	{
@@ -503,7 +505,7 @@ public class GameMain : SingletonMonoBehaviour<GameMain>
 	}
 
 	/// <summary>
-	/// オプション設定を書く
+	/// Writes the option settings.
 	/// </summary>
 	public void SaveOptions()
 	{
@@ -512,7 +514,7 @@ public class GameMain : SingletonMonoBehaviour<GameMain>
 	}
 
 	/// <summary>
-	/// セーブデータを書く（端末に書くだけなので、どちらの指定でも同じ）
+	/// Writes the save data. Saves only go to the device, so the two flags make no difference.
 	/// </summary>
 	public void Save(bool a_force = false, bool a_immediately = false)
 	{
@@ -521,12 +523,13 @@ public class GameMain : SingletonMonoBehaviour<GameMain>
 	}
 
 	/// <summary>
-	/// ユーザー認証。要求を送った時は true、送らなかった時は false（保持している結果を使う）
+	/// Signs the user in. Returns true if the request was sent, or false if it was not, in which
+	/// case the result already held is used.
 	/// </summary>
 	public bool Network_UserAuth()
 	{
 		mUserAuthCheckDone = false;
-		return Network.Post("UserAuth", null, (code, answer) => {
+		return Network.Post("UserAuth", null, delegate(int code, JsonNode answer) {
 			mUserAuthErrorCode = (Server.ErrorCode)code;
 			mUserAuthSucceed = code == 0;
 			if (mUserAuthSucceed)
@@ -539,12 +542,12 @@ public class GameMain : SingletonMonoBehaviour<GameMain>
 	}
 
 	/// <summary>
-	/// 所持ジェムの取得
+	/// Fetches the number of gems held and stores it in the player.
 	/// </summary>
 	public bool Network_GetGemCount()
 	{
 		mGetGemCountCheckDone = false;
-		return Network.Post("GetGemCount", null, (code, answer) => {
+		return Network.Post("GetGemCount", null, delegate(int code, JsonNode answer) {
 			mGetGemCountSucceed = code == 0;
 			if (mGetGemCountSucceed)
 			{
@@ -555,7 +558,7 @@ public class GameMain : SingletonMonoBehaviour<GameMain>
 	}
 
 	/// <summary>
-	/// サーバーの応答の残高（mc: 有償、sc: 無償）をプレイヤーに入れる
+	/// Puts the balances in the server's answer (mc: paid, sc: free) into the player.
 	/// </summary>
 	public void SetDollar(JsonNode a_answer)
 	{
@@ -564,7 +567,8 @@ public class GameMain : SingletonMonoBehaviour<GameMain>
 	}
 
 	/// <summary>
-	/// ショップの品ぞろえの取得。前に取ってから GET_GAME_INFO_FREQ 分たつまでは送らず、持っているものを使う（false）
+	/// Fetches the shop lineup. Until GET_GAME_INFO_FREQ minutes have passed since the last fetch,
+	/// nothing is sent and the lineup already held is used (returns false).
 	/// </summary>
 	public bool Network_GetSegmentProfile()
 	{
@@ -573,7 +577,7 @@ public class GameMain : SingletonMonoBehaviour<GameMain>
 			return false;
 		}
 		mSegmentProfileCheckDone = false;
-		return Network.Post("GetSegmentProfile", null, (code, answer) => {
+		return Network.Post("GetSegmentProfile", null, delegate(int code, JsonNode answer) {
 			mSegmentProfileErrorCode = (Server.ErrorCode)code;
 			mSegmentProfileSucceed = code == 0;
 			if (mSegmentProfileSucceed)
@@ -586,7 +590,7 @@ public class GameMain : SingletonMonoBehaviour<GameMain>
 	}
 
 	/// <summary>
-	/// 通信エラーのダイアログ。リトライで a_retry(a_state)、あきらめると a_abandon を呼ぶ
+	/// Shows a network error dialog. Retrying calls a_retry(a_state); giving up calls a_abandon.
 	/// </summary>
 	public void CreateConnectErrorDialog(ConnectErrorType a_type, int a_state, Action<int> a_retry, Action a_abandon)
 	{
@@ -596,7 +600,7 @@ public class GameMain : SingletonMonoBehaviour<GameMain>
 		dialog.Init(Localization.Get(maintenance ? "Network_Maintenance_Title" : "Network_Error_Title"),
 			Localization.Get(maintenance ? "Network_Maintenance_Desc" : retryOnly ? "Network_Retry_Desc" : "Network_Title_Desc"),
 			retryOnly ? ConfirmDialog.CONFIRM_DIALOG_STYLE.OK_ONLY : ConfirmDialog.CONFIRM_DIALOG_STYLE.YES_NO, true);
-		dialog.SetClosedCallback(item => {
+		dialog.SetClosedCallback(delegate(ConfirmDialog.SELECT_ITEM item) {
 			if (item == ConfirmDialog.SELECT_ITEM.YES)
 			{
 				a_retry(a_state);
@@ -609,7 +613,7 @@ public class GameMain : SingletonMonoBehaviour<GameMain>
 	}
 
 	/// <summary>
-	/// サーバーへのセーブ中か（セーブは端末に書くだけなので、待つものは無い）
+	/// True while saving to the server. Saves only go to the device, so this is always false.
 	/// </summary>
 	public static bool IsServerSaving
 	{
@@ -617,7 +621,7 @@ public class GameMain : SingletonMonoBehaviour<GameMain>
 	}
 
 	/// <summary>
-	/// アプリを終える
+	/// Quits the app.
 	/// </summary>
 	public static void ApplicationQuit()
 	{
@@ -625,7 +629,7 @@ public class GameMain : SingletonMonoBehaviour<GameMain>
 	}
 
 	/// <summary>
-	/// セーブを消す。a_complete ならオプションも消す
+	/// Resets the save data. When a_complete is true, the options are reset as well.
 	/// </summary>
 	public void ResetPlayerData(bool a_complete)
 	{
@@ -649,7 +653,8 @@ public class GameMain : SingletonMonoBehaviour<GameMain>
 	}
 
 	/// <summary>
-	/// 今のシリーズの a_from の次から a_to までのステージをクリアにする（a_includeSub ならサブステージも）
+	/// Marks the stages of the current series after a_from up to a_to as cleared, and their sub
+	/// stages too when a_includeSub is true.
 	/// </summary>
 	public static void DebugCheatStageClear(int a_from, int a_to, bool a_includeSub)
 	{
@@ -678,7 +683,7 @@ public class GameMain : SingletonMonoBehaviour<GameMain>
 	}
 
 	/// <summary>
-	/// イベントのアクセサリ
+	/// Returns the accessories of the event a_eventID (none unless a_series is an event series).
 	/// </summary>
 	public List<AccessoryData> GetAccessoryBySeries(Def.SERIES a_series, int a_eventID)
 	{
@@ -686,7 +691,8 @@ public class GameMain : SingletonMonoBehaviour<GameMain>
 	}
 
 	/// <summary>
-	/// ゲーム設定のメンテナンスの指定を通信に伝える（メンテナンス中の要求はメンテナンスの答えになる）
+	/// Passes the game settings' maintenance flag to the network, so that requests made during
+	/// maintenance get the maintenance answer.
 	/// </summary>
 	public void Debug_MaintenanceMode()
 	{
@@ -695,12 +701,12 @@ public class GameMain : SingletonMonoBehaviour<GameMain>
 	}
 
 	/// <summary>
-	/// 誕生日の取得
+	/// Fetches the birthday. The result is kept in mGetBirthdaySucceed and mGetBirthdayValue.
 	/// </summary>
 	public void Network_GetBirthday()
 	{
 		mGetBirthdayCheckDone = false;
-		if (!Network.Post("GetBirthday", null, (code, answer) => {
+		if (!Network.Post("GetBirthday", null, delegate(int code, JsonNode answer) {
 			mGetBirthdaySucceed = code == 0;
 			mGetBirthdayValue = code == 0 ? (string)answer["birthday"] : null;
 			mGetBirthdayCheckDone = true;
@@ -712,15 +718,18 @@ public class GameMain : SingletonMonoBehaviour<GameMain>
 	}
 
 	/// <summary>
-	/// 誕生日（yyyyMMdd）をサーバーに入れる
+	/// Stores the birthday (yyyyMMdd) on the server.
 	/// </summary>
 	public void Network_SetBirthday(string a_birthday)
 	{
-		Network.Post("SetBirthday", new JsonObject { ["birthday"] = a_birthday }, (code, answer) => JALTAROLog.I("SetBirthday: " + code));
+		Network.Post("SetBirthday", new JsonObject { ["birthday"] = a_birthday }, delegate(int code, JsonNode answer) {
+			JALTAROLog.I("SetBirthday: " + code);
+		});
 	}
 
 	/// <summary>
-	/// エフェクトのテスト：dbgEffectKey を dbgInterval 秒ごとに dbgMakeCount 個、dbgParent の下に出す
+	/// Effect test: shows dbgMakeCount copies of dbgEffectKey under dbgParent, one every
+	/// dbgInterval seconds.
 	/// </summary>
 	public void CreateInfinityEffects()
 	{
@@ -728,7 +737,7 @@ public class GameMain : SingletonMonoBehaviour<GameMain>
 	}
 
 	/// <summary>
-	/// 点数のエフェクトのテスト
+	/// Tests the score effect in the same way as CreateInfinityEffects.
 	/// </summary>
 	public void CreateInfinityScoreEffects()
 	{

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using System.Text.Json.Serialization;
 
 /// <summary>
-/// プレイヤーのセーブデータ
+/// The player's save data.
 /// </summary>
 public class Player
 {
@@ -24,41 +24,41 @@ public class Player
 	public long ServerTime;
 	public PlayerData Data = new PlayerData();
 	/// <summary>
-	/// メールボックス
+	/// The mailbox.
 	/// </summary>
 	public Dictionary<string, GiftItem> Gifts = new Dictionary<string, GiftItem>();
 	public Dictionary<int, MyFriend> Friends = new Dictionary<int, MyFriend>();
 	/// <summary>
-	/// フレンドごとの送信の記録
+	/// The record of what was sent to each friend.
 	/// </summary>
 	public Dictionary<int, PlayerSendData> SendInfo = new Dictionary<int, PlayerSendData>();
 	/// <summary>
-	/// NEW を出し終えたフレンド
+	/// Friends whose NEW mark has already been shown.
 	/// </summary>
 	public List<int> NotifiedFriends = new List<int>();
 	public List<int> Companions = new List<int>();
 	/// <summary>
-	/// パートナーのレベルと、そのレベルでの経験値
+	/// Each partner's level, and the experience gained within that level.
 	/// </summary>
 	public Dictionary<int, int> CompanionLevel = new Dictionary<int, int>();
 	public Dictionary<int, int> CompanionXP = new Dictionary<int, int>();
 	public List<int> Skins = new List<int>();
 	/// <summary>
-	/// 見終えたストーリー
+	/// Stories the player has finished watching.
 	/// </summary>
 	public List<int> CompletedStories = new List<int>();
 	/// <summary>
-	/// フレンド申請中の人
+	/// Players with a friend request in progress.
 	/// </summary>
 	public Dictionary<int, MyFriend> ApplyFriends = new Dictionary<int, MyFriend>();
 	/// <summary>
-	/// 遊べる一番先のステージ番号
+	/// The number of the furthest stage that can be played.
 	/// </summary>
 	public int PlayableMaxLevel = Def.GetStageNo(1, 0);
 	public List<PlayerClearData> ClearData = new List<PlayerClearData>();
 	public int CurrentLevel = 1;
 	/// <summary>
-	/// クリアした一番先のステージ番号
+	/// The number of the furthest stage cleared.
 	/// </summary>
 	public int ClearedStageNo;
 	public int TotalStars;
@@ -70,19 +70,19 @@ public class Player
 	public int RoadBlockTicket;
 	public long TotalTrophy;
 	/// <summary>
-	/// 有償ジェム
+	/// Paid gems.
 	/// </summary>
 	public int MainDollar;
 	/// <summary>
-	/// 無償ジェム
+	/// Free gems.
 	/// </summary>
 	public int SubDollar;
 	/// <summary>
-	/// 買ったブースターの数
+	/// The number of boosters bought.
 	/// </summary>
 	public Dictionary<Def.BOOSTER_KIND, int> BoosterNum = new Dictionary<Def.BOOSTER_KIND, int>();
 	/// <summary>
-	/// もらったブースターの数
+	/// The number of boosters received.
 	/// </summary>
 	public Dictionary<Def.BOOSTER_KIND, int> FreeBoosterNum = new Dictionary<Def.BOOSTER_KIND, int>();
 
@@ -93,7 +93,7 @@ public class Player
 	}
 
 	/// <summary>
-	/// 所持ジェムの合計
+	/// The total number of gems held.
 	/// </summary>
 	[JsonIgnore]
 	public int Dollar
@@ -114,7 +114,7 @@ public class Player
 	}
 
 	/// <summary>
-	/// 購入上限に達していなければ買える（上限 0 は無制限）
+	/// True if the purchase limit has not been reached. A limit of 0 or less means no limit.
 	/// </summary>
 	public bool IsEnablePurchaseItem(int a_shopItemID, int a_limit, int a_count)
 	{
@@ -122,7 +122,7 @@ public class Player
 	}
 
 	/// <summary>
-	/// 買ったものともらったものを合わせたブースターの数
+	/// Returns the number of boosters, bought and received together.
 	/// </summary>
 	public int GetBoosterNum(Def.BOOSTER_KIND a_kind)
 	{
@@ -147,7 +147,7 @@ public class Player
 	}
 
 	/// <summary>
-	/// もらったものから先に減らす
+	/// Removes a_num boosters, using up the received ones first.
 	/// </summary>
 	public void SubBoosterNum(Def.BOOSTER_KIND a_kind, int a_num)
 	{
@@ -161,18 +161,65 @@ public class Player
 		LifeCount += a_num;
 	}
 
-	public void AddGrowup(int a_num) { GrowUp += a_num; }
-	public void SubGrowup(int a_num) { GrowUp -= a_num; }
-	public void AddGrowupPiece(int a_num) { GrowUpPiece += a_num; }
-	public void SubGrowupPiece(int a_num) { GrowUpPiece -= a_num; }
-	public void AddHeartPiece(int a_num) { HeartUpPiece += a_num; }
-	public void SubHeartPiece(int a_num) { HeartUpPiece -= a_num; }
-	public void AddRoadBlockKey(int a_num) { RoadBlockKey += a_num; }
-	public void SubRoadBlockKey(int a_num) { RoadBlockKey -= a_num; }
-	public void AddRoadBlockTicket(int a_num) { RoadBlockTicket += a_num; }
-	public void SubRoadBlockTicket(int a_num) { RoadBlockTicket -= a_num; }
-	public void AddTrophy(int a_num) { TotalTrophy += a_num; }
-	public void SubTrophy(int a_num) { TotalTrophy -= a_num; }
+	public void AddGrowup(int a_num)
+	{
+		GrowUp += a_num;
+	}
+
+	public void SubGrowup(int a_num)
+	{
+		GrowUp -= a_num;
+	}
+
+	public void AddGrowupPiece(int a_num)
+	{
+		GrowUpPiece += a_num;
+	}
+
+	public void SubGrowupPiece(int a_num)
+	{
+		GrowUpPiece -= a_num;
+	}
+
+	public void AddHeartPiece(int a_num)
+	{
+		HeartUpPiece += a_num;
+	}
+
+	public void SubHeartPiece(int a_num)
+	{
+		HeartUpPiece -= a_num;
+	}
+
+	public void AddRoadBlockKey(int a_num)
+	{
+		RoadBlockKey += a_num;
+	}
+
+	public void SubRoadBlockKey(int a_num)
+	{
+		RoadBlockKey -= a_num;
+	}
+
+	public void AddRoadBlockTicket(int a_num)
+	{
+		RoadBlockTicket += a_num;
+	}
+
+	public void SubRoadBlockTicket(int a_num)
+	{
+		RoadBlockTicket -= a_num;
+	}
+
+	public void AddTrophy(int a_num)
+	{
+		TotalTrophy += a_num;
+	}
+
+	public void SubTrophy(int a_num)
+	{
+		TotalTrophy -= a_num;
+	}
 
 	public void RemoveGift(GiftItem a_gift)
 	{
@@ -187,7 +234,7 @@ public class Player
 	}
 
 	/// <summary>
-	/// ハートを送った時刻を記録する（次に送れるのは HEART_SEND_FREQ 時間後）
+	/// Records when a heart was sent. The next one can be sent HEART_SEND_FREQ hours later.
 	/// </summary>
 	public void UpdateSendHeart(int a_uuid)
 	{
@@ -221,7 +268,7 @@ public class Player
 	}
 
 	/// <summary>
-	/// パートナーを仲間にする（レベル 1 から）
+	/// Unlocks a partner at level 1. Nothing changes if it is already unlocked.
 	/// </summary>
 	public void UnlockCompanion(int a_companionID)
 	{
@@ -239,7 +286,7 @@ public class Player
 	}
 
 	/// <summary>
-	/// レベルを決める（1 から MAX_CHARA_LEVEL まで）
+	/// Sets a partner's level, kept between 1 and MAX_CHARA_LEVEL.
 	/// </summary>
 	public void SetCompanionLevel(int a_companionID, int a_level)
 	{
@@ -257,7 +304,7 @@ public class Player
 	}
 
 	/// <summary>
-	/// ギフトでもらったアクセサリ。パートナーならそのパートナーも手に入る
+	/// Adds an accessory received as a gift. If it is a partner, that partner is unlocked too.
 	/// </summary>
 	public void AddAccessoryFromGift(AccessoryData a_data)
 	{
@@ -285,7 +332,7 @@ public class Player
 	}
 
 	/// <summary>
-	/// クリアの記録。同じステージの記録は星の多い方を残す
+	/// Records a clear. For the same stage, the record with more stars is kept.
 	/// </summary>
 	public void AddStageClearData(PlayerClearData a_data)
 	{
@@ -303,7 +350,7 @@ public class Player
 	}
 
 	/// <summary>
-	/// フレンドに手伝ってもらってクリアしたステージまで進める
+	/// Moves the cleared stage up to one cleared with a friend's help. It never moves back.
 	/// </summary>
 	public void SetClearStageInfo(int a_stageNo)
 	{
@@ -316,7 +363,7 @@ public class Player
 	}
 
 	/// <summary>
-	/// 消費アイテムの数（ライフなど）
+	/// Returns the count of a consumable item. Only lives are counted; anything else is 0.
 	/// </summary>
 	public int GetItemCount(Def.ITEM_CATEGORY a_category, int a_itemID)
 	{
