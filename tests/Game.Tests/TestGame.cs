@@ -50,17 +50,22 @@ public static class TestGame
 		return game;
 	}
 
-	/// <summary>Taps the button of the list row whose label shows this text (its first line).</summary>
+	/// <summary>The newest active label whose first line is this text, or null.</summary>
+	static UILabel RowLabel(string text)
+	{
+		return UnityEngine.Object.FindObjectsOfType<UILabel>().LastOrDefault(l => l.text.Split('\n')[0] == text && l.gameObject.activeInHierarchy);
+	}
+
+	/// <summary>Taps the button of the list row whose label shows this text.</summary>
 	public static void TapRow(string text, string button = "ButtonOK")
 	{
-		UILabel label = UnityEngine.Object.FindObjectsOfType<UILabel>().Last(l => l.text.Split('\n')[0] == text && l.gameObject.activeInHierarchy);
-		UICamera.Click(label.transform.parent.Find(button).gameObject);
+		UICamera.Click(RowLabel(text).transform.parent.Find(button).gameObject);
 		EngineLoop.Run(0.5f);
 	}
 
 	public static bool ShowsRow(string text)
 	{
-		return UnityEngine.Object.FindObjectsOfType<UILabel>().Any(l => l.text.Split('\n')[0] == text && l.gameObject.activeInHierarchy);
+		return RowLabel(text) != null;
 	}
 
 	public static void Tap(string path)
