@@ -2006,6 +2006,7 @@ public class DebugDialog : DialogBase
 		tex.Apply();
 		yield return 0;
 		byte[] screenshot = tex.EncodeToPNG();
+		Destroy(tex);
 		using (JALTAROBinaryWriter _data = new JALTAROFileBinaryWriter(path, Encoding.UTF8, false, true))
 		{
 			JALTAROLog.I("CaptureScreenShot: " + _data.Path + "   len=" + screenshot.Length);
@@ -2191,6 +2192,7 @@ public class DebugDialog : DialogBase
 		// A 1x1 texture gives the overlay a 25% translucent black background.
 		Texture2D texture2D = new Texture2D(1, 1);
 		texture2D.SetPixel(0, 0, new Color(0f, 0f, 0f, 0.25f));
+		texture2D.Apply();
 		gUIStyleState.background = texture2D;
 		ServerIAP_Style = new GUIStyle();
 		ServerIAP_Style.normal = gUIStyleState;
@@ -2356,7 +2358,7 @@ public class DebugDialog : DialogBase
 				flag = ServerIAP.CurrencySpend(0);
 				break;
 			case 3:
-				flag = ServerIAP.ChargeCheck();
+				flag = ServerIAP.CurrencyCheck();
 				break;
 			case 4:
 				flag = ServerIAP.SubcurrencyCheck();

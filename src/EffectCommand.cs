@@ -35,8 +35,7 @@ public class EffectCommandEnum
 public class EffectCommand
 {
 	/// <summary>
-	/// This constructor leaves Index at 0. It is used for comments and for the END command that
-	/// Publish adds.
+	/// This constructor leaves Index at 0. It is used for comments.
 	/// </summary>
 	public EffectCommand(string a_name, string  a_comment)
 	{

@@ -78,7 +78,7 @@ public class EffectData
 			
 			if( cmnd.Name != "END" )
 			{
-				EffectCommand endCommand = new EffectCommand( "END" , string.Empty );
+				EffectCommand endCommand = new EffectCommand( "END" , (int)EffectCommandEnum.COMMAND.END );
 				TempList.Add(endCommand);
 			}
 			

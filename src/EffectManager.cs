@@ -224,9 +224,9 @@ public class EffectManager : MonoBehaviour
         // While this flag is set, the entity stays on this command instead of advancing.
         a_command.SetTaskWaitFlg(true);
 
-        // Parameter[0] is in seconds. Single.Parse uses the current culture and throws on text
-        // that is not a number.
-        float time = System.Single.Parse(a_command.CurrentCommand.Parameter[0]);
+        // Parameter[0] is in seconds, written with a '.' whatever the culture. Single.Parse throws
+        // on text that is not a number.
+        float time = System.Single.Parse(a_command.CurrentCommand.Parameter[0], System.Globalization.CultureInfo.InvariantCulture);
         while (time > 0.0f)
         {
             time -= Time.deltaTime;

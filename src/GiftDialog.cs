@@ -900,7 +900,7 @@ public class GiftDialog : DialogBase
 		case STATE.MAIN:
             #region アイコンを更新する
             // Rows whose SNS icon was still loading are polled here until the icon manager reports
-            // success or failure.
+            // success or failure. A row destroyed since (a tab switch or a rebuilt list) is dropped.
             if (mIconCheckList.Count > 0)
             {
                 BIJImage imageData = ResourceManager.LoadImage("ICON").Image;
@@ -910,6 +910,11 @@ public class GiftDialog : DialogBase
                 for (int i = mIconCheckList.Count - 1; i >= 0; i--)
                 {
                     IconCheckData checkData = mIconCheckList[i];
+                    if (checkData.boardImage == null)
+                    {
+                        mIconCheckList.RemoveAt(i);
+                        continue;
+                    }
                     FBUserData.STATE state = mFBUserManager.GetIconStatus(checkData.uuid);
 
                     if (state == FBUserData.STATE.SUCCESS || state == FBUserData.STATE.FAILURE)

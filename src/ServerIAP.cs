@@ -72,6 +72,14 @@ public static class ServerIAP
 	}
 
 	/// <summary>
+	/// Asks for the paid currency balance. The answer goes to CurrencyCheckEvent.
+	/// </summary>
+	public static bool CurrencyCheck()
+	{
+		return Post("GetGemCount", null, delegate() { return CurrencyCheckEvent; });
+	}
+
+	/// <summary>
 	/// Asks for the free currency balance. The answer goes to SubcurrencyCheckEvent.
 	/// </summary>
 	public static bool SubcurrencyCheck()

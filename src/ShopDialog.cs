@@ -334,12 +334,15 @@ public class ShopDialog : DialogBase
 		mListDown = Util.CreateGameObject("down", mSpriteFlame0.gameObject);
 		mListDown.transform.localPosition = new Vector3(0, -84 );
 
-		// ActivateTab switches to MAIN on success. The Change below still runs after it, even when
-		// ActivateTab has opened the empty-store error dialog.
+		// ActivateTab switches to MAIN on success. With nothing left for sale it builds no list
+		// and opens the empty-store error dialog, and the state stays WAIT until that closes the store.
 		ActivateTab(mBoosterID);
 
 		mBoughtItem = null;
-		mState.Change(STATE.MAIN);
+		if (mListRoot != null)
+		{
+			mState.Change(STATE.MAIN);
+		}
 
 	}
 

@@ -1,4 +1,5 @@
 using System.Collections;
+using System.Globalization;
 using System.IO;
 using UnityEngine;
 using Xunit;
@@ -32,6 +33,7 @@ public class EffectTests
 		Assert.Equal("Demo", back.Name);
 		Assert.Equal(new[] { "BG_IN", "WAIT_TIME", "END" }, System.Array.ConvertAll(back.CommandList, c => c.Name));
 		Assert.Equal((int)EffectCommandEnum.COMMAND.WAIT_TIME, back.CommandList[1].Index);
+		Assert.Equal((int)EffectCommandEnum.COMMAND.END, back.CommandList[2].Index);
 		Assert.Equal(new[] { "1.5", "x" }, back.CommandList[1].Parameter);
 		Assert.Equal(2, back.CommandList[1].ParamNum);
 	}
@@ -61,10 +63,25 @@ public class EffectTests
 		EngineLoop.Run(2.0f);
 		Assert.Null(Scene.FindByPath("BG"));
 		Assert.Null(Scene.FindByPath("SkipButton"));
-		Assert.Equal(0, RunningEffects(effects));
+		Assert.Equal(0, Count(effects, "mEffectList"));
+		Assert.Equal(0, Count(effects, "mRemoveEffectList"));
+
+		// The wait's "1.5" is the same where the decimal separator is a comma.
+		CultureInfo culture = CultureInfo.CurrentCulture;
+		CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+		try
+		{
+			effects.AddEffect("EF_INTRO");
+			EngineLoop.Run(2.0f);
+			Assert.Equal(0, Count(effects, "mEffectList"));
+		}
+		finally
+		{
+			CultureInfo.CurrentCulture = culture;
+		}
 
 		effects.AddEffect("NOPE");
-		Assert.Equal(0, RunningEffects(effects));
+		Assert.Equal(0, Count(effects, "mEffectList"));
 		Assert.Null(Scene.Open("Effect", null));
 	}
 
@@ -75,13 +92,13 @@ public class EffectTests
 		EffectManager effects = (EffectManager)Scene.Open("Effect", "EF_LONG");
 		effects.AddEffect("EF_LONG");
 		EngineLoop.Step();
-		Assert.Equal(2, RunningEffects(effects));
+		Assert.Equal(2, Count(effects, "mEffectList"));
 
 		UICamera.Click(Scene.FindByPath("SkipButton"));
 		EngineLoop.Run(0.4f);
-		Assert.Equal(2, RunningEffects(effects));
+		Assert.Equal(2, Count(effects, "mEffectList"));
 		EngineLoop.Run(0.2f);
-		Assert.Equal(0, RunningEffects(effects));
+		Assert.Equal(0, Count(effects, "mEffectList"));
 	}
 
 	[Fact]
@@ -102,8 +119,8 @@ public class EffectTests
 		Assert.False(entity.IsActive);
 	}
 
-	static int RunningEffects(EffectManager effects)
+	static int Count(EffectManager effects, string list)
 	{
-		return ((ICollection)typeof(EffectManager).GetField("mEffectList", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(effects)).Count;
+		return ((ICollection)typeof(EffectManager).GetField(list, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(effects)).Count;
 	}
 }

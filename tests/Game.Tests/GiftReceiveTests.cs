@@ -69,6 +69,22 @@ public class GiftReceiveTests
 	}
 
 	[Fact]
+	public void ASenderPictureStillLoadingWhenItsRowIsGoneIsDropped()
+	{
+		GameMain game = TestGame.Start();
+		GiftItem gift = new GiftItem(GiftMailType.GIFT);
+		gift.Data = new GiftItemData { FromID = 200002, Message = "Bob", IconID = 10002, ItemCategory = 1, ItemKind = 4, Quantity = 1 };
+		game.mPlayer.Gifts["G1"] = gift;
+		TestGame.Open<GiftDialog>("GiftDialog");
+		UICamera.Click(Scene.FindByPath("TabA"));
+		EngineLoop.Run(0.2f);
+		Assert.Contains(UnityEngine.Object.FindObjectsOfType<UISprite>(), s => s.spriteName == "icon_chara_facebook02");
+		UICamera.Click(Scene.FindByPath("TabC"));
+		EngineLoop.Run(1.0f);
+		Assert.Null(GameObject.Find("CharaIcon"));
+	}
+
+	[Fact]
 	public void HeartsStopAtTheCapAndTheRestStaysInTheGift()
 	{
 		GameMain game = OpenReceiveTab(mail => mail[0]["Quantity"] = 3);

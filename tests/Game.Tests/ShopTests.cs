@@ -135,6 +135,25 @@ public class ShopCloseAndErrorTests
 	}
 
 	[Fact]
+	public void SignInThatFailedWithNoNewRequestClosesAfterTheError()
+	{
+		GameMain game = TestGame.Start();
+		GameServer.SetError("UserAuth", 500);
+		game.Network_UserAuth();
+		EngineLoop.Run(0.1f);
+		ShopDialog shop = Util.CreateGameObject("ShopDialog", GameObject.Find("Camera")).AddComponent<ShopDialog>();
+		do
+		{
+			EngineLoop.Step();
+		} while (shop.GetBusy());
+		// A sign-in is still on its way when the store asks for one, so the store starts none.
+		game.Network_UserAuth();
+		EngineLoop.Run(0.5f);
+		TestGame.Tap("StoreError/ButtonOK");
+		Assert.False(TestGame.Shows("ShopDialog"));
+	}
+
+	[Fact]
 	public void FailedBalanceReadShowsTheNetworkError()
 	{
 		OpenAfterStart(() => GameServer.SetError("GetGemCount", 500));
