@@ -17,12 +17,12 @@ public static class DateTimeUtil
 	/// <summary>
 	/// The Unix epoch in local time. A fetch time set to this makes the data be fetched again at once.
 	/// </summary>
-	public static DateTime UnitLocalTimeEpoch
+	public static DateTime UnixLocalTimeEpoch
 	{
 		get { return DateTime.UnixEpoch.ToLocalTime(); }
 	}
 
-	public static long LoacalDateTimeToUnixTimeStamp(DateTime a_local)
+	public static long LocalDateTimeToUnixTimeStamp(DateTime a_local)
 	{
 		return (long)(a_local.ToUniversalTime() - DateTime.UnixEpoch).TotalSeconds;
 	}

@@ -724,13 +724,13 @@ public class DebugDialog : DialogBase
 		{
 			// Setting these times to the epoch makes the cooldowns look long expired, so friend
 			// help can be sent again at once.
-			mGame.mPlayer.Data.LastSentFriendHelpTime = DateTimeUtil.UnitLocalTimeEpoch;
+			mGame.mPlayer.Data.LastSentFriendHelpTime = DateTimeUtil.UnixLocalTimeEpoch;
 			// Values are copied to a list before being written back by key, because assigning into
 			// a Dictionary while enumerating it throws.
 			List<PlayerSendData> list = new List<PlayerSendData>(mGame.mPlayer.SendInfo.Values);
 			for (int i = 0; i < list.Count; i++)
 			{
-				list[i].LastFriendHelpRequestTime = DateTimeUtil.UnitLocalTimeEpoch;
+				list[i].LastFriendHelpRequestTime = DateTimeUtil.UnixLocalTimeEpoch;
 				mGame.mPlayer.SendInfo[list[i].UUID] = list[i];
 			}
 			component.DoProcess();
@@ -764,12 +764,12 @@ public class DebugDialog : DialogBase
 		{
 			// Setting every last-fetch time to the epoch makes each related periodic fetch due
 			// immediately.
-			mGame.mPlayer.Data.LastGetSupportTime = DateTimeUtil.UnitLocalTimeEpoch;
-			mGame.mPlayer.Data.LastGetSupportPurchaseTime = DateTimeUtil.UnitLocalTimeEpoch;
-			mGame.mPlayer.Data.LastGetGiftTime = DateTimeUtil.UnitLocalTimeEpoch;
-			mGame.mPlayer.Data.LastGetFriendTime = DateTimeUtil.UnitLocalTimeEpoch;
-			mGame.mPlayer.Data.LastGetApplyTime = DateTimeUtil.UnitLocalTimeEpoch;
-			mGame.mPlayer.Data.LastGiftExpiredCheckTime = DateTimeUtil.UnitLocalTimeEpoch;
+			mGame.mPlayer.Data.LastGetSupportTime = DateTimeUtil.UnixLocalTimeEpoch;
+			mGame.mPlayer.Data.LastGetSupportPurchaseTime = DateTimeUtil.UnixLocalTimeEpoch;
+			mGame.mPlayer.Data.LastGetGiftTime = DateTimeUtil.UnixLocalTimeEpoch;
+			mGame.mPlayer.Data.LastGetFriendTime = DateTimeUtil.UnixLocalTimeEpoch;
+			mGame.mPlayer.Data.LastGetApplyTime = DateTimeUtil.UnixLocalTimeEpoch;
+			mGame.mPlayer.Data.LastGiftExpiredCheckTime = DateTimeUtil.UnixLocalTimeEpoch;
 			component.DoProcess();
 		}
 		component = GameObject.Find("SetBirthday").GetComponent<DebugDialogParam>();

@@ -242,7 +242,7 @@ public class GiftDialog : DialogBase
         mSelectedGiftItem = null;
         mGiftItemList.RemoveListItem(giftItem);
         DateTime now = DateTime.Now;
-        int now_unixtime_am = (int)DateTimeUtil.LoacalDateTimeToUnixTimeStamp(now);
+        int now_unixtime_am = (int)DateTimeUtil.LocalDateTimeToUnixTimeStamp(now);
         int is_send = 1;
         int dialog_id = 0;
         int current_stage = mGame.mPlayer.CurrentLevel;
@@ -367,7 +367,7 @@ public class GiftDialog : DialogBase
 
 
         DateTime now = DateTime.Now;
-        int now_unixtime = (int)DateTimeUtil.LoacalDateTimeToUnixTimeStamp(now);
+        int now_unixtime = (int)DateTimeUtil.LocalDateTimeToUnixTimeStamp(now);
         int is_send = 1;
         int dialog_id = 0;
         int current_stage = mGame.mPlayer.CurrentLevel;
@@ -568,7 +568,7 @@ public class GiftDialog : DialogBase
             mGiftItemList.RemoveListItem(gift_item);
 
             DateTime now = DateTime.Now;
-            int now_unixtime = (int)DateTimeUtil.LoacalDateTimeToUnixTimeStamp(now);
+            int now_unixtime = (int)DateTimeUtil.LocalDateTimeToUnixTimeStamp(now);
             int is_send = 1;
             int dialog_id = 0;
             int current_stage = mGame.mPlayer.CurrentLevel;
@@ -1014,8 +1014,8 @@ public class GiftDialog : DialogBase
                             }
                             // The social and friend fetch times are reset to the epoch so that the
                             // next fetch is not skipped as recent.
-                            mGame.mPlayer.Data.LastGetSocialTime = DateTimeUtil.UnitLocalTimeEpoch;
-                            mGame.mPlayer.Data.LastGetFriendTime = DateTimeUtil.UnitLocalTimeEpoch;
+                            mGame.mPlayer.Data.LastGetSocialTime = DateTimeUtil.UnixLocalTimeEpoch;
+                            mGame.mPlayer.Data.LastGetFriendTime = DateTimeUtil.UnixLocalTimeEpoch;
                         }
                     }
                     catch (Exception)
@@ -3759,8 +3759,8 @@ public class GiftDialog : DialogBase
 
     public int GiftItemSort(GiftListItem a, GiftListItem b)
     {
-        int aTime = (int)DateTimeUtil.LoacalDateTimeToUnixTimeStamp(a.gift.Data.CreateTime);
-        int bTime = (int)DateTimeUtil.LoacalDateTimeToUnixTimeStamp(b.gift.Data.CreateTime);
+        int aTime = (int)DateTimeUtil.LocalDateTimeToUnixTimeStamp(a.gift.Data.CreateTime);
+        int bTime = (int)DateTimeUtil.LocalDateTimeToUnixTimeStamp(b.gift.Data.CreateTime);
         // 新しい順
         if (bTime > aTime)
         {

@@ -246,7 +246,7 @@ public class Player
 		PlayerSendData data;
 		if (!SendInfo.TryGetValue(a_uuid, out data))
 		{
-			data = new PlayerSendData { UUID = a_uuid, LastHeartSendTime = DateTimeUtil.UnitLocalTimeEpoch, LastFriendHelpRequestTime = DateTimeUtil.UnitLocalTimeEpoch };
+			data = new PlayerSendData { UUID = a_uuid, LastHeartSendTime = DateTimeUtil.UnixLocalTimeEpoch, LastFriendHelpRequestTime = DateTimeUtil.UnixLocalTimeEpoch };
 			SendInfo.Add(a_uuid, data);
 		}
 		return data;

@@ -6,17 +6,17 @@ using System.Collections.Generic;
 /// </summary>
 public class PlayerData
 {
-	public DateTime LastGetGiftTime = DateTimeUtil.UnitLocalTimeEpoch;
-	public DateTime LastGetFriendTime = DateTimeUtil.UnitLocalTimeEpoch;
-	public DateTime LastGetApplyTime = DateTimeUtil.UnitLocalTimeEpoch;
-	public DateTime LastGetSocialTime = DateTimeUtil.UnitLocalTimeEpoch;
-	public DateTime LastGetSupportTime = DateTimeUtil.UnitLocalTimeEpoch;
-	public DateTime LastGetSupportPurchaseTime = DateTimeUtil.UnitLocalTimeEpoch;
-	public DateTime LastGiftExpiredCheckTime = DateTimeUtil.UnitLocalTimeEpoch;
+	public DateTime LastGetGiftTime = DateTimeUtil.UnixLocalTimeEpoch;
+	public DateTime LastGetFriendTime = DateTimeUtil.UnixLocalTimeEpoch;
+	public DateTime LastGetApplyTime = DateTimeUtil.UnixLocalTimeEpoch;
+	public DateTime LastGetSocialTime = DateTimeUtil.UnixLocalTimeEpoch;
+	public DateTime LastGetSupportTime = DateTimeUtil.UnixLocalTimeEpoch;
+	public DateTime LastGetSupportPurchaseTime = DateTimeUtil.UnixLocalTimeEpoch;
+	public DateTime LastGiftExpiredCheckTime = DateTimeUtil.UnixLocalTimeEpoch;
 	/// <summary>
 	/// When the player last asked friends for help.
 	/// </summary>
-	public DateTime LastSentFriendHelpTime = DateTimeUtil.UnitLocalTimeEpoch;
+	public DateTime LastSentFriendHelpTime = DateTimeUtil.UnixLocalTimeEpoch;
 	/// <summary>
 	/// The series and the event the player is in now.
 	/// </summary>

@@ -36,7 +36,7 @@ public class DebugServerTests
 
 		game.mPlayer.Data.LastSentFriendHelpTime = game.mPlayer.GetSendData(200001).LastFriendHelpRequestTime = DateTime.Now;
 		TestGame.Tap("ClearFriendHelp/Toggle");
-		Assert.Equal((DateTimeUtil.UnitLocalTimeEpoch, DateTimeUtil.UnitLocalTimeEpoch), (game.mPlayer.Data.LastSentFriendHelpTime, game.mPlayer.SendInfo[200001].LastFriendHelpRequestTime));
+		Assert.Equal((DateTimeUtil.UnixLocalTimeEpoch, DateTimeUtil.UnixLocalTimeEpoch), (game.mPlayer.Data.LastSentFriendHelpTime, game.mPlayer.SendInfo[200001].LastFriendHelpRequestTime));
 
 		GameServer.State["gifts"].AsArray().Add(JsonNode.Parse("{\"RemoteID\":98,\"ItemCategory\":1,\"ItemKind\":1,\"Quantity\":1}"));
 		GameServer.State["applies"].AsArray().Add(JsonNode.Parse("{\"RemoteID\":99,\"FromID\":300001,\"ItemCategory\":7}"));

@@ -137,7 +137,7 @@ public class GiftReceiveTests
 
 		GameServer.Reset();
 		game = TestGame.Restart();
-		game.mPlayer.Data.LastGetGiftTime = DateTimeUtil.UnitLocalTimeEpoch;
+		game.mPlayer.Data.LastGetGiftTime = DateTimeUtil.UnixLocalTimeEpoch;
 		TestGame.Open<GiftDialog>("GiftDialog");
 		Assert.False(game.mPlayer.Gifts.ContainsKey("R10"));
 		Assert.Equal(30, game.mPlayer.SubDollar);
