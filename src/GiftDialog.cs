@@ -1481,11 +1481,11 @@ public class GiftDialog : DialogBase
 		if( mode==GameMain.GiftUIMode.SEND )
 		{
 			// The row builder is chosen by mode, because SEND rows hold friends and have no gift.
-			mGiftItemList.OnCreateItem = new SMVerticalList.OnCteateItemDelegate(OnCreateItem_Friend);
+			mGiftItemList.OnCreateItem = new SMVerticalList.OnCreateItemDelegate(OnCreateItem_Friend);
 		}
 		else
 		{
-			mGiftItemList.OnCreateItem = new SMVerticalList.OnCteateItemDelegate(OnCreateItem_Gift);
+			mGiftItemList.OnCreateItem = new SMVerticalList.OnCreateItemDelegate(OnCreateItem_Gift);
 		}
     }
 

@@ -6,13 +6,13 @@ using UnityEngine;
 /// </summary>
 public class SMVerticalList : MonoBehaviour
 {
-	public delegate void OnCteateItemDelegate(GameObject itemGO, int index, SMVerticalListItem item, SMVerticalListItem lastItem);
+	public delegate void OnCreateItemDelegate(GameObject itemGO, int index, SMVerticalListItem item, SMVerticalListItem lastItem);
 
-	public OnCteateItemDelegate OnCreateItem;
+	public OnCreateItemDelegate OnCreateItem;
 	/// <summary>
 	/// True once the cells have been created.
 	/// </summary>
-	public bool initilized;
+	public bool initialized;
 	public UIScrollView mListScrollView;
 	/// <summary>
 	/// The grid that lays out the cells; it holds the cell size.
@@ -48,7 +48,7 @@ public class SMVerticalList : MonoBehaviour
 	private void Start()
 	{
 		Reconstruct();
-		initilized = true;
+		initialized = true;
 	}
 
 	private void Update()
@@ -94,7 +94,7 @@ public class SMVerticalList : MonoBehaviour
 	/// </summary>
 	public void RemoveListItem(SMVerticalListItem a_item)
 	{
-		if (items.Remove(a_item) && initilized)
+		if (items.Remove(a_item) && initialized)
 		{
 			Reconstruct();
 		}

@@ -113,7 +113,7 @@ public class ShopDialog : DialogBase
 		case STATE.MAIN:
 			if (mShopItemList != null && mDetailItemGO != null)
 			{
-				if (mShopItemList.initilized == true && mIsCentered == false)
+				if (mShopItemList.initialized == true && mIsCentered == false)
 				{
 					mShopItemList.CenterOn(mDetailItemGO);
 					mIsCentered = true;
