@@ -1167,9 +1167,9 @@ public class GiftDialog : DialogBase
 			mImageTab1 = "LC_mail_tab01";
 			mImageTab2 = "LC_mail_tab02";
 			
-			Util.SetImageButtonGpathic(mTabButtonReceive, mImageTab0, mImageTab0, mImageTab0);
-			Util.SetImageButtonGpathic(mTabButtonSend, mImageTab1, mImageTab1, mImageTab1);
-			Util.SetImageButtonGpathic(mTabButtonRescue, mImageTab2, mImageTab2, mImageTab2);
+			Util.SetImageButtonGraphic(mTabButtonReceive, mImageTab0, mImageTab0, mImageTab0);
+			Util.SetImageButtonGraphic(mTabButtonSend, mImageTab1, mImageTab1, mImageTab1);
+			Util.SetImageButtonGraphic(mTabButtonRescue, mImageTab2, mImageTab2, mImageTab2);
 			
 			// mBasePosY must match the badge Y set above. UpdateAttention rewrites y from it every
 			// frame.
@@ -1189,9 +1189,9 @@ public class GiftDialog : DialogBase
 			mImageTab1 = "LC_mail_tabBeside01";
 			mImageTab2 = "LC_mail_tabBeside02";
 			
-			Util.SetImageButtonGpathic(mTabButtonReceive, mImageTab0, mImageTab0, mImageTab0);
-			Util.SetImageButtonGpathic(mTabButtonSend, mImageTab1, mImageTab1, mImageTab1);
-			Util.SetImageButtonGpathic(mTabButtonRescue, mImageTab2, mImageTab2, mImageTab2);
+			Util.SetImageButtonGraphic(mTabButtonReceive, mImageTab0, mImageTab0, mImageTab0);
+			Util.SetImageButtonGraphic(mTabButtonSend, mImageTab1, mImageTab1, mImageTab1);
+			Util.SetImageButtonGraphic(mTabButtonRescue, mImageTab2, mImageTab2, mImageTab2);
 			
 			mBasePosY = 50f;
         }

@@ -136,11 +136,6 @@ public static class Util
 		return CreateSprite(name, parent, atlas).gameObject.AddComponent<UIButton>();
 	}
 
-	public static void SetImageButtonGpathic(UIButton button, string normal, string pressed, string hover)
-	{
-		SetImageButtonGraphic(button, normal, pressed, hover);
-	}
-
 	public static void SetImageButtonColor(UIButton button, Color color)
 	{
 		button.GetComponent<UISprite>().color = color;
