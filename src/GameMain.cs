@@ -57,7 +57,7 @@ public class GameMain : SingletonMonoBehaviour<GameMain>
 	// 通信結果
 	public static bool mUserAuthSucceed;
 	public static bool mUserAuthCheckDone;
-	public static bool mUserAuthTransfered;
+	public static bool mUserAuthTransferred;
 	public static Server.ErrorCode mUserAuthErrorCode;
 	public static bool mGetGemCountSucceed;
 	public static bool mGetGemCountCheckDone;
@@ -535,7 +535,7 @@ public class GameMain : SingletonMonoBehaviour<GameMain>
 			if (mUserAuthSucceed)
 			{
 				mPlayer.UUID = SingletonMonoBehaviour<Network>.Instance.UUID = (int)answer["uuid"];
-				mUserAuthTransfered = (bool)answer["transferred"];
+				mUserAuthTransferred = (bool)answer["transferred"];
 			}
 			mUserAuthCheckDone = true;
 		});

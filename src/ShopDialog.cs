@@ -157,7 +157,7 @@ public class ShopDialog : DialogBase
 				{
 					// A transferred account is routed to AUTHERROR_WAIT, which closes the store
 					// and does not continue.
-					if( GameMain.mUserAuthTransfered == false )
+					if( GameMain.mUserAuthTransferred == false )
 					{
 						mState.Change(ShopDialog.STATE.NETWORK_00_2);
 					}else{
