@@ -193,7 +193,7 @@ public static class Scene
 		Vector3 pos = go.transform.localPosition;
 		if (widget != null || pos.x != 0 || pos.y != 0)
 		{
-			sb.Append(" pos=").Append(go.transform.localPosition);
+			sb.Append(" pos=").Append(pos);
 		}
 		UIButton button = go.GetComponent<UIButton>();
 		if (button != null && !button.isEnabled)

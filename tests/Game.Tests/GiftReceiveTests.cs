@@ -73,7 +73,7 @@ public class GiftReceiveTests
 	{
 		GameMain game = TestGame.Start();
 		GiftItem gift = new GiftItem(GiftMailType.GIFT);
-		gift.Data = new GiftItemData { FromID = 200002, Message = "Bob", IconID = 10002, ItemCategory = 1, ItemKind = 4, Quantity = 1 };
+		gift.Data = new GiftItemData { FromID = 200002, Message = "Bob", IconID = 10002, ItemCategory = (int)Def.ITEM_CATEGORY.CONSUME, ItemKind = (int)Def.CONSUME_ID.SUB_CURRENCY, Quantity = 1 };
 		game.mPlayer.Gifts["G1"] = gift;
 		TestGame.Open<GiftDialog>("GiftDialog");
 		UICamera.Click(Scene.FindByPath("TabA"));
@@ -90,7 +90,7 @@ public class GiftReceiveTests
 		GameMain game = OpenReceiveTab(mail => mail[0]["Quantity"] = 3);
 		game.mPlayer.LifeCount = 4;
 		TestGame.TapRow("Hearts x 3");
-		Assert.Equal(5, game.mPlayer.LifeCount);
+		Assert.Equal(Constants.MAX_LIFE, game.mPlayer.LifeCount);
 		Assert.True(TestGame.Shows("OverHeartDialog"));
 		TestGame.Tap("OverHeartDialog/ButtonOK");
 		Assert.True(TestGame.ShowsRow("Hearts x 2"));
