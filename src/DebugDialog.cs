@@ -330,7 +330,7 @@ public class DebugDialog : DialogBase
 		num -= num2;
 		debugDialogParam = Util.CreateGameObject("DebugLife", mCurrentPageObject).AddComponent<DebugDialogParam>();
 		// The life count slider is limited to 0 to 5. OnUpdate_Cheat writes it back every frame.
-		debugDialogParam.Init(Localization.Get("Debug_Life"), mGame.mPlayer.GetItemCount(Def.ITEM_CATEGORY.CONSUME, 1), 1f, 0f, 5f);
+		debugDialogParam.Init(Localization.Get("Debug_Life"), mGame.mPlayer.GetItemCount(Def.ITEM_CATEGORY.CONSUME, (int)Def.CONSUME_ID.HEART), 1f, 0f, Constants.MAX_LIFE);
 		debugDialogParam.transform.localPosition = new Vector3(0f, num, 0f);
 		num -= num2;
 		// A quarter-row gap separates the destructive buttons from the ones above.
@@ -378,7 +378,7 @@ public class DebugDialog : DialogBase
 		component = GameObject.Find("DebugLife").GetComponent<DebugDialogParam>();
 		// This runs every frame while the page is open, so the item count always matches the
 		// slider, even if something else changes it.
-		mGame.mPlayer.SetItemCount(Def.ITEM_CATEGORY.CONSUME, 1, (int)component.mParamValue);
+		mGame.mPlayer.SetItemCount(Def.ITEM_CATEGORY.CONSUME, (int)Def.CONSUME_ID.HEART, (int)component.mParamValue);
 		component = GameObject.Find("ClearData").GetComponent<DebugDialogParam>();
 		// Each action opens a confirm dialog only when none is open, so only one question can be
 		// pending. The WAIT base state blocks other input until the dialog closes.
@@ -813,8 +813,8 @@ public class DebugDialog : DialogBase
 			// on the next frame.
 			mState.Reset(STATE.NETWORK_00_1, true);
 			GiftItemData itemData = new GiftItemData();
-			itemData.ItemCategory = 1;
-			itemData.ItemKind = 4;
+			itemData.ItemCategory = (int)Def.ITEM_CATEGORY.CONSUME;
+			itemData.ItemKind = (int)Def.CONSUME_ID.SUB_CURRENCY;
 			itemData.ItemID = 1;
 			itemData.Quantity = a_quantity;
 			if (ServerIAP.DebugSubCurrencyCharge(itemData))
@@ -2857,7 +2857,7 @@ public class DebugDialog : DialogBase
 		CreateCancelButton("OnCancelPushed");
 		// Page 0 is entered while the dialog is being built, so the CHEAT page is always the first
 		// page shown.
-		SetPage(0);
+		SetPage((int)PAGE.CHEAT);
 	}
 
 	/// <summary>
