@@ -172,20 +172,20 @@ public class DebugDialog : DialogBase
 	private void OnEnter_Achievements(DebugDialog self)
 	{
 		GameObject mCurrentPageObject = self.mCurrentPageObject;
-		float num = 230f;
-		float num2 = 70f;
+		float y = 230f;
+		float rowHeight = 70f;
 		DebugDialogParam debugDialogParam = Util.CreateGameObject("ClearAchievements", mCurrentPageObject).AddComponent<DebugDialogParam>();
 		debugDialogParam.Init(Localization.Get("Debug_ClearAchievements"), 0f);
-		debugDialogParam.transform.localPosition = new Vector3(0f, num, 0f);
-		num -= num2;
+		debugDialogParam.transform.localPosition = new Vector3(0f, y, 0f);
+		y -= rowHeight;
 		debugDialogParam = Util.CreateGameObject("CheatTempOFF", mCurrentPageObject).AddComponent<DebugDialogParam>();
 		debugDialogParam.Init(Localization.Get("Debug_CheatTempOFF"), 0f);
-		debugDialogParam.transform.localPosition = new Vector3(0f, num, 0f);
-		num -= num2;
+		debugDialogParam.transform.localPosition = new Vector3(0f, y, 0f);
+		y -= rowHeight;
 		debugDialogParam = Util.CreateGameObject("DebugTerminal", mCurrentPageObject).AddComponent<DebugDialogParam>();
 		debugDialogParam.Init(Localization.Get("Debug_Terminal"), 0f);
-		debugDialogParam.transform.localPosition = new Vector3(0f, num, 0f);
-		num -= num2;
+		debugDialogParam.transform.localPosition = new Vector3(0f, y, 0f);
+		y -= rowHeight;
 	}
 
 	private void OnLeave_Achievements(DebugDialog self)
@@ -274,10 +274,10 @@ public class DebugDialog : DialogBase
 	private void OnEnter_Cheat(DebugDialog self)
 	{
 		GameObject mCurrentPageObject = self.mCurrentPageObject;
-		float num = 230f;
-		float num2 = 70f;
+		float y = 230f;
+		float rowHeight = 70f;
 		int val;
-		int num3 = 0;
+		int clearLevelMax = 0;
 		int val2;
 		if (mGame.mEventMode)
 		{
@@ -287,7 +287,7 @@ public class DebugDialog : DialogBase
 			int availableMaxLevel = currentEventPageData.GetMap(val3.CourseID).AvailableMaxLevel;
 			// The slider is zero-based, so its upper bound is one less than the highest available
 			// level. For example, an available max of 30 gives a range of 0 to 29.
-			num3 = availableMaxLevel - 1;
+			clearLevelMax = availableMaxLevel - 1;
 			Def.SplitStageNo(val3.CourseData[val3.CourseID].PlayableMaxLevel, out val, out val2);
 		}
 		else
@@ -305,13 +305,13 @@ public class DebugDialog : DialogBase
 				{
 					availableMaxLevel2 = val4;
 				}
-				num3 = availableMaxLevel2 - 1;
+				clearLevelMax = availableMaxLevel2 - 1;
 				Def.SplitStageNo(mGame.mPlayer.PlayableMaxLevel, out val, out val2);
 			}
 			else
 			{
 				// With no current map page data, the slider range is fixed at 0 to 89.
-				num3 = 89;
+				clearLevelMax = 89;
 				Def.SplitStageNo(mGame.mPlayer.PlayableMaxLevel, out val, out val2);
 			}
 		}
@@ -319,38 +319,38 @@ public class DebugDialog : DialogBase
 		// clear is needed.
 		mFirstStage = val - 1;
 		DebugDialogParam debugDialogParam = Util.CreateGameObject("ClearLevel", mCurrentPageObject).AddComponent<DebugDialogParam>();
-		debugDialogParam.Init(Localization.Get("Debug_ClearLevel"), mFirstStage, 1f, 1f, num3, 10f);
-		debugDialogParam.transform.localPosition = new Vector3(0f, num, 0f);
-		num -= num2;
+		debugDialogParam.Init(Localization.Get("Debug_ClearLevel"), mFirstStage, 1f, 1f, clearLevelMax, 10f);
+		debugDialogParam.transform.localPosition = new Vector3(0f, y, 0f);
+		y -= rowHeight;
 		debugDialogParam = Util.CreateGameObject("ClearSub", mCurrentPageObject).AddComponent<DebugDialogParam>();
 		// The starting value is taken from the field, so the sub-stage choice carries over when
 		// the page is entered again.
 		debugDialogParam.Init(Localization.Get("Debug_ClearSub"), mCheatClearIncludeSub);
-		debugDialogParam.transform.localPosition = new Vector3(0f, num, 0f);
-		num -= num2;
+		debugDialogParam.transform.localPosition = new Vector3(0f, y, 0f);
+		y -= rowHeight;
 		debugDialogParam = Util.CreateGameObject("DebugLife", mCurrentPageObject).AddComponent<DebugDialogParam>();
 		// The life count slider is limited to 0 to 5. OnUpdate_Cheat writes it back every frame.
 		debugDialogParam.Init(Localization.Get("Debug_Life"), mGame.mPlayer.GetItemCount(Def.ITEM_CATEGORY.CONSUME, (int)Def.CONSUME_ID.HEART), 1f, 0f, Constants.MAX_LIFE);
-		debugDialogParam.transform.localPosition = new Vector3(0f, num, 0f);
-		num -= num2;
+		debugDialogParam.transform.localPosition = new Vector3(0f, y, 0f);
+		y -= rowHeight;
 		// A quarter-row gap separates the destructive buttons from the ones above.
-		num -= num2 / 4f;
+		y -= rowHeight / 4f;
 		debugDialogParam = Util.CreateGameObject("ClearData", mCurrentPageObject).AddComponent<DebugDialogParam>();
 		debugDialogParam.Init(Localization.Get("Debug_ClearData"), 0f);
-		debugDialogParam.transform.localPosition = new Vector3(0f, num, 0f);
-		num -= num2;
+		debugDialogParam.transform.localPosition = new Vector3(0f, y, 0f);
+		y -= rowHeight;
 		debugDialogParam = Util.CreateGameObject("ClearCompleteData", mCurrentPageObject).AddComponent<DebugDialogParam>();
 		debugDialogParam.Init(Localization.Get("Debug_ClearCompleteData"), 0f);
-		debugDialogParam.transform.localPosition = new Vector3(0f, num, 0f);
-		num -= num2;
+		debugDialogParam.transform.localPosition = new Vector3(0f, y, 0f);
+		y -= rowHeight;
 		debugDialogParam = Util.CreateGameObject("MoveToTitle", mCurrentPageObject).AddComponent<DebugDialogParam>();
 		debugDialogParam.Init(Localization.Get("Debug_ToTitle"), 0f);
-		debugDialogParam.transform.localPosition = new Vector3(0f, num, 0f);
-		num -= num2;
+		debugDialogParam.transform.localPosition = new Vector3(0f, y, 0f);
+		y -= rowHeight;
 		debugDialogParam = Util.CreateGameObject("MoveToDebug", mCurrentPageObject).AddComponent<DebugDialogParam>();
 		debugDialogParam.Init(Localization.Get("Debug_ToDebug"), 0f);
-		debugDialogParam.transform.localPosition = new Vector3(0f, num, 0f);
-		num -= num2;
+		debugDialogParam.transform.localPosition = new Vector3(0f, y, 0f);
+		y -= rowHeight;
 	}
 
 	/// <summary>
@@ -494,42 +494,42 @@ public class DebugDialog : DialogBase
 	private void OnEnter_Diagnostic(DebugDialog self)
 	{
 		GameObject mCurrentPageObject = self.mCurrentPageObject;
-		float num = 230f;
-		float num2 = 70f;
+		float y = 230f;
+		float rowHeight = 70f;
 		DebugDialogParam debugDialogParam = Util.CreateGameObject("Diagnostic_BitMode", mCurrentPageObject).AddComponent<DebugDialogParam>();
 		debugDialogParam.Init(Localization.Get("Debug_Diagnostic_BitMode"), DiagnosticBitMode);
-		debugDialogParam.transform.localPosition = new Vector3(0f, num, 0f);
-		num -= num2;
+		debugDialogParam.transform.localPosition = new Vector3(0f, y, 0f);
+		y -= rowHeight;
 		debugDialogParam = Util.CreateGameObject("Diagnostic_DebugONOFF", mCurrentPageObject).AddComponent<DebugDialogParam>();
 		debugDialogParam.Init(Localization.Get("Debug_Diagnostic_DebugONOFF"), 0f);
-		debugDialogParam.transform.localPosition = new Vector3(0f, num, 0f);
-		num -= num2;
+		debugDialogParam.transform.localPosition = new Vector3(0f, y, 0f);
+		y -= rowHeight;
 		debugDialogParam = Util.CreateGameObject("Diagnostic_UsedMemory", mCurrentPageObject).AddComponent<DebugDialogParam>();
 		debugDialogParam.Init(Localization.Get("Debug_Diagnostic_UsedMemory"), 0f);
-		debugDialogParam.transform.localPosition = new Vector3(0f, num, 0f);
-		num -= num2;
+		debugDialogParam.transform.localPosition = new Vector3(0f, y, 0f);
+		y -= rowHeight;
 		debugDialogParam = Util.CreateGameObject("Diagnostic_BatteryPower", mCurrentPageObject).AddComponent<DebugDialogParam>();
 		debugDialogParam.Init(Localization.Get("Debug_Diagnostic_BatteryPower"), 0f);
-		debugDialogParam.transform.localPosition = new Vector3(0f, num, 0f);
-		num -= num2;
+		debugDialogParam.transform.localPosition = new Vector3(0f, y, 0f);
+		y -= rowHeight;
 		debugDialogParam = Util.CreateGameObject("Diagnostic_FieldStrength", mCurrentPageObject).AddComponent<DebugDialogParam>();
 		debugDialogParam.Init(Localization.Get("Debug_Diagnostic_FieldStrength"), 0f);
-		debugDialogParam.transform.localPosition = new Vector3(0f, num, 0f);
-		num -= num2;
+		debugDialogParam.transform.localPosition = new Vector3(0f, y, 0f);
+		y -= rowHeight;
 		debugDialogParam = Util.CreateGameObject("Diagnostic_FreeDiskSize", mCurrentPageObject).AddComponent<DebugDialogParam>();
 		debugDialogParam.Init("---", 0f);
-		debugDialogParam.transform.localPosition = new Vector3(0f, num, 0f);
-		num -= num2;
-		num -= num2;
-		num -= num2;
+		debugDialogParam.transform.localPosition = new Vector3(0f, y, 0f);
+		y -= rowHeight;
+		y -= rowHeight;
+		y -= rowHeight;
 		debugDialogParam = Util.CreateGameObject("Diagnostic_Crash", mCurrentPageObject).AddComponent<DebugDialogParam>();
 		debugDialogParam.Init(Localization.Get("Debug_Diagnostic_Crash"), 0f);
-		debugDialogParam.transform.localPosition = new Vector3(0f, num, 0f);
-		num -= num2;
+		debugDialogParam.transform.localPosition = new Vector3(0f, y, 0f);
+		y -= rowHeight;
 		debugDialogParam = Util.CreateGameObject("Diagnostic_Crash2", mCurrentPageObject).AddComponent<DebugDialogParam>();
 		debugDialogParam.Init(Localization.Get("Debug_Diagnostic_Crash"), 0f);
-		debugDialogParam.transform.localPosition = new Vector3(0f, num, 0f);
-		num -= num2;
+		debugDialogParam.transform.localPosition = new Vector3(0f, y, 0f);
+		y -= rowHeight;
 	}
 
 	/// <summary>
@@ -623,8 +623,8 @@ public class DebugDialog : DialogBase
 		{
 			// Converts bytes to megabytes by dividing by 1048576. For example, 2147483648 bytes
 			// shows as "2048.000MB".
-			double num = (double)JALTAROUnity.getFreeDiskSpace(JALTAROUnity.getDataPath()) / 1048576.0;
-			debugDialogParam.SetDesc(string.Format("{0:0.000}MB", num));
+			double freeMegabytes = (double)JALTAROUnity.getFreeDiskSpace(JALTAROUnity.getDataPath()) / 1048576.0;
+			debugDialogParam.SetDesc(string.Format("{0:0.000}MB", freeMegabytes));
 		}
 		debugDialogParam = GameObject.Find("Diagnostic_Crash").GetComponent<DebugDialogParam>();
 		if (debugDialogParam.CheckPushed())
@@ -661,46 +661,46 @@ public class DebugDialog : DialogBase
 	/// </summary>
 	private void OnEnter_Gift(DebugDialog self)
 	{
-		float num = 230f;
-		float num2 = 60f;
+		float y = 230f;
+		float rowHeight = 60f;
 		mCategoryParam = Util.CreateGameObject("UUID", mCurrentPageObject).AddComponent<DebugDialogParam>();
 		mCategoryParam.Init("UUID", mGame.mPlayer.UUID);
-		mCategoryParam.transform.localPosition = new Vector3(0f, num, 0f);
-		num -= num2;
+		mCategoryParam.transform.localPosition = new Vector3(0f, y, 0f);
+		y -= rowHeight;
 		mCategoryParam = Util.CreateGameObject("ShowUDID", mCurrentPageObject).AddComponent<DebugDialogParam>();
 		mCategoryParam.Init("ShowUDID", false);
-		mCategoryParam.transform.localPosition = new Vector3(0f, num, 0f);
+		mCategoryParam.transform.localPosition = new Vector3(0f, y, 0f);
 		// The ID rows get one and a half row heights because their text can be longer.
-		num -= num2 * 1.5f;
+		y -= rowHeight * 1.5f;
 		mCategoryParam = Util.CreateGameObject("ShowADID", mCurrentPageObject).AddComponent<DebugDialogParam>();
 		mCategoryParam.Init("Debug_ADID : " + Network.AdvertisingID, 0f);
-		mCategoryParam.transform.localPosition = new Vector3(0f, num, 0f);
-		num -= num2 * 1.5f;
+		mCategoryParam.transform.localPosition = new Vector3(0f, y, 0f);
+		y -= rowHeight * 1.5f;
 		mCategoryParam = Util.CreateGameObject("ClearFriendHelp", mCurrentPageObject).AddComponent<DebugDialogParam>();
 		mCategoryParam.Init(Localization.Get("Debug_ClearFriendHelp"), false);
-		mCategoryParam.transform.localPosition = new Vector3(0f, num, 0f);
-		num -= num2;
+		mCategoryParam.transform.localPosition = new Vector3(0f, y, 0f);
+		y -= rowHeight;
 		mCategoryParam = Util.CreateGameObject("AddGem10", mCurrentPageObject).AddComponent<DebugDialogParam>();
 		mCategoryParam.Init(Localization.Get("Debug_AddGem10"), false);
-		mCategoryParam.transform.localPosition = new Vector3(0f, num, 0f);
-		num -= num2;
+		mCategoryParam.transform.localPosition = new Vector3(0f, y, 0f);
+		y -= rowHeight;
 		mCategoryParam = Util.CreateGameObject("AddGem100", mCurrentPageObject).AddComponent<DebugDialogParam>();
 		mCategoryParam.Init(Localization.Get("Debug_AddGem100"), false);
-		mCategoryParam.transform.localPosition = new Vector3(0f, num, 0f);
-		num -= num2;
+		mCategoryParam.transform.localPosition = new Vector3(0f, y, 0f);
+		y -= rowHeight;
 		mCategoryParam = Util.CreateGameObject("ResetGetTime", mCurrentPageObject).AddComponent<DebugDialogParam>();
 		mCategoryParam.Init(Localization.Get("Debug_ResetGetTime"), false);
-		mCategoryParam.transform.localPosition = new Vector3(0f, num, 0f);
-		num -= num2;
+		mCategoryParam.transform.localPosition = new Vector3(0f, y, 0f);
+		y -= rowHeight;
 		mCategoryParam = Util.CreateGameObject("SetBirthday", mCurrentPageObject).AddComponent<DebugDialogParam>();
 		mCategoryParam.Init(Localization.Get("Debug_Birthday"), false);
-		mCategoryParam.transform.localPosition = new Vector3(0f, num, 0f);
+		mCategoryParam.transform.localPosition = new Vector3(0f, y, 0f);
 		// Starts a birthday fetch. GetBirthdayWait fills in the label once the result arrives.
 		mGame.Network_GetBirthday();
 		StartCoroutine(GetBirthdayWait());
-		num -= num2;
+		y -= rowHeight;
 		// Records where the rows end, for anything placed below them.
-		mRootY = num;
+		mRootY = y;
 		on_gift_processing = false;
 	}
 
@@ -886,8 +886,8 @@ public class DebugDialog : DialogBase
 	/// </summary>
 	private void OnEnter_Map(DebugDialog self)
 	{
-		float num = 230f;
-		float num2 = 64f;
+		float y = 230f;
+		float rowHeight = 64f;
 		DebugDialogParam debugDialogParam;
 		SMMapPageData currentMapPageData = GameMain.GetCurrentMapPageData();
 		if (!Def.IsEventSeries(mGame.mPlayer.Data.CurrentSeries))
@@ -901,38 +901,38 @@ public class DebugDialog : DialogBase
 			// The lower bound of -1 means no season event. Values from 0 upward select a slot in
 			// the event list.
 			debugDialogParam.Init(Localization.Get("Debug_SeasonEvent"), 0f, 1f, -1f, mGame.mEventData.InSessionEventList.Count - 1);
-			debugDialogParam.transform.localPosition = new Vector3(0f, num, 0f);
-			num -= num2;
+			debugDialogParam.transform.localPosition = new Vector3(0f, y, 0f);
+			y -= rowHeight;
 			debugDialogParam = Util.CreateGameObject("SeasonEventTime", mCurrentPageObject).AddComponent<DebugDialogParam>();
 			// Minutes from now, in steps of 10, up to 720 (12 hours).
 			debugDialogParam.Init(Localization.Get("Debug_SeasonEventTime"), 0f, 10f, 0f, 720f);
-			debugDialogParam.transform.localPosition = new Vector3(0f, num, 0f);
-			num -= num2;
+			debugDialogParam.transform.localPosition = new Vector3(0f, y, 0f);
+			y -= rowHeight;
 			debugDialogParam = Util.CreateGameObject("SeasonEventReset", mCurrentPageObject).AddComponent<DebugDialogParam>();
 			debugDialogParam.Init(Localization.Get("Debug_SeasonEventReset"), false);
-			debugDialogParam.transform.localPosition = new Vector3(0f, num, 0f);
-			num -= num2;
+			debugDialogParam.transform.localPosition = new Vector3(0f, y, 0f);
+			y -= rowHeight;
 			debugDialogParam = Util.CreateGameObject("LocalMaxLevel", mCurrentPageObject).AddComponent<DebugDialogParam>();
 			string key = Def.SeriesPrefix[mGame.mPlayer.Data.CurrentSeries];
 			debugDialogParam.Init(Localization.Get("PageMaxLvl ") + key, val);
-			debugDialogParam.transform.localPosition = new Vector3(0f, num, 0f);
-			num -= num2;
+			debugDialogParam.transform.localPosition = new Vector3(0f, y, 0f);
+			y -= rowHeight;
 			debugDialogParam = Util.CreateGameObject("CollectKeys", mCurrentPageObject).AddComponent<DebugDialogParam>();
 			debugDialogParam.Init(Localization.Get("Debug_CollectKeys"), false);
-			debugDialogParam.transform.localPosition = new Vector3(0f, num, 0f);
-			num -= num2;
+			debugDialogParam.transform.localPosition = new Vector3(0f, y, 0f);
+			y -= rowHeight;
 			debugDialogParam = Util.CreateGameObject("AllStray", mCurrentPageObject).AddComponent<DebugDialogParam>();
 			debugDialogParam.Init(Localization.Get("Debug_AllStray"), false);
-			debugDialogParam.transform.localPosition = new Vector3(0f, num, 0f);
-			num -= num2;
+			debugDialogParam.transform.localPosition = new Vector3(0f, y, 0f);
+			y -= rowHeight;
 			debugDialogParam = Util.CreateGameObject("NextNotice", mCurrentPageObject).AddComponent<DebugDialogParam>();
 			debugDialogParam.Init(Localization.Get("Debug_NextNotice"), false);
-			debugDialogParam.transform.localPosition = new Vector3(0f, num, 0f);
-			num -= num2;
+			debugDialogParam.transform.localPosition = new Vector3(0f, y, 0f);
+			y -= rowHeight;
 			debugDialogParam = Util.CreateGameObject("SelectSeries", mCurrentPageObject).AddComponent<DebugDialogParam>();
 			debugDialogParam.Init(Localization.Get("Debug_SelectSeries"), false);
-			debugDialogParam.transform.localPosition = new Vector3(0f, num, 0f);
-			num -= num2;
+			debugDialogParam.transform.localPosition = new Vector3(0f, y, 0f);
+			y -= rowHeight;
 		}
 		else
 		{
@@ -945,18 +945,18 @@ public class DebugDialog : DialogBase
 				// Starts at the player's current stars, with that value as the minimum, so the
 				// slider can only raise the forced star count.
 				debugDialogParam.Init(Localization.Get("Debug_StarNum"), playerStars, 1f, playerStars, maxStars);
-				debugDialogParam.transform.localPosition = new Vector3(0f, num, 0f);
-				num -= num2;
+				debugDialogParam.transform.localPosition = new Vector3(0f, y, 0f);
+				y -= rowHeight;
 				debugDialogParam = Util.CreateGameObject("NextStarNum", mCurrentPageObject).AddComponent<DebugDialogParam>();
 				debugDialogParam.Init(Localization.Get("Debug_NextStarNum"), false);
-				debugDialogParam.transform.localPosition = new Vector3(0f, num, 0f);
-				num -= num2;
+				debugDialogParam.transform.localPosition = new Vector3(0f, y, 0f);
+				y -= rowHeight;
 			}
 		}
 		debugDialogParam = Util.CreateGameObject("MaintenanceMode", mCurrentPageObject).AddComponent<DebugDialogParam>();
 		debugDialogParam.Init(Localization.Get("Debug_MaintenanceMode"), mGame.mGameProfile.IsMaintenanceMode);
-		debugDialogParam.transform.localPosition = new Vector3(0f, num, 0f);
-		num -= num2;
+		debugDialogParam.transform.localPosition = new Vector3(0f, y, 0f);
+		y -= rowHeight;
 	}
 
 	private void OnLeave_Map(DebugDialog self)
@@ -973,15 +973,15 @@ public class DebugDialog : DialogBase
 		if (!Def.IsEventSeries(mGame.mPlayer.Data.CurrentSeries))
 		{
 			component = GameObject.Find("SeasonEvent").GetComponent<DebugDialogParam>();
-			int num = -1;
+			int eventID = -1;
 			if (component != null && component.IsChanged)
 			{
 				component.DoProcess();
-				num = (int)component.mParamValue;
+				eventID = (int)component.mParamValue;
 				// With -1, the events are cleared and the polling interval goes back to its
 				// constant. The SeasonEventTime label is cut back to the text before '=' to
 				// remove the end time shown.
-				if (num == -1)
+				if (eventID == -1)
 				{
 					mGame.mEventProfile.SeasonEventList.Clear();
 					DebugDialogParam timeParam = GameObject.Find("SeasonEventTime").GetComponent<DebugDialogParam>();
@@ -1002,20 +1002,20 @@ public class DebugDialog : DialogBase
 						seasonEventSettings.HelpID = 1;
 						mGame.mEventProfile.SeasonEventList.Add(seasonEventSettings);
 					}
-					mGame.mEventProfile.SeasonEventList[0].EventID = num;
-					mGame.mEventProfile.SeasonEventList[0].HelpURL = string.Format("https://promo.example/howto/{1}/event{0:00}/event{0:00}.html", num, SingletonMonoBehaviour<Network>.Instance.AppName);
+					mGame.mEventProfile.SeasonEventList[0].EventID = eventID;
+					mGame.mEventProfile.SeasonEventList[0].HelpURL = string.Format("https://promo.example/howto/{1}/event{0:00}/event{0:00}.html", eventID, SingletonMonoBehaviour<Network>.Instance.AppName);
 				}
 				// Remembered so that SeasonEventReset knows which event's data to remove.
-				mTempEventID = num;
+				mTempEventID = eventID;
 			}
 			component = GameObject.Find("SeasonEventTime").GetComponent<DebugDialogParam>();
-			int num2 = (int)component.mParamValue;
+			int endMinutes = (int)component.mParamValue;
 			// Any positive minute value moves the end time of the first event every frame. A start
 			// time in the future is pulled back to now, so the event is running right away.
-			if (mGame.mEventProfile.SeasonEventList.Count > 0 && num2 > 0)
+			if (mGame.mEventProfile.SeasonEventList.Count > 0 && endMinutes > 0)
 			{
 				DateTime now2 = DateTime.Now;
-				DateTime dateTime = now2.AddMinutes(num2);
+				DateTime dateTime = now2.AddMinutes(endMinutes);
 				if (mGame.mEventProfile.SeasonEventList[0].StartTime > (long)DateTimeUtil.DateTimeToUnixTimeStamp(now2))
 				{
 					mGame.mEventProfile.SeasonEventList[0].StartTime = (long)DateTimeUtil.DateTimeToUnixTimeStamp(now2);
@@ -1026,7 +1026,7 @@ public class DebugDialog : DialogBase
 				// hour:minute.
 				component.SetDesc(array2[0] + "=\n" + string.Format("{0}/{1} {2}:{3}", dateTime.Month, dateTime.Day, dateTime.Hour, dateTime.Minute));
 				// The polling interval is set to the same minute value.
-				GameMain.GET_GAME_INFO_FREQ = num2;
+				GameMain.GET_GAME_INFO_FREQ = endMinutes;
 			}
 			component = GameObject.Find("SeasonEventReset").GetComponent<DebugDialogParam>();
 			// The reset acts only after an event was picked in this page visit. mTempEventID is
@@ -1198,9 +1198,9 @@ public class DebugDialog : DialogBase
 		// started.
 		if ((int)component.mParamValue != mFirstStage)
 		{
-			int num = Def.GetStageNo(mFirstStage, 0);
-			int num2 = Def.GetStageNo((int)component.mParamValue, 0);
-			GameMain.DebugCheatStageClear(num, num2, mCheatClearIncludeSub);
+			int fromStageNo = Def.GetStageNo(mFirstStage, 0);
+			int toStageNo = Def.GetStageNo((int)component.mParamValue, 0);
+			GameMain.DebugCheatStageClear(fromStageNo, toStageNo, mCheatClearIncludeSub);
 		}
 	}
 
@@ -1211,49 +1211,49 @@ public class DebugDialog : DialogBase
 	/// </summary>
 	private void OnEnter_MovableParam(DebugDialog self)
 	{
-		float num = 230f;
-		float num2 = 70f;
+		float y = 230f;
+		float rowHeight = 70f;
 		DebugDialogParam debugDialogParam = Util.CreateGameObject("Gravity", mCurrentPageObject).AddComponent<DebugDialogParam>();
 		debugDialogParam.Init(Localization.Get("Debug_Gravity"), Def.GRAVITY, 1f, 1000f, 3000f);
-		debugDialogParam.transform.localPosition = new Vector3(0f, num, 0f);
-		num -= num2;
+		debugDialogParam.transform.localPosition = new Vector3(0f, y, 0f);
+		y -= rowHeight;
 		debugDialogParam = Util.CreateGameObject("Fall", mCurrentPageObject).AddComponent<DebugDialogParam>();
 		debugDialogParam.Init(Localization.Get("Debug_FallInit"), Def.FALL_INIT_SPEED_RATIO, 0.1f, 0.01f, 1f);
-		debugDialogParam.transform.localPosition = new Vector3(0f, num, 0f);
-		num -= num2;
+		debugDialogParam.transform.localPosition = new Vector3(0f, y, 0f);
+		y -= rowHeight;
 		debugDialogParam = Util.CreateGameObject("Swap", mCurrentPageObject).AddComponent<DebugDialogParam>();
 		debugDialogParam.Init(Localization.Get("Debug_Swap"), Def.SWAP_SPEED, 10f, 10f, 1280f);
-		debugDialogParam.transform.localPosition = new Vector3(0f, num, 0f);
-		num -= num2;
+		debugDialogParam.transform.localPosition = new Vector3(0f, y, 0f);
+		y -= rowHeight;
 		debugDialogParam = Util.CreateGameObject("SwapRet", mCurrentPageObject).AddComponent<DebugDialogParam>();
 		debugDialogParam.Init(Localization.Get("Debug_SwapRet"), Def.SWAPRET_SPEED, 10f, 10f, 1280f);
-		debugDialogParam.transform.localPosition = new Vector3(0f, num, 0f);
-		num -= num2;
+		debugDialogParam.transform.localPosition = new Vector3(0f, y, 0f);
+		y -= rowHeight;
 		debugDialogParam = Util.CreateGameObject("GatherTime", mCurrentPageObject).AddComponent<DebugDialogParam>();
 		debugDialogParam.Init(Localization.Get("Debug_GatherTime"), Def.GATHER_CHECK_WAIT_TIMER, 0.01f, 0.01f, 1f);
-		debugDialogParam.transform.localPosition = new Vector3(0f, num, 0f);
-		num -= num2;
+		debugDialogParam.transform.localPosition = new Vector3(0f, y, 0f);
+		y -= rowHeight;
 		debugDialogParam = Util.CreateGameObject("FallSpeedMax", mCurrentPageObject).AddComponent<DebugDialogParam>();
 		// The fall speed cap is negative, between -5000 and -1000.
 		debugDialogParam.Init(Localization.Get("Debug_FallSpeedMax"), Def.FALL_SPEED_MAX, 1f, -5000f, -1000f);
-		debugDialogParam.transform.localPosition = new Vector3(0f, num, 0f);
-		num -= num2;
+		debugDialogParam.transform.localPosition = new Vector3(0f, y, 0f);
+		y -= rowHeight;
 		debugDialogParam = Util.CreateGameObject("BombBTimer", mCurrentPageObject).AddComponent<DebugDialogParam>();
 		debugDialogParam.Init(Localization.Get("Debug_BombBTimer"), Def.BOMB_B_STAY_TIME, 0.1f, 0.1f, 5f);
-		debugDialogParam.transform.localPosition = new Vector3(0f, num, 0f);
-		num -= num2;
+		debugDialogParam.transform.localPosition = new Vector3(0f, y, 0f);
+		y -= rowHeight;
 		debugDialogParam = Util.CreateGameObject("WaveBombTimer", mCurrentPageObject).AddComponent<DebugDialogParam>();
 		debugDialogParam.Init(Localization.Get("Debug_WaveBombTimer"), Def.WAVE_BOMB_SECOND_CROSS_TIME, 0.1f, 0f, 3f);
-		debugDialogParam.transform.localPosition = new Vector3(0f, num, 0f);
-		num -= num2;
+		debugDialogParam.transform.localPosition = new Vector3(0f, y, 0f);
+		y -= rowHeight;
 		debugDialogParam = Util.CreateGameObject("ExplosionScale", mCurrentPageObject).AddComponent<DebugDialogParam>();
 		debugDialogParam.Init(Localization.Get("Debug_ExpScale"), Def.EXPLOSION_SCALE_RANDOM, 0.01f, 0f, 2f);
-		debugDialogParam.transform.localPosition = new Vector3(0f, num, 0f);
-		num -= num2;
+		debugDialogParam.transform.localPosition = new Vector3(0f, y, 0f);
+		y -= rowHeight;
 		debugDialogParam = Util.CreateGameObject("ExplosionDelay", mCurrentPageObject).AddComponent<DebugDialogParam>();
 		debugDialogParam.Init(Localization.Get("Debug_ExpDelay"), Def.EXPLOSION_DELAY_RANDOM, 0.01f, 0f, 2f);
-		debugDialogParam.transform.localPosition = new Vector3(0f, num, 0f);
-		num -= num2;
+		debugDialogParam.transform.localPosition = new Vector3(0f, y, 0f);
+		y -= rowHeight;
 	}
 
 	private void OnLeave_MovableParam(DebugDialog self)
@@ -1290,43 +1290,43 @@ public class DebugDialog : DialogBase
 	/// </summary>
 	private void OnEnter_Partner(DebugDialog self)
 	{
-		float num = 230f;
-		float num2 = 60f;
+		float y = 230f;
+		float rowHeight = 60f;
 		mData = mGame.mCompanionData[0];
 		mPrevIndex = 0;
 		DebugDialogParam debugDialogParam = Util.CreateGameObject("SelectPartner", mCurrentPageObject).AddComponent<DebugDialogParam>();
 		debugDialogParam.Init(Localization.Get(mData.name), mData.index, 1f, 0f, mGame.mCompanionData.Count - 1);
-		debugDialogParam.transform.localPosition = new Vector3(0f, num, 0f);
-		num -= num2;
+		debugDialogParam.transform.localPosition = new Vector3(0f, y, 0f);
+		y -= rowHeight;
 		// mPrevUnlock takes the same value as the toggle's start value.
 		bool flag2 = mPrevUnlock = mGame.mPlayer.IsCompanionUnlock(mData.index);
 		debugDialogParam = Util.CreateGameObject("SelectPartnerUnlock", mCurrentPageObject).AddComponent<DebugDialogParam>();
 		debugDialogParam.Init("Unlock", flag2);
-		debugDialogParam.transform.localPosition = new Vector3(0f, num, 0f);
-		num -= num2;
+		debugDialogParam.transform.localPosition = new Vector3(0f, y, 0f);
+		y -= rowHeight;
 		int companionLevel = mGame.mPlayer.GetCompanionLevel(mData.index);
 		mPrevLevel = companionLevel;
 		debugDialogParam = Util.CreateGameObject("SelectPartnerLvl", mCurrentPageObject).AddComponent<DebugDialogParam>();
 		debugDialogParam.Init("Level", companionLevel, 1f, 1f, Constants.MAX_CHARA_LEVEL);
-		debugDialogParam.transform.localPosition = new Vector3(0f, num, 0f);
-		num -= num2;
+		debugDialogParam.transform.localPosition = new Vector3(0f, y, 0f);
+		y -= rowHeight;
 		debugDialogParam = Util.CreateGameObject("SelectPartnerReset", mCurrentPageObject).AddComponent<DebugDialogParam>();
 		debugDialogParam.Init("Reset", false);
-		debugDialogParam.transform.localPosition = new Vector3(0f, num, 0f);
-		num -= num2;
+		debugDialogParam.transform.localPosition = new Vector3(0f, y, 0f);
+		y -= rowHeight;
 		debugDialogParam = Util.CreateGameObject("AllPartnerUnlock", mCurrentPageObject).AddComponent<DebugDialogParam>();
 		debugDialogParam.Init(Localization.Get("Debug_CompanionOpen"), false);
-		debugDialogParam.transform.localPosition = new Vector3(0f, num, 0f);
-		num -= num2;
+		debugDialogParam.transform.localPosition = new Vector3(0f, y, 0f);
+		y -= rowHeight;
 		debugDialogParam = Util.CreateGameObject("AllPartnerUnlock2", mCurrentPageObject).AddComponent<DebugDialogParam>();
 		debugDialogParam.Init(Localization.Get("Debug_CompanionOpen2"), false);
-		debugDialogParam.transform.localPosition = new Vector3(0f, num, 0f);
-		num -= num2;
+		debugDialogParam.transform.localPosition = new Vector3(0f, y, 0f);
+		y -= rowHeight;
 		debugDialogParam = Util.CreateGameObject("AllWallpaperUnlock", mCurrentPageObject).AddComponent<DebugDialogParam>();
 		debugDialogParam.Init(Localization.Get("Debug_WallPaperOpen"), false);
-		debugDialogParam.transform.localPosition = new Vector3(0f, num, 0f);
+		debugDialogParam.transform.localPosition = new Vector3(0f, y, 0f);
 		// A gap of 1.2 rows separates the partner controls from the effect test controls.
-		num -= num2 * 1.2f;
+		y -= rowHeight * 1.2f;
 		// The effect list is rebuilt on each entry. The selector indexes into it, so it must not
 		// be empty.
 		mEffectKeys.Clear();
@@ -1336,26 +1336,26 @@ public class DebugDialog : DialogBase
 		}
 		debugDialogParam = Util.CreateGameObject("SelectEffect", mCurrentPageObject).AddComponent<DebugDialogParam>();
 		debugDialogParam.Init(mEffectKeys[0], 0f, 1f, 0f, mEffectKeys.Count - 1);
-		debugDialogParam.transform.localPosition = new Vector3(0f, num, 0f);
-		num -= num2;
+		debugDialogParam.transform.localPosition = new Vector3(0f, y, 0f);
+		y -= rowHeight;
 		debugDialogParam = Util.CreateGameObject("EffectInterval", mCurrentPageObject).AddComponent<DebugDialogParam>();
 		// Interval 0 to 3 and MakeCount 1 to 2000 are stored in the game's dbg fields every frame,
 		// for the effect spawners to read.
 		debugDialogParam.Init("Interval", 0.1f, 0.01f, 0f, 3f);
-		debugDialogParam.transform.localPosition = new Vector3(0f, num, 0f);
-		num -= num2;
+		debugDialogParam.transform.localPosition = new Vector3(0f, y, 0f);
+		y -= rowHeight;
 		debugDialogParam = Util.CreateGameObject("MakeCount", mCurrentPageObject).AddComponent<DebugDialogParam>();
 		debugDialogParam.Init("MakeCount", 1f, 1f, 1f, 2000f);
-		debugDialogParam.transform.localPosition = new Vector3(0f, num, 0f);
-		num -= num2;
+		debugDialogParam.transform.localPosition = new Vector3(0f, y, 0f);
+		y -= rowHeight;
 		debugDialogParam = Util.CreateGameObject("EffectPlay", mCurrentPageObject).AddComponent<DebugDialogParam>();
 		debugDialogParam.Init("PLAY!", false);
-		debugDialogParam.transform.localPosition = new Vector3(0f, num, 0f);
-		num -= num2;
+		debugDialogParam.transform.localPosition = new Vector3(0f, y, 0f);
+		y -= rowHeight;
 		debugDialogParam = Util.CreateGameObject("ScoreEffectPlay", mCurrentPageObject).AddComponent<DebugDialogParam>();
 		debugDialogParam.Init("PLAY SCORE EFFECT!", false);
-		debugDialogParam.transform.localPosition = new Vector3(0f, num, 0f);
-		num -= num2;
+		debugDialogParam.transform.localPosition = new Vector3(0f, y, 0f);
+		y -= rowHeight;
 	}
 
 	private void OnLeave_Partner(DebugDialog self)
@@ -1366,14 +1366,14 @@ public class DebugDialog : DialogBase
 	private void OnUpdate_Partner(DebugDialog self)
 	{
 		DebugDialogParam component = GameObject.Find("SelectPartner").GetComponent<DebugDialogParam>();
-		int num = (int)component.mParamValue;
+		int partnerIndex = (int)component.mParamValue;
 		component = GameObject.Find("SelectPartnerUnlock").GetComponent<DebugDialogParam>();
 		// DoProcess runs every frame, which clears the change state so one press unlocks only
 		// once.
 		bool flag = component.IsChanged && component.CheckPushed();
 		component.DoProcess();
 		component = GameObject.Find("SelectPartnerLvl").GetComponent<DebugDialogParam>();
-		int num2 = (int)component.mParamValue;
+		int level = (int)component.mParamValue;
 		component = GameObject.Find("SelectPartnerReset").GetComponent<DebugDialogParam>();
 		bool flag2 = component.CheckPushed();
 		component = GameObject.Find("AllPartnerUnlock").GetComponent<DebugDialogParam>();
@@ -1383,20 +1383,20 @@ public class DebugDialog : DialogBase
 		bool flag5 = false;
 		// A partner switch saves first, then reloads the level and unlock widgets from the new
 		// partner.
-		if (num != mPrevIndex && num < mGame.mCompanionData.Count)
+		if (partnerIndex != mPrevIndex && partnerIndex < mGame.mCompanionData.Count)
 		{
 			mGame.Save();
 			// Suppresses the level write in the frame of a switch. Otherwise the slider value from
 			// the previous partner would be applied to the new one.
 			flag5 = true;
-			mPrevIndex = num;
-			mData = mGame.mCompanionData[num];
+			mPrevIndex = partnerIndex;
+			mData = mGame.mCompanionData[partnerIndex];
 			component = GameObject.Find("SelectPartner").GetComponent<DebugDialogParam>();
 			component.SetDesc(Localization.Get(mData.name));
 			component = GameObject.Find("SelectPartnerLvl").GetComponent<DebugDialogParam>();
 			int companionLevel = mGame.mPlayer.GetCompanionLevel(mData.index);
 			component.SetValue(companionLevel);
-			num2 = companionLevel;
+			level = companionLevel;
 			component = GameObject.Find("SelectPartnerUnlock").GetComponent<DebugDialogParam>();
 			bool flag6 = mGame.mPlayer.IsCompanionUnlock(mData.index);
 			component.SetValue((!flag6) ? 0f : 1f);
@@ -1407,10 +1407,10 @@ public class DebugDialog : DialogBase
 			mGame.mPlayer.UnlockCompanion(mData.index);
 		}
 		// A level change is applied only to unlocked partners and only up to MAX_CHARA_LEVEL.
-		if (!flag5 && mData != null && mPrevLevel != num2 && num2 <= Constants.MAX_CHARA_LEVEL && mGame.mPlayer.IsCompanionUnlock(mData.index))
+		if (!flag5 && mData != null && mPrevLevel != level && level <= Constants.MAX_CHARA_LEVEL && mGame.mPlayer.IsCompanionUnlock(mData.index))
 		{
-			mPrevLevel = num2;
-			mGame.mPlayer.SetCompanionLevel(mData.index, num2);
+			mPrevLevel = level;
+			mGame.mPlayer.SetCompanionLevel(mData.index, level);
 		}
 		if (mData != null && flag2)
 		{
@@ -1460,9 +1460,9 @@ public class DebugDialog : DialogBase
 			}
 		}
 		component = GameObject.Find("SelectEffect").GetComponent<DebugDialogParam>();
-		num = (int)component.mParamValue;
-		component.SetDesc(mEffectKeys[num]);
-		mGame.dbgEffectKey = mEffectKeys[num];
+		int effectIndex = (int)component.mParamValue;
+		component.SetDesc(mEffectKeys[effectIndex]);
+		mGame.dbgEffectKey = mEffectKeys[effectIndex];
 		component = GameObject.Find("EffectInterval").GetComponent<DebugDialogParam>();
 		mGame.dbgInterval = component.mParamValue;
 		component = GameObject.Find("MakeCount").GetComponent<DebugDialogParam>();
@@ -1489,52 +1489,52 @@ public class DebugDialog : DialogBase
 
 	private void OnEnter_Puzzle(DebugDialog self)
 	{
-		float num = 230f;
-		float num2 = 70f;
+		float y = 230f;
+		float rowHeight = 70f;
 		DebugDialogParam debugDialogParam = Util.CreateGameObject("Puzzle_00", mCurrentPageObject).AddComponent<DebugDialogParam>();
 		// Each slider edits one entry of TILE_GENERATE_RATIO on a 0 to 100 scale. The values are
 		// written back every frame, so they stay after leaving the page.
 		debugDialogParam.Init(Localization.Get("Debug_Puzzle_Candy_00"), Def.TILE_GENERATE_RATIO[0], 1f, 0f, 100f);
-		debugDialogParam.transform.localPosition = new Vector3(0f, num, 0f);
-		num -= num2;
+		debugDialogParam.transform.localPosition = new Vector3(0f, y, 0f);
+		y -= rowHeight;
 		debugDialogParam = Util.CreateGameObject("Puzzle_01", mCurrentPageObject).AddComponent<DebugDialogParam>();
 		debugDialogParam.Init(Localization.Get("Debug_Puzzle_Candy_01"), Def.TILE_GENERATE_RATIO[1], 1f, 0f, 100f);
-		debugDialogParam.transform.localPosition = new Vector3(0f, num, 0f);
-		num -= num2;
+		debugDialogParam.transform.localPosition = new Vector3(0f, y, 0f);
+		y -= rowHeight;
 		debugDialogParam = Util.CreateGameObject("Puzzle_02", mCurrentPageObject).AddComponent<DebugDialogParam>();
 		debugDialogParam.Init(Localization.Get("Debug_Puzzle_Candy_02"), Def.TILE_GENERATE_RATIO[2], 1f, 0f, 100f);
-		debugDialogParam.transform.localPosition = new Vector3(0f, num, 0f);
-		num -= num2;
+		debugDialogParam.transform.localPosition = new Vector3(0f, y, 0f);
+		y -= rowHeight;
 		debugDialogParam = Util.CreateGameObject("Puzzle_03", mCurrentPageObject).AddComponent<DebugDialogParam>();
 		debugDialogParam.Init(Localization.Get("Debug_Puzzle_Candy_03"), Def.TILE_GENERATE_RATIO[3], 1f, 0f, 100f);
-		debugDialogParam.transform.localPosition = new Vector3(0f, num, 0f);
-		num -= num2;
+		debugDialogParam.transform.localPosition = new Vector3(0f, y, 0f);
+		y -= rowHeight;
 		debugDialogParam = Util.CreateGameObject("Puzzle_04", mCurrentPageObject).AddComponent<DebugDialogParam>();
 		debugDialogParam.Init(Localization.Get("Debug_Puzzle_Candy_04"), Def.TILE_GENERATE_RATIO[4], 1f, 0f, 100f);
-		debugDialogParam.transform.localPosition = new Vector3(0f, num, 0f);
-		num -= num2;
+		debugDialogParam.transform.localPosition = new Vector3(0f, y, 0f);
+		y -= rowHeight;
 		debugDialogParam = Util.CreateGameObject("Puzzle_05", mCurrentPageObject).AddComponent<DebugDialogParam>();
 		debugDialogParam.Init(Localization.Get("Debug_Puzzle_Candy_05"), Def.TILE_GENERATE_RATIO[5], 1f, 0f, 100f);
-		debugDialogParam.transform.localPosition = new Vector3(0f, num, 0f);
-		num -= num2;
+		debugDialogParam.transform.localPosition = new Vector3(0f, y, 0f);
+		y -= rowHeight;
 		debugDialogParam = Util.CreateGameObject("Puzzle_ColorModify", mCurrentPageObject).AddComponent<DebugDialogParam>();
 		debugDialogParam.Init(Localization.Get("Debug_Puzzle_ColorModify"), mGame.mDebugColorModifyMode);
-		debugDialogParam.transform.localPosition = new Vector3(0f, num, 0f);
-		num -= num2;
+		debugDialogParam.transform.localPosition = new Vector3(0f, y, 0f);
+		y -= rowHeight;
 		debugDialogParam = Util.CreateGameObject("Puzzle_TimeScale", mCurrentPageObject).AddComponent<DebugDialogParam>();
 		// The time scale range is 1 to 10 in steps of 0.5. Leaving the page does not restore
 		// Time.timeScale.
 		debugDialogParam.Init(Localization.Get("Debug_Puzzle_TimeScale"), Time.timeScale, 0.5f, 1f, 10f);
-		debugDialogParam.transform.localPosition = new Vector3(0f, num, 0f);
-		num -= num2;
+		debugDialogParam.transform.localPosition = new Vector3(0f, y, 0f);
+		y -= rowHeight;
 		debugDialogParam = Util.CreateGameObject("Puzzle_AutoPlayMode", mCurrentPageObject).AddComponent<DebugDialogParam>();
 		debugDialogParam.Init(Localization.Get("Debug_Puzzle_AutoPlayMode"), mGame.mDebugAutoPlayMode);
-		debugDialogParam.transform.localPosition = new Vector3(0f, num, 0f);
-		num -= num2;
+		debugDialogParam.transform.localPosition = new Vector3(0f, y, 0f);
+		y -= rowHeight;
 		debugDialogParam = Util.CreateGameObject("Puzzle_RepeatPlayMode", mCurrentPageObject).AddComponent<DebugDialogParam>();
 		debugDialogParam.Init(Localization.Get("Debug_Puzzle_RepeatPlayMode"), mGame.mDebugRepeatPlayMode);
-		debugDialogParam.transform.localPosition = new Vector3(0f, num, 0f);
-		num -= num2;
+		debugDialogParam.transform.localPosition = new Vector3(0f, y, 0f);
+		y -= rowHeight;
 	}
 
 	private void OnLeave_Puzzle(DebugDialog self)
@@ -1569,8 +1569,8 @@ public class DebugDialog : DialogBase
 	private void OnEnter_PuzzleB(DebugDialog self)
 	{
 		DebugDialogParam debugDialogParam;
-		float num = 230f;
-		float num2 = 64f;
+		float y = 230f;
+		float rowHeight = 64f;
 		GameObject gameObject = GameObject.Find("PuzzleManager");
 		PuzzleManager puzzleManager = null;
 		if (gameObject != null)
@@ -1590,48 +1590,48 @@ public class DebugDialog : DialogBase
 		debugDialogParam = Util.CreateGameObject("BronzeScore", mCurrentPageObject).AddComponent<DebugDialogParam>();
 		// A step of 0 with min = max = value makes the score rows read-only.
 		debugDialogParam.Init(Localization.Get("Debug_BronzeScore"), bronzeScore, 0f, bronzeScore, bronzeScore);
-		debugDialogParam.transform.localPosition = new Vector3(0f, num, 0f);
-		num -= num2;
+		debugDialogParam.transform.localPosition = new Vector3(0f, y, 0f);
+		y -= rowHeight;
 		debugDialogParam = Util.CreateGameObject("SliverScore", mCurrentPageObject).AddComponent<DebugDialogParam>();
 		debugDialogParam.Init(Localization.Get("Debug_SliverScore"), silverScore, 0f, silverScore, silverScore);
-		debugDialogParam.transform.localPosition = new Vector3(0f, num, 0f);
-		num -= num2;
+		debugDialogParam.transform.localPosition = new Vector3(0f, y, 0f);
+		y -= rowHeight;
 		debugDialogParam = Util.CreateGameObject("GoldScore", mCurrentPageObject).AddComponent<DebugDialogParam>();
 		debugDialogParam.Init(Localization.Get("Debug_GoldScore"), goldScore, 0f, goldScore, goldScore);
-		debugDialogParam.transform.localPosition = new Vector3(0f, num, 0f);
-		num -= num2;
+		debugDialogParam.transform.localPosition = new Vector3(0f, y, 0f);
+		y -= rowHeight;
 		debugDialogParam = Util.CreateGameObject("DebugStar1", mCurrentPageObject).AddComponent<DebugDialogParam>();
 		debugDialogParam.Init(Localization.Get("Debug_Star1"), 0f);
-		debugDialogParam.transform.localPosition = new Vector3(0f, num, 0f);
-		num -= num2;
+		debugDialogParam.transform.localPosition = new Vector3(0f, y, 0f);
+		y -= rowHeight;
 		debugDialogParam = Util.CreateGameObject("DebugStar2", mCurrentPageObject).AddComponent<DebugDialogParam>();
 		debugDialogParam.Init(Localization.Get("Debug_Star2"), 0f);
-		debugDialogParam.transform.localPosition = new Vector3(0f, num, 0f);
-		num -= num2;
+		debugDialogParam.transform.localPosition = new Vector3(0f, y, 0f);
+		y -= rowHeight;
 		debugDialogParam = Util.CreateGameObject("DebugStar3", mCurrentPageObject).AddComponent<DebugDialogParam>();
 		debugDialogParam.Init(Localization.Get("Debug_Star3"), 0f);
-		debugDialogParam.transform.localPosition = new Vector3(0f, num, 0f);
-		num -= num2;
+		debugDialogParam.transform.localPosition = new Vector3(0f, y, 0f);
+		y -= rowHeight;
 		debugDialogParam = Util.CreateGameObject("DebugSkillCharge", mCurrentPageObject).AddComponent<DebugDialogParam>();
 		debugDialogParam.Init(Localization.Get("Debug_SkillCharge"), 0f);
-		debugDialogParam.transform.localPosition = new Vector3(0f, num, 0f);
-		num -= num2;
+		debugDialogParam.transform.localPosition = new Vector3(0f, y, 0f);
+		y -= rowHeight;
 		debugDialogParam = Util.CreateGameObject("DebugForceWin", mCurrentPageObject).AddComponent<DebugDialogParam>();
 		debugDialogParam.Init(Localization.Get("Debug_ForceWin"), 0f);
-		debugDialogParam.transform.localPosition = new Vector3(0f, num, 0f);
-		num -= num2;
+		debugDialogParam.transform.localPosition = new Vector3(0f, y, 0f);
+		y -= rowHeight;
 		debugDialogParam = Util.CreateGameObject("DebugForceLose", mCurrentPageObject).AddComponent<DebugDialogParam>();
 		debugDialogParam.Init(Localization.Get("Debug_ForceLose"), 0f);
-		debugDialogParam.transform.localPosition = new Vector3(0f, num, 0f);
-		num -= num2;
+		debugDialogParam.transform.localPosition = new Vector3(0f, y, 0f);
+		y -= rowHeight;
 		// The Moves row exists only while a PuzzleManager is in the scene. OnUpdate_PuzzleB checks
 		// for it the same way before reading the row.
 		if (puzzleManager != null)
 		{
 			debugDialogParam = Util.CreateGameObject("DebugForceMoves", mCurrentPageObject).AddComponent<DebugDialogParam>();
 			debugDialogParam.Init("Moves", puzzleManager.mMoves, 1f, 0f, 99f);
-			debugDialogParam.transform.localPosition = new Vector3(0f, num, 0f);
-			num -= num2;
+			debugDialogParam.transform.localPosition = new Vector3(0f, y, 0f);
+			y -= rowHeight;
 		}
 	}
 
@@ -1705,43 +1705,43 @@ public class DebugDialog : DialogBase
 	private void OnEnter_SNS(DebugDialog self)
 	{
 		GameObject mCurrentPageObject = self.mCurrentPageObject;
-		float num = 230f;
-		float num2 = 70f;
+		float y = 230f;
+		float rowHeight = 70f;
 		DebugDialogParam debugDialogParam = Util.CreateGameObject("POST", mCurrentPageObject).AddComponent<DebugDialogParam>();
 		debugDialogParam.Init("Post", 0f);
-		debugDialogParam.transform.localPosition = new Vector3(0f, num, 0f);
-		num -= num2;
+		debugDialogParam.transform.localPosition = new Vector3(0f, y, 0f);
+		y -= rowHeight;
 		debugDialogParam = Util.CreateGameObject("INVITE", mCurrentPageObject).AddComponent<DebugDialogParam>();
 		debugDialogParam.Init("Invite", 0f);
-		debugDialogParam.transform.localPosition = new Vector3(0f, num, 0f);
-		num -= num2;
+		debugDialogParam.transform.localPosition = new Vector3(0f, y, 0f);
+		y -= rowHeight;
 		debugDialogParam = Util.CreateGameObject("SCREEN_SHOT", mCurrentPageObject).AddComponent<DebugDialogParam>();
 		debugDialogParam.Init("ScreenShot", 0f);
-		debugDialogParam.transform.localPosition = new Vector3(0f, num, 0f);
-		num -= num2;
+		debugDialogParam.transform.localPosition = new Vector3(0f, y, 0f);
+		y -= rowHeight;
 		debugDialogParam = Util.CreateGameObject("SCREEN_SHOT_TO_ALBUM", mCurrentPageObject).AddComponent<DebugDialogParam>();
 		debugDialogParam.Init("ScreenShot(ALBUM)", 0f);
-		debugDialogParam.transform.localPosition = new Vector3(0f, num, 0f);
-		num -= num2;
-		num -= num2;
+		debugDialogParam.transform.localPosition = new Vector3(0f, y, 0f);
+		y -= rowHeight;
+		y -= rowHeight;
 		debugDialogParam = Util.CreateGameObject("SET_CLIPBOARD", mCurrentPageObject).AddComponent<DebugDialogParam>();
 		debugDialogParam.Init("SET CLIPBOARD", mSNS_CLIPBOARD);
-		debugDialogParam.transform.localPosition = new Vector3(0f, num, 0f);
-		num -= num2;
+		debugDialogParam.transform.localPosition = new Vector3(0f, y, 0f);
+		y -= rowHeight;
 		debugDialogParam = Util.CreateGameObject("GET_CLIPBOARD", mCurrentPageObject).AddComponent<DebugDialogParam>();
 		debugDialogParam.Init("GET_CLIPBOARD", 0f);
-		debugDialogParam.transform.localPosition = new Vector3(0f, num, 0f);
-		num -= num2;
+		debugDialogParam.transform.localPosition = new Vector3(0f, y, 0f);
+		y -= rowHeight;
 		debugDialogParam = Util.CreateGameObject("ROTATION", mCurrentPageObject).AddComponent<DebugDialogParam>();
 		bool flag = JALTAROUnity.isAvailableRotation();
 		JALTAROLog.I("isAvailableRotation = " + flag);
 		debugDialogParam.Init("ROTATION", (!flag) ? 0 : 1);
-		debugDialogParam.transform.localPosition = new Vector3(0f, num, 0f);
-		num -= num2;
+		debugDialogParam.transform.localPosition = new Vector3(0f, y, 0f);
+		y -= rowHeight;
 		debugDialogParam = Util.CreateGameObject("MACADDRESS", mCurrentPageObject).AddComponent<DebugDialogParam>();
 		debugDialogParam.Init("MACADDRESS", 0f);
-		debugDialogParam.transform.localPosition = new Vector3(0f, num, 0f);
-		num -= num2;
+		debugDialogParam.transform.localPosition = new Vector3(0f, y, 0f);
+		y -= rowHeight;
 		// The busy flag is static, so it is cleared on entry in case a previous visit left it set.
 		mSNS_Busy = false;
 	}
@@ -2029,64 +2029,64 @@ public class DebugDialog : DialogBase
 	private void OnEnter_Server(DebugDialog self)
 	{
 		GameObject mCurrentPageObject = self.mCurrentPageObject;
-		float num = 230f;
-		float num2 = 60f;
-		float num3 = 0f;
+		float y = 230f;
+		float rowHeight = 60f;
+		float minFreq = 0f;
 		// Each polling interval can be set from 0 to 10080. The values are written back every
 		// frame.
-		float num4 = 10080f;
+		float maxFreq = 10080f;
 		DebugDialogParam debugDialogParam = Util.CreateGameObject("GET_GAME_INFO_FREQ", mCurrentPageObject).AddComponent<DebugDialogParam>();
-		debugDialogParam.Init(Localization.Get("Debug_GET_GAME_INFO_FREQ"), GameMain.GET_GAME_INFO_FREQ, 1f, num3, num4);
-		debugDialogParam.transform.localPosition = new Vector3(0f, num, 0f);
-		num -= num2;
+		debugDialogParam.Init(Localization.Get("Debug_GET_GAME_INFO_FREQ"), GameMain.GET_GAME_INFO_FREQ, 1f, minFreq, maxFreq);
+		debugDialogParam.transform.localPosition = new Vector3(0f, y, 0f);
+		y -= rowHeight;
 		debugDialogParam = Util.CreateGameObject("GET_SUPPORT_FREQ", mCurrentPageObject).AddComponent<DebugDialogParam>();
-		debugDialogParam.Init(Localization.Get("Debug_GET_SUPPORT_FREQ"), GameMain.GET_SUPPORT_FREQ, 1f, num3, num4);
-		debugDialogParam.transform.localPosition = new Vector3(0f, num, 0f);
-		num -= num2;
+		debugDialogParam.Init(Localization.Get("Debug_GET_SUPPORT_FREQ"), GameMain.GET_SUPPORT_FREQ, 1f, minFreq, maxFreq);
+		debugDialogParam.transform.localPosition = new Vector3(0f, y, 0f);
+		y -= rowHeight;
 		debugDialogParam = Util.CreateGameObject("GET_SUPPORTPURCHASE_FREQ", mCurrentPageObject).AddComponent<DebugDialogParam>();
-		debugDialogParam.Init(Localization.Get("Debug_GET_SUPPORTPURCHASE_FREQ"), GameMain.GET_SUPPORTPURCHASE_FREQ, 1f, num3, num4);
-		debugDialogParam.transform.localPosition = new Vector3(0f, num, 0f);
-		num -= num2;
+		debugDialogParam.Init(Localization.Get("Debug_GET_SUPPORTPURCHASE_FREQ"), GameMain.GET_SUPPORTPURCHASE_FREQ, 1f, minFreq, maxFreq);
+		debugDialogParam.transform.localPosition = new Vector3(0f, y, 0f);
+		y -= rowHeight;
 		debugDialogParam = Util.CreateGameObject("GET_GIFT_FREQ", mCurrentPageObject).AddComponent<DebugDialogParam>();
-		debugDialogParam.Init(Localization.Get("Debug_GET_GIFT_FREQ"), GameMain.GET_GIFT_FREQ, 1f, num3, num4);
-		debugDialogParam.transform.localPosition = new Vector3(0f, num, 0f);
-		num -= num2;
+		debugDialogParam.Init(Localization.Get("Debug_GET_GIFT_FREQ"), GameMain.GET_GIFT_FREQ, 1f, minFreq, maxFreq);
+		debugDialogParam.transform.localPosition = new Vector3(0f, y, 0f);
+		y -= rowHeight;
 		debugDialogParam = Util.CreateGameObject("GET_APPLY_FREQ", mCurrentPageObject).AddComponent<DebugDialogParam>();
-		debugDialogParam.Init(Localization.Get("Debug_GET_APPLY_FREQ"), GameMain.GET_APPLY_FREQ, 1f, num3, num4);
-		debugDialogParam.transform.localPosition = new Vector3(0f, num, 0f);
-		num -= num2;
+		debugDialogParam.Init(Localization.Get("Debug_GET_APPLY_FREQ"), GameMain.GET_APPLY_FREQ, 1f, minFreq, maxFreq);
+		debugDialogParam.transform.localPosition = new Vector3(0f, y, 0f);
+		y -= rowHeight;
 		debugDialogParam = Util.CreateGameObject("GET_FRIEND_FREQ", mCurrentPageObject).AddComponent<DebugDialogParam>();
-		debugDialogParam.Init(Localization.Get("Debug_GET_FRIEND_FREQ"), GameMain.GET_FRIEND_FREQ, 1f, num3, num4);
-		debugDialogParam.transform.localPosition = new Vector3(0f, num, 0f);
-		num -= num2;
+		debugDialogParam.Init(Localization.Get("Debug_GET_FRIEND_FREQ"), GameMain.GET_FRIEND_FREQ, 1f, minFreq, maxFreq);
+		debugDialogParam.transform.localPosition = new Vector3(0f, y, 0f);
+		y -= rowHeight;
 		debugDialogParam = Util.CreateGameObject("GET_SOCIAL_FREQ", mCurrentPageObject).AddComponent<DebugDialogParam>();
-		debugDialogParam.Init(Localization.Get("Debug_GET_SOCIAL_FREQ"), GameMain.GET_SOCIAL_FREQ, 1f, num3, num4);
-		debugDialogParam.transform.localPosition = new Vector3(0f, num, 0f);
-		num -= num2;
+		debugDialogParam.Init(Localization.Get("Debug_GET_SOCIAL_FREQ"), GameMain.GET_SOCIAL_FREQ, 1f, minFreq, maxFreq);
+		debugDialogParam.transform.localPosition = new Vector3(0f, y, 0f);
+		y -= rowHeight;
 		debugDialogParam = Util.CreateGameObject("GET_FRIEND_ICON_FREQ", mCurrentPageObject).AddComponent<DebugDialogParam>();
-		debugDialogParam.Init(Localization.Get("Debug_GET_FRIEND_ICON_FREQ"), GameMain.GET_FRIEND_ICON_FREQ, 1f, num3, num4);
-		debugDialogParam.transform.localPosition = new Vector3(0f, num, 0f);
-		num -= num2;
+		debugDialogParam.Init(Localization.Get("Debug_GET_FRIEND_ICON_FREQ"), GameMain.GET_FRIEND_ICON_FREQ, 1f, minFreq, maxFreq);
+		debugDialogParam.transform.localPosition = new Vector3(0f, y, 0f);
+		y -= rowHeight;
 		debugDialogParam = Util.CreateGameObject("GET_ONE_ICON_FREQ", mCurrentPageObject).AddComponent<DebugDialogParam>();
-		debugDialogParam.Init(Localization.Get("Debug_GET_ONE_ICON_FREQ"), GameMain.GET_ONE_ICON_FREQ, 1f, num3, num4);
-		debugDialogParam.transform.localPosition = new Vector3(0f, num, 0f);
-		num -= num2;
+		debugDialogParam.Init(Localization.Get("Debug_GET_ONE_ICON_FREQ"), GameMain.GET_ONE_ICON_FREQ, 1f, minFreq, maxFreq);
+		debugDialogParam.transform.localPosition = new Vector3(0f, y, 0f);
+		y -= rowHeight;
 		debugDialogParam = Util.CreateGameObject("GET_RANDOMUSER_FREQ", mCurrentPageObject).AddComponent<DebugDialogParam>();
-		debugDialogParam.Init(Localization.Get("Debug_GET_RANDOMUSER_FREQ"), GameMain.GET_RANDOMUSER_FREQ, 1f, num3, num4);
-		debugDialogParam.transform.localPosition = new Vector3(0f, num, 0f);
-		num -= num2;
+		debugDialogParam.Init(Localization.Get("Debug_GET_RANDOMUSER_FREQ"), GameMain.GET_RANDOMUSER_FREQ, 1f, minFreq, maxFreq);
+		debugDialogParam.transform.localPosition = new Vector3(0f, y, 0f);
+		y -= rowHeight;
 		debugDialogParam = Util.CreateGameObject("ClearCache", mCurrentPageObject).AddComponent<DebugDialogParam>();
 		debugDialogParam.Init(Localization.Get("Debug_ClearCache"), 0f);
-		debugDialogParam.transform.localPosition = new Vector3(0f, num, 0f);
-		num -= num2;
+		debugDialogParam.transform.localPosition = new Vector3(0f, y, 0f);
+		y -= rowHeight;
 		debugDialogParam = Util.CreateGameObject("ClearSNS", mCurrentPageObject).AddComponent<DebugDialogParam>();
 		debugDialogParam.Init(Localization.Get("Debug_ClearSNS"), 0f);
-		debugDialogParam.transform.localPosition = new Vector3(0f, num, 0f);
-		num -= num2;
+		debugDialogParam.transform.localPosition = new Vector3(0f, y, 0f);
+		y -= rowHeight;
 		debugDialogParam = Util.CreateGameObject("ClearApply", mCurrentPageObject).AddComponent<DebugDialogParam>();
 		debugDialogParam.Init(Localization.Get("Debug_ClearApply"), 0f);
-		debugDialogParam.transform.localPosition = new Vector3(0f, num, 0f);
-		num -= num2;
+		debugDialogParam.transform.localPosition = new Vector3(0f, y, 0f);
+		y -= rowHeight;
 	}
 
 	private void OnLeave_Server(DebugDialog self)
@@ -2144,36 +2144,36 @@ public class DebugDialog : DialogBase
 	private void OnEnter_ServerIAP(DebugDialog self)
 	{
 		GameObject mCurrentPageObject = self.mCurrentPageObject;
-		float num = 230f;
-		float num2 = 60f;
+		float y = 230f;
+		float rowHeight = 60f;
 		DebugDialogParam debugDialogParam = Util.CreateGameObject("LOG", mCurrentPageObject).AddComponent<DebugDialogParam>();
 		debugDialogParam.Init("LOG", 0f);
-		debugDialogParam.transform.localPosition = new Vector3(0f, num, 0f);
-		num -= num2;
+		debugDialogParam.transform.localPosition = new Vector3(0f, y, 0f);
+		y -= rowHeight;
 		debugDialogParam = Util.CreateGameObject("COMMANDS", mCurrentPageObject).AddComponent<DebugDialogParam>();
 		debugDialogParam.Init(_ServerIAP_COMMANDS[0], 0f, 1f, 0f, _ServerIAP_COMMANDS.Length - 1);
-		debugDialogParam.transform.localPosition = new Vector3(0f, num, 0f);
-		num -= num2;
+		debugDialogParam.transform.localPosition = new Vector3(0f, y, 0f);
+		y -= rowHeight;
 		debugDialogParam = Util.CreateGameObject("RUN", mCurrentPageObject).AddComponent<DebugDialogParam>();
 		debugDialogParam.Init("RUN", 0f);
-		debugDialogParam.transform.localPosition = new Vector3(0f, num, 0f);
-		num -= num2;
-		num -= num2;
+		debugDialogParam.transform.localPosition = new Vector3(0f, y, 0f);
+		y -= rowHeight;
+		y -= rowHeight;
 		debugDialogParam = Util.CreateGameObject("MC", mCurrentPageObject).AddComponent<DebugDialogParam>();
 		debugDialogParam.Init("MC", 0f);
-		debugDialogParam.transform.localPosition = new Vector3(0f, num, 0f);
-		num -= num2;
-		num -= num2;
-		num -= num2;
+		debugDialogParam.transform.localPosition = new Vector3(0f, y, 0f);
+		y -= rowHeight;
+		y -= rowHeight;
+		y -= rowHeight;
 		debugDialogParam = Util.CreateGameObject("IMAGENUM", mCurrentPageObject).AddComponent<DebugDialogParam>();
 		debugDialogParam.Init(string.Empty, 0f, 1f, 0f, 999f);
-		debugDialogParam.transform.localPosition = new Vector3(0f, num, 0f);
-		num -= num2;
+		debugDialogParam.transform.localPosition = new Vector3(0f, y, 0f);
+		y -= rowHeight;
 		debugDialogParam = Util.CreateGameObject("WALLPAPER", mCurrentPageObject).AddComponent<DebugDialogParam>();
 		debugDialogParam.Init("WALLPAPER", 0f);
-		debugDialogParam.transform.localPosition = new Vector3(0f, num, 0f);
-		num -= num2;
-		num -= num2;
+		debugDialogParam.transform.localPosition = new Vector3(0f, y, 0f);
+		y -= rowHeight;
+		y -= rowHeight;
 		ServerIAP_Busy = false;
 		ServerIAP.CurrencySpendEvent += ServerIAP_OnResult;
 		ServerIAP.CurrencyCheckEvent += ServerIAP_OnResult;
@@ -2333,11 +2333,11 @@ public class DebugDialog : DialogBase
 			debugDialogParam.SetValue((!ServerIAP_LogEnabled) ? 0 : 1);
 		}
 		debugDialogParam = GameObject.Find("COMMANDS").GetComponent<DebugDialogParam>();
-		int num = (int)debugDialogParam.mParamValue;
+		int command = (int)debugDialogParam.mParamValue;
 		// Out-of-range values leave the previous command name shown.
-		if (num >= 0 && num < _ServerIAP_COMMANDS.Length)
+		if (command >= 0 && command < _ServerIAP_COMMANDS.Length)
 		{
-			debugDialogParam.SetDesc(_ServerIAP_COMMANDS[num]);
+			debugDialogParam.SetDesc(_ServerIAP_COMMANDS[command]);
 		}
 		debugDialogParam = GameObject.Find("RUN").GetComponent<DebugDialogParam>();
 		// While a request is in flight, RUN is ignored.
@@ -2348,7 +2348,7 @@ public class DebugDialog : DialogBase
 		{
 			bool flag = false;
 			bool flag2 = true;
-			switch (num)
+			switch (command)
 			{
 			// Command 1 sends nothing. Clearing flag2 skips the busy flag and the error dialog.
 			case 1:
@@ -2384,7 +2384,7 @@ public class DebugDialog : DialogBase
 				// Busy is set only when the call was accepted. It is cleared by the matching
 				// result event.
 				ServerIAP_Busy = flag;
-				JALTAROLog.I(string.Format("{0} API result={1}", _ServerIAP_COMMANDS[num], flag));
+				JALTAROLog.I(string.Format("{0} API result={1}", _ServerIAP_COMMANDS[command], flag));
 				if (!flag)
 				{
 					ServerIAP_ShowErrorDialog(1);
@@ -2392,12 +2392,12 @@ public class DebugDialog : DialogBase
 			}
 		}
 		debugDialogParam = GameObject.Find("IMAGENUM").GetComponent<DebugDialogParam>();
-		int num2 = (int)debugDialogParam.mParamValue;
+		int imageNumber = (int)debugDialogParam.mParamValue;
 		// The wallpaper ID is shown as three digits. For example, 7 is shown as "007" and sent as
 		// that string.
-		if (num2 >= 0 && num2 < 1000)
+		if (imageNumber >= 0 && imageNumber < 1000)
 		{
-			debugDialogParam.SetDesc(string.Format("{0:000}", num2));
+			debugDialogParam.SetDesc(string.Format("{0:000}", imageNumber));
 		}
 		debugDialogParam = GameObject.Find("WALLPAPER").GetComponent<DebugDialogParam>();
 		if (ServerIAP_IsComminucate)
@@ -2406,7 +2406,7 @@ public class DebugDialog : DialogBase
 		else if (debugDialogParam.CheckPushed())
 		{
 			bool flag3 = false;
-			string text = string.Format("{0:000}", num2);
+			string text = string.Format("{0:000}", imageNumber);
 			flag3 = Server.GetWallPaper(text);
 			ServerIAP_Busy = flag3;
 			JALTAROLog.I(string.Format("{0} WALLPAPER result={1}", text, flag3));
@@ -2439,44 +2439,44 @@ public class DebugDialog : DialogBase
 	private void OnEnter_Shop(DebugDialog shop)
 	{
 		GameObject mCurrentPageObject = shop.mCurrentPageObject;
-		float num = 230f;
-		float num2 = 70f;
+		float y = 230f;
+		float rowHeight = 70f;
 		// Counts the shop items. The selector runs from 0 to that count, where 0 matches no item
 		// and 1 selects the first.
-		int num3 = 0;
+		int shopItemCount = 0;
 		for (int i = 0; i < mGame.mShopItemData.Count; i++)
 		{
-			num3++;
+			shopItemCount++;
 		}
 		DebugDialogParam debugDialogParam = Util.CreateGameObject("ShopAdd_ItemNumber", mCurrentPageObject).AddComponent<DebugDialogParam>();
-		debugDialogParam.Init(Localization.Get("Debug_ShopID"), 0f, 1f, 0f, num3);
-		debugDialogParam.transform.localPosition = new Vector3(0f, num, 0f);
-		num -= num2;
+		debugDialogParam.Init(Localization.Get("Debug_ShopID"), 0f, 1f, 0f, shopItemCount);
+		debugDialogParam.transform.localPosition = new Vector3(0f, y, 0f);
+		y -= rowHeight;
 		debugDialogParam = Util.CreateGameObject("ShopTime", mCurrentPageObject).AddComponent<DebugDialogParam>();
 		debugDialogParam.Init(Localization.Get("Debug_ShopTimer"), 0f, 10f, 0f, 120f);
-		debugDialogParam.transform.localPosition = new Vector3(0f, num, 0f);
-		num -= num2;
+		debugDialogParam.transform.localPosition = new Vector3(0f, y, 0f);
+		y -= rowHeight;
 		debugDialogParam = Util.CreateGameObject("ShopLimit", mCurrentPageObject).AddComponent<DebugDialogParam>();
 		debugDialogParam.Init(Localization.Get("Debug_ShopLimit"), 0f, 1f, 0f, 120f);
-		debugDialogParam.transform.localPosition = new Vector3(0f, num, 0f);
-		num -= num2;
+		debugDialogParam.transform.localPosition = new Vector3(0f, y, 0f);
+		y -= rowHeight;
 		debugDialogParam = Util.CreateGameObject("ShopAdd_ItemData", mCurrentPageObject).AddComponent<DebugDialogParam>();
 		debugDialogParam.Init(Localization.Get("Debug_ShopAdd"), 0f);
-		debugDialogParam.transform.localPosition = new Vector3(0f, num, 0f);
-		num -= num2;
+		debugDialogParam.transform.localPosition = new Vector3(0f, y, 0f);
+		y -= rowHeight;
 		debugDialogParam = Util.CreateGameObject("ShopSub_ItemData", mCurrentPageObject).AddComponent<DebugDialogParam>();
 		debugDialogParam.Init(Localization.Get("Debug_ShopAllSub"), 0f);
-		debugDialogParam.transform.localPosition = new Vector3(0f, num, 0f);
-		num -= num2;
-		num -= num2;
+		debugDialogParam.transform.localPosition = new Vector3(0f, y, 0f);
+		y -= rowHeight;
+		y -= rowHeight;
 		debugDialogParam = Util.CreateGameObject("StageSkipAdd_IDNumber", mCurrentPageObject).AddComponent<DebugDialogParam>();
 		debugDialogParam.Init(Localization.Get("Debug_StageSkipID"), 0f, 1f, 0f, 10f);
-		debugDialogParam.transform.localPosition = new Vector3(0f, num, 0f);
-		num -= num2;
+		debugDialogParam.transform.localPosition = new Vector3(0f, y, 0f);
+		y -= rowHeight;
 		debugDialogParam = Util.CreateGameObject("StageSkipAdd", mCurrentPageObject).AddComponent<DebugDialogParam>();
 		debugDialogParam.Init(Localization.Get("Debug_StageSkipAdd"), 0f);
-		debugDialogParam.transform.localPosition = new Vector3(0f, num, 0f);
-		num -= num2;
+		debugDialogParam.transform.localPosition = new Vector3(0f, y, 0f);
+		y -= rowHeight;
 	}
 
 	private void OnLeave_ShopItem(DebugDialog shop)
@@ -2494,21 +2494,21 @@ public class DebugDialog : DialogBase
 			GameObject mCurrentPageObject = shop.mCurrentPageObject;
 			component = GameObject.Find("ShopAdd_ItemNumber").GetComponent<DebugDialogParam>();
 			ShopLimitedTime shopLimitedTime = new ShopLimitedTime();
-			int num = 0;
+			int itemNumber = 0;
 			for (int i = 0; i < mGame.mShopItemData.Count; i++)
 			{
-				num++;
+				itemNumber++;
 				// The slider value is one-based against the list index. For example, a value of 3
 				// takes item index 2.
-				if (num == (int)component.mParamValue)
+				if (itemNumber == (int)component.mParamValue)
 				{
 					shopLimitedTime.ShopItemID = mGame.mShopItemData[i].Index;
 				}
 			}
 			DebugDialogParam component2 = GameObject.Find("ShopTime").GetComponent<DebugDialogParam>();
-			int num2 = (int)component2.mParamValue;
+			int offerMinutes = (int)component2.mParamValue;
 			DateTime now = DateTime.Now;
-			DateTime dateTime = now.AddMinutes(num2);
+			DateTime dateTime = now.AddMinutes(offerMinutes);
 			shopLimitedTime.EndTime = (long)DateTimeUtil.DateTimeToUnixTimeStamp(dateTime);
 			DebugDialogParam component3 = GameObject.Find("ShopLimit").GetComponent<DebugDialogParam>();
 			shopLimitedTime.ShopItemLimit = (int)component3.mParamValue;
@@ -2518,16 +2518,16 @@ public class DebugDialog : DialogBase
 			mRecord = false;
 		}
 		component = GameObject.Find("ShopTime").GetComponent<DebugDialogParam>();
-		int num3 = (int)component.mParamValue;
-		if (num3 > 0)
+		int minutes = (int)component.mParamValue;
+		if (minutes > 0)
 		{
 			DateTime now2 = DateTime.Now;
-			DateTime dateTime2 = now2.AddMinutes(num3);
+			DateTime dateTime2 = now2.AddMinutes(minutes);
 			string[] array = component.mDesc.text.Split('=');
 			component.SetDesc(array[0] + "=\n" + string.Format("{0}/{1} {2}:{3}", dateTime2.Month, dateTime2.Day, dateTime2.Hour, dateTime2.Minute));
 			// A positive shop time also sets the game info polling interval to that number of
 			// minutes.
-			GameMain.GET_GAME_INFO_FREQ = num3;
+			GameMain.GET_GAME_INFO_FREQ = minutes;
 		}
 		component = GameObject.Find("ShopLimit").GetComponent<DebugDialogParam>();
 		component = GameObject.Find("ShopAdd_ItemData").GetComponent<DebugDialogParam>();
@@ -2541,11 +2541,11 @@ public class DebugDialog : DialogBase
 			mGame.SegmentProfile.ShopSetItemList.Clear();
 			// Iterates backwards so that RemoveAt does not shift entries that have not been
 			// checked yet. Only entries with an end time are removed.
-			for (int num4 = mGame.SegmentProfile.ShopItemList.Count - 1; num4 >= 0; num4--)
+			for (int i = mGame.SegmentProfile.ShopItemList.Count - 1; i >= 0; i--)
 			{
-				if (mGame.SegmentProfile.ShopItemList[num4].EndTime > 0)
+				if (mGame.SegmentProfile.ShopItemList[i].EndTime > 0)
 				{
-					mGame.SegmentProfile.ShopItemList.RemoveAt(num4);
+					mGame.SegmentProfile.ShopItemList.RemoveAt(i);
 				}
 			}
 		}
@@ -2566,17 +2566,17 @@ public class DebugDialog : DialogBase
 
 	private void OnEnter_Story(DebugDialog self)
 	{
-		float num = 230f;
-		float num2 = 64f;
+		float y = 230f;
+		float rowHeight = 64f;
 		UIFont font = GameMain.LoadFont();
 		UILabel val = Util.CreateLabel("DemoTitle", mCurrentPageObject, font);
-		Util.SetLabelInfo(val, "Story Demo Menu", mBaseDepth + 2, new Vector3(0f, num, 0f), 24, 0, 1, UIWidget.Pivot.Center);
+		Util.SetLabelInfo(val, "Story Demo Menu", mBaseDepth + 2, new Vector3(0f, y, 0f), 24, 0, 1, UIWidget.Pivot.Center);
 		SetDialogLabelEffect2(val);
-		num -= num2;
+		y -= rowHeight;
 		DebugDialogParam debugDialogParam = Util.CreateGameObject("StoryDemoID", mCurrentPageObject).AddComponent<DebugDialogParam>();
 		debugDialogParam.Init(Localization.Get("Debug_StoryDemoID"), mSelectedStoryID, 1f, 0f, mGame.mStoryDemoData.Count - 1);
-		debugDialogParam.transform.localPosition = new Vector3(0f, num, 0f);
-		num -= num2;
+		debugDialogParam.transform.localPosition = new Vector3(0f, y, 0f);
+		y -= rowHeight;
 		// The clamp happens after the ID slider is built, so the slider can start out of range
 		// while the labels use the clamped ID.
 		if (mSelectedStoryID >= mGame.mStoryDemoData.Count)
@@ -2585,26 +2585,26 @@ public class DebugDialog : DialogBase
 		}
 		StoryDemoData storyDemoData = mGame.mStoryDemoData[mSelectedStoryID];
 		mDemoName = Util.CreateLabel("DemoName", mCurrentPageObject, font);
-		Util.SetLabelInfo(mDemoName, Localization.Get(storyDemoData.title), mBaseDepth + 2, new Vector3(0f, num, 0f), 16, 0, 1, UIWidget.Pivot.Center);
+		Util.SetLabelInfo(mDemoName, Localization.Get(storyDemoData.title), mBaseDepth + 2, new Vector3(0f, y, 0f), 16, 0, 1, UIWidget.Pivot.Center);
 		SetDialogLabelEffect2(mDemoName);
-		num -= num2;
+		y -= rowHeight;
 		bool flag = mGame.mPlayer.IsStoryCompleted(mSelectedStoryID);
 		mDemoUnlocked = Util.CreateLabel("DemoName", mCurrentPageObject, font);
-		Util.SetLabelInfo(mDemoUnlocked, (!flag) ? "Lock" : "Unlocked", mBaseDepth + 2, new Vector3(0f, num, 0f), 16, 0, 1, UIWidget.Pivot.Center);
+		Util.SetLabelInfo(mDemoUnlocked, (!flag) ? "Lock" : "Unlocked", mBaseDepth + 2, new Vector3(0f, y, 0f), 16, 0, 1, UIWidget.Pivot.Center);
 		SetDialogLabelEffect2(mDemoUnlocked);
-		num -= num2;
+		y -= rowHeight;
 		debugDialogParam = Util.CreateGameObject("StoryDemoUnlock", mCurrentPageObject).AddComponent<DebugDialogParam>();
 		debugDialogParam.Init(Localization.Get("Debug_StoryDemoUnlock"), flag);
-		debugDialogParam.transform.localPosition = new Vector3(0f, num, 0f);
-		num -= num2;
+		debugDialogParam.transform.localPosition = new Vector3(0f, y, 0f);
+		y -= rowHeight;
 		debugDialogParam = Util.CreateGameObject("StoryDemoAllUnlock", mCurrentPageObject).AddComponent<DebugDialogParam>();
 		debugDialogParam.Init(Localization.Get("Debug_StoryDemoAllUnlock"), false);
-		debugDialogParam.transform.localPosition = new Vector3(0f, num, 0f);
-		num -= num2;
+		debugDialogParam.transform.localPosition = new Vector3(0f, y, 0f);
+		y -= rowHeight;
 		debugDialogParam = Util.CreateGameObject("StoryDemoAllLock", mCurrentPageObject).AddComponent<DebugDialogParam>();
 		debugDialogParam.Init(Localization.Get("Debug_StoryDemoAllLock"), false);
-		debugDialogParam.transform.localPosition = new Vector3(0f, num, 0f);
-		num -= num2;
+		debugDialogParam.transform.localPosition = new Vector3(0f, y, 0f);
+		y -= rowHeight;
 	}
 
 	private void OnLeave_Story(DebugDialog self)
@@ -2617,12 +2617,12 @@ public class DebugDialog : DialogBase
 		DebugDialogParam component3;
 		if (component != null && component.IsChanged)
 		{
-			int num = (int)component.mParamValue;
+			int storyID = (int)component.mParamValue;
 			// The bounds check compares the old ID, not the new one. The slider range keeps the
 			// new value within the data.
-			if (mSelectedStoryID != num && mGame.mStoryDemoData.Count > mSelectedStoryID)
+			if (mSelectedStoryID != storyID && mGame.mStoryDemoData.Count > mSelectedStoryID)
 			{
-				mSelectedStoryID = num;
+				mSelectedStoryID = storyID;
 			}
 			StoryDemoData storyDemoData = mGame.mStoryDemoData[mSelectedStoryID];
 			Util.SetLabelText(mDemoName, Localization.Get(storyDemoData.title));
@@ -2653,12 +2653,12 @@ public class DebugDialog : DialogBase
 		component = GameObject.Find("StoryDemoAllUnlock").GetComponent<DebugDialogParam>();
 		if (component != null && component.IsChanged)
 		{
-			for (int num2 = 0; num2 < mGame.mStoryDemoData.Count; num2++)
+			for (int i = 0; i < mGame.mStoryDemoData.Count; i++)
 			{
-				bool val3 = mGame.mPlayer.IsStoryCompleted(num2);
+				bool val3 = mGame.mPlayer.IsStoryCompleted(i);
 				if (!val3)
 				{
-					mGame.mPlayer.StoryComplete(num2);
+					mGame.mPlayer.StoryComplete(i);
 				}
 			}
 			StoryDemoData storyDemoData2 = mGame.mStoryDemoData[mSelectedStoryID];
@@ -2673,12 +2673,12 @@ public class DebugDialog : DialogBase
 		{
 			return;
 		}
-		for (int num3 = 0; num3 < mGame.mStoryDemoData.Count; num3++)
+		for (int i = 0; i < mGame.mStoryDemoData.Count; i++)
 		{
-			bool val5 = mGame.mPlayer.IsStoryCompleted(num3);
+			bool val5 = mGame.mPlayer.IsStoryCompleted(i);
 			if (val5)
 			{
-				mGame.mPlayer.StoryLock(num3);
+				mGame.mPlayer.StoryLock(i);
 			}
 		}
 		StoryDemoData storyDemoData3 = mGame.mStoryDemoData[mSelectedStoryID];
@@ -2771,8 +2771,8 @@ public class DebugDialog : DialogBase
 	/// </summary>
 	public void OnStateInit()
 	{
-		int num = Enum.GetValues(typeof(PAGE)).Length;
-		for (int i = 0; i < num; i++)
+		int pageCount = Enum.GetValues(typeof(PAGE)).Length;
+		for (int i = 0; i < pageCount; i++)
 		{
 			// GameObject.Find returns only active objects, so every page button must exist and be
 			// active here.
@@ -2828,28 +2828,28 @@ public class DebugDialog : DialogBase
 		InitDialogFrame(DIALOG_SIZE.XLARGE, DIALOG_STYLE.TITLED, empty);
 		// The page count comes from the PAGE enum, so button "PageButton_i" opens page i. Adding,
 		// removing or reordering enum members renumbers the buttons and the page each one opens.
-		int num = Enum.GetValues(typeof(PAGE)).Length;
-		float num2 = 0f;
-		float num3 = 0f;
-		for (int i = 0; i < num; i++)
+		int pageCount = Enum.GetValues(typeof(PAGE)).Length;
+		float rowOffsetY = 0f;
+		float rowOffsetX = 0f;
+		for (int i = 0; i < pageCount; i++)
 		{
 			// The first ten buttons form the top row. From index 10 on, x is pulled back by 550
 			// (ten steps of 55) and y drops by 55. For example, i = 10 gives x = -242 + 550 - 550
 			// = -242 and y = 307, which is the start of a second row.
 			if (i < 10)
 			{
-				num2 = 0f;
-				num3 = 0f;
+				rowOffsetY = 0f;
+				rowOffsetX = 0f;
 			}
 			else
 			{
-				num2 = -55f;
-				num3 = -550f;
+				rowOffsetY = -55f;
+				rowOffsetX = -550f;
 			}
 			UIButton val = Util.CreateImageButton("PageButton_" + i, base.gameObject, image);
 			// The sprite name uses i % 10, so the second row shows the digit images from 0 again.
 			empty = "num" + i % 10;
-			Util.SetImageButtonInfo(val, empty, empty, empty, mBaseDepth + 3, new Vector3(-242f + (float)i * 55f + num3, 362f + num2, 0f), Vector3.one);
+			Util.SetImageButtonInfo(val, empty, empty, empty, mBaseDepth + 3, new Vector3(-242f + (float)i * 55f + rowOffsetX, 362f + rowOffsetY, 0f), Vector3.one);
 			Util.AddImageButtonMessage(val, this, "OnPagePushed", UIButtonMessage.Trigger.OnClick);
 			UISprite component = val.gameObject.GetComponent<UISprite>();
 			component.color = UnityEngine.Color.black;
@@ -2864,7 +2864,7 @@ public class DebugDialog : DialogBase
 	/// Switches pages. The leave handler runs before the old page object is destroyed, so it can
 	/// still close dialogs and unsubscribe events that belong to the old page.
 	/// </summary>
-	private void SetPage(int num)
+	private void SetPage(int page)
 	{
 		if (mCurrentPageObject != null)
 		{
@@ -2874,8 +2874,8 @@ public class DebugDialog : DialogBase
 		// Returning to INIT makes the next Update recolor the page buttons so the new current page
 		// shows grey.
 		mState.Change(STATE.INIT);
-		mCurrentPageObject = Util.CreateGameObject("Page" + num, base.gameObject);
-		mCurrentPage = num;
+		mCurrentPageObject = Util.CreateGameObject("Page" + page, base.gameObject);
+		mCurrentPage = page;
 		PAGE val = (PAGE)mCurrentPage;
 		CallPageEnter(val);
 	}
