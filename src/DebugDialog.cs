@@ -171,7 +171,6 @@ public class DebugDialog : DialogBase
 	/// </summary>
 	private void OnEnter_Achievements(DebugDialog self)
 	{
-		GameObject mCurrentPageObject = self.mCurrentPageObject;
 		float y = 230f;
 		float rowHeight = 70f;
 		DebugDialogParam debugDialogParam = Util.CreateGameObject("ClearAchievements", mCurrentPageObject).AddComponent<DebugDialogParam>();
@@ -195,7 +194,6 @@ public class DebugDialog : DialogBase
 
 	private void OnUpdate_Achievements(DebugDialog self)
 	{
-		GameObject mCurrentPageObject = self.mCurrentPageObject;
 		DebugDialogParam debugDialogParam = GameObject.Find("ClearAchievements").GetComponent<DebugDialogParam>();
 		if (debugDialogParam.CheckPushed())
 		{
@@ -273,7 +271,6 @@ public class DebugDialog : DialogBase
 	/// </summary>
 	private void OnEnter_Cheat(DebugDialog self)
 	{
-		GameObject mCurrentPageObject = self.mCurrentPageObject;
 		float y = 230f;
 		float rowHeight = 70f;
 		int val;
@@ -368,7 +365,6 @@ public class DebugDialog : DialogBase
 
 	private void OnUpdate_Cheat(DebugDialog self)
 	{
-		GameObject mCurrentPageObject = self.mCurrentPageObject;
 		DebugDialogParam component = GameObject.Find("ClearSub").GetComponent<DebugDialogParam>();
 		if (component != null && component.IsChanged)
 		{
@@ -493,7 +489,6 @@ public class DebugDialog : DialogBase
 
 	private void OnEnter_Diagnostic(DebugDialog self)
 	{
-		GameObject mCurrentPageObject = self.mCurrentPageObject;
 		float y = 230f;
 		float rowHeight = 70f;
 		DebugDialogParam debugDialogParam = Util.CreateGameObject("Diagnostic_BitMode", mCurrentPageObject).AddComponent<DebugDialogParam>();
@@ -563,7 +558,6 @@ public class DebugDialog : DialogBase
 
 	private void OnUpdate_Diagnostic(DebugDialog self)
 	{
-		GameObject mCurrentPageObject = self.mCurrentPageObject;
 		DebugMonitor debugMonitor = null;
 		DebugDialogParam debugDialogParam = GameObject.Find("Diagnostic_BitMode").GetComponent<DebugDialogParam>();
 		if (debugDialogParam.CheckPushed())
@@ -1704,7 +1698,6 @@ public class DebugDialog : DialogBase
 
 	private void OnEnter_SNS(DebugDialog self)
 	{
-		GameObject mCurrentPageObject = self.mCurrentPageObject;
 		float y = 230f;
 		float rowHeight = 70f;
 		DebugDialogParam debugDialogParam = Util.CreateGameObject("POST", mCurrentPageObject).AddComponent<DebugDialogParam>();
@@ -1840,7 +1833,6 @@ public class DebugDialog : DialogBase
 
 	private void OnUpdate_SNS(DebugDialog self)
 	{
-		GameObject mCurrentPageObject = self.mCurrentPageObject;
 		DebugDialogParam debugDialogParam = GameObject.Find("POST").GetComponent<DebugDialogParam>();
 		if (!SNS_IsBusy && debugDialogParam.CheckPushed())
 		{
@@ -2028,7 +2020,6 @@ public class DebugDialog : DialogBase
 
 	private void OnEnter_Server(DebugDialog self)
 	{
-		GameObject mCurrentPageObject = self.mCurrentPageObject;
 		float y = 230f;
 		float rowHeight = 60f;
 		float minFreq = 0f;
@@ -2143,7 +2134,6 @@ public class DebugDialog : DialogBase
 	/// </summary>
 	private void OnEnter_ServerIAP(DebugDialog self)
 	{
-		GameObject mCurrentPageObject = self.mCurrentPageObject;
 		float y = 230f;
 		float rowHeight = 60f;
 		DebugDialogParam debugDialogParam = Util.CreateGameObject("LOG", mCurrentPageObject).AddComponent<DebugDialogParam>();
@@ -2325,7 +2315,6 @@ public class DebugDialog : DialogBase
 
 	private void OnUpdate_ServerIAP(DebugDialog self)
 	{
-		GameObject mCurrentPageObject = self.mCurrentPageObject;
 		DebugDialogParam debugDialogParam = GameObject.Find("LOG").GetComponent<DebugDialogParam>();
 		if (debugDialogParam.CheckPushed())
 		{
@@ -2436,9 +2425,8 @@ public class DebugDialog : DialogBase
 		mBaseState.Reset(BASE_STATE.MAIN);
 	}
 
-	private void OnEnter_Shop(DebugDialog shop)
+	private void OnEnter_Shop(DebugDialog self)
 	{
-		GameObject mCurrentPageObject = shop.mCurrentPageObject;
 		float y = 230f;
 		float rowHeight = 70f;
 		// Counts the shop items. The selector runs from 0 to that count, where 0 matches no item
@@ -2479,19 +2467,18 @@ public class DebugDialog : DialogBase
 		y -= rowHeight;
 	}
 
-	private void OnLeave_ShopItem(DebugDialog shop)
+	private void OnLeave_ShopItem(DebugDialog self)
 	{
 		mBaseState.Change(BASE_STATE.MAIN);
 	}
 
-	private void OnUpdate_ShopItem(DebugDialog shop)
+	private void OnUpdate_ShopItem(DebugDialog self)
 	{
 		DebugDialogParam component;
 		// The add runs one frame after the push, reading the item, time and limit sliders at that
 		// point.
 		if (mRecord)
 		{
-			GameObject mCurrentPageObject = shop.mCurrentPageObject;
 			component = GameObject.Find("ShopAdd_ItemNumber").GetComponent<DebugDialogParam>();
 			ShopLimitedTime shopLimitedTime = new ShopLimitedTime();
 			int itemNumber = 0;
@@ -2551,7 +2538,6 @@ public class DebugDialog : DialogBase
 		}
 		if (mRecordStageSkipID)
 		{
-			GameObject mCurrentPageObject2 = shop.mCurrentPageObject;
 			component = GameObject.Find("StageSkipAdd_IDNumber").GetComponent<DebugDialogParam>();
 			// The stored index is the slider value plus 24.
 			mGame.SegmentProfile.StageSkipShopItemIndex = (int)component.mParamValue + 24;
