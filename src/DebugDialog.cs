@@ -114,7 +114,7 @@ public class DebugDialog : DialogBase
 
 	private ScreenShotDialog mSNS_ScreenShotDialog;
 
-	private static int mSNS_CLIPBOARD = 0;
+	private static int mSNS_ClipboardCount = 0;
 
 	private ConfirmDialog mServerIAP_ConfirmDialog;
 
@@ -137,7 +137,7 @@ public class DebugDialog : DialogBase
 
 	private static GUIStyle ServerIAP_Style;
 
-	private Debug_ServerIAP_PurchaseDialog ServerIAP_dialog1;
+	private Debug_ServerIAP_PurchaseDialog mServerIAP_PurchaseDialog;
 
 	private bool mRecord;
 
@@ -1718,7 +1718,7 @@ public class DebugDialog : DialogBase
 		y -= rowHeight;
 		y -= rowHeight;
 		debugDialogParam = Util.CreateGameObject("SET_CLIPBOARD", mCurrentPageObject).AddComponent<DebugDialogParam>();
-		debugDialogParam.Init("SET CLIPBOARD", mSNS_CLIPBOARD);
+		debugDialogParam.Init("SET CLIPBOARD", mSNS_ClipboardCount);
 		debugDialogParam.transform.localPosition = new Vector3(0f, y, 0f);
 		y -= rowHeight;
 		debugDialogParam = Util.CreateGameObject("GET_CLIPBOARD", mCurrentPageObject).AddComponent<DebugDialogParam>();
@@ -1765,7 +1765,7 @@ public class DebugDialog : DialogBase
 		mBaseState.Change(BASE_STATE.MAIN);
 	}
 
-	private void SNS_ShowErrorDialog(int errr)
+	private void SNS_ShowErrorDialog(int error)
 	{
 		if (mSNS_ConfirmDialog == null)
 		{
@@ -1864,10 +1864,10 @@ public class DebugDialog : DialogBase
 		{
 			// The counter is static, so each push writes a different numbered string even after
 			// the page is left.
-			mSNS_CLIPBOARD++;
-			string text = string.Format("copy_to_clipboard_#{0}_string_for_my_test", mSNS_CLIPBOARD);
+			mSNS_ClipboardCount++;
+			string text = string.Format("copy_to_clipboard_#{0}_string_for_my_test", mSNS_ClipboardCount);
 			JALTAROUnity.setClipboardText(text);
-			debugDialogParam.SetValue(mSNS_CLIPBOARD);
+			debugDialogParam.SetValue(mSNS_ClipboardCount);
 		}
 		debugDialogParam = GameObject.Find("GET_CLIPBOARD").GetComponent<DebugDialogParam>();
 		if (debugDialogParam.CheckPushed())
@@ -2259,7 +2259,7 @@ public class DebugDialog : DialogBase
 		}
 	}
 
-	private void ServerIAP_ShowErrorDialog(int errr)
+	private void ServerIAP_ShowErrorDialog(int error)
 	{
 		if (mServerIAP_ConfirmDialog == null)
 		{
@@ -2277,7 +2277,7 @@ public class DebugDialog : DialogBase
 		mBaseState.Change(BASE_STATE.MAIN);
 	}
 
-	private bool ServerIAP_IsComminucate
+	private bool ServerIAP_IsBusy
 	{
 		get
 		{
@@ -2330,7 +2330,7 @@ public class DebugDialog : DialogBase
 		}
 		debugDialogParam = GameObject.Find("RUN").GetComponent<DebugDialogParam>();
 		// While a request is in flight, RUN is ignored.
-		if (ServerIAP_IsComminucate)
+		if (ServerIAP_IsBusy)
 		{
 		}
 		else if (debugDialogParam.CheckPushed())
@@ -2389,7 +2389,7 @@ public class DebugDialog : DialogBase
 			debugDialogParam.SetDesc(string.Format("{0:000}", imageNumber));
 		}
 		debugDialogParam = GameObject.Find("WALLPAPER").GetComponent<DebugDialogParam>();
-		if (ServerIAP_IsComminucate)
+		if (ServerIAP_IsBusy)
 		{
 		}
 		else if (debugDialogParam.CheckPushed())
@@ -2413,9 +2413,9 @@ public class DebugDialog : DialogBase
 		debugDialogParam = GameObject.Find("MC").GetComponent<DebugDialogParam>();
 		if (debugDialogParam.CheckPushed())
 		{
-			ServerIAP_dialog1 = Util.CreateGameObject("Debug_ServerIAP_PurchaseDialog", mCurrentPageObject).AddComponent<Debug_ServerIAP_PurchaseDialog>();
-			ServerIAP_dialog1.Init();
-			ServerIAP_dialog1.SetClosedCallback(ServerIAP_OnTestDialogClosed);
+			mServerIAP_PurchaseDialog = Util.CreateGameObject("Debug_ServerIAP_PurchaseDialog", mCurrentPageObject).AddComponent<Debug_ServerIAP_PurchaseDialog>();
+			mServerIAP_PurchaseDialog.Init();
+			mServerIAP_PurchaseDialog.SetClosedCallback(ServerIAP_OnTestDialogClosed);
 			mBaseState.Reset(BASE_STATE.WAIT);
 		}
 	}
