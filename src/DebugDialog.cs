@@ -617,7 +617,7 @@ public class DebugDialog : DialogBase
 		{
 			// Converts bytes to megabytes by dividing by 1048576. For example, 2147483648 bytes
 			// shows as "2048.000MB".
-			double freeMegabytes = (double)JALTAROUnity.getFreeDiskSpace(JALTAROUnity.getDataPath()) / 1048576.0;
+			double freeMegabytes = JALTAROUnity.getFreeDiskSpace(JALTAROUnity.getDataPath()) / 1048576.0;
 			debugDialogParam.SetDesc(string.Format("{0:0.000}MB", freeMegabytes));
 		}
 		debugDialogParam = GameObject.Find("Diagnostic_Crash").GetComponent<DebugDialogParam>();
@@ -2124,7 +2124,7 @@ public class DebugDialog : DialogBase
 		component = GameObject.Find("ClearApply").GetComponent<DebugDialogParam>();
 		if (component.CheckPushed())
 		{
-			((ICollection<KeyValuePair<int, MyFriend>>)mGame.mPlayer.ApplyFriends).Clear();
+			mGame.mPlayer.ApplyFriends.Clear();
 		}
 	}
 
@@ -2835,7 +2835,7 @@ public class DebugDialog : DialogBase
 			UIButton val = Util.CreateImageButton("PageButton_" + i, base.gameObject, image);
 			// The sprite name uses i % 10, so the second row shows the digit images from 0 again.
 			empty = "num" + i % 10;
-			Util.SetImageButtonInfo(val, empty, empty, empty, mBaseDepth + 3, new Vector3(-242f + (float)i * 55f + rowOffsetX, 362f + rowOffsetY, 0f), Vector3.one);
+			Util.SetImageButtonInfo(val, empty, empty, empty, mBaseDepth + 3, new Vector3(-242f + i * 55f + rowOffsetX, 362f + rowOffsetY, 0f), Vector3.one);
 			Util.AddImageButtonMessage(val, this, "OnPagePushed", UIButtonMessage.Trigger.OnClick);
 			UISprite component = val.gameObject.GetComponent<UISprite>();
 			component.color = UnityEngine.Color.black;
