@@ -273,48 +273,48 @@ public class DebugDialog : DialogBase
 	{
 		float y = 230f;
 		float rowHeight = 70f;
-		int val;
+		int playableStage;
 		int clearLevelMax = 0;
-		int val2;
+		int playableSub;
 		if (mGame.mEventMode)
 		{
 			SMMapPageData currentEventPageData = GameMain.GetCurrentEventPageData();
-			PlayerEventData val3;
-			mGame.mPlayer.Data.GetMapData(mGame.mPlayer.Data.CurrentSeries, mGame.mPlayer.Data.CurrentEventID, out val3);
-			int availableMaxLevel = currentEventPageData.GetMap(val3.CourseID).AvailableMaxLevel;
+			PlayerEventData eventData;
+			mGame.mPlayer.Data.GetMapData(mGame.mPlayer.Data.CurrentSeries, mGame.mPlayer.Data.CurrentEventID, out eventData);
+			int availableMaxLevel = currentEventPageData.GetMap(eventData.CourseID).AvailableMaxLevel;
 			// The slider is zero-based, so its upper bound is one less than the highest available
 			// level. For example, an available max of 30 gives a range of 0 to 29.
 			clearLevelMax = availableMaxLevel - 1;
-			Def.SplitStageNo(val3.CourseData[val3.CourseID].PlayableMaxLevel, out val, out val2);
+			Def.SplitStageNo(eventData.CourseData[eventData.CourseID].PlayableMaxLevel, out playableStage, out playableSub);
 		}
 		else
 		{
 			SMMapPageData currentMapPageData = GameMain.GetCurrentMapPageData();
 			if (currentMapPageData != null)
 			{
-				int availableMaxLevel2 = currentMapPageData.GetMap(0).AvailableMaxLevel;
-				int val4;
-				int val5;
-				Def.SplitStageNo(mGame.mGameProfile.MaxLevel, out val4, out val5);
+				int availableMaxLevel = currentMapPageData.GetMap(0).AvailableMaxLevel;
+				int profileMaxStage;
+				int profileMaxSub;
+				Def.SplitStageNo(mGame.mGameProfile.MaxLevel, out profileMaxStage, out profileMaxSub);
 				// Raises the bound to the profile's MaxLevel so the slider can reach levels the
 				// profile knows about even when the map data lists fewer.
-				if (availableMaxLevel2 < val4)
+				if (availableMaxLevel < profileMaxStage)
 				{
-					availableMaxLevel2 = val4;
+					availableMaxLevel = profileMaxStage;
 				}
-				clearLevelMax = availableMaxLevel2 - 1;
-				Def.SplitStageNo(mGame.mPlayer.PlayableMaxLevel, out val, out val2);
+				clearLevelMax = availableMaxLevel - 1;
+				Def.SplitStageNo(mGame.mPlayer.PlayableMaxLevel, out playableStage, out playableSub);
 			}
 			else
 			{
 				// With no current map page data, the slider range is fixed at 0 to 89.
 				clearLevelMax = 89;
-				Def.SplitStageNo(mGame.mPlayer.PlayableMaxLevel, out val, out val2);
+				Def.SplitStageNo(mGame.mPlayer.PlayableMaxLevel, out playableStage, out playableSub);
 			}
 		}
 		// Stores the starting position. OnPageMapClosed compares against it to decide whether a
 		// clear is needed.
-		mFirstStage = val - 1;
+		mFirstStage = playableStage - 1;
 		DebugDialogParam debugDialogParam = Util.CreateGameObject("ClearLevel", mCurrentPageObject).AddComponent<DebugDialogParam>();
 		debugDialogParam.Init(Localization.Get("Debug_ClearLevel"), mFirstStage, 1f, 1f, clearLevelMax, 10f);
 		debugDialogParam.transform.localPosition = new Vector3(0f, y, 0f);
@@ -442,9 +442,9 @@ public class DebugDialog : DialogBase
 	{
 		if (item == ConfirmDialog.SELECT_ITEM.YES)
 		{
-			int uUID = mGame.mPlayer.UUID;
+			int uuid = mGame.mPlayer.UUID;
 			mGame.ResetPlayerData(true);
-			mGame.mPlayer.SetUUID(uUID);
+			mGame.mPlayer.SetUUID(uuid);
 			mGame.Save(true, true);
 			// Passing -1 goes through the same call used for removing friends, and happens after
 			// the reset data has been saved.
@@ -463,10 +463,10 @@ public class DebugDialog : DialogBase
 		{
 			// The GetComponent call happens before the null check, so a missing "GameStateManager"
 			// object throws rather than being skipped.
-			GameStateManager component = GameObject.Find("GameStateManager").GetComponent<GameStateManager>();
-			if (component != null)
+			GameStateManager gameStateManager = GameObject.Find("GameStateManager").GetComponent<GameStateManager>();
+			if (gameStateManager != null)
 			{
-				component.SetNextGameState(GameStateManager.GAME_STATE.TITLE, false);
+				gameStateManager.SetNextGameState(GameStateManager.GAME_STATE.TITLE, false);
 			}
 		}
 		mCheatConfirmDialog = null;
@@ -477,10 +477,10 @@ public class DebugDialog : DialogBase
 	{
 		if (item == ConfirmDialog.SELECT_ITEM.YES)
 		{
-			GameStateManager component = GameObject.Find("GameStateManager").GetComponent<GameStateManager>();
-			if (component != null)
+			GameStateManager gameStateManager = GameObject.Find("GameStateManager").GetComponent<GameStateManager>();
+			if (gameStateManager != null)
 			{
-				component.SetNextGameState(GameStateManager.GAME_STATE.DEBUG, false);
+				gameStateManager.SetNextGameState(GameStateManager.GAME_STATE.DEBUG, false);
 			}
 		}
 		mCheatConfirmDialog = null;
@@ -886,11 +886,11 @@ public class DebugDialog : DialogBase
 		SMMapPageData currentMapPageData = GameMain.GetCurrentMapPageData();
 		if (!Def.IsEventSeries(mGame.mPlayer.Data.CurrentSeries))
 		{
-			int val;
-			int val2;
-			PlayerMapData val3;
-			mGame.mPlayer.Data.GetMapData(mGame.mPlayer.Data.CurrentSeries, out val3);
-			Def.SplitStageNo(val3.MaxLevel, out val, out val2);
+			int maxStage;
+			int maxSub;
+			PlayerMapData mapData;
+			mGame.mPlayer.Data.GetMapData(mGame.mPlayer.Data.CurrentSeries, out mapData);
+			Def.SplitStageNo(mapData.MaxLevel, out maxStage, out maxSub);
 			debugDialogParam = Util.CreateGameObject("SeasonEvent", mCurrentPageObject).AddComponent<DebugDialogParam>();
 			// The lower bound of -1 means no season event. Values from 0 upward select a slot in
 			// the event list.
@@ -908,7 +908,7 @@ public class DebugDialog : DialogBase
 			y -= rowHeight;
 			debugDialogParam = Util.CreateGameObject("LocalMaxLevel", mCurrentPageObject).AddComponent<DebugDialogParam>();
 			string key = Def.SeriesPrefix[mGame.mPlayer.Data.CurrentSeries];
-			debugDialogParam.Init(Localization.Get("PageMaxLvl ") + key, val);
+			debugDialogParam.Init(Localization.Get("PageMaxLvl ") + key, maxStage);
 			debugDialogParam.transform.localPosition = new Vector3(0f, y, 0f);
 			y -= rowHeight;
 			debugDialogParam = Util.CreateGameObject("CollectKeys", mCurrentPageObject).AddComponent<DebugDialogParam>();
@@ -979,8 +979,8 @@ public class DebugDialog : DialogBase
 				{
 					mGame.mEventProfile.SeasonEventList.Clear();
 					DebugDialogParam timeParam = GameObject.Find("SeasonEventTime").GetComponent<DebugDialogParam>();
-					string[] array = timeParam.mDesc.text.Split('=');
-					timeParam.SetDesc(array[0]);
+					string[] parts = timeParam.mDesc.text.Split('=');
+					timeParam.SetDesc(parts[0]);
 					GameMain.GET_GAME_INFO_FREQ = Constants.GET_GAME_INFO_FREQ;
 				}
 				else
@@ -1008,17 +1008,17 @@ public class DebugDialog : DialogBase
 			// time in the future is pulled back to now, so the event is running right away.
 			if (mGame.mEventProfile.SeasonEventList.Count > 0 && endMinutes > 0)
 			{
-				DateTime now2 = DateTime.Now;
-				DateTime dateTime = now2.AddMinutes(endMinutes);
-				if (mGame.mEventProfile.SeasonEventList[0].StartTime > (long)DateTimeUtil.DateTimeToUnixTimeStamp(now2))
+				DateTime now = DateTime.Now;
+				DateTime endTime = now.AddMinutes(endMinutes);
+				if (mGame.mEventProfile.SeasonEventList[0].StartTime > (long)DateTimeUtil.DateTimeToUnixTimeStamp(now))
 				{
-					mGame.mEventProfile.SeasonEventList[0].StartTime = (long)DateTimeUtil.DateTimeToUnixTimeStamp(now2);
+					mGame.mEventProfile.SeasonEventList[0].StartTime = (long)DateTimeUtil.DateTimeToUnixTimeStamp(now);
 				}
-				mGame.mEventProfile.SeasonEventList[0].EndTime = (long)DateTimeUtil.DateTimeToUnixTimeStamp(dateTime);
-				string[] array2 = component.mDesc.text.Split('=');
+				mGame.mEventProfile.SeasonEventList[0].EndTime = (long)DateTimeUtil.DateTimeToUnixTimeStamp(endTime);
+				string[] parts = component.mDesc.text.Split('=');
 				// Keeps the label text before '=' and appends the new end time as month/day
 				// hour:minute.
-				component.SetDesc(array2[0] + "=\n" + string.Format("{0}/{1} {2}:{3}", dateTime.Month, dateTime.Day, dateTime.Hour, dateTime.Minute));
+				component.SetDesc(parts[0] + "=\n" + string.Format("{0}/{1} {2}:{3}", endTime.Month, endTime.Day, endTime.Hour, endTime.Minute));
 				// The polling interval is set to the same minute value.
 				GameMain.GET_GAME_INFO_FREQ = endMinutes;
 			}
@@ -1030,26 +1030,26 @@ public class DebugDialog : DialogBase
 				component.DoProcess();
 				if (component.mToggle)
 				{
-					PlayerEventData val;
-					mGame.mPlayer.Data.GetMapData(Def.SERIES.SM_EV, mTempEventID, out val);
-					if (val != null)
+					PlayerEventData eventData;
+					mGame.mPlayer.Data.GetMapData(Def.SERIES.SM_EV, mTempEventID, out eventData);
+					if (eventData != null)
 					{
-						bool flag = mGame.mPlayer.Data.RemoveMapData(mTempEventID, val);
+						bool removed = mGame.mPlayer.Data.RemoveMapData(mTempEventID, eventData);
 						List<AccessoryData> accessoryBySeries = mGame.GetAccessoryBySeries(Def.SERIES.SM_EV, mTempEventID);
 						if (accessoryBySeries.Count > 0)
 						{
-							foreach (AccessoryData item in accessoryBySeries)
+							foreach (AccessoryData accessory in accessoryBySeries)
 							{
 								// Only accessories that are already unlocked are reset.
-								if (mGame.mPlayer.IsAccessoryUnlock(item.Index))
+								if (mGame.mPlayer.IsAccessoryUnlock(accessory.Index))
 								{
-									mGame.mPlayer.ResetAccessory(item.Index);
+									mGame.mPlayer.ResetAccessory(accessory.Index);
 								}
 							}
 						}
 						// Clears any forced star count left over from the removed event.
 						mGame.mDebugForceStarNum = 0;
-						if (flag)
+						if (removed)
 						{
 							mSendFinishDialog = Util.CreateGameObject("ConfirmDialog", ParentGameObject).AddComponent<ConfirmDialog>();
 							string message = string.Format("EventID={0}\nData Reset!!", mTempEventID);
@@ -1068,29 +1068,29 @@ public class DebugDialog : DialogBase
 			if (component != null && component.IsChanged)
 			{
 				component.DoProcess();
-				PlayerMapData val2;
-				mGame.mPlayer.Data.GetMapData(mGame.mPlayer.Data.CurrentSeries, out val2);
+				PlayerMapData mapData;
+				mGame.mPlayer.Data.GetMapData(mGame.mPlayer.Data.CurrentSeries, out mapData);
 				// The next roadblock level is split to get its area, and the keys for that
 				// roadblock are granted at once.
-				int nextRoadBlockLevel = val2.NextRoadBlockLevel;
-				int val3;
-				int val4;
-				Def.SplitStageNo(nextRoadBlockLevel, out val3, out val4);
+				int nextRoadBlockLevel = mapData.NextRoadBlockLevel;
+				int roadBlockStage;
+				int roadBlockSub;
+				Def.SplitStageNo(nextRoadBlockLevel, out roadBlockStage, out roadBlockSub);
 				SMMapPageData smMapPageData = GameMain.GetCurrentMapPageData();
 				// With no roadblock for that area, nothing is granted and no dialog is shown.
-				SMRoadBlockSetting roadBlock = smMapPageData.GetRoadBlock(val3, 0, 0);
+				SMRoadBlockSetting roadBlock = smMapPageData.GetRoadBlock(roadBlockStage, 0, 0);
 				if (roadBlock != null)
 				{
 					int roadBlockLevel = roadBlock.RoadBlockLevel;
 					List<AccessoryData> roadBlockAccessory = mGame.GetRoadBlockAccessory(roadBlockLevel);
-					string message2 = string.Format("AccessoryID=\n");
+					string message = string.Format("AccessoryID=\n");
 					for (int i = 0; i < roadBlockAccessory.Count; i++)
 					{
 						mGame.mPlayer.AddAccessory(roadBlockAccessory[i]);
-						message2 += string.Format("{0}:{1}\n", roadBlockAccessory[i].AccessoryType, roadBlockAccessory[i].Index);
+						message += string.Format("{0}:{1}\n", roadBlockAccessory[i].AccessoryType, roadBlockAccessory[i].Index);
 					}
 					mSendFinishDialog = Util.CreateGameObject("ConfirmDialog", ParentGameObject).AddComponent<ConfirmDialog>();
-					mSendFinishDialog.Init("Collect Keys", message2, ConfirmDialog.CONFIRM_DIALOG_STYLE.OK_ONLY);
+					mSendFinishDialog.Init("Collect Keys", message, ConfirmDialog.CONFIRM_DIALOG_STYLE.OK_ONLY);
 					mSendFinishDialog.SetClosedCallback(delegate
 					{
 						mState.Change(STATE.MAIN);
@@ -1119,22 +1119,21 @@ public class DebugDialog : DialogBase
 		}
 		else
 		{
-			GameObject gameObject = GameObject.Find("StarNum");
-			GameObject gameObject2 = GameObject.Find("NextStarNum");
-			if (gameObject != null)
+			GameObject starNumObject = GameObject.Find("StarNum");
+			GameObject nextStarNumObject = GameObject.Find("NextStarNum");
+			if (starNumObject != null)
 			{
-				component = gameObject.GetComponent<DebugDialogParam>();
+				component = starNumObject.GetComponent<DebugDialogParam>();
 				if (component != null)
 				{
 					mGame.mDebugForceStarNum = (int)component.mParamValue;
 				}
-				// gameObject2 is dereferenced without a null check. Both star rows are created
+				// nextStarNumObject is dereferenced without a null check. Both star rows are created
 				// together in OnEnter_Map.
-				DebugDialogParam component2 = gameObject2.GetComponent<DebugDialogParam>();
-				if (component2 != null && component2.IsChanged)
+				DebugDialogParam nextStarParam = nextStarNumObject.GetComponent<DebugDialogParam>();
+				if (nextStarParam != null && nextStarParam.IsChanged)
 				{
-					bool mToggle = component2.mToggle;
-					if (mToggle)
+					if (nextStarParam.mToggle)
 					{
 						GameStateEventStar gameStateEventStar = mGameState as GameStateEventStar;
 						if (gameStateEventStar != null)
@@ -1150,7 +1149,7 @@ public class DebugDialog : DialogBase
 							}
 						}
 					}
-					component2.DoProcess();
+					nextStarParam.DoProcess();
 				}
 			}
 		}
@@ -1187,7 +1186,7 @@ public class DebugDialog : DialogBase
 			return;
 		}
 		component = gameObject.GetComponent<DebugDialogParam>();
-		// The slider is zero-based (mFirstStage = val - 1). Def.GetStageNo turns both ends back
+		// The slider is zero-based (mFirstStage = playableStage - 1). Def.GetStageNo turns both ends back
 		// into stage numbers, so nothing is cleared unless the value was moved away from where it
 		// started.
 		if ((int)component.mParamValue != mFirstStage)
@@ -1293,9 +1292,9 @@ public class DebugDialog : DialogBase
 		debugDialogParam.transform.localPosition = new Vector3(0f, y, 0f);
 		y -= rowHeight;
 		// mPrevUnlock takes the same value as the toggle's start value.
-		bool flag2 = mPrevUnlock = mGame.mPlayer.IsCompanionUnlock(mData.index);
+		bool unlocked = mPrevUnlock = mGame.mPlayer.IsCompanionUnlock(mData.index);
 		debugDialogParam = Util.CreateGameObject("SelectPartnerUnlock", mCurrentPageObject).AddComponent<DebugDialogParam>();
-		debugDialogParam.Init("Unlock", flag2);
+		debugDialogParam.Init("Unlock", unlocked);
 		debugDialogParam.transform.localPosition = new Vector3(0f, y, 0f);
 		y -= rowHeight;
 		int companionLevel = mGame.mPlayer.GetCompanionLevel(mData.index);
@@ -1364,17 +1363,17 @@ public class DebugDialog : DialogBase
 		component = GameObject.Find("SelectPartnerUnlock").GetComponent<DebugDialogParam>();
 		// DoProcess runs every frame, which clears the change state so one press unlocks only
 		// once.
-		bool flag = component.IsChanged && component.CheckPushed();
+		bool unlockPushed = component.IsChanged && component.CheckPushed();
 		component.DoProcess();
 		component = GameObject.Find("SelectPartnerLvl").GetComponent<DebugDialogParam>();
 		int level = (int)component.mParamValue;
 		component = GameObject.Find("SelectPartnerReset").GetComponent<DebugDialogParam>();
-		bool flag2 = component.CheckPushed();
+		bool resetPushed = component.CheckPushed();
 		component = GameObject.Find("AllPartnerUnlock").GetComponent<DebugDialogParam>();
-		bool flag3 = component.CheckPushed();
+		bool unlockAllPushed = component.CheckPushed();
 		component = GameObject.Find("AllPartnerUnlock2").GetComponent<DebugDialogParam>();
-		bool flag4 = component.CheckPushed();
-		bool flag5 = false;
+		bool unlockAllMaxPushed = component.CheckPushed();
+		bool partnerSwitched = false;
 		// A partner switch saves first, then reloads the level and unlock widgets from the new
 		// partner.
 		if (partnerIndex != mPrevIndex && partnerIndex < mGame.mCompanionData.Count)
@@ -1382,7 +1381,7 @@ public class DebugDialog : DialogBase
 			mGame.Save();
 			// Suppresses the level write in the frame of a switch. Otherwise the slider value from
 			// the previous partner would be applied to the new one.
-			flag5 = true;
+			partnerSwitched = true;
 			mPrevIndex = partnerIndex;
 			mData = mGame.mCompanionData[partnerIndex];
 			component = GameObject.Find("SelectPartner").GetComponent<DebugDialogParam>();
@@ -1392,28 +1391,28 @@ public class DebugDialog : DialogBase
 			component.SetValue(companionLevel);
 			level = companionLevel;
 			component = GameObject.Find("SelectPartnerUnlock").GetComponent<DebugDialogParam>();
-			bool flag6 = mGame.mPlayer.IsCompanionUnlock(mData.index);
-			component.SetValue((!flag6) ? 0f : 1f);
-			mPrevUnlock = flag6;
+			bool unlocked = mGame.mPlayer.IsCompanionUnlock(mData.index);
+			component.SetValue((!unlocked) ? 0f : 1f);
+			mPrevUnlock = unlocked;
 		}
-		if (mData != null && flag && !mGame.mPlayer.IsCompanionUnlock(mData.index))
+		if (mData != null && unlockPushed && !mGame.mPlayer.IsCompanionUnlock(mData.index))
 		{
 			mGame.mPlayer.UnlockCompanion(mData.index);
 		}
 		// A level change is applied only to unlocked partners and only up to MAX_CHARA_LEVEL.
-		if (!flag5 && mData != null && mPrevLevel != level && level <= Constants.MAX_CHARA_LEVEL && mGame.mPlayer.IsCompanionUnlock(mData.index))
+		if (!partnerSwitched && mData != null && mPrevLevel != level && level <= Constants.MAX_CHARA_LEVEL && mGame.mPlayer.IsCompanionUnlock(mData.index))
 		{
 			mPrevLevel = level;
 			mGame.mPlayer.SetCompanionLevel(mData.index, level);
 		}
-		if (mData != null && flag2)
+		if (mData != null && resetPushed)
 		{
 			mGame.mPlayer.ClearCompanionXP(mData.index);
-			int companionLevel2 = mGame.mPlayer.GetCompanionLevel(mData.index);
+			int companionLevel = mGame.mPlayer.GetCompanionLevel(mData.index);
 			component = GameObject.Find("SelectPartnerLvl").GetComponent<DebugDialogParam>();
-			component.SetValue(companionLevel2);
+			component.SetValue(companionLevel);
 		}
-		if (flag3)
+		if (unlockAllPushed)
 		{
 			for (int i = 0; i < mGame.mCompanionData.Count; i++)
 			{
@@ -1424,21 +1423,21 @@ public class DebugDialog : DialogBase
 				}
 			}
 		}
-		if (flag4)
+		if (unlockAllMaxPushed)
 		{
 			for (int j = 0; j < mGame.mCompanionData.Count; j++)
 			{
-				CompanionData companionData2 = mGame.mCompanionData[j];
-				if (!mGame.mPlayer.IsCompanionUnlock(companionData2.index))
+				CompanionData companionData = mGame.mCompanionData[j];
+				if (!mGame.mPlayer.IsCompanionUnlock(companionData.index))
 				{
-					mGame.mPlayer.UnlockCompanion(companionData2.index);
+					mGame.mPlayer.UnlockCompanion(companionData.index);
 					// Adds as many levels as the XP table has entries, which is enough to push
 					// every partner to the top.
-					mGame.mPlayer.AddCompanionLevel(companionData2.index, Def.CompanionXPTable.Length);
+					mGame.mPlayer.AddCompanionLevel(companionData.index, Def.CompanionXPTable.Length);
 				}
 				else
 				{
-					mGame.mPlayer.AddCompanionLevel(companionData2.index, Def.CompanionXPTable.Length);
+					mGame.mPlayer.AddCompanionLevel(companionData.index, Def.CompanionXPTable.Length);
 				}
 			}
 		}
@@ -1463,12 +1462,12 @@ public class DebugDialog : DialogBase
 		mGame.dbgMakeCount = (int)component.mParamValue;
 		// Effects are parented to PuzzleRoot when a puzzle is running, and to the game root
 		// otherwise.
-		GameObject mParent = GameObject.Find("PuzzleRoot");
-		if (mParent == null)
+		GameObject effectParent = GameObject.Find("PuzzleRoot");
+		if (effectParent == null)
 		{
-			mParent = mGame.mRoot.gameObject;
+			effectParent = mGame.mRoot.gameObject;
 		}
-		mGame.dbgParent = mParent;
+		mGame.dbgParent = effectParent;
 		component = GameObject.Find("EffectPlay").GetComponent<DebugDialogParam>();
 		if (component.CheckPushed())
 		{
@@ -2335,46 +2334,46 @@ public class DebugDialog : DialogBase
 		}
 		else if (debugDialogParam.CheckPushed())
 		{
-			bool flag = false;
-			bool flag2 = true;
+			bool accepted = false;
+			bool sendsRequest = true;
 			switch (command)
 			{
-			// Command 1 sends nothing. Clearing flag2 skips the busy flag and the error dialog.
+			// Command 1 sends nothing. Clearing sendsRequest skips the busy flag and the error dialog.
 			case 1:
-				flag2 = false;
+				sendsRequest = false;
 				break;
 			case 2:
-				flag = ServerIAP.CurrencySpend(0);
+				accepted = ServerIAP.CurrencySpend(0);
 				break;
 			case 3:
-				flag = ServerIAP.CurrencyCheck();
+				accepted = ServerIAP.CurrencyCheck();
 				break;
 			case 4:
-				flag = ServerIAP.SubcurrencyCheck();
+				accepted = ServerIAP.SubcurrencyCheck();
 				break;
 			case 5:
-				flag = ServerIAP.SubcurrencyCharge(new List<SCTarget>());
+				accepted = ServerIAP.SubcurrencyCharge(new List<SCTarget>());
 				break;
 			case 6:
-				flag = ServerIAP.BirthdaySet(DateTime.Now.AddYears(-10));
+				accepted = ServerIAP.BirthdaySet(DateTime.Now.AddYears(-10));
 				break;
 			case 7:
-				flag = ServerIAP.BirthdayGet();
+				accepted = ServerIAP.BirthdayGet();
 				break;
 			case 8:
-				flag = ServerIAP.ChargeCheck(0);
+				accepted = ServerIAP.ChargeCheck(0);
 				break;
 			default:
-				flag2 = false;
+				sendsRequest = false;
 				break;
 			}
-			if (flag2)
+			if (sendsRequest)
 			{
 				// Busy is set only when the call was accepted. It is cleared by the matching
 				// result event.
-				ServerIAP_Busy = flag;
-				JALTAROLog.I(string.Format("{0} API result={1}", _ServerIAP_COMMANDS[command], flag));
-				if (!flag)
+				ServerIAP_Busy = accepted;
+				JALTAROLog.I(string.Format("{0} API result={1}", _ServerIAP_COMMANDS[command], accepted));
+				if (!accepted)
 				{
 					ServerIAP_ShowErrorDialog(1);
 				}
@@ -2394,12 +2393,12 @@ public class DebugDialog : DialogBase
 		}
 		else if (debugDialogParam.CheckPushed())
 		{
-			bool flag3 = false;
-			string text = string.Format("{0:000}", imageNumber);
-			flag3 = Server.GetWallPaper(text);
-			ServerIAP_Busy = flag3;
-			JALTAROLog.I(string.Format("{0} WALLPAPER result={1}", text, flag3));
-			if (!flag3)
+			bool accepted = false;
+			string wallpaperID = string.Format("{0:000}", imageNumber);
+			accepted = Server.GetWallPaper(wallpaperID);
+			ServerIAP_Busy = accepted;
+			JALTAROLog.I(string.Format("{0} WALLPAPER result={1}", wallpaperID, accepted));
+			if (!accepted)
 			{
 				ServerIAP_ShowErrorDialog(1);
 			}
@@ -2832,13 +2831,13 @@ public class DebugDialog : DialogBase
 				rowOffsetY = -55f;
 				rowOffsetX = -550f;
 			}
-			UIButton val = Util.CreateImageButton("PageButton_" + i, base.gameObject, image);
+			UIButton pageButton = Util.CreateImageButton("PageButton_" + i, base.gameObject, image);
 			// The sprite name uses i % 10, so the second row shows the digit images from 0 again.
 			empty = "num" + i % 10;
-			Util.SetImageButtonInfo(val, empty, empty, empty, mBaseDepth + 3, new Vector3(-242f + i * 55f + rowOffsetX, 362f + rowOffsetY, 0f), Vector3.one);
-			Util.AddImageButtonMessage(val, this, "OnPagePushed", UIButtonMessage.Trigger.OnClick);
-			UISprite component = val.gameObject.GetComponent<UISprite>();
-			component.color = UnityEngine.Color.black;
+			Util.SetImageButtonInfo(pageButton, empty, empty, empty, mBaseDepth + 3, new Vector3(-242f + i * 55f + rowOffsetX, 362f + rowOffsetY, 0f), Vector3.one);
+			Util.AddImageButtonMessage(pageButton, this, "OnPagePushed", UIButtonMessage.Trigger.OnClick);
+			UISprite sprite = pageButton.gameObject.GetComponent<UISprite>();
+			sprite.color = UnityEngine.Color.black;
 		}
 		CreateCancelButton("OnCancelPushed");
 		// Page 0 is entered while the dialog is being built, so the CHEAT page is always the first
