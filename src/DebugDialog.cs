@@ -1083,7 +1083,7 @@ public class DebugDialog : DialogBase
 				{
 					int roadBlockLevel = roadBlock.RoadBlockLevel;
 					List<AccessoryData> roadBlockAccessory = mGame.GetRoadBlockAccessory(roadBlockLevel);
-					string message = string.Format("AccessoryID=\n");
+					string message = "AccessoryID=\n";
 					for (int i = 0; i < roadBlockAccessory.Count; i++)
 					{
 						mGame.mPlayer.AddAccessory(roadBlockAccessory[i]);
@@ -1392,7 +1392,7 @@ public class DebugDialog : DialogBase
 			level = companionLevel;
 			component = GameObject.Find("SelectPartnerUnlock").GetComponent<DebugDialogParam>();
 			bool unlocked = mGame.mPlayer.IsCompanionUnlock(mData.index);
-			component.SetValue((!unlocked) ? 0f : 1f);
+			component.SetValue(unlocked ? 1f : 0f);
 			mPrevUnlock = unlocked;
 		}
 		if (mData != null && unlockPushed && !mGame.mPlayer.IsCompanionUnlock(mData.index))
