@@ -137,7 +137,7 @@ public class GiftDialog : DialogBase
             // Code 15000 gets its own "friend list full" dialog instead of the generic failure
             // path. The state is parked in WAIT until the dialog closes, and OnConfirmDialogClosed
             // then returns it to MAIN.
-            if (code == 15000)
+            if (code == (int)Server.ErrorCode.FRIEND_LIST_FULL)
             {
                 mConfirmDialog = Util.CreateGameObject("LimitFriendDialog", this.gameObject).AddComponent<ConfirmDialog>();
                 mConfirmDialog.Init(Localization.Get("Approval_Friend_Title"), Localization.Get("Friend_Request_Result_Full"),
@@ -2640,7 +2640,7 @@ public class GiftDialog : DialogBase
                 {
                     // Heart-piece display uses accessory entry 6 instead of the one looked up
                     // above.
-                    accData = mGame.mAccessoryData[6];
+                    accData = mGame.mAccessoryData[(int)Def.CONSUME_ID.HEART_PIECE];
                     mGame.mPlayer.AddHeartPiece(ivalue);
                     
                     mGetStampDialog = Util.CreateGameObject("GetStampDialog", this.gameObject).AddComponent<GetStampDialog>();
