@@ -1351,7 +1351,7 @@ public class GiftDialog : DialogBase
 		List<SMVerticalListItem> allListItem = new List<SMVerticalListItem>();
 
         List<GiftListItem> roadblockList = new List<GiftListItem>();
-        List<GiftListItem> roadblockReqList = new List<GiftListItem>();
+        List<GiftListItem> friendReqList = new List<GiftListItem>();
 
         int listYOffset = -44;
 
@@ -1448,29 +1448,29 @@ public class GiftDialog : DialogBase
                         else if (gift.GiftItemCategory == Def.ITEM_CATEGORY.FRIEND_REQ)
                         {
                             // フレンド
-                            roadblockReqList.Add(GiftListItem.Make(gift, null, null));
+                            friendReqList.Add(GiftListItem.Make(gift, null, null));
                         }
                         else if (gift.GiftItemCategory == Def.ITEM_CATEGORY.STAGEHELP_REQ)
                         {
                             // フレンドヘルプ
-                            DateTime limitTime = gift.Data.GetRemoteTimeToLocal();
+                            DateTime requestTime = gift.Data.GetRemoteTimeToLocal();
                             // Stage-help expiry is counted in minutes from the remote time, unlike
                             // the day-based expiry of ordinary gifts.
-                            allListItem.Add(GiftListItem.Make(gift, null, limitTime.AddMinutes(Constants.FRIENDHELP_EXPIRED)));
+                            allListItem.Add(GiftListItem.Make(gift, null, requestTime.AddMinutes(Constants.FRIENDHELP_EXPIRED)));
                         }
                     }
                 }
 
                 roadblockList.Sort(GiftItemSort);
-                roadblockReqList.Sort(GiftItemSort);
+                friendReqList.Sort(GiftItemSort);
 
                 for (int i = 0; i < roadblockList.Count; i++)
                 {
                     allListItem.Add(roadblockList[i]);
                 }
-                for (int i = 0; i < roadblockReqList.Count; i++)
+                for (int i = 0; i < friendReqList.Count; i++)
                 {
-                    allListItem.Add(roadblockReqList[i]);
+                    allListItem.Add(friendReqList[i]);
                 }
             }
             break;
@@ -1510,12 +1510,12 @@ public class GiftDialog : DialogBase
         float itemWidth = mGiftItemList.mList.cellWidth;
         float itemHeight = mGiftItemList.mList.cellHeight;
         //背景部品
-        UISprite backButton = Util.CreateSprite("Back", itemGO, atlas);
-        Util.SetSpriteInfo(backButton, "null", mBaseDepth + 1, Vector3.zero, Vector3.one , false);
+        UISprite backSprite = Util.CreateSprite("Back", itemGO, atlas);
+        Util.SetSpriteInfo(backSprite, "null", mBaseDepth + 1, Vector3.zero, Vector3.one , false);
         
         //サイズの指定
-        backButton.width = (int)itemWidth;
-        backButton.height = (int)itemHeight;
+        backSprite.width = (int)itemWidth;
+        backSprite.height = (int)itemHeight;
 		mGame = GameMain.Instance;
 		
         string boardImageName = "instruction_panel5";
@@ -1878,7 +1878,7 @@ public class GiftDialog : DialogBase
         buttonImage = string.Empty;
         BIJImage buttonAtlas = atlas;
         string message = string.Empty;
-        bool  isMultiDailyEvent = false;
+        bool  isStageHelpExpired = false;
 
         switch (giftItem.gift.GiftItemCategory)
         {
@@ -1959,14 +1959,14 @@ public class GiftDialog : DialogBase
             break;
         case Def.ITEM_CATEGORY.STAGEHELP_REQ:
             bool isExpired = false;
-            int elapsedMinutes = 0;
-            int elapsedSeconds = 0;
+            int remainingMinutes = 0;
+            int remainingSeconds = 0;
             // A missing expiry counts as expired, so the row offers only an OK button.
             if (giftItem.expired != null)
             {
                 DateTime limitTime = giftItem.expired.Value;
-                TimeSpan elapsed = limitTime - System.DateTime.Now;
-                if (elapsed.TotalSeconds < 0)
+                TimeSpan remaining = limitTime - System.DateTime.Now;
+                if (remaining.TotalSeconds < 0)
                 {
                     // 期限切れ
                     isExpired = true;
@@ -1975,8 +1975,8 @@ public class GiftDialog : DialogBase
                 {
                     // Minutes and Seconds are components, not totals. This suits the
                     // FRIENDHELP_EXPIRED window as long as it stays under an hour.
-                    elapsedMinutes = elapsed.Minutes;
-                    elapsedSeconds = elapsed.Seconds;
+                    remainingMinutes = remaining.Minutes;
+                    remainingSeconds = remaining.Seconds;
                 }
             }
             else
@@ -1988,14 +1988,14 @@ public class GiftDialog : DialogBase
             if (!isExpired)
             {
                 message = Util.MakeLText("FriendHelpBeRequest01") + "\n";
-                message += Util.MakeLText("FriendHelpBeRequest_Time", elapsedMinutes, elapsedSeconds);
+                message += Util.MakeLText("FriendHelpBeRequest_Time", remainingMinutes, remainingSeconds);
                 buttonImage = "LC_button_play2";
             }
             else
             {
                 message = Util.MakeLText("FriendHelp_Result01_Desc");
                 buttonImage = "LC_button_ok";
-                isMultiDailyEvent = true;
+                isStageHelpExpired = true;
             }
             break;
         case Def.ITEM_CATEGORY.STAGEHELP_RES:
@@ -2111,7 +2111,7 @@ public class GiftDialog : DialogBase
             case Def.ITEM_CATEGORY.STAGEHELP_REQ:
                 // An expired stage-help row gets only an OK button. Pressing it makes
                 // OnApplyPushed delete the request.
-                if (!isMultiDailyEvent)
+                if (!isStageHelpExpired)
                 {
                     // はいボタン
                     UIButton okButton = Util.CreateJellyImageButton("ButtonOK", boardImage.gameObject, atlas);
@@ -2217,12 +2217,12 @@ public class GiftDialog : DialogBase
         float itemHeight = mGiftItemList.mList.cellHeight;
 
         //背景部品
-        UISprite backButton = Util.CreateSprite("Back", itemGO, atlas);
-        Util.SetSpriteInfo(backButton, "null", mBaseDepth + 1, Vector3.zero, Vector3.one , false);
+        UISprite backSprite = Util.CreateSprite("Back", itemGO, atlas);
+        Util.SetSpriteInfo(backSprite, "null", mBaseDepth + 1, Vector3.zero, Vector3.one , false);
         
         // サイズの指定
-        backButton.width = (int)itemWidth;
-        backButton.height = (int)itemHeight;
+        backSprite.width = (int)itemWidth;
+        backSprite.height = (int)itemHeight;
 
         MyFriend friend = friendItem.friend;
         if( friend == null )
@@ -3224,8 +3224,8 @@ public class GiftDialog : DialogBase
                     if (giftItem.expired != null)
                     {
                         DateTime limitTime = giftItem.expired.Value;
-                        TimeSpan elapsed = limitTime - System.DateTime.Now;
-                        if (elapsed.TotalSeconds < 0)
+                        TimeSpan remaining = limitTime - System.DateTime.Now;
+                        if (remaining.TotalSeconds < 0)
                         {
                             // 期限切れ
                             isExpired = true;
@@ -3398,8 +3398,8 @@ public class GiftDialog : DialogBase
         {
             
             int partnerid = 0;
-            int boosterNum = 0;
-            int boosterKind = 0;
+            int boosterIndex = 0;
+            int boosterCount = 0;
 
             accData = mGame.mAccessoryData[accessoryid];
 
@@ -3421,10 +3421,10 @@ public class GiftDialog : DialogBase
                     break;
                 case AccessoryData.ACCESSORY_TYPE.BOOSTER:
                     // ブースター
-                    Def.BOOSTER_KIND bostKind = Def.BOOSTER_KIND.NONE;
-                    accData.GetBooster(out bostKind, out boosterKind);
-                    boosterNum = (int)bostKind;
-                    BoosterData boosterData = mGame.mBoosterData[boosterNum];                    
+                    Def.BOOSTER_KIND boosterKind = Def.BOOSTER_KIND.NONE;
+                    accData.GetBooster(out boosterKind, out boosterCount);
+                    boosterIndex = (int)boosterKind;
+                    BoosterData boosterData = mGame.mBoosterData[boosterIndex];                    
                     // The string.Format calls have no arguments, so the text passes through
                     // unchanged unless it contains braces.
                     message = string.Format(Localization.Get(boosterData.name) + " " + Localization.Get("Purchase_mul") + " " + a_quantity, new object[0]);
