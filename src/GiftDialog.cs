@@ -53,7 +53,7 @@ public class GiftDialog : DialogBase
     //ダイアログを出力
     private GetStampDialog mGetStampDialog = null;
     private GrowupPartnerSelectDialog mGrowupDialog = null;
-    private GrowupPartnerConfirmDialog mGrowupPartnerConfirmtDialog = null;
+    private GrowupPartnerConfirmDialog mGrowupPartnerConfirmDialog = null;
     private GrowupResultDialog mGrowupResultDialog = null;
     //封筒表示アイコン
     private UISprite mAttentionReceive = null;
@@ -209,7 +209,7 @@ public class GiftDialog : DialogBase
         SendGiftFail();
     }
     // SC受け取り成功したとき
-    private void RecieveSCSuccess()
+    private void ReceiveSCSuccess()
     {
         GiftListItem giftItem = mSelectedGiftItem;
         int sendCategory = giftItem.sendCategory;
@@ -926,11 +926,11 @@ public class GiftDialog : DialogBase
                         Texture2D tex = mFBUserManager.GetIcon(checkData.uuid);
                         if (tex != null)
                         {
-                            UITexture booadTexture = Util.CreateGameObject("Icon", checkData.boardImage.gameObject).AddComponent<UITexture>();
-                            booadTexture.depth = (depth + 2);
-                            booadTexture.transform.localPosition = new Vector3(-175f, -30f, 0f);
-                            booadTexture.mainTexture = (Texture)tex;
-                            booadTexture.SetDimensions(65, 65);
+                            UITexture iconTexture = Util.CreateGameObject("Icon", checkData.boardImage.gameObject).AddComponent<UITexture>();
+                            iconTexture.depth = (depth + 2);
+                            iconTexture.transform.localPosition = new Vector3(-175f, -30f, 0f);
+                            iconTexture.mainTexture = (Texture)tex;
+                            iconTexture.SetDimensions(65, 65);
                             // Icon IDs from 10000 up stand for an SNS icon plus a companion.
                             // Subtracting 10000 gives the companion index, for example 10003 → 3.
                             // An index out of range falls back to companion 0.
@@ -940,7 +940,7 @@ public class GiftDialog : DialogBase
                                 iconId = 0;
                             }
                             string charaIconName = mGame.mCompanionData[iconId].iconName;
-                            UISprite charaIcon = Util.CreateSprite("CharaIcon", booadTexture.gameObject, imageData);
+                            UISprite charaIcon = Util.CreateSprite("CharaIcon", iconTexture.gameObject, imageData);
                             Util.SetSpriteInfo(charaIcon, charaIconName, depth + 4, new Vector3(32f, 28f, 0f), Vector3.one, false);
                             charaIcon.SetDimensions(50, 50);
                         }
@@ -1045,7 +1045,7 @@ public class GiftDialog : DialogBase
 			break;
 
 		case STATE.NETWORK_03_00:
-			RecieveSCSuccess();
+			ReceiveSCSuccess();
 			break;
 		case STATE.NETWORK_03_01:
 			ReceiveSCFail();
@@ -1542,25 +1542,25 @@ public class GiftDialog : DialogBase
 
         // The sender name becomes "From <name>" for remote and friend mail. Local mail uses a
         // fixed title instead of the stored message.
-        string Massage = giftItem.gift.Data.Message;
+        string fromText = giftItem.gift.Data.Message;
         if (giftItem.gift.GetGiftSource() == GiftMailType.REMOTE
         ||  giftItem.gift.GetGiftSource() == GiftMailType.FRIEND )
 		{
-            Massage = Localization.Get("Gift_From") + " " + Massage;
+            fromText = Localization.Get("Gift_From") + " " + fromText;
         }
         else if (giftItem.gift.GetGiftSource() == GiftMailType.LOCAL
         		 || giftItem.gift.GetGiftSource() == GiftMailType.LOCAL_MAP)
         {
-            Massage = Localization.Get("GetItemMail_Title");
+            fromText = Localization.Get("GetItemMail_Title");
         } 
         else if( giftItem.gift.GetGiftSource() == GiftMailType.LOCAL_EVENT )
 		{
-            Massage = Localization.Get("GetItemMail_Title_03");
+            fromText = Localization.Get("GetItemMail_Title_03");
         } 
 
          // 枠メッセージ
         UILabel messageLabel = Util.CreateLabel("FromName", boardImage.gameObject, font);
-        Util.SetLabelInfo(messageLabel, Massage, depth + 1, new Vector3(-10f, 60f, 0f), 26, 0, 0, UIWidget.Pivot.Center);
+        Util.SetLabelInfo(messageLabel, fromText, depth + 1, new Vector3(-10f, 60f, 0f), 26, 0, 0, UIWidget.Pivot.Center);
         messageLabel.color = Color.white;
         messageLabel.overflowMethod = UILabel.Overflow.ShrinkContent;   // 幅足りなかったら縮小
         messageLabel.SetDimensions(437, 26);
@@ -1583,11 +1583,11 @@ public class GiftDialog : DialogBase
 				{
 					if (friend.Icon != null)
                     {
-                        UITexture booadTexture = Util.CreateGameObject("Icon", boardImage.gameObject).AddComponent<UITexture>();
-                        booadTexture.depth = (depth + 2);
-                        booadTexture.transform.localPosition = new Vector3(-198f , -18f, 0f);
-                        booadTexture.mainTexture = (Texture)friend.Icon;
-                        booadTexture.SetDimensions(70, 70);
+                        UITexture iconTexture = Util.CreateGameObject("Icon", boardImage.gameObject).AddComponent<UITexture>();
+                        iconTexture.depth = (depth + 2);
+                        iconTexture.transform.localPosition = new Vector3(-198f , -18f, 0f);
+                        iconTexture.mainTexture = (Texture)friend.Icon;
+                        iconTexture.SetDimensions(70, 70);
                     }
                     else
                     {
@@ -1612,11 +1612,11 @@ public class GiftDialog : DialogBase
 				{
                     if (friend.Icon != null)
                     {                        
-                        UITexture booadTexture = Util.CreateGameObject("Icon", boardImage.gameObject).AddComponent<UITexture>();
-                        booadTexture.depth = (depth + 2);
-                        booadTexture.transform.localPosition = new Vector3(-175f, -18f, 0f);
-                        booadTexture.mainTexture = (Texture)friend.Icon;
-                        booadTexture.SetDimensions(70, 70);
+                        UITexture iconTexture = Util.CreateGameObject("Icon", boardImage.gameObject).AddComponent<UITexture>();
+                        iconTexture.depth = (depth + 2);
+                        iconTexture.transform.localPosition = new Vector3(-175f, -18f, 0f);
+                        iconTexture.mainTexture = (Texture)friend.Icon;
+                        iconTexture.SetDimensions(70, 70);
                     }
                     else
                     {
@@ -1792,18 +1792,18 @@ public class GiftDialog : DialogBase
                         icon = mFBUserManager.GetIcon(giftItem.gift.Data.FromID);
                         if (icon != null)
                         {
-                            UITexture booadTexture = Util.CreateGameObject("Icon", boardImage.gameObject).AddComponent<UITexture>();
-                            booadTexture.depth = (depth + 2);
-                            booadTexture.transform.localPosition = new Vector3(-175f, -30f, 0f);
-                            booadTexture.mainTexture = (Texture)icon;
-                            booadTexture.SetDimensions(65, 65);
+                            UITexture iconTexture = Util.CreateGameObject("Icon", boardImage.gameObject).AddComponent<UITexture>();
+                            iconTexture.depth = (depth + 2);
+                            iconTexture.transform.localPosition = new Vector3(-175f, -30f, 0f);
+                            iconTexture.mainTexture = (Texture)icon;
+                            iconTexture.SetDimensions(65, 65);
                             int charaID = giftItem.gift.Data.IconID - 10000;
                             if (charaID >= mGame.mCompanionData.Count)
                             {
                                 charaID = 0;
                             }
                             string charaIconName = mGame.mCompanionData[charaID].iconName;
-                            UISprite charaIcon = Util.CreateSprite("CharaIcon", booadTexture.gameObject, imageData);
+                            UISprite charaIcon = Util.CreateSprite("CharaIcon", iconTexture.gameObject, imageData);
                             Util.SetSpriteInfo(charaIcon, charaIconName, depth + 4, new Vector3(32f, 28f, 0f), Vector3.one, false);
                             charaIcon.SetDimensions(50, 50);
                         }
@@ -1895,7 +1895,7 @@ public class GiftDialog : DialogBase
             break;
         case Def.ITEM_CATEGORY.ACCESSORY:
             buttonAtlas = imageData;
-            GiftAccesssorySetItem(giftItem.gift.Data.ItemKind, giftItem.gift.Data.Quantity, out spriteName, out buttonImage, out message);
+            GiftAccessorySetItem(giftItem.gift.Data.ItemKind, giftItem.gift.Data.Quantity, out spriteName, out buttonImage, out message);
             break;
         case Def.ITEM_CATEGORY.BOOSTER:
             BoosterData booster = null;
@@ -2242,11 +2242,11 @@ public class GiftDialog : DialogBase
             // SNSアイコンとキャラアイコン
             if( friend.Icon != null )
             {
-                UITexture booadTexture = Util.CreateGameObject("Icon", boardImage.gameObject).AddComponent<UITexture>();
-                booadTexture.depth = (depth + 2);
-                booadTexture.transform.localPosition = new Vector3(-170f, -8f, 0f);
-                booadTexture.mainTexture = (Texture)friend.Icon;
-                booadTexture.SetDimensions(70, 70);
+                UITexture iconTexture = Util.CreateGameObject("Icon", boardImage.gameObject).AddComponent<UITexture>();
+                iconTexture.depth = (depth + 2);
+                iconTexture.transform.localPosition = new Vector3(-170f, -8f, 0f);
+                iconTexture.mainTexture = (Texture)friend.Icon;
+                iconTexture.SetDimensions(70, 70);
             }
             else
             {
@@ -3386,7 +3386,7 @@ public class GiftDialog : DialogBase
     /// Text and icon for accessory gifts, keyed by accessory type. A known ID always gets the
     /// receive button, even when a case leaves the text empty.
     /// </summary>
-    private void GiftAccesssorySetItem(int a_id, int a_quantity, out string spriteName, out string buttonImage, out string message)
+    private void GiftAccessorySetItem(int a_id, int a_quantity, out string spriteName, out string buttonImage, out string message)
     {
         AccessoryData accData = null;
         spriteName = string.Empty;
@@ -3676,9 +3676,9 @@ public class GiftDialog : DialogBase
 
         if (a_selectItem == GrowupPartnerSelectDialog.SELECT_ITEM.PARTNERSELECT)
         {
-            mGrowupPartnerConfirmtDialog = Util.CreateGameObject("GrowupPartnerConfirmDialog", this.gameObject).AddComponent<GrowupPartnerConfirmDialog>();
-            mGrowupPartnerConfirmtDialog.Init(accdata, partnerno, isclosebutton, acctype);
-            mGrowupPartnerConfirmtDialog.SetClosedCallback(OnGrowupPartnerConfirmDialogClosed);
+            mGrowupPartnerConfirmDialog = Util.CreateGameObject("GrowupPartnerConfirmDialog", this.gameObject).AddComponent<GrowupPartnerConfirmDialog>();
+            mGrowupPartnerConfirmDialog.Init(accdata, partnerno, isclosebutton, acctype);
+            mGrowupPartnerConfirmDialog.SetClosedCallback(OnGrowupPartnerConfirmDialogClosed);
         }
         else if (a_selectItem == GrowupPartnerSelectDialog.SELECT_ITEM.CANCEL && isclosebutton == true)
         {
@@ -3695,13 +3695,13 @@ public class GiftDialog : DialogBase
     // パートナー確認ダイアログが閉じたとき
     public void OnGrowupPartnerConfirmDialogClosed(GrowupPartnerConfirmDialog.SELECT_ITEM a_selectItem)
     {
-        int partnerno = mGrowupPartnerConfirmtDialog.SelectedPartnerNo;
-        bool isreplaystamp = mGrowupPartnerConfirmtDialog.IsReplayStamp;
-        mGrowupPartnerConfirmtDialog.Init(false);
-        AccessoryData accdata = mGrowupPartnerConfirmtDialog.Data;
-        AccessoryData.ACCESSORY_TYPE acctype = mGrowupPartnerConfirmtDialog.AccessoryType;
-        Destroy(mGrowupPartnerConfirmtDialog.gameObject);
-        mGrowupPartnerConfirmtDialog = null;
+        int partnerno = mGrowupPartnerConfirmDialog.SelectedPartnerNo;
+        bool isreplaystamp = mGrowupPartnerConfirmDialog.IsReplayStamp;
+        mGrowupPartnerConfirmDialog.Init(false);
+        AccessoryData accdata = mGrowupPartnerConfirmDialog.Data;
+        AccessoryData.ACCESSORY_TYPE acctype = mGrowupPartnerConfirmDialog.AccessoryType;
+        Destroy(mGrowupPartnerConfirmDialog.gameObject);
+        mGrowupPartnerConfirmDialog = null;
 
         if (a_selectItem == GrowupPartnerConfirmDialog.SELECT_ITEM.YES)
         {
