@@ -563,9 +563,9 @@ public class GiftDialog : DialogBase
         // SendHeartAll and is cleared again on the next send-all tap.
         for (int i = 0; i < mAllGiftItems.Count; i++)
         {
-            GiftListItem gift_item = mAllGiftItems[i];
+            GiftListItem rowItem = mAllGiftItems[i];
 
-            mGiftItemList.RemoveListItem(gift_item);
+            mGiftItemList.RemoveListItem(rowItem);
 
             DateTime now = DateTime.Now;
             int now_unixtime = (int)DateTimeUtil.LocalDateTimeToUnixTimeStamp(now);
@@ -578,9 +578,9 @@ public class GiftDialog : DialogBase
             switch ((Def.ITEM_CATEGORY)sendCategory)
             {
             case Def.ITEM_CATEGORY.CONSUME:
-                if (gift_item.friend != null)
+                if (rowItem.friend != null)
                 {
-                    int friend_uuid = gift_item.friend.Data.UUID;
+                    int friend_uuid = rowItem.friend.Data.UUID;
                     mGame.AchievementFriendHeart(friend_uuid);
                     mGame.mPlayer.UpdateSendHeart(friend_uuid);
                 }
@@ -590,9 +590,9 @@ public class GiftDialog : DialogBase
                 }
                 break;
             case Def.ITEM_CATEGORY.FRIEND_RES:
-                if (gift_item.gift != null)
+                if (rowItem.gift != null)
                 {
-                    mGame.mPlayer.RemoveGift(gift_item.gift);
+                    mGame.mPlayer.RemoveGift(rowItem.gift);
                 }
                 else
                 {
@@ -600,18 +600,18 @@ public class GiftDialog : DialogBase
                 }
                 break;
             case Def.ITEM_CATEGORY.ROADBLOCK_RES:
-                if (gift_item.gift != null)
+                if (rowItem.gift != null)
                 {
                     int stageKind = 0;
-                    int from_uuid = gift_item.gift.Data.FromID;
+                    int from_uuid = rowItem.gift.Data.FromID;
                     string ID = null;
                     int dialogID = 0;
-                    // Inside this loop, giftItem is the shared template, while gift_item is the
+                    // Inside this loop, giftItem is the shared template, while rowItem is the
                     // current row.
                     stageKind = giftItem.gift.Data.ItemKind;
 
                     mGame.AchievementFriendRoadblock(from_uuid);
-                    mGame.mPlayer.RemoveGift(gift_item.gift);
+                    mGame.mPlayer.RemoveGift(rowItem.gift);
                 }
                 else
                 {
@@ -637,9 +637,9 @@ public class GiftDialog : DialogBase
                 break;
 
             case Def.ITEM_CATEGORY.PRESENT_HEART:
-                mGame.mPlayer.UpdateSendHeart(gift_item.friend.Data.UUID);
+                mGame.mPlayer.UpdateSendHeart(rowItem.friend.Data.UUID);
                 {
-                   int  friend_uuid = gift_item.friend.Data.UUID;
+                   int  friend_uuid = rowItem.friend.Data.UUID;
                     mGame.AchievementFriendHeart(friend_uuid);
                 }
                 break;
@@ -696,8 +696,8 @@ public class GiftDialog : DialogBase
         mSelectedGiftItem = null;
         for (int i = 0; i < mAllGiftItems.Count; i++)
         {
-            GiftListItem gift_item = mAllGiftItems[i];
-            mGiftItemList.RemoveListItem(gift_item);
+            GiftListItem rowItem = mAllGiftItems[i];
+            mGiftItemList.RemoveListItem(rowItem);
         }
         giftItem = null;
 
@@ -2164,17 +2164,17 @@ public class GiftDialog : DialogBase
                 messageLabel = Util.CreateLabel("Message", boardImage.gameObject, font);
                 DateTime now = System.DateTime.Now;
                 long diffDay = DateTimeUtil.BetweenDays0(now, giftItem.expired.Value);
-                string temp = string.Empty;
+                string remainingText = string.Empty;
                 // One day or less left shows "today" instead of a count.
                 if (diffDay <= 1)
                 {
-                    temp = Localization.Get("Gift_RemainingToday");
+                    remainingText = Localization.Get("Gift_RemainingToday");
                 }
                 else
                 {
-                    temp = string.Format(Localization.Get("Gift_Remaining"), diffDay);
+                    remainingText = string.Format(Localization.Get("Gift_Remaining"), diffDay);
                 }
-                Util.SetLabelInfo(messageLabel, temp, depth + 3, new Vector3(84f, -44f, 0f), 22, 0, 0, UIWidget.Pivot.Right);
+                Util.SetLabelInfo(messageLabel, remainingText, depth + 3, new Vector3(84f, -44f, 0f), 22, 0, 0, UIWidget.Pivot.Right);
                 messageLabel.color = Color.red;
             }
 
@@ -2570,9 +2570,9 @@ public class GiftDialog : DialogBase
         // The accessory is looked up by ItemKind for every gift, because the piece gifts below
         // multiply the quantity by its per-unit count.
         accData = mGame.mAccessoryData[giftItem.gift.Data.ItemKind];
-        int ivalue = accData.GetGotIDByNum();
-        // ivalue = units per accessory × quantity. For example, 3 pieces each × 2 gives 6.
-        ivalue = ivalue * giftItem.gift.Data.Quantity;
+        int pieceCount = accData.GetGotIDByNum();
+        // pieceCount = units per accessory × quantity. For example, 3 pieces each × 2 gives 6.
+        pieceCount = pieceCount * giftItem.gift.Data.Quantity;
         if (giftItem.gift.Data.ItemID == (int)Def.CONSUME_KIND.MESSAGE0)
         {
             // 加算して受け取る
@@ -2630,10 +2630,10 @@ public class GiftDialog : DialogBase
                 }
                 else if( giftItem.gift.Data.ItemKind == ((int)Def.CONSUME_ID.GROWUP_PIECE))
                 {
-                    mGame.mPlayer.AddGrowupPiece(ivalue);
+                    mGame.mPlayer.AddGrowupPiece(pieceCount);
                     
                     mGetStampDialog = Util.CreateGameObject("GetStampDialog", this.gameObject).AddComponent<GetStampDialog>();
-                    mGetStampDialog.Init(accData, ivalue, true, false, true, 0);
+                    mGetStampDialog.Init(accData, pieceCount, true, false, true, 0);
                     mGetStampDialog.SetClosedCallback(OnGetStampDialogClosed);
                 }
                 else if( giftItem.gift.Data.ItemKind == ((int)Def.CONSUME_ID.HEART_PIECE))
@@ -2641,10 +2641,10 @@ public class GiftDialog : DialogBase
                     // Heart-piece display uses accessory entry 6 instead of the one looked up
                     // above.
                     accData = mGame.mAccessoryData[(int)Def.CONSUME_ID.HEART_PIECE];
-                    mGame.mPlayer.AddHeartPiece(ivalue);
+                    mGame.mPlayer.AddHeartPiece(pieceCount);
                     
                     mGetStampDialog = Util.CreateGameObject("GetStampDialog", this.gameObject).AddComponent<GetStampDialog>();
-                    mGetStampDialog.Init(accData, ivalue, true, false, false, 0);
+                    mGetStampDialog.Init(accData, pieceCount, true, false, false, 0);
                     mGetStampDialog.SetClosedCallback(OnGetStampDialogClosed);
                 }
                 else if( giftItem.gift.Data.ItemKind == ((int)Def.CONSUME_ID.ROADBLOCK_KEY))
@@ -2738,13 +2738,13 @@ public class GiftDialog : DialogBase
                 {
                     current = mGame.mPlayer.GrowUpPiece;
                     mGame.mPlayer.SubGrowupPiece(current);
-                    mGame.mPlayer.AddGrowupPiece(ivalue);
+                    mGame.mPlayer.AddGrowupPiece(pieceCount);
                 }
                 else if (giftItem.gift.Data.ItemKind == ((int)Def.CONSUME_ID.HEART_PIECE))
                 {
                     current = mGame.mPlayer.HeartUpPiece;
                     mGame.mPlayer.SubHeartPiece(current);
-                    mGame.mPlayer.AddHeartPiece(ivalue);
+                    mGame.mPlayer.AddHeartPiece(pieceCount);
                 }
                 else if (giftItem.gift.Data.ItemKind == ((int)Def.CONSUME_ID.ROADBLOCK_KEY))
                 {
