@@ -929,7 +929,7 @@ public class GiftDialog : DialogBase
                             UITexture iconTexture = Util.CreateGameObject("Icon", checkData.boardImage.gameObject).AddComponent<UITexture>();
                             iconTexture.depth = (depth + 2);
                             iconTexture.transform.localPosition = new Vector3(-175f, -30f, 0f);
-                            iconTexture.mainTexture = (Texture)tex;
+                            iconTexture.mainTexture = tex;
                             iconTexture.SetDimensions(65, 65);
                             // Icon IDs from 10000 up stand for an SNS icon plus a companion.
                             // Subtracting 10000 gives the companion index, for example 10003 → 3.
@@ -1586,7 +1586,7 @@ public class GiftDialog : DialogBase
                         UITexture iconTexture = Util.CreateGameObject("Icon", boardImage.gameObject).AddComponent<UITexture>();
                         iconTexture.depth = (depth + 2);
                         iconTexture.transform.localPosition = new Vector3(-198f , -18f, 0f);
-                        iconTexture.mainTexture = (Texture)friend.Icon;
+                        iconTexture.mainTexture = friend.Icon;
                         iconTexture.SetDimensions(70, 70);
                     }
                     else
@@ -1615,7 +1615,7 @@ public class GiftDialog : DialogBase
                         UITexture iconTexture = Util.CreateGameObject("Icon", boardImage.gameObject).AddComponent<UITexture>();
                         iconTexture.depth = (depth + 2);
                         iconTexture.transform.localPosition = new Vector3(-175f, -18f, 0f);
-                        iconTexture.mainTexture = (Texture)friend.Icon;
+                        iconTexture.mainTexture = friend.Icon;
                         iconTexture.SetDimensions(70, 70);
                     }
                     else
@@ -1795,7 +1795,7 @@ public class GiftDialog : DialogBase
                             UITexture iconTexture = Util.CreateGameObject("Icon", boardImage.gameObject).AddComponent<UITexture>();
                             iconTexture.depth = (depth + 2);
                             iconTexture.transform.localPosition = new Vector3(-175f, -30f, 0f);
-                            iconTexture.mainTexture = (Texture)icon;
+                            iconTexture.mainTexture = icon;
                             iconTexture.SetDimensions(65, 65);
                             int charaID = giftItem.gift.Data.IconID - 10000;
                             if (charaID >= mGame.mCompanionData.Count)
@@ -2245,7 +2245,7 @@ public class GiftDialog : DialogBase
                 UITexture iconTexture = Util.CreateGameObject("Icon", boardImage.gameObject).AddComponent<UITexture>();
                 iconTexture.depth = (depth + 2);
                 iconTexture.transform.localPosition = new Vector3(-170f, -8f, 0f);
-                iconTexture.mainTexture = (Texture)friend.Icon;
+                iconTexture.mainTexture = friend.Icon;
                 iconTexture.SetDimensions(70, 70);
             }
             else
