@@ -437,10 +437,7 @@ public class GiftDialog : DialogBase
             // PRESENT_HEART is only set by OnSendGiftPushed, which always has a friend, so friend
             // is not null-checked here.
             mGame.mPlayer.UpdateSendHeart(giftItem.friend.Data.UUID);
-            {
-                int friend_uuid = giftItem.friend.Data.UUID;
-                mGame.AchievementFriendHeart(friend_uuid);
-            }
+            mGame.AchievementFriendHeart(giftItem.friend.Data.UUID);
             int friendCount = mGame.mPlayer.Friends.Count;
             // The final argument is 0 for a single send and 1 for the bulk send in
             // SendGiftAllSuccess.
@@ -638,10 +635,7 @@ public class GiftDialog : DialogBase
 
             case Def.ITEM_CATEGORY.PRESENT_HEART:
                 mGame.mPlayer.UpdateSendHeart(rowItem.friend.Data.UUID);
-                {
-                   int  friend_uuid = rowItem.friend.Data.UUID;
-                    mGame.AchievementFriendHeart(friend_uuid);
-                }
+                mGame.AchievementFriendHeart(rowItem.friend.Data.UUID);
                 break;
             }
         }
@@ -2203,10 +2197,9 @@ public class GiftDialog : DialogBase
         UISprite iconImage = null;
         string spriteName = string.Empty;
         string buttonImage = string.Empty;
-        float y = 0f;
         mGame = GameMain.Instance;
         boardImage = Util.CreateSprite("FriendBoard", itemGO, atlas);
-        Util.SetSpriteInfo(boardImage, "instruction_panel2", mBaseDepth + 1, new Vector3(-10f, 0f + y, 0f), Vector3.one, false);
+        Util.SetSpriteInfo(boardImage, "instruction_panel2", mBaseDepth + 1, new Vector3(-10f, 0f, 0f), Vector3.one, false);
         boardImage.type = UIBasicSprite.Type.Sliced;
         boardImage.SetDimensions(434, 108);
 
@@ -2953,8 +2946,7 @@ public class GiftDialog : DialogBase
                             else if (lastStage == roadBlock.mStageNo)
                             {
                                 bundleMapData.RoadBlockReachLevel = roadBlock.RoadBlockLevel;
-                                DateTime reachTime = DateTime.Now;
-                                bundleMapData.RoadBlockReachTime = reachTime;
+                                bundleMapData.RoadBlockReachTime = DateTime.Now;
                             }
                         }
                     }
@@ -3030,8 +3022,7 @@ public class GiftDialog : DialogBase
 
             // The receive list is rebuilt after every completed receive, so badges and rows
             // reflect the removal.
-            GameMain.GiftUIMode newMode = GameMain.GiftUIMode.RECEIVE;
-            ChangeMode(newMode);
+            ChangeMode(GameMain.GiftUIMode.RECEIVE);
         }
         else if (isUpdate)
         {
@@ -3397,7 +3388,6 @@ public class GiftDialog : DialogBase
         if (mGame.mAccessoryData.Count > accessoryid)
         {
             
-            int partnerid = 0;
             int boosterIndex = 0;
             int boosterCount = 0;
 
@@ -3412,8 +3402,7 @@ public class GiftDialog : DialogBase
                     // A partner that is already owned gets no text or icon.
                     if (mGame.mPlayer.IsCompanionUnlock(charaid) == false)
                     {
-                        partnerid = int.Parse(accData.GotID);
-                        companionCharacter = mGame.mCompanionData[partnerid];
+                        companionCharacter = mGame.mCompanionData[charaid];
                         message = string.Format(Localization.Get("Collection_KindName3"), Localization.Get(companionCharacter.name));
                         spriteName = companionCharacter.iconName;
                         buttonImage = "LC_button_receive";
