@@ -252,11 +252,7 @@ public class GiftDialog : DialogBase
         switch ((Def.ITEM_CATEGORY)sendCategory)
         {
         case Def.ITEM_CATEGORY.CONSUME:
-            if (giftItem.gift != null)
-            {
-
-            }
-            else
+            if (giftItem.gift == null)
             {
                 BIJLog.W("RecieveSCSuccess not gift.");
             }
@@ -1475,11 +1471,11 @@ public class GiftDialog : DialogBase
 		if( mode==GameMain.GiftUIMode.SEND )
 		{
 			// The row builder is chosen by mode, because SEND rows hold friends and have no gift.
-			mGiftItemList.OnCreateItem = new SMVerticalList.OnCreateItemDelegate(OnCreateItem_Friend);
+			mGiftItemList.OnCreateItem = OnCreateItem_Friend;
 		}
 		else
 		{
-			mGiftItemList.OnCreateItem = new SMVerticalList.OnCreateItemDelegate(OnCreateItem_Gift);
+			mGiftItemList.OnCreateItem = OnCreateItem_Gift;
 		}
     }
 
@@ -2882,10 +2878,7 @@ public class GiftDialog : DialogBase
             case ((int)Def.ITEM_CATEGORY.STAGE_OPEN_BUNDLE):
                 Def.SERIES bundleSeries = EnumHelper.FromObject<Def.SERIES>(giftItem.gift.Data.ItemKind, Def.SERIES.SM_FIRST);
                 int lastStage = giftItem.gift.Data.ItemID;
-                if (Def.IsEventSeries(bundleSeries))
-                {
-                }
-                else
+                if (!Def.IsEventSeries(bundleSeries))
                 {
                     PlayerMapData bundleMapData;
                     PlayerClearData bundleClearData = null;
