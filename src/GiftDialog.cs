@@ -214,12 +214,7 @@ public class GiftDialog : DialogBase
         GiftListItem giftItem = mSelectedGiftItem;
         int sendCategory = giftItem.sendCategory;
         int sendkind = giftItem.sendkind;
-        int itemId = 0;
 
-        if (giftItem.gift != null)
-        {
-            itemId = giftItem.gift.Data.ItemID;
-        }
         switch ((Def.ITEM_CATEGORY)sendCategory)
         {
         case Def.ITEM_CATEGORY.CONSUME:
@@ -241,13 +236,6 @@ public class GiftDialog : DialogBase
         }
         mSelectedGiftItem = null;
         mGiftItemList.RemoveListItem(giftItem);
-        DateTime now = DateTime.Now;
-        int now_unixtime_am = (int)DateTimeUtil.LocalDateTimeToUnixTimeStamp(now);
-        int is_send = 1;
-        int dialog_id = 0;
-        int current_stage = mGame.mPlayer.CurrentLevel;
-        int heart_count = mGame.mPlayer.LifeCount;
-        int have_star = mGame.mPlayer.TotalStars;
 
         switch ((Def.ITEM_CATEGORY)sendCategory)
         {
@@ -269,7 +257,6 @@ public class GiftDialog : DialogBase
         GiftListItem giftItem = mSelectedGiftItem;
         int sendCategory = giftItem.sendCategory;
         int sendkind = giftItem.sendkind;
-        int errorCode = mReceiveSCErrorCode;
         string message;
 
         switch ((Def.ITEM_CATEGORY)sendCategory)
@@ -362,14 +349,6 @@ public class GiftDialog : DialogBase
         mGiftItemList.RemoveListItem(giftItem);
 
 
-        DateTime now = DateTime.Now;
-        int now_unixtime = (int)DateTimeUtil.LocalDateTimeToUnixTimeStamp(now);
-        int is_send = 1;
-        int dialog_id = 0;
-        int current_stage = mGame.mPlayer.CurrentLevel;
-        int heart_count = mGame.mPlayer.LifeCount;
-        int have_star = mGame.mPlayer.TotalStars;
-
         switch ((Def.ITEM_CATEGORY)sendCategory)
         {
 		case Def.ITEM_CATEGORY.CONSUME:
@@ -397,11 +376,6 @@ public class GiftDialog : DialogBase
             if (giftItem.gift != null)
             {
                 int from_uuid = giftItem.gift.Data.FromID;
-                string ID = null;
-                int dialogID = 0;
-                int stageID = 0;
-                int producID = giftItem.gift.Data.ItemKind;
-                int materialID = giftItem.gift.Data.ItemID;
 
                 mGame.AchievementFriendRoadblock(from_uuid);
                 mGame.mPlayer.RemoveGift(giftItem.gift);
@@ -414,13 +388,6 @@ public class GiftDialog : DialogBase
         case Def.ITEM_CATEGORY.STAGEHELP_RES:
             if (giftItem.gift != null)
             {
-                int stageKind = 0;
-                int stageNo = 0;
-                int from_uuid = giftItem.gift.Data.FromID;
-                string ID = null;
-                int dialogID = 0;
-                stageKind = giftItem.gift.Data.ItemKind;
-                stageNo = giftItem.gift.Data.ItemID;
                 mGame.mPlayer.RemoveGift(giftItem.gift);
             }
             else
@@ -560,14 +527,6 @@ public class GiftDialog : DialogBase
 
             mGiftItemList.RemoveListItem(rowItem);
 
-            DateTime now = DateTime.Now;
-            int now_unixtime = (int)DateTimeUtil.LocalDateTimeToUnixTimeStamp(now);
-            int is_send = 1;
-            int dialog_id = 0;
-            int current_stage = mGame.mPlayer.CurrentLevel;
-            int heart_count = mGame.mPlayer.LifeCount;
-            int have_star = mGame.mPlayer.TotalStars;
-
             switch ((Def.ITEM_CATEGORY)sendCategory)
             {
             case Def.ITEM_CATEGORY.CONSUME:
@@ -595,13 +554,7 @@ public class GiftDialog : DialogBase
             case Def.ITEM_CATEGORY.ROADBLOCK_RES:
                 if (rowItem.gift != null)
                 {
-                    int stageKind = 0;
                     int from_uuid = rowItem.gift.Data.FromID;
-                    string ID = null;
-                    int dialogID = 0;
-                    // Inside this loop, giftItem is the shared template, while rowItem is the
-                    // current row.
-                    stageKind = giftItem.gift.Data.ItemKind;
 
                     mGame.AchievementFriendRoadblock(from_uuid);
                     mGame.mPlayer.RemoveGift(rowItem.gift);
@@ -614,13 +567,6 @@ public class GiftDialog : DialogBase
             case Def.ITEM_CATEGORY.STAGEHELP_RES:
                 if (giftItem.gift != null)
                 {
-                    int stageKind = 0;
-                    int stageNo = 0;
-                    int from_uuid = giftItem.gift.Data.FromID;
-                    string ID = null;
-                    int dialogID = 0;
-                    stageKind = giftItem.gift.Data.ItemKind;
-                    stageNo = giftItem.gift.Data.ItemID;
                     mGame.mPlayer.RemoveGift(giftItem.gift);
                 }
                 else
@@ -2187,7 +2133,6 @@ public class GiftDialog : DialogBase
         UIFont font = GameMain.LoadFont();
         // 背景用
         int depth = mBaseDepth + 5;
-        UIButton bodyImage = null;
         UISprite boardImage = null;
         // アイコン用
         UISprite iconImage = null;
@@ -2309,7 +2254,6 @@ public class GiftDialog : DialogBase
         // heartName is empty here, so only pluralization of the empty string is applied.
         StringUtils.CheckPlural(1, ref heartName);
         message = heartName + " " + Localization.Get("Purchase_mul") + " " + 1;
-        string text = string.Format(Localization.Get("MyStage_Desk"));
 
         // 区切り線
         UISprite backOut = Util.CreateSprite("Linetop", boardImage.gameObject, atlas);
