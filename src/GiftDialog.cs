@@ -2059,7 +2059,7 @@ public class GiftDialog : DialogBase
                     Util.SetImageButtonInfo(noButton, "LC_button_denial", "LC_button_denial", "LC_button_denial", depth + 5, new Vector3(135f, -43f, 0f), Vector3.one);
                     Util.AddImageButtonMessage(noButton, this, "OnRefusePushed", UIButtonMessage.Trigger.OnClick);
 
-                    giftItem.message = messageLabel;
+                    giftItem.messageLabel = messageLabel;
                 }
                 else
                 {

@@ -11,7 +11,7 @@ public class GiftListItem : SMVerticalListItem, IComparable
 	public DateTime? expired;
 	public int sendCategory;
 	public int sendkind;
-	public UILabel message;
+	public UILabel messageLabel;
 
 	public static GiftListItem Make(GiftItem a_gift, MyFriend a_friend, DateTime? a_expired)
 	{
@@ -23,15 +23,15 @@ public class GiftListItem : SMVerticalListItem, IComparable
 	}
 
 	/// <summary>
-	/// Shows the time left on a friend help request in message while time remains. Otherwise
-	/// message keeps the text it was given when the row was made.
+	/// Shows the time left on a friend help request in messageLabel while time remains. Otherwise
+	/// messageLabel keeps the text it was given when the row was made.
 	/// </summary>
 	public override void UpdateItem()
 	{
 		TimeSpan left = expired.GetValueOrDefault() - DateTime.Now;
-		if (message != null && expired != null && left.Ticks > 0)
+		if (messageLabel != null && expired != null && left.Ticks > 0)
 		{
-			message.text = Util.MakeLText("FriendHelpBeRequest01") + "\n" + Util.MakeLText("FriendHelpBeRequest_Time", left.Minutes, left.Seconds);
+			messageLabel.text = Util.MakeLText("FriendHelpBeRequest01") + "\n" + Util.MakeLText("FriendHelpBeRequest_Time", left.Minutes, left.Seconds);
 		}
 	}
 
