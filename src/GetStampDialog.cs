@@ -16,31 +16,31 @@ public class GetStampDialog : DialogBase
 	// コールバック
 	public delegate void OnDialogClosed(SELECT_ITEM i);
 
-	private int mNum;
-	private bool mGrowupPiece;
+	private int mGotNum;
+	private bool mIsGrowupPiece;
 	private SELECT_ITEM mSelectItem = SELECT_ITEM.CLOSE;
 	private OnDialogClosed mCallback;
 
 	/// <summary>
 	/// When the card is opened again, a_data is null and a_num is 0.
 	/// </summary>
-	public void Init(AccessoryData a_data, int a_num, bool a_isNew, bool a_isReplay, bool a_growupPiece, int a_depth)
+	public void Init(AccessoryData a_data, int a_num, bool a_isNew, bool a_isReplay, bool a_isGrowupPiece, int a_depth)
 	{
-		mNum = a_num;
-		mGrowupPiece = a_growupPiece;
+		mGotNum = a_num;
+		mIsGrowupPiece = a_isGrowupPiece;
 	}
 
 	public override void BuildDialog()
 	{
 		InitDialogFrame(DIALOG_SIZE.MEDIUM, DIALOG_STYLE.TITLED, Localization.Get("Stamp_Title"), true, 0, 0);
-		string name = Localization.Get(mGrowupPiece ? "ConsumeItemDesc_GrowupPiece" : "ConsumeItemDesc_HeartPiece");
-		int have = mGrowupPiece ? mGame.mPlayer.GrowUpPiece : mGame.mPlayer.HeartUpPiece;
-		if (mNum > 0)
+		string pieceName = Localization.Get(mIsGrowupPiece ? "ConsumeItemDesc_GrowupPiece" : "ConsumeItemDesc_HeartPiece");
+		int have = mIsGrowupPiece ? mGame.mPlayer.GrowUpPiece : mGame.mPlayer.HeartUpPiece;
+		if (mGotNum > 0)
 		{
-			CreateDesc("Got", Util.MakeLText("Stamp_Got", name, mNum), 80);
+			CreateDesc("Got", Util.MakeLText("Stamp_Got", pieceName, mGotNum), 80);
 		}
-		CreateDesc("Have", Util.MakeLText("Stamp_Have", name, have), 20);
-		if (mGrowupPiece && have >= mGame.mGrowupData.PieceNum)
+		CreateDesc("Have", Util.MakeLText("Stamp_Have", pieceName, have), 20);
+		if (mIsGrowupPiece && have >= mGame.mGrowupData.PieceNum)
 		{
 			UIButton button = Util.CreateJellyImageButton("ButtonGrowup", gameObject, ResourceManager.LoadImage("HUD").Image);
 			Util.SetImageButtonInfo(button, "LC_button_growup", "LC_button_growup", "LC_button_growup", mBaseDepth + 3, new Vector3(0, -90, 0), Vector3.one);
