@@ -46,14 +46,14 @@ public class GrowupPartnerSelectDialog : DialogBase
 		InitDialogFrame(DIALOG_SIZE.LARGE, DIALOG_STYLE.TITLED, Localization.Get("Growup_Select_Title"), true, 0, 0);
 		for (int i = 0; i < mGame.mPlayer.Companions.Count; i++)
 		{
-			int no = mGame.mPlayer.Companions[i];
-			int level = mGame.mPlayer.GetCompanionLevel(no);
-			UIButton button = Util.CreateJellyImageButton("Partner_" + no, gameObject, atlas);
+			int partnerNo = mGame.mPlayer.Companions[i];
+			int level = mGame.mPlayer.GetCompanionLevel(partnerNo);
+			UIButton button = Util.CreateJellyImageButton("Partner_" + partnerNo, gameObject, atlas);
 			Util.SetImageButtonInfo(button, "instruction_panel5", "instruction_panel5", "instruction_panel5", mBaseDepth + 3, new Vector3(0, 180 - i * 100, 0), Vector3.one);
 			Util.AddImageButtonMessage(button, this, "OnPartnerPushed", UIButtonMessage.Trigger.OnClick);
 			button.isEnabled = level < Constants.MAX_CHARA_LEVEL;
 			UILabel label = Util.CreateLabel("Name", button.gameObject, GameMain.LoadFont());
-			Util.SetLabelInfo(label, Util.MakeLText("Growup_Partner", Localization.Get(mGame.mCompanionData[no].name), level), mBaseDepth + 4, Vector3.zero, 26, 0, 0, UIWidget.Pivot.Center);
+			Util.SetLabelInfo(label, Util.MakeLText("Growup_Partner", Localization.Get(mGame.mCompanionData[partnerNo].name), level), mBaseDepth + 4, Vector3.zero, 26, 0, 0, UIWidget.Pivot.Center);
 		}
 		CreateCancelButton("OnClosePushed");
 	}
