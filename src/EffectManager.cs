@@ -8,7 +8,7 @@ using System.Collections.Generic;
 /// </summary>
 public class EffectManager : MonoBehaviour
 {
-    public delegate IEnumerator EffectProgram(EffectEntity a_command);
+    public delegate IEnumerator EffectProgram(EffectEntity a_entity);
 
     private GameMain mGame;
 
@@ -145,15 +145,15 @@ public class EffectManager : MonoBehaviour
     }
 
 
-    public void RunProgram(String a_name, EffectEntity a_command)
+    public void RunProgram(String a_name, EffectEntity a_entity)
     {
         string name = a_name;
         // The indexer throws KeyNotFoundException for an unregistered name. The PROGRAM command
         // checks the key first.
-        StartCoroutine(ProgramDict[name](a_command));
+        StartCoroutine(ProgramDict[name](a_entity));
     }
 
-    public IEnumerator CommandBGIn(EffectEntity a_command)
+    public IEnumerator CommandBGIn(EffectEntity a_entity)
     {
         this.mBG = Util.CreateSprite("BG", this.mAnchorCenter.gameObject, this.mAtlas);
         Util.SetSpriteInfo(this.mBG, "1", this.mBaseDepth + 10, Vector3.zero, Vector3.one, false);
@@ -187,7 +187,7 @@ public class EffectManager : MonoBehaviour
 
         yield return null;
     }
-    public IEnumerator CommandBGOut(EffectEntity a_command)
+    public IEnumerator CommandBGOut(EffectEntity a_entity)
     {
         // Does nothing if no background was brought in.
         if (this.mBG != null)
@@ -219,35 +219,35 @@ public class EffectManager : MonoBehaviour
         yield return null;
     }
 
-    public IEnumerator CommandWaitTime(EffectEntity a_command)
+    public IEnumerator CommandWaitTime(EffectEntity a_entity)
     {
         // While this flag is set, the entity stays on this command instead of advancing.
-        a_command.SetTaskWaitFlg(true);
+        a_entity.SetTaskWaitFlg(true);
 
         // Parameter[0] is in seconds, written with a '.' whatever the culture. Single.Parse throws
         // on text that is not a number.
-        float time = System.Single.Parse(a_command.CurrentCommand.Parameter[0], System.Globalization.CultureInfo.InvariantCulture);
+        float time = System.Single.Parse(a_entity.CurrentCommand.Parameter[0], System.Globalization.CultureInfo.InvariantCulture);
         while (time > 0.0f)
         {
             time -= Time.deltaTime;
 
             yield return 0;
         }
-        a_command.SetTaskWaitFlg(false);
+        a_entity.SetTaskWaitFlg(false);
         yield return null;
     }
 
-    public IEnumerator CommandWaitAnime(EffectEntity a_command)
+    public IEnumerator CommandWaitAnime(EffectEntity a_entity)
     {
         yield return null;
     }
 
-    public IEnumerator CommandAnime(EffectEntity a_command)
+    public IEnumerator CommandAnime(EffectEntity a_entity)
     {
         yield return null;
     }
 
-    public IEnumerator CommandProgram(EffectEntity a_command)
+    public IEnumerator CommandProgram(EffectEntity a_entity)
     {
         yield return null;
     }
