@@ -176,11 +176,11 @@ public class EffectManager : MonoBehaviour
                 angle = 90.0f;
             }
 
-            float addY = -180.0f * (1.0f -Mathf.Sin(angle * Mathf.Deg2Rad)); ;
+            float addY = -180.0f * (1.0f -Mathf.Sin(angle * Mathf.Deg2Rad));
             this.mBG.transform.localPosition = new Vector3(0, addY, 0);
 
-            addY = -90.0f * (1.0f -Mathf.Sin(angle * Mathf.Deg2Rad)); ;
-            this.mSkipButton.transform.localPosition = new Vector3(-100.0f + 0, 40.0f + addY, 0);
+            addY = -90.0f * (1.0f -Mathf.Sin(angle * Mathf.Deg2Rad));
+            this.mSkipButton.transform.localPosition = new Vector3(-100.0f, 40.0f + addY, 0);
 
             yield return 0;
         }
@@ -201,11 +201,11 @@ public class EffectManager : MonoBehaviour
                     angle = 0.0f;
                 }
 
-                float addY = -180.0f * (1.0f - Mathf.Sin(angle * Mathf.Deg2Rad)); ;
+                float addY = -180.0f * (1.0f - Mathf.Sin(angle * Mathf.Deg2Rad));
                 this.mBG.transform.localPosition = new Vector3(0, addY, 0);
 
-                addY = -90.0f * (1.0f - Mathf.Sin(angle * Mathf.Deg2Rad)); ;
-                this.mSkipButton.transform.localPosition = new Vector3(-100.0f + 0, 40.0f + addY, 0);
+                addY = -90.0f * (1.0f - Mathf.Sin(angle * Mathf.Deg2Rad));
+                this.mSkipButton.transform.localPosition = new Vector3(-100.0f, 40.0f + addY, 0);
 
                 yield return 0;
             }
