@@ -147,10 +147,9 @@ public class EffectManager : MonoBehaviour
 
     public void RunProgram(String a_name, EffectEntity a_entity)
     {
-        string name = a_name;
         // The indexer throws KeyNotFoundException for an unregistered name. The PROGRAM command
         // checks the key first.
-        StartCoroutine(ProgramDict[name](a_entity));
+        StartCoroutine(ProgramDict[a_name](a_entity));
     }
 
     public IEnumerator CommandBGIn(EffectEntity a_entity)
