@@ -223,9 +223,9 @@ public class EffectManager : MonoBehaviour
         // While this flag is set, the entity stays on this command instead of advancing.
         a_entity.SetTaskWaitFlg(true);
 
-        // Parameter[0] is in seconds, written with a '.' whatever the culture. Single.Parse throws
+        // Parameter[0] is in seconds, written with a '.' whatever the culture. float.Parse throws
         // on text that is not a number.
-        float time = System.Single.Parse(a_entity.CurrentCommand.Parameter[0], System.Globalization.CultureInfo.InvariantCulture);
+        float time = float.Parse(a_entity.CurrentCommand.Parameter[0], System.Globalization.CultureInfo.InvariantCulture);
         while (time > 0.0f)
         {
             time -= Time.deltaTime;
