@@ -62,7 +62,7 @@ public class EffectCommand
 		Parameter.Add(a_param);
 		// ParamNum always follows Parameter.Count, so Serialize writes a count that matches the
 		// strings after it.
-		ParamNum = Parameter.Count;;
+		ParamNum = Parameter.Count;
 	}
 
 	/// <summary>
