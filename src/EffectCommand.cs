@@ -78,8 +78,7 @@ public class EffectCommand
 		// パラメータをセット
 		for( int i=0; i<Parameter.Count; i++ )
 		{
-			string str=Parameter[i];
-			stream.WriteUTF(str, false);
+			stream.WriteUTF(Parameter[i], false);
 		}
 	}
 
@@ -107,10 +106,7 @@ public class EffectCommand
 	public EffectCommand Clone()
 	{
 		// 浅いクローン
-		EffectCommand newCmnd = (EffectCommand)this.MemberwiseClone();
-		
-
-		return newCmnd;
+		return (EffectCommand)this.MemberwiseClone();
 	}
 
 	// プロパティ
