@@ -40,17 +40,17 @@ public class EffectData
 	{
 		string name = stream.ReadUTF(false);
 		
-		EffectData guide = new EffectData(name);
+		EffectData data = new EffectData(name);
 
 		int len = stream.ReadShort();
-		guide.CommandList = new EffectCommand[len];
+		data.CommandList = new EffectCommand[len];
 		
 		for( int i=0; i<len; i++ )
 		{
-			guide.CommandList[i] = EffectCommand.Deserialize(stream);
+			data.CommandList[i] = EffectCommand.Deserialize(stream);
 		}
 
-		return guide;
+		return data;
 	}
 
 	//テンポラリーリストにコマンドを追加
