@@ -28,8 +28,7 @@ public class EffectData
 		stream.WriteShort((short)CommandList.Length);
 		for(int i=0; i<CommandList.Length; i++ )
 		{
-			EffectCommand cmnd = CommandList[i];
-			cmnd.Serialize(stream);
+			CommandList[i].Serialize(stream);
 		}
 	}
 
@@ -97,9 +96,7 @@ public class EffectData
 	public EffectData Clone()
 	{
 		// 浅いクローン
-		EffectData newData = (EffectData)this.MemberwiseClone();
-
-		return newData;
+		return (EffectData)this.MemberwiseClone();
 	}
 
 	// プロパティ
