@@ -34,8 +34,8 @@ public class EventEntranceDialog : DialogBase
 	private UISprite mLace2;
 	private UISprite mLace3;
 	private UISprite mLace4;
-	private UISprite mGardenL;
-	private UISprite mGardenR;
+	private UISprite mGarlandL;
+	private UISprite mGarlandR;
 	
 
 	/// <summary>
@@ -246,22 +246,22 @@ public class EventEntranceDialog : DialogBase
 		mTitleCharm.SetDimensions((int) screen.x+4, (int) a_height);
 		
 		// ガーランドL
-		mGardenL = Util.CreateSprite("GarlandL", this.gameObject, atlas);
-		Util.SetSpriteInfo(mGardenL, "garland", mBaseDepth + 1, new Vector3(0, 0, 0), Vector3.one, false);
+		mGarlandL = Util.CreateSprite("GarlandL", this.gameObject, atlas);
+		Util.SetSpriteInfo(mGarlandL, "garland", mBaseDepth + 1, new Vector3(0, 0, 0), Vector3.one, false);
 		
 		
 		UIButton button;
 		
-		UISpriteData gardenSprite = mGardenL.atlas.GetSprite("garland");
+		UISpriteData garlandSprite = mGarlandL.atlas.GetSprite("garland");
 		// The left garland is flipped, so the pair mirrors around the centre, just under the title
 		// bar.
-		mGardenL.gameObject.transform.localPosition = new Vector3((-screen.x+gardenSprite.width)/2.0f-12.0f, (screen.y - gardenSprite.height)/2.0f-a_height);
-		mGardenL.flip = UIBasicSprite.Flip.Horizontally;
+		mGarlandL.gameObject.transform.localPosition = new Vector3((-screen.x+garlandSprite.width)/2.0f-12.0f, (screen.y - garlandSprite.height)/2.0f-a_height);
+		mGarlandL.flip = UIBasicSprite.Flip.Horizontally;
 		
-		mGardenR = Util.CreateSprite("GarlandR", this.gameObject, atlas);
+		mGarlandR = Util.CreateSprite("GarlandR", this.gameObject, atlas);
 		// The right garland is drawn behind the left one (depth -1 against +1).
-		Util.SetSpriteInfo(mGardenR, "garland", mBaseDepth - 1, new Vector3(0, 0, 0), Vector3.one, false);
-		mGardenR.gameObject.transform.localPosition = new Vector3((screen.x-gardenSprite.width)/2.0f+12.0f, (screen.y - gardenSprite.height)/2.0f-a_height);
+		Util.SetSpriteInfo(mGarlandR, "garland", mBaseDepth - 1, new Vector3(0, 0, 0), Vector3.one, false);
+		mGarlandR.gameObject.transform.localPosition = new Vector3((screen.x-garlandSprite.width)/2.0f+12.0f, (screen.y - garlandSprite.height)/2.0f-a_height);
 		
 		bool isNoEvent = true;
 		
@@ -397,9 +397,9 @@ public class EventEntranceDialog : DialogBase
 		
         mTitleBar.gameObject.transform.localPosition = new Vector3(0.0f, y, 0.0f);
 		
-        UISpriteData gardenSprite = mGardenL.atlas.GetSprite("garland");
-        mGardenL.gameObject.transform.localPosition = new Vector3((-screen.x + gardenSprite.width) / 2.0f - 12.0f, (screen.y - gardenSprite.height) / 2.0f - a_height);
-        mGardenR.gameObject.transform.localPosition = new Vector3((screen.x - gardenSprite.width) / 2.0f + 12.0f, (screen.y - gardenSprite.height) / 2.0f - a_height);
+        UISpriteData garlandSprite = mGarlandL.atlas.GetSprite("garland");
+        mGarlandL.gameObject.transform.localPosition = new Vector3((-screen.x + garlandSprite.width) / 2.0f - 12.0f, (screen.y - garlandSprite.height) / 2.0f - a_height);
+        mGarlandR.gameObject.transform.localPosition = new Vector3((screen.x - garlandSprite.width) / 2.0f + 12.0f, (screen.y - garlandSprite.height) / 2.0f - a_height);
 
         mLace1.gameObject.transform.localPosition = new Vector3(screen.x / 2.0f + 30.0f, screen.y / 2.0f - 30.0f, 0);
         mLace2.gameObject.transform.localPosition = new Vector3(screen.x / 2.0f - 140.0f, screen.y / 2.0f + 10.0f, 0);
