@@ -413,13 +413,12 @@ public class EventEntranceDialog : DialogBase
 
 		if(mEventCallback != null)
 		{
-        string str = go.name;
-        string[] splitStr = str.Split('_');
+        string[] splitStr = go.name.Split('_');
         if (splitStr.Length > 1)
         {
             // Throws if the segment is not an integer. "EventButton_12" gives 12.
-            int num = int.Parse(splitStr[1]);
-	        mEventCallback(num);
+            int eventID = int.Parse(splitStr[1]);
+	        mEventCallback(eventID);
 		}
 	}
 	}
