@@ -217,7 +217,7 @@ public class EventEntranceDialog : DialogBase
 		// Full texture size including padding.
 		int texturewidth  = Mathf.RoundToInt(data.width  + data.paddingLeft + data.paddingRight);
 		int textureheight = Mathf.RoundToInt(data.height + data.paddingTop + data.paddingBottom);
-		back.SetDimensions((int) texturewidth, (int) textureheight);
+		back.SetDimensions(texturewidth, textureheight);
 
 		
 		// ヘッダー
