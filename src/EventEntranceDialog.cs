@@ -241,7 +241,6 @@ public class EventEntranceDialog : DialogBase
 		mTitleCharm = Util.CreateSprite("ItemsP", mTitleBar.gameObject, invatlas);
 		Util.SetSpriteInfo(mTitleCharm, "menubar_pattern", mBaseDepth + 1, new Vector3(0, 0, 0), Vector3.one, false);
 		mTitleCharm.type = UIBasicSprite.Type.Tiled;
-		sprite = mTitleCharm.atlas.GetSprite(HEADER_BUTTON);
 		// The extra 4 pixels let the pattern overlap both screen edges.
 		mTitleCharm.SetDimensions((int) screen.x+4, (int) a_height);
 		
@@ -380,8 +379,7 @@ public class EventEntranceDialog : DialogBase
         }
 
 
-        float x = 60.0f;
-        x = 70.0f;
+        float x = 70.0f;
 
         mExitButton.gameObject.transform.localPosition = new Vector3(-screen.x / 2.0f + x, -screen.y / 2.0f + 76.0f, 0.0f);
 
