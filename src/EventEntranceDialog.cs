@@ -139,10 +139,7 @@ public class EventEntranceDialog : DialogBase
 					a_server = mGame.mEventProfile.SeasonEventList[i];
 					a_setting = mGame.mEventData.InSessionEventList[eventID];
 					
-					ResImage seasonBanner;
-					seasonBanner = ResourceManager.LoadImageAsync(a_setting.BannerAtlas);
-					
-					asyncList.Add(seasonBanner);
+					asyncList.Add(ResourceManager.LoadImageAsync(a_setting.BannerAtlas));
 					
 					isNoCommonEvent = false;
 				}
