@@ -119,8 +119,7 @@ public class EventEntranceDialog : DialogBase
 			
 			bool isNoCommonEvent = true;
 			
-			SMSeasonEventSetting a_setting = null;
-			SeasonEventSettings a_server = null;
+			SMSeasonEventSetting eventSetting = null;
 			List<ResImage> asyncList = new List<ResImage>();
 			
 			// いま表示できるイベントを抜き出す
@@ -136,10 +135,9 @@ public class EventEntranceDialog : DialogBase
 				}
 				if(mGame.mEventData.InSessionEventList.ContainsKey(eventID))
 				{
-					a_server = mGame.mEventProfile.SeasonEventList[i];
-					a_setting = mGame.mEventData.InSessionEventList[eventID];
+					eventSetting = mGame.mEventData.InSessionEventList[eventID];
 					
-					asyncList.Add(ResourceManager.LoadImageAsync(a_setting.BannerAtlas));
+					asyncList.Add(ResourceManager.LoadImageAsync(eventSetting.BannerAtlas));
 					
 					isNoCommonEvent = false;
 				}
@@ -194,7 +192,7 @@ public class EventEntranceDialog : DialogBase
 	
 		float x;
 		float y;
-		float a_height;
+		float barHeight;
 		UISpriteData sprite = null;
 
 	    JALTAROImage atlas = ResourceManager.LoadImage("EVENT_ENTRANCE").Image;
@@ -225,12 +223,12 @@ public class EventEntranceDialog : DialogBase
 		Util.SetSpriteInfo(mTitleBar, HEADER_BUTTON, mBaseDepth + 1, new Vector3(0, 0, 0), Vector3.one, false);
 		
 		sprite = mTitleBar.atlas.GetSprite(HEADER_BUTTON);
-		a_height = sprite.height;
+		barHeight = sprite.height;
 	        // Places the bar against the top edge: a screen height of 1136 and a bar of 70 give y
 	        // = 533.
-	        y = (screen.y - a_height) / 2.0f;
+	        y = (screen.y - barHeight) / 2.0f;
 		mTitleBar.type = UIBasicSprite.Type.Sliced;
-		mTitleBar.SetDimensions((int)screen.x, (int)a_height);
+		mTitleBar.SetDimensions((int)screen.x, (int)barHeight);
 
 		mTitleBar.gameObject.transform.localPosition = new Vector3(0.0f, y, 0.0f);
 		
@@ -239,7 +237,7 @@ public class EventEntranceDialog : DialogBase
 		Util.SetSpriteInfo(mTitleCharm, "menubar_pattern", mBaseDepth + 1, new Vector3(0, 0, 0), Vector3.one, false);
 		mTitleCharm.type = UIBasicSprite.Type.Tiled;
 		// The extra 4 pixels let the pattern overlap both screen edges.
-		mTitleCharm.SetDimensions((int) screen.x+4, (int) a_height);
+		mTitleCharm.SetDimensions((int) screen.x+4, (int) barHeight);
 		
 		// ガーランドL
 		mGarlandL = Util.CreateSprite("GarlandL", this.gameObject, atlas);
@@ -251,18 +249,18 @@ public class EventEntranceDialog : DialogBase
 		UISpriteData garlandSprite = mGarlandL.atlas.GetSprite("garland");
 		// The left garland is flipped, so the pair mirrors around the centre, just under the title
 		// bar.
-		mGarlandL.gameObject.transform.localPosition = new Vector3((-screen.x+garlandSprite.width)/2.0f-12.0f, (screen.y - garlandSprite.height)/2.0f-a_height);
+		mGarlandL.gameObject.transform.localPosition = new Vector3((-screen.x+garlandSprite.width)/2.0f-12.0f, (screen.y - garlandSprite.height)/2.0f-barHeight);
 		mGarlandL.flip = UIBasicSprite.Flip.Horizontally;
 		
 		mGarlandR = Util.CreateSprite("GarlandR", this.gameObject, atlas);
 		// The right garland is drawn behind the left one (depth -1 against +1).
 		Util.SetSpriteInfo(mGarlandR, "garland", mBaseDepth - 1, new Vector3(0, 0, 0), Vector3.one, false);
-		mGarlandR.gameObject.transform.localPosition = new Vector3((screen.x-garlandSprite.width)/2.0f+12.0f, (screen.y - garlandSprite.height)/2.0f-a_height);
+		mGarlandR.gameObject.transform.localPosition = new Vector3((screen.x-garlandSprite.width)/2.0f+12.0f, (screen.y - garlandSprite.height)/2.0f-barHeight);
 		
 		bool isNoEvent = true;
 		
-		SMSeasonEventSetting a_setting = null;
-		SeasonEventSettings a_server = null;
+		SMSeasonEventSetting eventSetting = null;
+		SeasonEventSettings eventSchedule = null;
 
 		// いま表示できるイベントを抜き出す
 		if(mGame.mEventProfile.SeasonEventList.Count >0)
@@ -277,12 +275,12 @@ public class EventEntranceDialog : DialogBase
 				}
 				if(mGame.mEventData.InSessionEventList.ContainsKey(eventID))
 				{
-					// a_server and a_setting keep the last matching event, so the schedule shows
+					// eventSchedule and eventSetting keep the last matching event, so the schedule shows
 					// the last running event in the list.
-					a_server = mGame.mEventProfile.SeasonEventList[i];
-					a_setting = mGame.mEventData.InSessionEventList[eventID];
-					JALTAROImage seasonatlas = ResourceManager.LoadImage(a_setting.BannerAtlas).Image;
-					string seasonName  = a_setting.BannerName;
+					eventSchedule = mGame.mEventProfile.SeasonEventList[i];
+					eventSetting = mGame.mEventData.InSessionEventList[eventID];
+					JALTAROImage seasonatlas = ResourceManager.LoadImage(eventSetting.BannerAtlas).Image;
+					string seasonName  = eventSetting.BannerName;
 		
 					// The name ends in "_" plus the event ID. OnCurrentEventPushed reads the ID
 					// from the segment after the first underscore.
@@ -306,12 +304,12 @@ public class EventEntranceDialog : DialogBase
 			mGame.PlaySe("VOICE_010",-1);
 			// Start and end are Unix timestamps. The format string receives month, day, hour and
 			// minute of the start, then the same for the end, as {0} to {7}.
-			DateTime a_restStartTime = DateTimeUtil.UnixTimeStampToDateTime(a_server.StartTime, true);
-			DateTime a_restEndTime = DateTimeUtil.UnixTimeStampToDateTime(a_server.EndTime, true);
+			DateTime startTime = DateTimeUtil.UnixTimeStampToDateTime(eventSchedule.StartTime, true);
+			DateTime endTime = DateTimeUtil.UnixTimeStampToDateTime(eventSchedule.EndTime, true);
 			
-			string eventTerm = string.Format(Localization.Get("EventPage_Schedule"),a_restStartTime.Month , a_restStartTime.Day,
-				a_restStartTime.Hour, a_restStartTime.Minute, a_restEndTime.Month , a_restEndTime.Day,
-				a_restEndTime.Hour, a_restEndTime.Minute);
+			string eventTerm = string.Format(Localization.Get("EventPage_Schedule"),startTime.Month , startTime.Day,
+				startTime.Hour, startTime.Minute, endTime.Month , endTime.Day,
+				endTime.Hour, endTime.Minute);
 			
 				
 			back = Util.CreateSprite("EventPanel", this.gameObject, atlas);
@@ -386,15 +384,15 @@ public class EventEntranceDialog : DialogBase
         string HEADER_BUTTON = "menubar_frame";
 		
         UISpriteData sprite = mTitleBar.atlas.GetSprite(HEADER_BUTTON);
-        float a_height = sprite.height;
-        float y = (screen.y - a_height) / 2.0f;
+        float barHeight = sprite.height;
+        float y = (screen.y - barHeight) / 2.0f;
 	
 		
         mTitleBar.gameObject.transform.localPosition = new Vector3(0.0f, y, 0.0f);
 		
         UISpriteData garlandSprite = mGarlandL.atlas.GetSprite("garland");
-        mGarlandL.gameObject.transform.localPosition = new Vector3((-screen.x + garlandSprite.width) / 2.0f - 12.0f, (screen.y - garlandSprite.height) / 2.0f - a_height);
-        mGarlandR.gameObject.transform.localPosition = new Vector3((screen.x - garlandSprite.width) / 2.0f + 12.0f, (screen.y - garlandSprite.height) / 2.0f - a_height);
+        mGarlandL.gameObject.transform.localPosition = new Vector3((-screen.x + garlandSprite.width) / 2.0f - 12.0f, (screen.y - garlandSprite.height) / 2.0f - barHeight);
+        mGarlandR.gameObject.transform.localPosition = new Vector3((screen.x - garlandSprite.width) / 2.0f + 12.0f, (screen.y - garlandSprite.height) / 2.0f - barHeight);
 
         mLace1.gameObject.transform.localPosition = new Vector3(screen.x / 2.0f + 30.0f, screen.y / 2.0f - 30.0f, 0);
         mLace2.gameObject.transform.localPosition = new Vector3(screen.x / 2.0f - 140.0f, screen.y / 2.0f + 10.0f, 0);
