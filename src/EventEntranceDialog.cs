@@ -216,13 +216,13 @@ public class EventEntranceDialog : DialogBase
 
 		
 		// ヘッダー
-		string HEADER_BUTTON = "menubar_frame";
+		string headerSpriteName = "menubar_frame";
 
 		
 		mTitleBar = Util.CreateSprite("Header", this.gameObject, invatlas);
-		Util.SetSpriteInfo(mTitleBar, HEADER_BUTTON, mBaseDepth + 1, new Vector3(0, 0, 0), Vector3.one, false);
+		Util.SetSpriteInfo(mTitleBar, headerSpriteName, mBaseDepth + 1, new Vector3(0, 0, 0), Vector3.one, false);
 		
-		sprite = mTitleBar.atlas.GetSprite(HEADER_BUTTON);
+		sprite = mTitleBar.atlas.GetSprite(headerSpriteName);
 		barHeight = sprite.height;
 	        // Places the bar against the top edge: a screen height of 1136 and a bar of 70 give y
 	        // = 533.
@@ -381,9 +381,9 @@ public class EventEntranceDialog : DialogBase
         mTitleBar.SetDimensions((int)screen.x + 2, 70);
         mTitleCharm.SetDimensions((int)screen.x + 2, 70);
 		
-        string HEADER_BUTTON = "menubar_frame";
+        string headerSpriteName = "menubar_frame";
 		
-        UISpriteData sprite = mTitleBar.atlas.GetSprite(HEADER_BUTTON);
+        UISpriteData sprite = mTitleBar.atlas.GetSprite(headerSpriteName);
         float barHeight = sprite.height;
         float y = (screen.y - barHeight) / 2.0f;
 	
