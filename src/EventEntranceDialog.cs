@@ -196,7 +196,7 @@ public class EventEntranceDialog : DialogBase
 		UISpriteData sprite = null;
 
 	    JALTAROImage atlas = ResourceManager.LoadImage("EVENT_ENTRANCE").Image;
-		JALTAROImage invatlas = ResourceManager.LoadImage("HUD").Image;
+		JALTAROImage hudAtlas = ResourceManager.LoadImage("HUD").Image;
 		
 		UIFont font = GameMain.LoadFont();
 		
@@ -219,7 +219,7 @@ public class EventEntranceDialog : DialogBase
 		string headerSpriteName = "menubar_frame";
 
 		
-		mTitleBar = Util.CreateSprite("Header", this.gameObject, invatlas);
+		mTitleBar = Util.CreateSprite("Header", this.gameObject, hudAtlas);
 		Util.SetSpriteInfo(mTitleBar, headerSpriteName, mBaseDepth + 1, new Vector3(0, 0, 0), Vector3.one, false);
 		
 		sprite = mTitleBar.atlas.GetSprite(headerSpriteName);
@@ -233,7 +233,7 @@ public class EventEntranceDialog : DialogBase
 		mTitleBar.gameObject.transform.localPosition = new Vector3(0.0f, y, 0.0f);
 		
 		//cell_ItemsP
-		mTitleCharm = Util.CreateSprite("ItemsP", mTitleBar.gameObject, invatlas);
+		mTitleCharm = Util.CreateSprite("ItemsP", mTitleBar.gameObject, hudAtlas);
 		Util.SetSpriteInfo(mTitleCharm, "menubar_pattern", mBaseDepth + 1, new Vector3(0, 0, 0), Vector3.one, false);
 		mTitleCharm.type = UIBasicSprite.Type.Tiled;
 		// The extra 4 pixels let the pattern overlap both screen edges.
@@ -333,7 +333,7 @@ public class EventEntranceDialog : DialogBase
 		y = (-screen.y / 2.0f) + 76.0f;
 		
 		// 戻るボタン
-		mExitButton = Util.CreateJellyImageButton("ExitButton", this.gameObject, invatlas);
+		mExitButton = Util.CreateJellyImageButton("ExitButton", this.gameObject, hudAtlas);
 		Util.SetImageButtonInfo(mExitButton, "button_exit", "button_exit", "button_exit", mBaseDepth + 5, new Vector3(x, y, 0), Vector3.one);
 		Util.AddImageButtonMessage(mExitButton, this, "OnCancelPushed", UIButtonMessage.Trigger.OnClick);
 
