@@ -157,10 +157,10 @@ public class EventEntranceDialog : DialogBase
 		}
 		
 		// コレクションイメージ取得期
-		ResImage resImageCollection = ResourceManager.LoadImageAsync("EVENT_ENTRANCE");
+		ResImage resImageEntrance = ResourceManager.LoadImageAsync("EVENT_ENTRANCE");
 		
 		// ロード待機
-		while(resImageCollection.LoadState != ResourceInstance.LOADSTATE.DONE)
+		while(resImageEntrance.LoadState != ResourceInstance.LOADSTATE.DONE)
 		{
 			yield return 0;
 		}
@@ -469,29 +469,29 @@ public class EventEntranceDialog : DialogBase
     private IEnumerator LaceRotate(GameObject parent, int depth, Vector3 pos, Vector3 scale, float speed)
 	{
 		// コレクションイメージ取得期
-        ResImage resImageCollection = ResourceManager.LoadImage("EVENT_ENTRANCE");
+        ResImage resImageEntrance = ResourceManager.LoadImage("EVENT_ENTRANCE");
         UISprite sprite;
 		if(mLace1 == null)
 		{
-			mLace1 = Util.CreateSprite("Lace", parent, resImageCollection.Image);
+			mLace1 = Util.CreateSprite("Lace", parent, resImageEntrance.Image);
 			Util.SetSpriteInfo(mLace1, "characolle_back_lace02", depth, pos, scale, false);
 			sprite = mLace1;
 		}
 		else if(mLace2 == null)
 		{
-			mLace2 = Util.CreateSprite("Lace", parent, resImageCollection.Image);
+			mLace2 = Util.CreateSprite("Lace", parent, resImageEntrance.Image);
 			Util.SetSpriteInfo(mLace2, "characolle_back_lace02", depth, pos, scale, false);
 			sprite = mLace2;
 		}
 		else if(mLace3 == null)
 		{
-			mLace3 = Util.CreateSprite("Lace", parent, resImageCollection.Image);
+			mLace3 = Util.CreateSprite("Lace", parent, resImageEntrance.Image);
 			Util.SetSpriteInfo(mLace3, "characolle_back_lace02", depth, pos, scale, false);
 			sprite = mLace3;
 		}
 		else
 		{
-			mLace4 = Util.CreateSprite("Lace", parent, resImageCollection.Image);
+			mLace4 = Util.CreateSprite("Lace", parent, resImageEntrance.Image);
 			Util.SetSpriteInfo(mLace4, "characolle_back_lace02", depth, pos, scale, false);
 			sprite = mLace4;
 		}
