@@ -462,9 +462,9 @@ public class ShopDialog : DialogBase
 		int bgItemDepth = mBaseDepth + 5;
 		
 
-		List<SMVerticalListItem> items = new List<SMVerticalListItem>();
-		List<SMVerticalListItem> items1 = new List<SMVerticalListItem>();
-		List<SMVerticalListItem> items2 = new List<SMVerticalListItem>();
+		List<SMVerticalListItem> topRowItems = new List<SMVerticalListItem>();
+		List<SMVerticalListItem> midRowItems = new List<SMVerticalListItem>();
+		List<SMVerticalListItem> bottomRowItems = new List<SMVerticalListItem>();
 
 		if(mListRoot != null)
 		{
@@ -534,17 +534,17 @@ public class ShopDialog : DialogBase
 				{
 					if(bEnablePurchase)
 					{
-						if (items.Count < 4)
+						if (topRowItems.Count < 4)
 						{
-							items.Add(cItem);
+							topRowItems.Add(cItem);
 						}
-						else if (items1.Count < 4)
+						else if (midRowItems.Count < 4)
 						{
-							items1.Add(cItem);
+							midRowItems.Add(cItem);
 						}
-						else if (items2.Count < 4)
+						else if (bottomRowItems.Count < 4)
 						{
-							items2.Add(cItem);
+							bottomRowItems.Add(cItem);
 						}
 					}
 				}
@@ -563,7 +563,7 @@ public class ShopDialog : DialogBase
 
 		// No items in the first row means nothing is for sale. The dialog waits and then closes
 		// through the error dialog.
-		if(items.Count == 0)
+		if(topRowItems.Count == 0)
 		{
 			mState.Reset(STATE.WAIT, true);
 			
@@ -575,7 +575,7 @@ public class ShopDialog : DialogBase
 
 		if (detailItem == null)
 		{
-			detailItem = items[0];
+			detailItem = topRowItems[0];
 		}
 		mDetailItem = detailItem;
 
@@ -584,7 +584,7 @@ public class ShopDialog : DialogBase
 		mShopItemList = SMVerticalList.Make (mListRoot,
 		                                     this,
 		                                     mShopItemListInfo,
-		                                     items,
+		                                     topRowItems,
 		                                     0f,
 		                                     8.0f,
 		                                     bgItemDepth,		
@@ -600,7 +600,7 @@ public class ShopDialog : DialogBase
 		mShopItemList = SMVerticalList.Make (mListRoot,
 		                                     this,
 		                                     mShopItemListInfo,
-		                                     items1,
+		                                     midRowItems,
 		                                     0f,
 		                                     8.0f,
 		                                     bgItemDepth,		
@@ -613,7 +613,7 @@ public class ShopDialog : DialogBase
 
 		// A short bottom row is shifted right 55 units per missing item. For example, one item
 		// moves x to 165, which is 3 × 55. A full row or an empty row keeps x at 0.
-		switch (items2.Count)
+		switch (bottomRowItems.Count)
 		{
 			case 1:
 				mListDown.transform.localPosition = new Vector3(165, -84);
@@ -631,7 +631,7 @@ public class ShopDialog : DialogBase
 		mShopItemList = SMVerticalList.Make (mListRoot,
 		                                     this,
 		                                     mShopItemListInfo,
-		                                     items2,
+		                                     bottomRowItems,
 		                                     0f,
 		                                     8.0f,
 		                                     bgItemDepth,		
