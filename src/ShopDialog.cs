@@ -52,7 +52,7 @@ public class ShopDialog : DialogBase
 	private SMVerticalList	 mShopItemList;
 	private GameObject mListRoot;
 
-	private UISprite mSpriteFlame0;
+	private UISprite mSpriteFrame;
 	private GameObject mListTop; 
 	private GameObject mListMid;
 	private GameObject mListDown;
@@ -325,13 +325,13 @@ public class ShopDialog : DialogBase
 			mListDown = null;
 		}
 
-		mListTop = Util.CreateGameObject("top", mSpriteFlame0.gameObject);
+		mListTop = Util.CreateGameObject("top", mSpriteFrame.gameObject);
 		mListTop.transform.localPosition = new Vector3(0, 112 );
 
-		mListMid = Util.CreateGameObject("mid", mSpriteFlame0.gameObject);
+		mListMid = Util.CreateGameObject("mid", mSpriteFrame.gameObject);
 		mListMid.transform.localPosition = new Vector3(0, 15 );
 		
-		mListDown = Util.CreateGameObject("down", mSpriteFlame0.gameObject);
+		mListDown = Util.CreateGameObject("down", mSpriteFrame.gameObject);
 		mListDown.transform.localPosition = new Vector3(0, -84 );
 
 		// ActivateTab switches to MAIN on success. With nothing left for sale it builds no list
@@ -396,25 +396,25 @@ public class ShopDialog : DialogBase
 
 
 
-		mSpriteFlame0 = Util.CreateSprite("Instruction", gameObject, atlas );
-		Util.SetSpriteInfo(mSpriteFlame0, "instruction_panel2", mBaseDepth+1, new Vector3(0.0f, -78.0f, 0.0f), Vector3.one, false);
-		mSpriteFlame0.type = UIBasicSprite.Type.Sliced;
-		mSpriteFlame0.SetDimensions(532,368);
+		mSpriteFrame = Util.CreateSprite("Instruction", gameObject, atlas );
+		Util.SetSpriteInfo(mSpriteFrame, "instruction_panel2", mBaseDepth+1, new Vector3(0.0f, -78.0f, 0.0f), Vector3.one, false);
+		mSpriteFrame.type = UIBasicSprite.Type.Sliced;
+		mSpriteFrame.SetDimensions(532,368);
 
-		mListTop = Util.CreateGameObject("top", mSpriteFlame0.gameObject);
+		mListTop = Util.CreateGameObject("top", mSpriteFrame.gameObject);
 		mListTop.transform.localPosition = new Vector3(0, 112 );
 
-		mListMid = Util.CreateGameObject("mid", mSpriteFlame0.gameObject);
+		mListMid = Util.CreateGameObject("mid", mSpriteFrame.gameObject);
 		mListMid.transform.localPosition = new Vector3(0, 15 );
 		
-		mListDown = Util.CreateGameObject("down", mSpriteFlame0.gameObject);
+		mListDown = Util.CreateGameObject("down", mSpriteFrame.gameObject);
 		mListDown.transform.localPosition = new Vector3(0, -84 );
 
 		// リスト項目のスクロール幅を変えるには、MakeVerticalList呼び出し元ではなく、SMVerticalListの定義部分と、
 		// SMVerticalListから派生して同様の機能を有する各クラスの修正で頑張る
 		// 今回はリストがシンプルゆえに直リストとして生成
 		// ウィンドウの表示エリアなので、スクロール幅、リストセルのサイン、当たり判定、スクロールの表示位置の補正を行う
-		label = Util.CreateLabel("Label", mSpriteFlame0.gameObject, font);
+		label = Util.CreateLabel("Label", mSpriteFrame.gameObject, font);
 		message = Util.MakeLText("Store_DescInfo", new object[0]);
 		Util.SetLabelInfo(label, message,mBaseDepth+2,new Vector3(0.0f,-157,0.0f),23,0,0,UIWidget.Pivot.Center);
 		label.color = Def.DEFAULT_MESSAGE_COLOR;
