@@ -935,9 +935,9 @@ public class ShopDialog : DialogBase
 		Close();
 	}
 
-	private void OnConnectErrorSegmentRetry (int action)
+	private void OnConnectErrorSegmentRetry (int a_state)
 	{
-		mState.Change((STATE)action);
+		mState.Change((STATE)a_state);
 	}
 	
 	private void OnConnectErrorSegmentAbandon ()
