@@ -651,7 +651,7 @@ public class ShopDialog : DialogBase
 	/// </summary>
 	private void OnCreateItem(GameObject itemGO, int index, SMVerticalListItem item, SMVerticalListItem lastItem)
 	{
-		ShopItemListItem i = item as ShopItemListItem;
+		ShopItemListItem shopItem = item as ShopItemListItem;
 		JALTAROImage atlas = ResourceManager.LoadImage("HUD").Image;
 
 		float width = 100.0f;
@@ -670,7 +670,7 @@ public class ShopDialog : DialogBase
 		
 		// ボタンのアイコン
 		string iconName = "null";
-		BoosterData data = mGame.mBoosterData[i.data.BoosterID];
+		BoosterData data = mGame.mBoosterData[shopItem.data.BoosterID];
 		iconName = data.iconBuy;
 		bool isSaleName = false;
 		
@@ -682,29 +682,29 @@ public class ShopDialog : DialogBase
 
 		// A non-empty ShopIconName forces the set button and the name overlay, even when the
 		// booster has its own buy icon.
-		if (!string.IsNullOrEmpty(i.data.ShopIconName))
+		if (!string.IsNullOrEmpty(shopItem.data.ShopIconName))
 		{
 			iconName = "button_boosterdialog_itemset";
 			isSaleName = true;
 		}
 
 		// 購入
-		UIButton dialogButton = Util.CreateJellyImageButton("ShopIcon_" + i.data.Index, itemGO.gameObject, atlas);
+		UIButton dialogButton = Util.CreateJellyImageButton("ShopIcon_" + shopItem.data.Index, itemGO.gameObject, atlas);
 		Util.SetImageButtonInfo(dialogButton, iconName, iconName, iconName, mBaseDepth + 8, new Vector3(0, 0, 0), Vector3.one );
 		Util.AddImageButtonMessage(dialogButton, this, "OnShopIconPushed", UIButtonMessage.Trigger.OnClick);	
-		if (i == mDetailItem)
+		if (shopItem == mDetailItem)
 		{
 			mDetailItemGO = dialogButton.gameObject;
 		}
 
 		SMVerticalComponent com = dialogButton.gameObject.AddComponent<SMVerticalComponent>();
-		com.ListItem = i;
+		com.ListItem = shopItem;
 		com.Index = index;
 
 		if(isSaleName == true)
 		{
 			sprite = Util.CreateSprite("SaleNameIcon", dialogButton.gameObject, atlas);
-			Util.SetSpriteInfo( sprite, i.data.ShopIconName,
+			Util.SetSpriteInfo( sprite, shopItem.data.ShopIconName,
 			         mBaseDepth+9,
 			         new Vector3(0, 29, 0),
 			         Vector3.one,
@@ -713,7 +713,7 @@ public class ShopDialog : DialogBase
 
 		// When isSaleName is false, sprite is still the background, so the shine is placed on the
 		// background instead of the name overlay.
-		if (i.data.IsSale == true)
+		if (shopItem.data.IsSale == true)
 		{
 			// シャインのエフェクトを選択
 			mUISsAnime = Util.CreateGameObject("SHINE", sprite.gameObject).AddComponent<UISsSprite>();
@@ -747,10 +747,10 @@ public class ShopDialog : DialogBase
 		SMVerticalComponent c = go.GetComponent<SMVerticalComponent>();
 		if(c != null )
 		{
-			ShopItemListItem i = c.ListItem as ShopItemListItem;
+			ShopItemListItem shopItem = c.ListItem as ShopItemListItem;
 			// This is reset to null before the purchase dialog closes. OnBuyBoosterDialogClosed
 			// does not depend on it.
-			mBoughtItem = i;
+			mBoughtItem = shopItem;
 
 			// 購入確認ダイアログ
 			GameMain.mBuyGemPlace = ServerIAP.BuyGemPlace.ITEM_SHOP;
