@@ -512,7 +512,7 @@ public class ShopDialog : DialogBase
 				for(int j = 0; j< mGame.SegmentProfile.ShopItemList.Count; ++j)
 				{
 					int cindex = mGame.SegmentProfile.ShopItemList[j].ShopItemID;
-					if(cindex.CompareTo(cItem.data.Index) == 0)
+					if(cindex == cItem.data.Index)
 					{
 						starttime = mGame.SegmentProfile.ShopItemList[j].StartTime;
 						endtime = mGame.SegmentProfile.ShopItemList[j].EndTime;
