@@ -28,8 +28,7 @@ public class EffectData
 		stream.WriteShort((short)CommandList.Length);
 		for(int i=0; i<CommandList.Length; i++ )
 		{
-			EffectCommand cmnd = CommandList[i];
-			cmnd.Serialize(stream);
+			CommandList[i].Serialize(stream);
 		}
 	}
 
@@ -40,17 +39,17 @@ public class EffectData
 	{
 		string name = stream.ReadUTF(false);
 		
-		EffectData guide = new EffectData(name);
+		EffectData data = new EffectData(name);
 
 		int len = stream.ReadShort();
-		guide.CommandList = new EffectCommand[len];
+		data.CommandList = new EffectCommand[len];
 		
 		for( int i=0; i<len; i++ )
 		{
-			guide.CommandList[i] = EffectCommand.Deserialize(stream);
+			data.CommandList[i] = EffectCommand.Deserialize(stream);
 		}
 
-		return guide;
+		return data;
 	}
 
 	//テンポラリーリストにコマンドを追加
@@ -97,9 +96,7 @@ public class EffectData
 	public EffectData Clone()
 	{
 		// 浅いクローン
-		EffectData newData = (EffectData)this.MemberwiseClone();
-
-		return newData;
+		return (EffectData)this.MemberwiseClone();
 	}
 
 	// プロパティ

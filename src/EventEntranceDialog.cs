@@ -34,8 +34,8 @@ public class EventEntranceDialog : DialogBase
 	private UISprite mLace2;
 	private UISprite mLace3;
 	private UISprite mLace4;
-	private UISprite mGardenL;
-	private UISprite mGardenR;
+	private UISprite mGarlandL;
+	private UISprite mGarlandR;
 	
 
 	/// <summary>
@@ -119,8 +119,7 @@ public class EventEntranceDialog : DialogBase
 			
 			bool isNoCommonEvent = true;
 			
-			SMSeasonEventSetting a_setting = null;
-			SeasonEventSettings a_server = null;
+			SMSeasonEventSetting eventSetting = null;
 			List<ResImage> asyncList = new List<ResImage>();
 			
 			// いま表示できるイベントを抜き出す
@@ -136,13 +135,9 @@ public class EventEntranceDialog : DialogBase
 				}
 				if(mGame.mEventData.InSessionEventList.ContainsKey(eventID))
 				{
-					a_server = mGame.mEventProfile.SeasonEventList[i];
-					a_setting = mGame.mEventData.InSessionEventList[eventID];
+					eventSetting = mGame.mEventData.InSessionEventList[eventID];
 					
-					ResImage seasonBanner;
-					seasonBanner = ResourceManager.LoadImageAsync(a_setting.BannerAtlas);
-					
-					asyncList.Add(seasonBanner);
+					asyncList.Add(ResourceManager.LoadImageAsync(eventSetting.BannerAtlas));
 					
 					isNoCommonEvent = false;
 				}
@@ -162,10 +157,10 @@ public class EventEntranceDialog : DialogBase
 		}
 		
 		// コレクションイメージ取得期
-		ResImage resImageCollection = ResourceManager.LoadImageAsync("EVENT_ENTRANCE");
+		ResImage resImageEntrance = ResourceManager.LoadImageAsync("EVENT_ENTRANCE");
 		
 		// ロード待機
-		while(resImageCollection.LoadState != ResourceInstance.LOADSTATE.DONE)
+		while(resImageEntrance.LoadState != ResourceInstance.LOADSTATE.DONE)
 		{
 			yield return 0;
 		}
@@ -197,11 +192,11 @@ public class EventEntranceDialog : DialogBase
 	
 		float x;
 		float y;
-		float a_height;
+		float barHeight;
 		UISpriteData sprite = null;
 
 	    JALTAROImage atlas = ResourceManager.LoadImage("EVENT_ENTRANCE").Image;
-		JALTAROImage invatlas = ResourceManager.LoadImage("HUD").Image;
+		JALTAROImage hudAtlas = ResourceManager.LoadImage("HUD").Image;
 		
 		UIFont font = GameMain.LoadFont();
 		
@@ -217,56 +212,55 @@ public class EventEntranceDialog : DialogBase
 		// Full texture size including padding.
 		int texturewidth  = Mathf.RoundToInt(data.width  + data.paddingLeft + data.paddingRight);
 		int textureheight = Mathf.RoundToInt(data.height + data.paddingTop + data.paddingBottom);
-		back.SetDimensions((int) texturewidth, (int) textureheight);
+		back.SetDimensions(texturewidth, textureheight);
 
 		
 		// ヘッダー
-		string HEADER_BUTTON = "menubar_frame";
+		string headerSpriteName = "menubar_frame";
 
 		
-		mTitleBar = Util.CreateSprite("Header", this.gameObject, invatlas);
-		Util.SetSpriteInfo(mTitleBar, HEADER_BUTTON, mBaseDepth + 1, new Vector3(0, 0, 0), Vector3.one, false);
+		mTitleBar = Util.CreateSprite("Header", this.gameObject, hudAtlas);
+		Util.SetSpriteInfo(mTitleBar, headerSpriteName, mBaseDepth + 1, new Vector3(0, 0, 0), Vector3.one, false);
 		
-		sprite = mTitleBar.atlas.GetSprite(HEADER_BUTTON);
-		a_height = sprite.height;
+		sprite = mTitleBar.atlas.GetSprite(headerSpriteName);
+		barHeight = sprite.height;
 	        // Places the bar against the top edge: a screen height of 1136 and a bar of 70 give y
 	        // = 533.
-	        y = (screen.y - a_height) / 2.0f;
+	        y = (screen.y - barHeight) / 2.0f;
 		mTitleBar.type = UIBasicSprite.Type.Sliced;
-		mTitleBar.SetDimensions((int)screen.x, (int)a_height);
+		mTitleBar.SetDimensions((int)screen.x, (int)barHeight);
 
 		mTitleBar.gameObject.transform.localPosition = new Vector3(0.0f, y, 0.0f);
 		
 		//cell_ItemsP
-		mTitleCharm = Util.CreateSprite("ItemsP", mTitleBar.gameObject, invatlas);
+		mTitleCharm = Util.CreateSprite("ItemsP", mTitleBar.gameObject, hudAtlas);
 		Util.SetSpriteInfo(mTitleCharm, "menubar_pattern", mBaseDepth + 1, new Vector3(0, 0, 0), Vector3.one, false);
 		mTitleCharm.type = UIBasicSprite.Type.Tiled;
-		sprite = mTitleCharm.atlas.GetSprite(HEADER_BUTTON);
 		// The extra 4 pixels let the pattern overlap both screen edges.
-		mTitleCharm.SetDimensions((int) screen.x+4, (int) a_height);
+		mTitleCharm.SetDimensions((int) screen.x+4, (int) barHeight);
 		
 		// ガーランドL
-		mGardenL = Util.CreateSprite("GarlandL", this.gameObject, atlas);
-		Util.SetSpriteInfo(mGardenL, "garland", mBaseDepth + 1, new Vector3(0, 0, 0), Vector3.one, false);
+		mGarlandL = Util.CreateSprite("GarlandL", this.gameObject, atlas);
+		Util.SetSpriteInfo(mGarlandL, "garland", mBaseDepth + 1, new Vector3(0, 0, 0), Vector3.one, false);
 		
 		
 		UIButton button;
 		
-		UISpriteData gardenSprite = mGardenL.atlas.GetSprite("garland");
+		UISpriteData garlandSprite = mGarlandL.atlas.GetSprite("garland");
 		// The left garland is flipped, so the pair mirrors around the centre, just under the title
 		// bar.
-		mGardenL.gameObject.transform.localPosition = new Vector3((-screen.x+gardenSprite.width)/2.0f-12.0f, (screen.y - gardenSprite.height)/2.0f-a_height);
-		mGardenL.flip = UIBasicSprite.Flip.Horizontally;
+		mGarlandL.gameObject.transform.localPosition = new Vector3((-screen.x+garlandSprite.width)/2.0f-12.0f, (screen.y - garlandSprite.height)/2.0f-barHeight);
+		mGarlandL.flip = UIBasicSprite.Flip.Horizontally;
 		
-		mGardenR = Util.CreateSprite("GarlandR", this.gameObject, atlas);
+		mGarlandR = Util.CreateSprite("GarlandR", this.gameObject, atlas);
 		// The right garland is drawn behind the left one (depth -1 against +1).
-		Util.SetSpriteInfo(mGardenR, "garland", mBaseDepth - 1, new Vector3(0, 0, 0), Vector3.one, false);
-		mGardenR.gameObject.transform.localPosition = new Vector3((screen.x-gardenSprite.width)/2.0f+12.0f, (screen.y - gardenSprite.height)/2.0f-a_height);
+		Util.SetSpriteInfo(mGarlandR, "garland", mBaseDepth - 1, new Vector3(0, 0, 0), Vector3.one, false);
+		mGarlandR.gameObject.transform.localPosition = new Vector3((screen.x-garlandSprite.width)/2.0f+12.0f, (screen.y - garlandSprite.height)/2.0f-barHeight);
 		
 		bool isNoEvent = true;
 		
-		SMSeasonEventSetting a_setting = null;
-		SeasonEventSettings a_server = null;
+		SMSeasonEventSetting eventSetting = null;
+		SeasonEventSettings eventSchedule = null;
 
 		// いま表示できるイベントを抜き出す
 		if(mGame.mEventProfile.SeasonEventList.Count >0)
@@ -281,12 +275,12 @@ public class EventEntranceDialog : DialogBase
 				}
 				if(mGame.mEventData.InSessionEventList.ContainsKey(eventID))
 				{
-					// a_server and a_setting keep the last matching event, so the schedule shows
+					// eventSchedule and eventSetting keep the last matching event, so the schedule shows
 					// the last running event in the list.
-					a_server = mGame.mEventProfile.SeasonEventList[i];
-					a_setting = mGame.mEventData.InSessionEventList[eventID];
-					JALTAROImage seasonatlas = ResourceManager.LoadImage(a_setting.BannerAtlas).Image;
-					string seasonName  = a_setting.BannerName;
+					eventSchedule = mGame.mEventProfile.SeasonEventList[i];
+					eventSetting = mGame.mEventData.InSessionEventList[eventID];
+					JALTAROImage seasonatlas = ResourceManager.LoadImage(eventSetting.BannerAtlas).Image;
+					string seasonName  = eventSetting.BannerName;
 		
 					// The name ends in "_" plus the event ID. OnCurrentEventPushed reads the ID
 					// from the segment after the first underscore.
@@ -310,12 +304,12 @@ public class EventEntranceDialog : DialogBase
 			mGame.PlaySe("VOICE_010",-1);
 			// Start and end are Unix timestamps. The format string receives month, day, hour and
 			// minute of the start, then the same for the end, as {0} to {7}.
-			DateTime a_restStartTime = DateTimeUtil.UnixTimeStampToDateTime(a_server.StartTime, true);
-			DateTime a_restEndTime = DateTimeUtil.UnixTimeStampToDateTime(a_server.EndTime, true);
+			DateTime startTime = DateTimeUtil.UnixTimeStampToDateTime(eventSchedule.StartTime, true);
+			DateTime endTime = DateTimeUtil.UnixTimeStampToDateTime(eventSchedule.EndTime, true);
 			
-			string eventTerm = string.Format(Localization.Get("EventPage_Schedule"),a_restStartTime.Month , a_restStartTime.Day,
-				a_restStartTime.Hour, a_restStartTime.Minute, a_restEndTime.Month , a_restEndTime.Day,
-				a_restEndTime.Hour, a_restEndTime.Minute);
+			string eventTerm = string.Format(Localization.Get("EventPage_Schedule"),startTime.Month , startTime.Day,
+				startTime.Hour, startTime.Minute, endTime.Month , endTime.Day,
+				endTime.Hour, endTime.Minute);
 			
 				
 			back = Util.CreateSprite("EventPanel", this.gameObject, atlas);
@@ -339,7 +333,7 @@ public class EventEntranceDialog : DialogBase
 		y = (-screen.y / 2.0f) + 76.0f;
 		
 		// 戻るボタン
-		mExitButton = Util.CreateJellyImageButton("ExitButton", this.gameObject, invatlas);
+		mExitButton = Util.CreateJellyImageButton("ExitButton", this.gameObject, hudAtlas);
 		Util.SetImageButtonInfo(mExitButton, "button_exit", "button_exit", "button_exit", mBaseDepth + 5, new Vector3(x, y, 0), Vector3.one);
 		Util.AddImageButtonMessage(mExitButton, this, "OnCancelPushed", UIButtonMessage.Trigger.OnClick);
 
@@ -380,26 +374,25 @@ public class EventEntranceDialog : DialogBase
         }
 
 
-        float x = 60.0f;
-        x = 70.0f;
+        float x = 70.0f;
 
         mExitButton.gameObject.transform.localPosition = new Vector3(-screen.x / 2.0f + x, -screen.y / 2.0f + 76.0f, 0.0f);
 
         mTitleBar.SetDimensions((int)screen.x + 2, 70);
         mTitleCharm.SetDimensions((int)screen.x + 2, 70);
 		
-        string HEADER_BUTTON = "menubar_frame";
+        string headerSpriteName = "menubar_frame";
 		
-        UISpriteData sprite = mTitleBar.atlas.GetSprite(HEADER_BUTTON);
-        float a_height = sprite.height;
-        float y = (screen.y - a_height) / 2.0f;
+        UISpriteData sprite = mTitleBar.atlas.GetSprite(headerSpriteName);
+        float barHeight = sprite.height;
+        float y = (screen.y - barHeight) / 2.0f;
 	
 		
         mTitleBar.gameObject.transform.localPosition = new Vector3(0.0f, y, 0.0f);
 		
-        UISpriteData gardenSprite = mGardenL.atlas.GetSprite("garland");
-        mGardenL.gameObject.transform.localPosition = new Vector3((-screen.x + gardenSprite.width) / 2.0f - 12.0f, (screen.y - gardenSprite.height) / 2.0f - a_height);
-        mGardenR.gameObject.transform.localPosition = new Vector3((screen.x - gardenSprite.width) / 2.0f + 12.0f, (screen.y - gardenSprite.height) / 2.0f - a_height);
+        UISpriteData garlandSprite = mGarlandL.atlas.GetSprite("garland");
+        mGarlandL.gameObject.transform.localPosition = new Vector3((-screen.x + garlandSprite.width) / 2.0f - 12.0f, (screen.y - garlandSprite.height) / 2.0f - barHeight);
+        mGarlandR.gameObject.transform.localPosition = new Vector3((screen.x - garlandSprite.width) / 2.0f + 12.0f, (screen.y - garlandSprite.height) / 2.0f - barHeight);
 
         mLace1.gameObject.transform.localPosition = new Vector3(screen.x / 2.0f + 30.0f, screen.y / 2.0f - 30.0f, 0);
         mLace2.gameObject.transform.localPosition = new Vector3(screen.x / 2.0f - 140.0f, screen.y / 2.0f + 10.0f, 0);
@@ -413,13 +406,12 @@ public class EventEntranceDialog : DialogBase
 
 		if(mEventCallback != null)
 		{
-        string str = go.name;
-        string[] splitStr = str.Split('_');
+        string[] splitStr = go.name.Split('_');
         if (splitStr.Length > 1)
         {
             // Throws if the segment is not an integer. "EventButton_12" gives 12.
-            int num = int.Parse(splitStr[1]);
-	        mEventCallback(num);
+            int eventID = int.Parse(splitStr[1]);
+	        mEventCallback(eventID);
 		}
 	}
 	}
@@ -477,29 +469,29 @@ public class EventEntranceDialog : DialogBase
     private IEnumerator LaceRotate(GameObject parent, int depth, Vector3 pos, Vector3 scale, float speed)
 	{
 		// コレクションイメージ取得期
-        ResImage resImageCollection = ResourceManager.LoadImage("EVENT_ENTRANCE");
+        ResImage resImageEntrance = ResourceManager.LoadImage("EVENT_ENTRANCE");
         UISprite sprite;
 		if(mLace1 == null)
 		{
-			mLace1 = Util.CreateSprite("Lace", parent, resImageCollection.Image);
+			mLace1 = Util.CreateSprite("Lace", parent, resImageEntrance.Image);
 			Util.SetSpriteInfo(mLace1, "characolle_back_lace02", depth, pos, scale, false);
 			sprite = mLace1;
 		}
 		else if(mLace2 == null)
 		{
-			mLace2 = Util.CreateSprite("Lace", parent, resImageCollection.Image);
+			mLace2 = Util.CreateSprite("Lace", parent, resImageEntrance.Image);
 			Util.SetSpriteInfo(mLace2, "characolle_back_lace02", depth, pos, scale, false);
 			sprite = mLace2;
 		}
 		else if(mLace3 == null)
 		{
-			mLace3 = Util.CreateSprite("Lace", parent, resImageCollection.Image);
+			mLace3 = Util.CreateSprite("Lace", parent, resImageEntrance.Image);
 			Util.SetSpriteInfo(mLace3, "characolle_back_lace02", depth, pos, scale, false);
 			sprite = mLace3;
 		}
 		else
 		{
-			mLace4 = Util.CreateSprite("Lace", parent, resImageCollection.Image);
+			mLace4 = Util.CreateSprite("Lace", parent, resImageEntrance.Image);
 			Util.SetSpriteInfo(mLace4, "characolle_back_lace02", depth, pos, scale, false);
 			sprite = mLace4;
 		}

@@ -53,7 +53,7 @@ public class GiftDialog : DialogBase
     //ダイアログを出力
     private GetStampDialog mGetStampDialog = null;
     private GrowupPartnerSelectDialog mGrowupDialog = null;
-    private GrowupPartnerConfirmDialog mGrowupPartnerConfirmtDialog = null;
+    private GrowupPartnerConfirmDialog mGrowupPartnerConfirmDialog = null;
     private GrowupResultDialog mGrowupResultDialog = null;
     //封筒表示アイコン
     private UISprite mAttentionReceive = null;
@@ -137,7 +137,7 @@ public class GiftDialog : DialogBase
             // Code 15000 gets its own "friend list full" dialog instead of the generic failure
             // path. The state is parked in WAIT until the dialog closes, and OnConfirmDialogClosed
             // then returns it to MAIN.
-            if (code == 15000)
+            if (code == (int)Server.ErrorCode.FRIEND_LIST_FULL)
             {
                 mConfirmDialog = Util.CreateGameObject("LimitFriendDialog", this.gameObject).AddComponent<ConfirmDialog>();
                 mConfirmDialog.Init(Localization.Get("Approval_Friend_Title"), Localization.Get("Friend_Request_Result_Full"),
@@ -209,17 +209,12 @@ public class GiftDialog : DialogBase
         SendGiftFail();
     }
     // SC受け取り成功したとき
-    private void RecieveSCSuccess()
+    private void ReceiveSCSuccess()
     {
         GiftListItem giftItem = mSelectedGiftItem;
         int sendCategory = giftItem.sendCategory;
         int sendkind = giftItem.sendkind;
-        int itemId = 0;
 
-        if (giftItem.gift != null)
-        {
-            itemId = giftItem.gift.Data.ItemID;
-        }
         switch ((Def.ITEM_CATEGORY)sendCategory)
         {
         case Def.ITEM_CATEGORY.CONSUME:
@@ -241,22 +236,11 @@ public class GiftDialog : DialogBase
         }
         mSelectedGiftItem = null;
         mGiftItemList.RemoveListItem(giftItem);
-        DateTime now = DateTime.Now;
-        int now_unixtime_am = (int)DateTimeUtil.LocalDateTimeToUnixTimeStamp(now);
-        int is_send = 1;
-        int dialog_id = 0;
-        int current_stage = mGame.mPlayer.CurrentLevel;
-        int heart_count = mGame.mPlayer.LifeCount;
-        int have_star = mGame.mPlayer.TotalStars;
 
         switch ((Def.ITEM_CATEGORY)sendCategory)
         {
         case Def.ITEM_CATEGORY.CONSUME:
-            if (giftItem.gift != null)
-            {
-
-            }
-            else
+            if (giftItem.gift == null)
             {
                 BIJLog.W("RecieveSCSuccess not gift.");
             }
@@ -273,7 +257,6 @@ public class GiftDialog : DialogBase
         GiftListItem giftItem = mSelectedGiftItem;
         int sendCategory = giftItem.sendCategory;
         int sendkind = giftItem.sendkind;
-        int errorCode = mReceiveSCErrorCode;
         string message;
 
         switch ((Def.ITEM_CATEGORY)sendCategory)
@@ -366,14 +349,6 @@ public class GiftDialog : DialogBase
         mGiftItemList.RemoveListItem(giftItem);
 
 
-        DateTime now = DateTime.Now;
-        int now_unixtime = (int)DateTimeUtil.LocalDateTimeToUnixTimeStamp(now);
-        int is_send = 1;
-        int dialog_id = 0;
-        int current_stage = mGame.mPlayer.CurrentLevel;
-        int heart_count = mGame.mPlayer.LifeCount;
-        int have_star = mGame.mPlayer.TotalStars;
-
         switch ((Def.ITEM_CATEGORY)sendCategory)
         {
 		case Def.ITEM_CATEGORY.CONSUME:
@@ -401,11 +376,6 @@ public class GiftDialog : DialogBase
             if (giftItem.gift != null)
             {
                 int from_uuid = giftItem.gift.Data.FromID;
-                string ID = null;
-                int dialogID = 0;
-                int stageID = 0;
-                int producID = giftItem.gift.Data.ItemKind;
-                int materialID = giftItem.gift.Data.ItemID;
 
                 mGame.AchievementFriendRoadblock(from_uuid);
                 mGame.mPlayer.RemoveGift(giftItem.gift);
@@ -418,13 +388,6 @@ public class GiftDialog : DialogBase
         case Def.ITEM_CATEGORY.STAGEHELP_RES:
             if (giftItem.gift != null)
             {
-                int stageKind = 0;
-                int stageNo = 0;
-                int from_uuid = giftItem.gift.Data.FromID;
-                string ID = null;
-                int dialogID = 0;
-                stageKind = giftItem.gift.Data.ItemKind;
-                stageNo = giftItem.gift.Data.ItemID;
                 mGame.mPlayer.RemoveGift(giftItem.gift);
             }
             else
@@ -437,10 +400,7 @@ public class GiftDialog : DialogBase
             // PRESENT_HEART is only set by OnSendGiftPushed, which always has a friend, so friend
             // is not null-checked here.
             mGame.mPlayer.UpdateSendHeart(giftItem.friend.Data.UUID);
-            {
-                int friend_uuid = giftItem.friend.Data.UUID;
-                mGame.AchievementFriendHeart(friend_uuid);
-            }
+            mGame.AchievementFriendHeart(giftItem.friend.Data.UUID);
             int friendCount = mGame.mPlayer.Friends.Count;
             // The final argument is 0 for a single send and 1 for the bulk send in
             // SendGiftAllSuccess.
@@ -563,24 +523,16 @@ public class GiftDialog : DialogBase
         // SendHeartAll and is cleared again on the next send-all tap.
         for (int i = 0; i < mAllGiftItems.Count; i++)
         {
-            GiftListItem gift_item = mAllGiftItems[i];
+            GiftListItem rowItem = mAllGiftItems[i];
 
-            mGiftItemList.RemoveListItem(gift_item);
-
-            DateTime now = DateTime.Now;
-            int now_unixtime = (int)DateTimeUtil.LocalDateTimeToUnixTimeStamp(now);
-            int is_send = 1;
-            int dialog_id = 0;
-            int current_stage = mGame.mPlayer.CurrentLevel;
-            int heart_count = mGame.mPlayer.LifeCount;
-            int have_star = mGame.mPlayer.TotalStars;
+            mGiftItemList.RemoveListItem(rowItem);
 
             switch ((Def.ITEM_CATEGORY)sendCategory)
             {
             case Def.ITEM_CATEGORY.CONSUME:
-                if (gift_item.friend != null)
+                if (rowItem.friend != null)
                 {
-                    int friend_uuid = gift_item.friend.Data.UUID;
+                    int friend_uuid = rowItem.friend.Data.UUID;
                     mGame.AchievementFriendHeart(friend_uuid);
                     mGame.mPlayer.UpdateSendHeart(friend_uuid);
                 }
@@ -590,9 +542,9 @@ public class GiftDialog : DialogBase
                 }
                 break;
             case Def.ITEM_CATEGORY.FRIEND_RES:
-                if (gift_item.gift != null)
+                if (rowItem.gift != null)
                 {
-                    mGame.mPlayer.RemoveGift(gift_item.gift);
+                    mGame.mPlayer.RemoveGift(rowItem.gift);
                 }
                 else
                 {
@@ -600,18 +552,12 @@ public class GiftDialog : DialogBase
                 }
                 break;
             case Def.ITEM_CATEGORY.ROADBLOCK_RES:
-                if (gift_item.gift != null)
+                if (rowItem.gift != null)
                 {
-                    int stageKind = 0;
-                    int from_uuid = gift_item.gift.Data.FromID;
-                    string ID = null;
-                    int dialogID = 0;
-                    // Inside this loop, giftItem is the shared template, while gift_item is the
-                    // current row.
-                    stageKind = giftItem.gift.Data.ItemKind;
+                    int from_uuid = rowItem.gift.Data.FromID;
 
                     mGame.AchievementFriendRoadblock(from_uuid);
-                    mGame.mPlayer.RemoveGift(gift_item.gift);
+                    mGame.mPlayer.RemoveGift(rowItem.gift);
                 }
                 else
                 {
@@ -621,13 +567,6 @@ public class GiftDialog : DialogBase
             case Def.ITEM_CATEGORY.STAGEHELP_RES:
                 if (giftItem.gift != null)
                 {
-                    int stageKind = 0;
-                    int stageNo = 0;
-                    int from_uuid = giftItem.gift.Data.FromID;
-                    string ID = null;
-                    int dialogID = 0;
-                    stageKind = giftItem.gift.Data.ItemKind;
-                    stageNo = giftItem.gift.Data.ItemID;
                     mGame.mPlayer.RemoveGift(giftItem.gift);
                 }
                 else
@@ -637,11 +576,8 @@ public class GiftDialog : DialogBase
                 break;
 
             case Def.ITEM_CATEGORY.PRESENT_HEART:
-                mGame.mPlayer.UpdateSendHeart(gift_item.friend.Data.UUID);
-                {
-                   int  friend_uuid = gift_item.friend.Data.UUID;
-                    mGame.AchievementFriendHeart(friend_uuid);
-                }
+                mGame.mPlayer.UpdateSendHeart(rowItem.friend.Data.UUID);
+                mGame.AchievementFriendHeart(rowItem.friend.Data.UUID);
                 break;
             }
         }
@@ -696,8 +632,8 @@ public class GiftDialog : DialogBase
         mSelectedGiftItem = null;
         for (int i = 0; i < mAllGiftItems.Count; i++)
         {
-            GiftListItem gift_item = mAllGiftItems[i];
-            mGiftItemList.RemoveListItem(gift_item);
+            GiftListItem rowItem = mAllGiftItems[i];
+            mGiftItemList.RemoveListItem(rowItem);
         }
         giftItem = null;
 
@@ -926,11 +862,11 @@ public class GiftDialog : DialogBase
                         Texture2D tex = mFBUserManager.GetIcon(checkData.uuid);
                         if (tex != null)
                         {
-                            UITexture booadTexture = Util.CreateGameObject("Icon", checkData.boardImage.gameObject).AddComponent<UITexture>();
-                            booadTexture.depth = (depth + 2);
-                            booadTexture.transform.localPosition = new Vector3(-175f, -30f, 0f);
-                            booadTexture.mainTexture = (Texture)tex;
-                            booadTexture.SetDimensions(65, 65);
+                            UITexture iconTexture = Util.CreateGameObject("Icon", checkData.boardImage.gameObject).AddComponent<UITexture>();
+                            iconTexture.depth = (depth + 2);
+                            iconTexture.transform.localPosition = new Vector3(-175f, -30f, 0f);
+                            iconTexture.mainTexture = tex;
+                            iconTexture.SetDimensions(65, 65);
                             // Icon IDs from 10000 up stand for an SNS icon plus a companion.
                             // Subtracting 10000 gives the companion index, for example 10003 → 3.
                             // An index out of range falls back to companion 0.
@@ -940,7 +876,7 @@ public class GiftDialog : DialogBase
                                 iconId = 0;
                             }
                             string charaIconName = mGame.mCompanionData[iconId].iconName;
-                            UISprite charaIcon = Util.CreateSprite("CharaIcon", booadTexture.gameObject, imageData);
+                            UISprite charaIcon = Util.CreateSprite("CharaIcon", iconTexture.gameObject, imageData);
                             Util.SetSpriteInfo(charaIcon, charaIconName, depth + 4, new Vector3(32f, 28f, 0f), Vector3.one, false);
                             charaIcon.SetDimensions(50, 50);
                         }
@@ -1045,7 +981,7 @@ public class GiftDialog : DialogBase
 			break;
 
 		case STATE.NETWORK_03_00:
-			RecieveSCSuccess();
+			ReceiveSCSuccess();
 			break;
 		case STATE.NETWORK_03_01:
 			ReceiveSCFail();
@@ -1351,7 +1287,7 @@ public class GiftDialog : DialogBase
 		List<SMVerticalListItem> allListItem = new List<SMVerticalListItem>();
 
         List<GiftListItem> roadblockList = new List<GiftListItem>();
-        List<GiftListItem> roadblockReqList = new List<GiftListItem>();
+        List<GiftListItem> friendReqList = new List<GiftListItem>();
 
         int listYOffset = -44;
 
@@ -1448,29 +1384,29 @@ public class GiftDialog : DialogBase
                         else if (gift.GiftItemCategory == Def.ITEM_CATEGORY.FRIEND_REQ)
                         {
                             // フレンド
-                            roadblockReqList.Add(GiftListItem.Make(gift, null, null));
+                            friendReqList.Add(GiftListItem.Make(gift, null, null));
                         }
                         else if (gift.GiftItemCategory == Def.ITEM_CATEGORY.STAGEHELP_REQ)
                         {
                             // フレンドヘルプ
-                            DateTime limitTime = gift.Data.GetRemoteTimeToLocal();
+                            DateTime requestTime = gift.Data.GetRemoteTimeToLocal();
                             // Stage-help expiry is counted in minutes from the remote time, unlike
                             // the day-based expiry of ordinary gifts.
-                            allListItem.Add(GiftListItem.Make(gift, null, limitTime.AddMinutes(Constants.FRIENDHELP_EXPIRED)));
+                            allListItem.Add(GiftListItem.Make(gift, null, requestTime.AddMinutes(Constants.FRIENDHELP_EXPIRED)));
                         }
                     }
                 }
 
                 roadblockList.Sort(GiftItemSort);
-                roadblockReqList.Sort(GiftItemSort);
+                friendReqList.Sort(GiftItemSort);
 
                 for (int i = 0; i < roadblockList.Count; i++)
                 {
                     allListItem.Add(roadblockList[i]);
                 }
-                for (int i = 0; i < roadblockReqList.Count; i++)
+                for (int i = 0; i < friendReqList.Count; i++)
                 {
-                    allListItem.Add(roadblockReqList[i]);
+                    allListItem.Add(friendReqList[i]);
                 }
             }
             break;
@@ -1481,11 +1417,11 @@ public class GiftDialog : DialogBase
 		if( mode==GameMain.GiftUIMode.SEND )
 		{
 			// The row builder is chosen by mode, because SEND rows hold friends and have no gift.
-			mGiftItemList.OnCreateItem = new SMVerticalList.OnCreateItemDelegate(OnCreateItem_Friend);
+			mGiftItemList.OnCreateItem = OnCreateItem_Friend;
 		}
 		else
 		{
-			mGiftItemList.OnCreateItem = new SMVerticalList.OnCreateItemDelegate(OnCreateItem_Gift);
+			mGiftItemList.OnCreateItem = OnCreateItem_Gift;
 		}
     }
 
@@ -1510,12 +1446,12 @@ public class GiftDialog : DialogBase
         float itemWidth = mGiftItemList.mList.cellWidth;
         float itemHeight = mGiftItemList.mList.cellHeight;
         //背景部品
-        UISprite backButton = Util.CreateSprite("Back", itemGO, atlas);
-        Util.SetSpriteInfo(backButton, "null", mBaseDepth + 1, Vector3.zero, Vector3.one , false);
+        UISprite backSprite = Util.CreateSprite("Back", itemGO, atlas);
+        Util.SetSpriteInfo(backSprite, "null", mBaseDepth + 1, Vector3.zero, Vector3.one , false);
         
         //サイズの指定
-        backButton.width = (int)itemWidth;
-        backButton.height = (int)itemHeight;
+        backSprite.width = (int)itemWidth;
+        backSprite.height = (int)itemHeight;
 		mGame = GameMain.Instance;
 		
         string boardImageName = "instruction_panel5";
@@ -1542,25 +1478,25 @@ public class GiftDialog : DialogBase
 
         // The sender name becomes "From <name>" for remote and friend mail. Local mail uses a
         // fixed title instead of the stored message.
-        string Massage = giftItem.gift.Data.Message;
+        string fromText = giftItem.gift.Data.Message;
         if (giftItem.gift.GetGiftSource() == GiftMailType.REMOTE
         ||  giftItem.gift.GetGiftSource() == GiftMailType.FRIEND )
 		{
-            Massage = Localization.Get("Gift_From") + " " + Massage;
+            fromText = Localization.Get("Gift_From") + " " + fromText;
         }
         else if (giftItem.gift.GetGiftSource() == GiftMailType.LOCAL
         		 || giftItem.gift.GetGiftSource() == GiftMailType.LOCAL_MAP)
         {
-            Massage = Localization.Get("GetItemMail_Title");
+            fromText = Localization.Get("GetItemMail_Title");
         } 
         else if( giftItem.gift.GetGiftSource() == GiftMailType.LOCAL_EVENT )
 		{
-            Massage = Localization.Get("GetItemMail_Title_03");
+            fromText = Localization.Get("GetItemMail_Title_03");
         } 
 
          // 枠メッセージ
         UILabel messageLabel = Util.CreateLabel("FromName", boardImage.gameObject, font);
-        Util.SetLabelInfo(messageLabel, Massage, depth + 1, new Vector3(-10f, 60f, 0f), 26, 0, 0, UIWidget.Pivot.Center);
+        Util.SetLabelInfo(messageLabel, fromText, depth + 1, new Vector3(-10f, 60f, 0f), 26, 0, 0, UIWidget.Pivot.Center);
         messageLabel.color = Color.white;
         messageLabel.overflowMethod = UILabel.Overflow.ShrinkContent;   // 幅足りなかったら縮小
         messageLabel.SetDimensions(437, 26);
@@ -1583,11 +1519,11 @@ public class GiftDialog : DialogBase
 				{
 					if (friend.Icon != null)
                     {
-                        UITexture booadTexture = Util.CreateGameObject("Icon", boardImage.gameObject).AddComponent<UITexture>();
-                        booadTexture.depth = (depth + 2);
-                        booadTexture.transform.localPosition = new Vector3(-198f , -18f, 0f);
-                        booadTexture.mainTexture = (Texture)friend.Icon;
-                        booadTexture.SetDimensions(70, 70);
+                        UITexture iconTexture = Util.CreateGameObject("Icon", boardImage.gameObject).AddComponent<UITexture>();
+                        iconTexture.depth = (depth + 2);
+                        iconTexture.transform.localPosition = new Vector3(-198f , -18f, 0f);
+                        iconTexture.mainTexture = friend.Icon;
+                        iconTexture.SetDimensions(70, 70);
                     }
                     else
                     {
@@ -1612,11 +1548,11 @@ public class GiftDialog : DialogBase
 				{
                     if (friend.Icon != null)
                     {                        
-                        UITexture booadTexture = Util.CreateGameObject("Icon", boardImage.gameObject).AddComponent<UITexture>();
-                        booadTexture.depth = (depth + 2);
-                        booadTexture.transform.localPosition = new Vector3(-175f, -18f, 0f);
-                        booadTexture.mainTexture = (Texture)friend.Icon;
-                        booadTexture.SetDimensions(70, 70);
+                        UITexture iconTexture = Util.CreateGameObject("Icon", boardImage.gameObject).AddComponent<UITexture>();
+                        iconTexture.depth = (depth + 2);
+                        iconTexture.transform.localPosition = new Vector3(-175f, -18f, 0f);
+                        iconTexture.mainTexture = friend.Icon;
+                        iconTexture.SetDimensions(70, 70);
                     }
                     else
                     {
@@ -1792,18 +1728,18 @@ public class GiftDialog : DialogBase
                         icon = mFBUserManager.GetIcon(giftItem.gift.Data.FromID);
                         if (icon != null)
                         {
-                            UITexture booadTexture = Util.CreateGameObject("Icon", boardImage.gameObject).AddComponent<UITexture>();
-                            booadTexture.depth = (depth + 2);
-                            booadTexture.transform.localPosition = new Vector3(-175f, -30f, 0f);
-                            booadTexture.mainTexture = (Texture)icon;
-                            booadTexture.SetDimensions(65, 65);
+                            UITexture iconTexture = Util.CreateGameObject("Icon", boardImage.gameObject).AddComponent<UITexture>();
+                            iconTexture.depth = (depth + 2);
+                            iconTexture.transform.localPosition = new Vector3(-175f, -30f, 0f);
+                            iconTexture.mainTexture = icon;
+                            iconTexture.SetDimensions(65, 65);
                             int charaID = giftItem.gift.Data.IconID - 10000;
                             if (charaID >= mGame.mCompanionData.Count)
                             {
                                 charaID = 0;
                             }
                             string charaIconName = mGame.mCompanionData[charaID].iconName;
-                            UISprite charaIcon = Util.CreateSprite("CharaIcon", booadTexture.gameObject, imageData);
+                            UISprite charaIcon = Util.CreateSprite("CharaIcon", iconTexture.gameObject, imageData);
                             Util.SetSpriteInfo(charaIcon, charaIconName, depth + 4, new Vector3(32f, 28f, 0f), Vector3.one, false);
                             charaIcon.SetDimensions(50, 50);
                         }
@@ -1878,7 +1814,7 @@ public class GiftDialog : DialogBase
         buttonImage = string.Empty;
         BIJImage buttonAtlas = atlas;
         string message = string.Empty;
-        bool  isMultiDailyEvent = false;
+        bool  isStageHelpExpired = false;
 
         switch (giftItem.gift.GiftItemCategory)
         {
@@ -1895,7 +1831,7 @@ public class GiftDialog : DialogBase
             break;
         case Def.ITEM_CATEGORY.ACCESSORY:
             buttonAtlas = imageData;
-            GiftAccesssorySetItem(giftItem.gift.Data.ItemKind, giftItem.gift.Data.Quantity, out spriteName, out buttonImage, out message);
+            GiftAccessorySetItem(giftItem.gift.Data.ItemKind, giftItem.gift.Data.Quantity, out spriteName, out buttonImage, out message);
             break;
         case Def.ITEM_CATEGORY.BOOSTER:
             BoosterData booster = null;
@@ -1959,14 +1895,14 @@ public class GiftDialog : DialogBase
             break;
         case Def.ITEM_CATEGORY.STAGEHELP_REQ:
             bool isExpired = false;
-            int elapsedMinutes = 0;
-            int elapsedSeconds = 0;
+            int remainingMinutes = 0;
+            int remainingSeconds = 0;
             // A missing expiry counts as expired, so the row offers only an OK button.
             if (giftItem.expired != null)
             {
                 DateTime limitTime = giftItem.expired.Value;
-                TimeSpan elapsed = limitTime - System.DateTime.Now;
-                if (elapsed.TotalSeconds < 0)
+                TimeSpan remaining = limitTime - System.DateTime.Now;
+                if (remaining.TotalSeconds < 0)
                 {
                     // 期限切れ
                     isExpired = true;
@@ -1975,8 +1911,8 @@ public class GiftDialog : DialogBase
                 {
                     // Minutes and Seconds are components, not totals. This suits the
                     // FRIENDHELP_EXPIRED window as long as it stays under an hour.
-                    elapsedMinutes = elapsed.Minutes;
-                    elapsedSeconds = elapsed.Seconds;
+                    remainingMinutes = remaining.Minutes;
+                    remainingSeconds = remaining.Seconds;
                 }
             }
             else
@@ -1988,14 +1924,14 @@ public class GiftDialog : DialogBase
             if (!isExpired)
             {
                 message = Util.MakeLText("FriendHelpBeRequest01") + "\n";
-                message += Util.MakeLText("FriendHelpBeRequest_Time", elapsedMinutes, elapsedSeconds);
+                message += Util.MakeLText("FriendHelpBeRequest_Time", remainingMinutes, remainingSeconds);
                 buttonImage = "LC_button_play2";
             }
             else
             {
                 message = Util.MakeLText("FriendHelp_Result01_Desc");
                 buttonImage = "LC_button_ok";
-                isMultiDailyEvent = true;
+                isStageHelpExpired = true;
             }
             break;
         case Def.ITEM_CATEGORY.STAGEHELP_RES:
@@ -2111,7 +2047,7 @@ public class GiftDialog : DialogBase
             case Def.ITEM_CATEGORY.STAGEHELP_REQ:
                 // An expired stage-help row gets only an OK button. Pressing it makes
                 // OnApplyPushed delete the request.
-                if (!isMultiDailyEvent)
+                if (!isStageHelpExpired)
                 {
                     // はいボタン
                     UIButton okButton = Util.CreateJellyImageButton("ButtonOK", boardImage.gameObject, atlas);
@@ -2123,7 +2059,7 @@ public class GiftDialog : DialogBase
                     Util.SetImageButtonInfo(noButton, "LC_button_denial", "LC_button_denial", "LC_button_denial", depth + 5, new Vector3(135f, -43f, 0f), Vector3.one);
                     Util.AddImageButtonMessage(noButton, this, "OnRefusePushed", UIButtonMessage.Trigger.OnClick);
 
-                    giftItem.message = messageLabel;
+                    giftItem.messageLabel = messageLabel;
                 }
                 else
                 {
@@ -2164,17 +2100,17 @@ public class GiftDialog : DialogBase
                 messageLabel = Util.CreateLabel("Message", boardImage.gameObject, font);
                 DateTime now = System.DateTime.Now;
                 long diffDay = DateTimeUtil.BetweenDays0(now, giftItem.expired.Value);
-                string temp = string.Empty;
+                string remainingText = string.Empty;
                 // One day or less left shows "today" instead of a count.
                 if (diffDay <= 1)
                 {
-                    temp = Localization.Get("Gift_RemainingToday");
+                    remainingText = Localization.Get("Gift_RemainingToday");
                 }
                 else
                 {
-                    temp = string.Format(Localization.Get("Gift_Remaining"), diffDay);
+                    remainingText = string.Format(Localization.Get("Gift_Remaining"), diffDay);
                 }
-                Util.SetLabelInfo(messageLabel, temp, depth + 3, new Vector3(84f, -44f, 0f), 22, 0, 0, UIWidget.Pivot.Right);
+                Util.SetLabelInfo(messageLabel, remainingText, depth + 3, new Vector3(84f, -44f, 0f), 22, 0, 0, UIWidget.Pivot.Right);
                 messageLabel.color = Color.red;
             }
 
@@ -2197,16 +2133,14 @@ public class GiftDialog : DialogBase
         UIFont font = GameMain.LoadFont();
         // 背景用
         int depth = mBaseDepth + 5;
-        UIButton bodyImage = null;
         UISprite boardImage = null;
         // アイコン用
         UISprite iconImage = null;
         string spriteName = string.Empty;
         string buttonImage = string.Empty;
-        float y = 0f;
         mGame = GameMain.Instance;
         boardImage = Util.CreateSprite("FriendBoard", itemGO, atlas);
-        Util.SetSpriteInfo(boardImage, "instruction_panel2", mBaseDepth + 1, new Vector3(-10f, 0f + y, 0f), Vector3.one, false);
+        Util.SetSpriteInfo(boardImage, "instruction_panel2", mBaseDepth + 1, new Vector3(-10f, 0f, 0f), Vector3.one, false);
         boardImage.type = UIBasicSprite.Type.Sliced;
         boardImage.SetDimensions(434, 108);
 
@@ -2217,12 +2151,12 @@ public class GiftDialog : DialogBase
         float itemHeight = mGiftItemList.mList.cellHeight;
 
         //背景部品
-        UISprite backButton = Util.CreateSprite("Back", itemGO, atlas);
-        Util.SetSpriteInfo(backButton, "null", mBaseDepth + 1, Vector3.zero, Vector3.one , false);
+        UISprite backSprite = Util.CreateSprite("Back", itemGO, atlas);
+        Util.SetSpriteInfo(backSprite, "null", mBaseDepth + 1, Vector3.zero, Vector3.one , false);
         
         // サイズの指定
-        backButton.width = (int)itemWidth;
-        backButton.height = (int)itemHeight;
+        backSprite.width = (int)itemWidth;
+        backSprite.height = (int)itemHeight;
 
         MyFriend friend = friendItem.friend;
         if( friend == null )
@@ -2242,11 +2176,11 @@ public class GiftDialog : DialogBase
             // SNSアイコンとキャラアイコン
             if( friend.Icon != null )
             {
-                UITexture booadTexture = Util.CreateGameObject("Icon", boardImage.gameObject).AddComponent<UITexture>();
-                booadTexture.depth = (depth + 2);
-                booadTexture.transform.localPosition = new Vector3(-170f, -8f, 0f);
-                booadTexture.mainTexture = (Texture)friend.Icon;
-                booadTexture.SetDimensions(70, 70);
+                UITexture iconTexture = Util.CreateGameObject("Icon", boardImage.gameObject).AddComponent<UITexture>();
+                iconTexture.depth = (depth + 2);
+                iconTexture.transform.localPosition = new Vector3(-170f, -8f, 0f);
+                iconTexture.mainTexture = friend.Icon;
+                iconTexture.SetDimensions(70, 70);
             }
             else
             {
@@ -2320,7 +2254,6 @@ public class GiftDialog : DialogBase
         // heartName is empty here, so only pluralization of the empty string is applied.
         StringUtils.CheckPlural(1, ref heartName);
         message = heartName + " " + Localization.Get("Purchase_mul") + " " + 1;
-        string text = string.Format(Localization.Get("MyStage_Desk"));
 
         // 区切り線
         UISprite backOut = Util.CreateSprite("Linetop", boardImage.gameObject, atlas);
@@ -2570,9 +2503,9 @@ public class GiftDialog : DialogBase
         // The accessory is looked up by ItemKind for every gift, because the piece gifts below
         // multiply the quantity by its per-unit count.
         accData = mGame.mAccessoryData[giftItem.gift.Data.ItemKind];
-        int ivalue = accData.GetGotIDByNum();
-        // ivalue = units per accessory × quantity. For example, 3 pieces each × 2 gives 6.
-        ivalue = ivalue * giftItem.gift.Data.Quantity;
+        int pieceCount = accData.GetGotIDByNum();
+        // pieceCount = units per accessory × quantity. For example, 3 pieces each × 2 gives 6.
+        pieceCount = pieceCount * giftItem.gift.Data.Quantity;
         if (giftItem.gift.Data.ItemID == (int)Def.CONSUME_KIND.MESSAGE0)
         {
             // 加算して受け取る
@@ -2630,21 +2563,21 @@ public class GiftDialog : DialogBase
                 }
                 else if( giftItem.gift.Data.ItemKind == ((int)Def.CONSUME_ID.GROWUP_PIECE))
                 {
-                    mGame.mPlayer.AddGrowupPiece(ivalue);
+                    mGame.mPlayer.AddGrowupPiece(pieceCount);
                     
                     mGetStampDialog = Util.CreateGameObject("GetStampDialog", this.gameObject).AddComponent<GetStampDialog>();
-                    mGetStampDialog.Init(accData, ivalue, true, false, true, 0);
+                    mGetStampDialog.Init(accData, pieceCount, true, false, true, 0);
                     mGetStampDialog.SetClosedCallback(OnGetStampDialogClosed);
                 }
                 else if( giftItem.gift.Data.ItemKind == ((int)Def.CONSUME_ID.HEART_PIECE))
                 {
                     // Heart-piece display uses accessory entry 6 instead of the one looked up
                     // above.
-                    accData = mGame.mAccessoryData[6];
-                    mGame.mPlayer.AddHeartPiece(ivalue);
+                    accData = mGame.mAccessoryData[(int)Def.CONSUME_ID.HEART_PIECE];
+                    mGame.mPlayer.AddHeartPiece(pieceCount);
                     
                     mGetStampDialog = Util.CreateGameObject("GetStampDialog", this.gameObject).AddComponent<GetStampDialog>();
-                    mGetStampDialog.Init(accData, ivalue, true, false, false, 0);
+                    mGetStampDialog.Init(accData, pieceCount, true, false, false, 0);
                     mGetStampDialog.SetClosedCallback(OnGetStampDialogClosed);
                 }
                 else if( giftItem.gift.Data.ItemKind == ((int)Def.CONSUME_ID.ROADBLOCK_KEY))
@@ -2738,13 +2671,13 @@ public class GiftDialog : DialogBase
                 {
                     current = mGame.mPlayer.GrowUpPiece;
                     mGame.mPlayer.SubGrowupPiece(current);
-                    mGame.mPlayer.AddGrowupPiece(ivalue);
+                    mGame.mPlayer.AddGrowupPiece(pieceCount);
                 }
                 else if (giftItem.gift.Data.ItemKind == ((int)Def.CONSUME_ID.HEART_PIECE))
                 {
                     current = mGame.mPlayer.HeartUpPiece;
                     mGame.mPlayer.SubHeartPiece(current);
-                    mGame.mPlayer.AddHeartPiece(ivalue);
+                    mGame.mPlayer.AddHeartPiece(pieceCount);
                 }
                 else if (giftItem.gift.Data.ItemKind == ((int)Def.CONSUME_ID.ROADBLOCK_KEY))
                 {
@@ -2889,10 +2822,7 @@ public class GiftDialog : DialogBase
             case ((int)Def.ITEM_CATEGORY.STAGE_OPEN_BUNDLE):
                 Def.SERIES bundleSeries = EnumHelper.FromObject<Def.SERIES>(giftItem.gift.Data.ItemKind, Def.SERIES.SM_FIRST);
                 int lastStage = giftItem.gift.Data.ItemID;
-                if (Def.IsEventSeries(bundleSeries))
-                {
-                }
-                else
+                if (!Def.IsEventSeries(bundleSeries))
                 {
                     PlayerMapData bundleMapData;
                     PlayerClearData bundleClearData = null;
@@ -2953,8 +2883,7 @@ public class GiftDialog : DialogBase
                             else if (lastStage == roadBlock.mStageNo)
                             {
                                 bundleMapData.RoadBlockReachLevel = roadBlock.RoadBlockLevel;
-                                DateTime reachTime = DateTime.Now;
-                                bundleMapData.RoadBlockReachTime = reachTime;
+                                bundleMapData.RoadBlockReachTime = DateTime.Now;
                             }
                         }
                     }
@@ -3030,8 +2959,7 @@ public class GiftDialog : DialogBase
 
             // The receive list is rebuilt after every completed receive, so badges and rows
             // reflect the removal.
-            GameMain.GiftUIMode newMode = GameMain.GiftUIMode.RECEIVE;
-            ChangeMode(newMode);
+            ChangeMode(GameMain.GiftUIMode.RECEIVE);
         }
         else if (isUpdate)
         {
@@ -3224,8 +3152,8 @@ public class GiftDialog : DialogBase
                     if (giftItem.expired != null)
                     {
                         DateTime limitTime = giftItem.expired.Value;
-                        TimeSpan elapsed = limitTime - System.DateTime.Now;
-                        if (elapsed.TotalSeconds < 0)
+                        TimeSpan remaining = limitTime - System.DateTime.Now;
+                        if (remaining.TotalSeconds < 0)
                         {
                             // 期限切れ
                             isExpired = true;
@@ -3386,7 +3314,7 @@ public class GiftDialog : DialogBase
     /// Text and icon for accessory gifts, keyed by accessory type. A known ID always gets the
     /// receive button, even when a case leaves the text empty.
     /// </summary>
-    private void GiftAccesssorySetItem(int a_id, int a_quantity, out string spriteName, out string buttonImage, out string message)
+    private void GiftAccessorySetItem(int a_id, int a_quantity, out string spriteName, out string buttonImage, out string message)
     {
         AccessoryData accData = null;
         spriteName = string.Empty;
@@ -3397,9 +3325,8 @@ public class GiftDialog : DialogBase
         if (mGame.mAccessoryData.Count > accessoryid)
         {
             
-            int partnerid = 0;
-            int boosterNum = 0;
-            int boosterKind = 0;
+            int boosterIndex = 0;
+            int boosterCount = 0;
 
             accData = mGame.mAccessoryData[accessoryid];
 
@@ -3412,8 +3339,7 @@ public class GiftDialog : DialogBase
                     // A partner that is already owned gets no text or icon.
                     if (mGame.mPlayer.IsCompanionUnlock(charaid) == false)
                     {
-                        partnerid = int.Parse(accData.GotID);
-                        companionCharacter = mGame.mCompanionData[partnerid];
+                        companionCharacter = mGame.mCompanionData[charaid];
                         message = string.Format(Localization.Get("Collection_KindName3"), Localization.Get(companionCharacter.name));
                         spriteName = companionCharacter.iconName;
                         buttonImage = "LC_button_receive";
@@ -3421,10 +3347,10 @@ public class GiftDialog : DialogBase
                     break;
                 case AccessoryData.ACCESSORY_TYPE.BOOSTER:
                     // ブースター
-                    Def.BOOSTER_KIND bostKind = Def.BOOSTER_KIND.NONE;
-                    accData.GetBooster(out bostKind, out boosterKind);
-                    boosterNum = (int)bostKind;
-                    BoosterData boosterData = mGame.mBoosterData[boosterNum];                    
+                    Def.BOOSTER_KIND boosterKind = Def.BOOSTER_KIND.NONE;
+                    accData.GetBooster(out boosterKind, out boosterCount);
+                    boosterIndex = (int)boosterKind;
+                    BoosterData boosterData = mGame.mBoosterData[boosterIndex];                    
                     // The string.Format calls have no arguments, so the text passes through
                     // unchanged unless it contains braces.
                     message = string.Format(Localization.Get(boosterData.name) + " " + Localization.Get("Purchase_mul") + " " + a_quantity, new object[0]);
@@ -3676,9 +3602,9 @@ public class GiftDialog : DialogBase
 
         if (a_selectItem == GrowupPartnerSelectDialog.SELECT_ITEM.PARTNERSELECT)
         {
-            mGrowupPartnerConfirmtDialog = Util.CreateGameObject("GrowupPartnerConfirmDialog", this.gameObject).AddComponent<GrowupPartnerConfirmDialog>();
-            mGrowupPartnerConfirmtDialog.Init(accdata, partnerno, isclosebutton, acctype);
-            mGrowupPartnerConfirmtDialog.SetClosedCallback(OnGrowupPartnerConfirmDialogClosed);
+            mGrowupPartnerConfirmDialog = Util.CreateGameObject("GrowupPartnerConfirmDialog", this.gameObject).AddComponent<GrowupPartnerConfirmDialog>();
+            mGrowupPartnerConfirmDialog.Init(accdata, partnerno, isclosebutton, acctype);
+            mGrowupPartnerConfirmDialog.SetClosedCallback(OnGrowupPartnerConfirmDialogClosed);
         }
         else if (a_selectItem == GrowupPartnerSelectDialog.SELECT_ITEM.CANCEL && isclosebutton == true)
         {
@@ -3695,13 +3621,13 @@ public class GiftDialog : DialogBase
     // パートナー確認ダイアログが閉じたとき
     public void OnGrowupPartnerConfirmDialogClosed(GrowupPartnerConfirmDialog.SELECT_ITEM a_selectItem)
     {
-        int partnerno = mGrowupPartnerConfirmtDialog.SelectedPartnerNo;
-        bool isreplaystamp = mGrowupPartnerConfirmtDialog.IsReplayStamp;
-        mGrowupPartnerConfirmtDialog.Init(false);
-        AccessoryData accdata = mGrowupPartnerConfirmtDialog.Data;
-        AccessoryData.ACCESSORY_TYPE acctype = mGrowupPartnerConfirmtDialog.AccessoryType;
-        Destroy(mGrowupPartnerConfirmtDialog.gameObject);
-        mGrowupPartnerConfirmtDialog = null;
+        int partnerno = mGrowupPartnerConfirmDialog.SelectedPartnerNo;
+        bool isreplaystamp = mGrowupPartnerConfirmDialog.IsReplayStamp;
+        mGrowupPartnerConfirmDialog.Init(false);
+        AccessoryData accdata = mGrowupPartnerConfirmDialog.Data;
+        AccessoryData.ACCESSORY_TYPE acctype = mGrowupPartnerConfirmDialog.AccessoryType;
+        Destroy(mGrowupPartnerConfirmDialog.gameObject);
+        mGrowupPartnerConfirmDialog = null;
 
         if (a_selectItem == GrowupPartnerConfirmDialog.SELECT_ITEM.YES)
         {

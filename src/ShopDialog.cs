@@ -52,7 +52,7 @@ public class ShopDialog : DialogBase
 	private SMVerticalList	 mShopItemList;
 	private GameObject mListRoot;
 
-	private UISprite mSpriteFlame0;
+	private UISprite mSpriteFrame;
 	private GameObject mListTop; 
 	private GameObject mListMid;
 	private GameObject mListDown;
@@ -325,13 +325,13 @@ public class ShopDialog : DialogBase
 			mListDown = null;
 		}
 
-		mListTop = Util.CreateGameObject("top", mSpriteFlame0.gameObject);
+		mListTop = Util.CreateGameObject("top", mSpriteFrame.gameObject);
 		mListTop.transform.localPosition = new Vector3(0, 112 );
 
-		mListMid = Util.CreateGameObject("mid", mSpriteFlame0.gameObject);
+		mListMid = Util.CreateGameObject("mid", mSpriteFrame.gameObject);
 		mListMid.transform.localPosition = new Vector3(0, 15 );
 		
-		mListDown = Util.CreateGameObject("down", mSpriteFlame0.gameObject);
+		mListDown = Util.CreateGameObject("down", mSpriteFrame.gameObject);
 		mListDown.transform.localPosition = new Vector3(0, -84 );
 
 		// ActivateTab switches to MAIN on success. With nothing left for sale it builds no list
@@ -396,25 +396,25 @@ public class ShopDialog : DialogBase
 
 
 
-		mSpriteFlame0 = Util.CreateSprite("Instruction", gameObject, atlas );
-		Util.SetSpriteInfo(mSpriteFlame0, "instruction_panel2", mBaseDepth+1, new Vector3(0.0f, -78.0f, 0.0f), Vector3.one, false);
-		mSpriteFlame0.type = UIBasicSprite.Type.Sliced;
-		mSpriteFlame0.SetDimensions(532,368);
+		mSpriteFrame = Util.CreateSprite("Instruction", gameObject, atlas );
+		Util.SetSpriteInfo(mSpriteFrame, "instruction_panel2", mBaseDepth+1, new Vector3(0.0f, -78.0f, 0.0f), Vector3.one, false);
+		mSpriteFrame.type = UIBasicSprite.Type.Sliced;
+		mSpriteFrame.SetDimensions(532,368);
 
-		mListTop = Util.CreateGameObject("top", mSpriteFlame0.gameObject);
+		mListTop = Util.CreateGameObject("top", mSpriteFrame.gameObject);
 		mListTop.transform.localPosition = new Vector3(0, 112 );
 
-		mListMid = Util.CreateGameObject("mid", mSpriteFlame0.gameObject);
+		mListMid = Util.CreateGameObject("mid", mSpriteFrame.gameObject);
 		mListMid.transform.localPosition = new Vector3(0, 15 );
 		
-		mListDown = Util.CreateGameObject("down", mSpriteFlame0.gameObject);
+		mListDown = Util.CreateGameObject("down", mSpriteFrame.gameObject);
 		mListDown.transform.localPosition = new Vector3(0, -84 );
 
 		// リスト項目のスクロール幅を変えるには、MakeVerticalList呼び出し元ではなく、SMVerticalListの定義部分と、
 		// SMVerticalListから派生して同様の機能を有する各クラスの修正で頑張る
 		// 今回はリストがシンプルゆえに直リストとして生成
 		// ウィンドウの表示エリアなので、スクロール幅、リストセルのサイン、当たり判定、スクロールの表示位置の補正を行う
-		label = Util.CreateLabel("Label", mSpriteFlame0.gameObject, font);
+		label = Util.CreateLabel("Label", mSpriteFrame.gameObject, font);
 		message = Util.MakeLText("Store_DescInfo", new object[0]);
 		Util.SetLabelInfo(label, message,mBaseDepth+2,new Vector3(0.0f,-157,0.0f),23,0,0,UIWidget.Pivot.Center);
 		label.color = Def.DEFAULT_MESSAGE_COLOR;
@@ -462,9 +462,9 @@ public class ShopDialog : DialogBase
 		int bgItemDepth = mBaseDepth + 5;
 		
 
-		List<SMVerticalListItem> items = new List<SMVerticalListItem>();
-		List<SMVerticalListItem> items1 = new List<SMVerticalListItem>();
-		List<SMVerticalListItem> items2 = new List<SMVerticalListItem>();
+		List<SMVerticalListItem> topRowItems = new List<SMVerticalListItem>();
+		List<SMVerticalListItem> midRowItems = new List<SMVerticalListItem>();
+		List<SMVerticalListItem> bottomRowItems = new List<SMVerticalListItem>();
 
 		if(mListRoot != null)
 		{
@@ -512,7 +512,7 @@ public class ShopDialog : DialogBase
 				for(int j = 0; j< mGame.SegmentProfile.ShopItemList.Count; ++j)
 				{
 					int cindex = mGame.SegmentProfile.ShopItemList[j].ShopItemID;
-					if(cindex.CompareTo(cItem.data.Index) == 0)
+					if(cindex == cItem.data.Index)
 					{
 						starttime = mGame.SegmentProfile.ShopItemList[j].StartTime;
 						endtime = mGame.SegmentProfile.ShopItemList[j].EndTime;
@@ -534,17 +534,17 @@ public class ShopDialog : DialogBase
 				{
 					if(bEnablePurchase)
 					{
-						if (items.Count < 4)
+						if (topRowItems.Count < 4)
 						{
-							items.Add(cItem);
+							topRowItems.Add(cItem);
 						}
-						else if (items1.Count < 4)
+						else if (midRowItems.Count < 4)
 						{
-							items1.Add(cItem);
+							midRowItems.Add(cItem);
 						}
-						else if (items2.Count < 4)
+						else if (bottomRowItems.Count < 4)
 						{
-							items2.Add(cItem);
+							bottomRowItems.Add(cItem);
 						}
 					}
 				}
@@ -563,7 +563,7 @@ public class ShopDialog : DialogBase
 
 		// No items in the first row means nothing is for sale. The dialog waits and then closes
 		// through the error dialog.
-		if(items.Count == 0)
+		if(topRowItems.Count == 0)
 		{
 			mState.Reset(STATE.WAIT, true);
 			
@@ -575,7 +575,7 @@ public class ShopDialog : DialogBase
 
 		if (detailItem == null)
 		{
-			detailItem = items[0];
+			detailItem = topRowItems[0];
 		}
 		mDetailItem = detailItem;
 
@@ -584,7 +584,7 @@ public class ShopDialog : DialogBase
 		mShopItemList = SMVerticalList.Make (mListRoot,
 		                                     this,
 		                                     mShopItemListInfo,
-		                                     items,
+		                                     topRowItems,
 		                                     0f,
 		                                     8.0f,
 		                                     bgItemDepth,		
@@ -600,7 +600,7 @@ public class ShopDialog : DialogBase
 		mShopItemList = SMVerticalList.Make (mListRoot,
 		                                     this,
 		                                     mShopItemListInfo,
-		                                     items1,
+		                                     midRowItems,
 		                                     0f,
 		                                     8.0f,
 		                                     bgItemDepth,		
@@ -613,7 +613,7 @@ public class ShopDialog : DialogBase
 
 		// A short bottom row is shifted right 55 units per missing item. For example, one item
 		// moves x to 165, which is 3 × 55. A full row or an empty row keeps x at 0.
-		switch (items2.Count)
+		switch (bottomRowItems.Count)
 		{
 			case 1:
 				mListDown.transform.localPosition = new Vector3(165, -84);
@@ -631,7 +631,7 @@ public class ShopDialog : DialogBase
 		mShopItemList = SMVerticalList.Make (mListRoot,
 		                                     this,
 		                                     mShopItemListInfo,
-		                                     items2,
+		                                     bottomRowItems,
 		                                     0f,
 		                                     8.0f,
 		                                     bgItemDepth,		
@@ -651,7 +651,7 @@ public class ShopDialog : DialogBase
 	/// </summary>
 	private void OnCreateItem(GameObject itemGO, int index, SMVerticalListItem item, SMVerticalListItem lastItem)
 	{
-		ShopItemListItem i = item as ShopItemListItem;
+		ShopItemListItem shopItem = item as ShopItemListItem;
 		JALTAROImage atlas = ResourceManager.LoadImage("HUD").Image;
 
 		float width = 100.0f;
@@ -670,7 +670,7 @@ public class ShopDialog : DialogBase
 		
 		// ボタンのアイコン
 		string iconName = "null";
-		BoosterData data = mGame.mBoosterData[i.data.BoosterID];
+		BoosterData data = mGame.mBoosterData[shopItem.data.BoosterID];
 		iconName = data.iconBuy;
 		bool isSaleName = false;
 		
@@ -682,29 +682,29 @@ public class ShopDialog : DialogBase
 
 		// A non-empty ShopIconName forces the set button and the name overlay, even when the
 		// booster has its own buy icon.
-		if (!string.IsNullOrEmpty(i.data.ShopIconName))
+		if (!string.IsNullOrEmpty(shopItem.data.ShopIconName))
 		{
 			iconName = "button_boosterdialog_itemset";
 			isSaleName = true;
 		}
 
 		// 購入
-		UIButton dialogButton = Util.CreateJellyImageButton("ShopIcon_" + i.data.Index, itemGO.gameObject, atlas);
+		UIButton dialogButton = Util.CreateJellyImageButton("ShopIcon_" + shopItem.data.Index, itemGO.gameObject, atlas);
 		Util.SetImageButtonInfo(dialogButton, iconName, iconName, iconName, mBaseDepth + 8, new Vector3(0, 0, 0), Vector3.one );
 		Util.AddImageButtonMessage(dialogButton, this, "OnShopIconPushed", UIButtonMessage.Trigger.OnClick);	
-		if (i == mDetailItem)
+		if (shopItem == mDetailItem)
 		{
 			mDetailItemGO = dialogButton.gameObject;
 		}
 
 		SMVerticalComponent com = dialogButton.gameObject.AddComponent<SMVerticalComponent>();
-		com.ListItem = i;
+		com.ListItem = shopItem;
 		com.Index = index;
 
 		if(isSaleName == true)
 		{
 			sprite = Util.CreateSprite("SaleNameIcon", dialogButton.gameObject, atlas);
-			Util.SetSpriteInfo( sprite, i.data.ShopIconName,
+			Util.SetSpriteInfo( sprite, shopItem.data.ShopIconName,
 			         mBaseDepth+9,
 			         new Vector3(0, 29, 0),
 			         Vector3.one,
@@ -713,7 +713,7 @@ public class ShopDialog : DialogBase
 
 		// When isSaleName is false, sprite is still the background, so the shine is placed on the
 		// background instead of the name overlay.
-		if (i.data.IsSale == true)
+		if (shopItem.data.IsSale == true)
 		{
 			// シャインのエフェクトを選択
 			mUISsAnime = Util.CreateGameObject("SHINE", sprite.gameObject).AddComponent<UISsSprite>();
@@ -747,10 +747,10 @@ public class ShopDialog : DialogBase
 		SMVerticalComponent c = go.GetComponent<SMVerticalComponent>();
 		if(c != null )
 		{
-			ShopItemListItem i = c.ListItem as ShopItemListItem;
+			ShopItemListItem shopItem = c.ListItem as ShopItemListItem;
 			// This is reset to null before the purchase dialog closes. OnBuyBoosterDialogClosed
 			// does not depend on it.
-			mBoughtItem = i;
+			mBoughtItem = shopItem;
 
 			// 購入確認ダイアログ
 			GameMain.mBuyGemPlace = ServerIAP.BuyGemPlace.ITEM_SHOP;
@@ -935,9 +935,9 @@ public class ShopDialog : DialogBase
 		Close();
 	}
 
-	private void OnConnectErrorSegmentRetry (int action)
+	private void OnConnectErrorSegmentRetry (int a_state)
 	{
-		mState.Change((STATE)action);
+		mState.Change((STATE)a_state);
 	}
 	
 	private void OnConnectErrorSegmentAbandon ()
