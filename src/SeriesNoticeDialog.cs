@@ -47,7 +47,7 @@ public class SeriesNoticeDialog : DialogBase
 	{
 		base.Update();
 		
-		// CLOSE is never entered by the code shown, so the back key is handled only in WAIT.
+		// CLOSE is never entered, so the back key is handled only in WAIT.
 		switch(mState.GetStatus())
 		{
 		case STATE.OPEN:
@@ -83,22 +83,20 @@ public class SeriesNoticeDialog : DialogBase
 		// LinkBanner からバナー画像を取ってくる
 		mLinkBannerReq = new LinkBannerRequest();
 		
-		LinkBannerDetail cch_detail = new LinkBannerDetail();
+		LinkBannerDetail bannerDetail = new LinkBannerDetail();
 		// The banner file name is built from the series prefix, so a series missing from
 		// Def.SeriesPrefix throws here.
-		cch_detail.FileName = string.Format("series_{0}.png", Def.SeriesPrefix[mSeries]);
+		bannerDetail.FileName = string.Format("series_{0}.png", Def.SeriesPrefix[mSeries]);
 		
-		LinkBannerSetting cch_setting = new LinkBannerSetting();
+		LinkBannerSetting bannerSetting = new LinkBannerSetting();
 		
-		cch_setting.BaseURL	= mGame.mGameProfile.LinkBannerBaseURL;
-		cch_setting.BannerList.Add(cch_detail);
+		bannerSetting.BaseURL	= mGame.mGameProfile.LinkBannerBaseURL;
+		bannerSetting.BannerList.Add(bannerDetail);
 
 		// The banner arrives later through OnGetComplete_LinkBanner; the frame is built without
 		// waiting for it.
-		bool ret = LinkBannerManager.Instance.GetLinkBannerRequest(mLinkBannerReq, cch_setting, OnGetComplete_LinkBanner, false);
+		LinkBannerManager.Instance.GetLinkBannerRequest(mLinkBannerReq, bannerSetting, OnGetComplete_LinkBanner, false);
 		
-		string titleImageName = null;
-		string iconImageName = null;
 		int capacity = 0;
 		int height = 0;
 		InitDialogFrame( DIALOG_SIZE.LARGE , null , null , capacity, height );
