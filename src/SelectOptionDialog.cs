@@ -37,16 +37,16 @@ public class SelectOptionDialog : DialogBase
 	/// Inverted flag: true means music is currently off, false means on. The SE and notification
 	/// flags below follow the same rule.
 	/// </summary>
-	public bool mBgm_state { get; private set; }
-	private bool mSe_state;
-	private bool mNotification_state;
+	public bool mBgmOff { get; private set; }
+	private bool mSeOff;
+	private bool mNotificationOff;
 	/// <summary>
 	/// Set by any toggle and cleared in OnOpenFinished; every closing path saves options only when
 	/// this is true.
 	/// </summary>
 	private bool mOptionChanged;
 	
-	private OPTION_DIALOG_STYLE mOptionDialog;
+	private OPTION_DIALOG_STYLE mStyle;
 	private DIALOG_SIZE mDialogSize;
 	private string mTitle;
 	private string mDescription;
@@ -91,7 +91,7 @@ public class SelectOptionDialog : DialogBase
 		float button1_y = 69;
 		float button2_y = -72;
 		
-		switch( mOptionDialog )
+		switch( mStyle )
 		{
 		case OPTION_DIALOG_STYLE.OPTION_ICON:
 			{
@@ -99,12 +99,12 @@ public class SelectOptionDialog : DialogBase
                 // it.
                 if (mGame.mOptions.BGMEnable)
                 {
-                    mBgm_state = false;
+                    mBgmOff = false;
                     imageName = "button_music_ON";
                 }
                 else
                 {
-                    mBgm_state = true;
+                    mBgmOff = true;
                     imageName = "button_music_OFF";
                 }
 
@@ -115,12 +115,12 @@ public class SelectOptionDialog : DialogBase
 
                 if (mGame.mOptions.SEEnable)
                 {
-                    mSe_state = false;
+                    mSeOff = false;
                     imageName = "button_sound_ON";
                 }
                 else
                 {
-                    mSe_state = true;
+                    mSeOff = true;
                     imageName = "button_sound_OFF";
                 }
 
@@ -145,12 +145,12 @@ public class SelectOptionDialog : DialogBase
 
                 if (mGame.mOptions.UseNotification)
                 {
-                    mNotification_state = false;
+                    mNotificationOff = false;
                     imageName = "button_notice_ON";
                 }
                 else
                 {
-                    mNotification_state = true;
+                    mNotificationOff = true;
                     imageName = "button_notice_OFF";
                 }
 
@@ -174,7 +174,6 @@ public class SelectOptionDialog : DialogBase
                 const float centerTopY = 69f;
                 const float centerBottomY = -72f;
                 float centerLeftX = -sideSpace;
-                float centerRightX = sideSpace;
 
                 buttonMusic.transform.localPosition = new Vector3(centerLeftX, centerTopY, 0);
 
@@ -239,7 +238,7 @@ public class SelectOptionDialog : DialogBase
 	{
 		this.mTitle = title;
 		this.mDescription = desc;
-		this.mOptionDialog = style;
+		this.mStyle = style;
 		this.mDialogSize = size;
 	}
 	
@@ -260,12 +259,12 @@ public class SelectOptionDialog : DialogBase
 
         if (mGame.mOptions.BGMEnable)
         {
-            mBgm_state = false;
+            mBgmOff = false;
             goImageName = "button_music_ON";
         }
         else
         {
-            mBgm_state = true;
+            mBgmOff = true;
             goImageName = "button_music_OFF";
         }
 
@@ -286,12 +285,12 @@ public class SelectOptionDialog : DialogBase
 
         if (mGame.mOptions.SEEnable)
         {
-            mSe_state = false;
+            mSeOff = false;
             goImageName = "button_sound_ON";
         }
         else
         {
-            mSe_state = true;
+            mSeOff = true;
             goImageName = "button_sound_OFF";
         }
 
@@ -337,12 +336,12 @@ public class SelectOptionDialog : DialogBase
 
         if (mGame.mOptions.UseNotification)
         {
-            mNotification_state = false;
+            mNotificationOff = false;
             goImageName = "button_notice_ON";
         }
         else
         {
-            mNotification_state = true;
+            mNotificationOff = true;
             goImageName = "button_notice_OFF";
         }
 
@@ -448,7 +447,7 @@ public class SelectOptionDialog : DialogBase
     }
 
     /// <summary>
-    /// The callback runs before the object is destroyed, so the caller can still read mBgm_state.
+    /// The callback runs before the object is destroyed, so the caller can still read mBgmOff.
     /// </summary>
     public override void OnCloseFinished()
     {
