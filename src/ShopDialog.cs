@@ -255,8 +255,7 @@ public class ShopDialog : DialogBase
 		case STATE.NETWORK_03_1:	// Segment Profile通信
 			if(GameMain.mSegmentProfileCheckDone == true)
 			{
-				bool result = GameMain.mSegmentProfileSucceed;
-				if(result == true)
+				if(GameMain.mSegmentProfileSucceed == true)
 				{
 					mState.Change(ShopDialog.STATE.NETWORK_03_2);
 				}
@@ -415,7 +414,7 @@ public class ShopDialog : DialogBase
 		// 今回はリストがシンプルゆえに直リストとして生成
 		// ウィンドウの表示エリアなので、スクロール幅、リストセルのサイン、当たり判定、スクロールの表示位置の補正を行う
 		label = Util.CreateLabel("Label", mSpriteFrame.gameObject, font);
-		message = Util.MakeLText("Store_DescInfo", new object[0]);
+		message = Util.MakeLText("Store_DescInfo");
 		Util.SetLabelInfo(label, message,mBaseDepth+2,new Vector3(0.0f,-157,0.0f),23,0,0,UIWidget.Pivot.Center);
 		label.color = Def.DEFAULT_MESSAGE_COLOR;
 
@@ -669,9 +668,7 @@ public class ShopDialog : DialogBase
 		sprite.height = (int)height;
 		
 		// ボタンのアイコン
-		string iconName = "null";
-		BoosterData data = mGame.mBoosterData[shopItem.data.BoosterID];
-		iconName = data.iconBuy;
+		string iconName = mGame.mBoosterData[shopItem.data.BoosterID].iconBuy;
 		bool isSaleName = false;
 		
 		if(iconName == "null")
@@ -689,21 +686,21 @@ public class ShopDialog : DialogBase
 		}
 
 		// 購入
-		UIButton dialogButton = Util.CreateJellyImageButton("ShopIcon_" + shopItem.data.Index, itemGO.gameObject, atlas);
-		Util.SetImageButtonInfo(dialogButton, iconName, iconName, iconName, mBaseDepth + 8, new Vector3(0, 0, 0), Vector3.one );
-		Util.AddImageButtonMessage(dialogButton, this, "OnShopIconPushed", UIButtonMessage.Trigger.OnClick);	
+		UIButton iconButton = Util.CreateJellyImageButton("ShopIcon_" + shopItem.data.Index, itemGO.gameObject, atlas);
+		Util.SetImageButtonInfo(iconButton, iconName, iconName, iconName, mBaseDepth + 8, new Vector3(0, 0, 0), Vector3.one );
+		Util.AddImageButtonMessage(iconButton, this, "OnShopIconPushed", UIButtonMessage.Trigger.OnClick);	
 		if (shopItem == mDetailItem)
 		{
-			mDetailItemGO = dialogButton.gameObject;
+			mDetailItemGO = iconButton.gameObject;
 		}
 
-		SMVerticalComponent com = dialogButton.gameObject.AddComponent<SMVerticalComponent>();
+		SMVerticalComponent com = iconButton.gameObject.AddComponent<SMVerticalComponent>();
 		com.ListItem = shopItem;
 		com.Index = index;
 
 		if(isSaleName == true)
 		{
-			sprite = Util.CreateSprite("SaleNameIcon", dialogButton.gameObject, atlas);
+			sprite = Util.CreateSprite("SaleNameIcon", iconButton.gameObject, atlas);
 			Util.SetSpriteInfo( sprite, shopItem.data.ShopIconName,
 			         mBaseDepth+9,
 			         new Vector3(0, 29, 0),
@@ -724,7 +721,7 @@ public class ShopDialog : DialogBase
 			mUISsAnime.Play();
 		}
 
-		UIDragScrollView dragscr = dialogButton.gameObject.AddComponent<UIDragScrollView>();
+		UIDragScrollView dragscr = iconButton.gameObject.AddComponent<UIDragScrollView>();
 		// Cells from the first two rows are created while mShopItemList points at that row's list.
 		// If creation is deferred, they bind to the last list made.
 		dragscr.scrollView = mShopItemList.mListScrollView;
