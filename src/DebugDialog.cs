@@ -591,7 +591,7 @@ public class DebugDialog : DialogBase
 			}
 		}
 		// Shows 1 while a monitor exists and 0 otherwise.
-		debugDialogParam.mParamValue = ((!(debugMonitor != null)) ? 0 : 1);
+		debugDialogParam.mParamValue = (debugMonitor != null ? 1 : 0);
 		debugDialogParam = GameObject.Find("Diagnostic_UsedMemory").GetComponent<DebugDialogParam>();
 		// The show toggles only act while a monitor exists. Without one, each slider is forced to
 		// 0.
@@ -1156,7 +1156,7 @@ public class DebugDialog : DialogBase
 		component = GameObject.Find("MaintenanceMode").GetComponent<DebugDialogParam>();
 		// A press toggles the mode opposite to its current state and then applies it through
 		// Debug_MaintenanceMode.
-		if (!(component != null) || !component.IsChanged)
+		if (component == null || !component.IsChanged)
 		{
 			return;
 		}
@@ -1181,7 +1181,7 @@ public class DebugDialog : DialogBase
 	{
 		DebugDialogParam component;
 		GameObject gameObject = GameObject.Find("ClearLevel");
-		if (!(gameObject != null))
+		if (gameObject == null)
 		{
 			return;
 		}
@@ -2226,11 +2226,7 @@ public class DebugDialog : DialogBase
 		{
 			ServerIAP_LogQueue.Dequeue();
 		}
-		ServerIAP_Log serverIAP_Log = default(ServerIAP_Log);
-		serverIAP_Log.type = type;
-		serverIAP_Log.log = condition;
-		ServerIAP_Log item = serverIAP_Log;
-		ServerIAP_LogQueue.Enqueue(item);
+		ServerIAP_LogQueue.Enqueue(new ServerIAP_Log { type = type, log = condition });
 	}
 
 	private void OnGUI_ServerIAP(DebugDialog self)
@@ -2243,16 +2239,9 @@ public class DebugDialog : DialogBase
 		{
 			StringBuilder stringBuilder = new StringBuilder();
 			// A snapshot of the queue is taken so the loop works on a fixed array.
-			ServerIAP_Log[] array = ServerIAP_LogQueue.ToArray();
-			if (array == null)
+			foreach (ServerIAP_Log entry in ServerIAP_LogQueue.ToArray())
 			{
-				return;
-			}
-			ServerIAP_Log[] array2 = array;
-			for (int i = 0; i < array2.Length; i++)
-			{
-				ServerIAP_Log serverIAP_Log = array2[i];
-				stringBuilder.AppendLine(serverIAP_Log.log);
+				stringBuilder.AppendLine(entry.log);
 			}
 			GUI.Box(ServerIAP_DrawRect, new GUIContent(stringBuilder.ToString()), ServerIAP_Style);
 		}
