@@ -2543,9 +2543,9 @@ public class DebugDialog : DialogBase
 		float y = 230f;
 		float rowHeight = 64f;
 		UIFont font = GameMain.LoadFont();
-		UILabel val = Util.CreateLabel("DemoTitle", mCurrentPageObject, font);
-		Util.SetLabelInfo(val, "Story Demo Menu", mBaseDepth + 2, new Vector3(0f, y, 0f), 24, 0, 1, UIWidget.Pivot.Center);
-		SetDialogLabelEffect2(val);
+		UILabel titleLabel = Util.CreateLabel("DemoTitle", mCurrentPageObject, font);
+		Util.SetLabelInfo(titleLabel, "Story Demo Menu", mBaseDepth + 2, new Vector3(0f, y, 0f), 24, 0, 1, UIWidget.Pivot.Center);
+		SetDialogLabelEffect2(titleLabel);
 		y -= rowHeight;
 		DebugDialogParam debugDialogParam = Util.CreateGameObject("StoryDemoID", mCurrentPageObject).AddComponent<DebugDialogParam>();
 		debugDialogParam.Init(Localization.Get("Debug_StoryDemoID"), mSelectedStoryID, 1f, 0f, mGame.mStoryDemoData.Count - 1);
@@ -2562,13 +2562,13 @@ public class DebugDialog : DialogBase
 		Util.SetLabelInfo(mDemoName, Localization.Get(storyDemoData.title), mBaseDepth + 2, new Vector3(0f, y, 0f), 16, 0, 1, UIWidget.Pivot.Center);
 		SetDialogLabelEffect2(mDemoName);
 		y -= rowHeight;
-		bool flag = mGame.mPlayer.IsStoryCompleted(mSelectedStoryID);
+		bool completed = mGame.mPlayer.IsStoryCompleted(mSelectedStoryID);
 		mDemoUnlocked = Util.CreateLabel("DemoName", mCurrentPageObject, font);
-		Util.SetLabelInfo(mDemoUnlocked, (!flag) ? "Lock" : "Unlocked", mBaseDepth + 2, new Vector3(0f, y, 0f), 16, 0, 1, UIWidget.Pivot.Center);
+		Util.SetLabelInfo(mDemoUnlocked, completed ? "Unlocked" : "Lock", mBaseDepth + 2, new Vector3(0f, y, 0f), 16, 0, 1, UIWidget.Pivot.Center);
 		SetDialogLabelEffect2(mDemoUnlocked);
 		y -= rowHeight;
 		debugDialogParam = Util.CreateGameObject("StoryDemoUnlock", mCurrentPageObject).AddComponent<DebugDialogParam>();
-		debugDialogParam.Init(Localization.Get("Debug_StoryDemoUnlock"), flag);
+		debugDialogParam.Init(Localization.Get("Debug_StoryDemoUnlock"), completed);
 		debugDialogParam.transform.localPosition = new Vector3(0f, y, 0f);
 		y -= rowHeight;
 		debugDialogParam = Util.CreateGameObject("StoryDemoAllUnlock", mCurrentPageObject).AddComponent<DebugDialogParam>();
@@ -2600,16 +2600,15 @@ public class DebugDialog : DialogBase
 			}
 			StoryDemoData storyDemoData = mGame.mStoryDemoData[mSelectedStoryID];
 			Util.SetLabelText(mDemoName, Localization.Get(storyDemoData.title));
-			bool val = mGame.mPlayer.IsStoryCompleted(mSelectedStoryID);
-			Util.SetLabelText(mDemoUnlocked, (!val) ? "Lock" : "Unlocked");
+			Util.SetLabelText(mDemoUnlocked, mGame.mPlayer.IsStoryCompleted(mSelectedStoryID) ? "Unlocked" : "Lock");
 			component.SetValue(mSelectedStoryID);
 			component.DoProcess();
 		}
 		component = GameObject.Find("StoryDemoUnlock").GetComponent<DebugDialogParam>();
 		if (component != null && component.IsChanged)
 		{
-			bool val2 = mGame.mPlayer.IsStoryCompleted(mSelectedStoryID);
-			if (val2)
+			bool completed = mGame.mPlayer.IsStoryCompleted(mSelectedStoryID);
+			if (completed)
 			{
 				mGame.mPlayer.StoryLock(mSelectedStoryID);
 			}
@@ -2617,8 +2616,8 @@ public class DebugDialog : DialogBase
 			{
 				mGame.mPlayer.StoryComplete(mSelectedStoryID);
 			}
-			val2 = mGame.mPlayer.IsStoryCompleted(mSelectedStoryID);
-			Util.SetLabelText(mDemoUnlocked, (!val2) ? "Lock" : "Unlocked");
+			completed = mGame.mPlayer.IsStoryCompleted(mSelectedStoryID);
+			Util.SetLabelText(mDemoUnlocked, completed ? "Unlocked" : "Lock");
 			// Unpushed and DoProcess reset the toggle, so each press flips the lock state exactly
 			// once.
 			component.Unpushed();
@@ -2629,16 +2628,14 @@ public class DebugDialog : DialogBase
 		{
 			for (int i = 0; i < mGame.mStoryDemoData.Count; i++)
 			{
-				bool val3 = mGame.mPlayer.IsStoryCompleted(i);
-				if (!val3)
+				if (!mGame.mPlayer.IsStoryCompleted(i))
 				{
 					mGame.mPlayer.StoryComplete(i);
 				}
 			}
 			StoryDemoData storyDemoData2 = mGame.mStoryDemoData[mSelectedStoryID];
 			Util.SetLabelText(mDemoName, Localization.Get(storyDemoData2.title));
-			bool val4 = mGame.mPlayer.IsStoryCompleted(mSelectedStoryID);
-			Util.SetLabelText(mDemoUnlocked, (!val4) ? "Lock" : "Unlocked");
+			Util.SetLabelText(mDemoUnlocked, mGame.mPlayer.IsStoryCompleted(mSelectedStoryID) ? "Unlocked" : "Lock");
 			component.Unpushed();
 			component.DoProcess();
 		}
@@ -2649,16 +2646,14 @@ public class DebugDialog : DialogBase
 		}
 		for (int i = 0; i < mGame.mStoryDemoData.Count; i++)
 		{
-			bool val5 = mGame.mPlayer.IsStoryCompleted(i);
-			if (val5)
+			if (mGame.mPlayer.IsStoryCompleted(i))
 			{
 				mGame.mPlayer.StoryLock(i);
 			}
 		}
 		StoryDemoData storyDemoData3 = mGame.mStoryDemoData[mSelectedStoryID];
 		Util.SetLabelText(mDemoName, Localization.Get(storyDemoData3.title));
-		bool val6 = mGame.mPlayer.IsStoryCompleted(mSelectedStoryID);
-		Util.SetLabelText(mDemoUnlocked, (!val6) ? "Lock" : "Unlocked");
+		Util.SetLabelText(mDemoUnlocked, mGame.mPlayer.IsStoryCompleted(mSelectedStoryID) ? "Unlocked" : "Lock");
 		component3.Unpushed();
 		component3.DoProcess();
 	}
